@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component that adds no behaviour when attached.
+/// </summary>
+public class MixpanelExample : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace PirateKings.Assets.Scripts.Framework.Signals.Attack
+{
+    public class AttackTargetSignal : Signal<IslandItemType>
+    {
+    }
+}

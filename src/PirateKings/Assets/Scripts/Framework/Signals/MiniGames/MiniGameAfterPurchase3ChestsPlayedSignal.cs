@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace PirateKings.Assets.Scripts.Framework.Signals.MiniGames
+{
+   public class MiniGameAfterPurchase3ChestsPlayedSignal : Signal { }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace PirateKings.Assets.Scripts.GUI.TopWoodBar
+{
+	public interface ITopWoodBarContent
+	{
+		Sprite TopWoodBarIcon { get; }
+		List<TopWoodBarButtonData> Buttons { get; }
+	}
+}

@@ -1,0 +1,55 @@
+namespace PirateKings.Assets.Scripts.Utils
+{
+	/// <summary>
+	/// Values are implicit; add new categories at the end so existing numbers stay the same.
+	/// </summary>
+	public enum LogEntryCategory
+	{
+		None,
+		System,
+		Networking,
+		Billing,
+		TraceLogs,
+		FileCaching,
+		InAppPurchases,
+		GameAnalytics,
+		Gifting,
+		Localization,
+		GameplayTransitions,
+		GameplayAttack,
+		GameplaySteal,
+		GameplayTutorial,
+		GameplayPirateAvatars,
+		GameplayGeneral,
+		GameplayAchievements,
+		GameplayIslands,
+		GameplayAutoSpin,
+		GameplayMaties,
+		GoogleGameCenter,		
+		GoogleGameCenterAchievements,
+		Firebase,
+		PushNotifications,
+		PromoPopups,
+		PowerUps,
+		ShareGame,
+		Tournaments,
+		Quests,
+		Challenges,
+		Facebook,
+		AppsFlyer,
+		VideoAds,
+		MiniGamePickUntilFail,
+		MiniGameAfterPurchase3Chests,
+		MiniGameBombStrike,
+		Gdpr,
+		MiniGameAfterPurchasePinata,
+		Missions,
+		BuildIsland,
+		Competitions,
+		WinnersWheel,
+		Preloader,
+		RaceCompetition,
+		NumberFormatting,
+		Collections
+	}
+}

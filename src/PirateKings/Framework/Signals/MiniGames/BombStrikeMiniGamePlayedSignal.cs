@@ -1,0 +1,5 @@
+using strange.extensions.signal.impl;
+
+namespace PirateKings.Framework.Signals.MiniGames {
+	public class BombStrikeMiniGamePlayedSignal : Signal { }
+}

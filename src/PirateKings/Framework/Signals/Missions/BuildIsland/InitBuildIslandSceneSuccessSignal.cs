@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace PirateKings.Framework.Signals.Missions.BuildIsland
+{
+    public class InitBuildIslandSceneSuccessSignal : Signal
+    {
+    }
+}

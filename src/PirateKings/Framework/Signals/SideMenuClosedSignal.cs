@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+using MainMenuState = PirateKings.GUI.MainMenu.MainMenuState;
+
+namespace PirateKings.Framework.Signals
+{
+	public class SideMenuClosedSignal : Signal<MainMenuState>
+	{
+
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Dispatched with a single bool that listeners receive as their only argument.
+/// </summary>
+public class ShowHideLeaderBoardSignal : strange.extensions.signal.impl.Signal<bool>
+{
+}
