@@ -190,7 +190,7 @@ public class ActionPopupManager : View, IActionPopupManager
                 // takes precedence over destroyed.
                 _currentShareType = attackData.IsBlocked ? ShareGameEvent.AttackShield :
                     attackData.IsDestroyed ? ShareGameEvent.AttackDestroy : 
-                    ShareGameEvent.AttackDamaged;
+                    ShareGameEvent.AttackDamage;
                     
                 actionPopup = ShowBlockingMessage(JellyServiceLocator.FriendsManager.Friends.Contains(attackData.Player));
                 actionPopup.SetMainText(GetAttackResultText(attackData));

@@ -1,6 +1,7 @@
 using System.Collections;
 using Assets.Scripts.Web_Service.ServerObjects;
 using MideRel;
+using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.DataTypes;
 using System.Collections.Generic;
 using UnityEngine;

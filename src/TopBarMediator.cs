@@ -4,6 +4,7 @@ using MideRel.Facebook.DataTypes.SdkCallResults;
 using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Input;
 using UnityEngine;
+using strange.extensions.mediation.impl;
 
 /// <summary>
 /// Mediates between the top bar view and the game: opens and closes the bar and leaderboards, locks

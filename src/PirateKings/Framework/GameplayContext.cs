@@ -1,9 +1,7 @@
 using ArabicSupport;
-using CustomCrossPlatformStorage;
 using Facebook.Unity;
 using Firebase.Analytics;
 using MideRel;
-using MyStorageEX;
 using PirateKings;
 using PirateKings.Framework;
 using PirateKings.Framework.Commands.Popups;
@@ -84,7 +82,6 @@ using PirateKings.Framework.Signals.Gameplay;
 using PirateKings.Framework.Signals.Gameplay.Wheel;
 using PirateKings.Framework.Signals.IncentiveReward;
 using PirateKings.Framework.Signals.SpecialWheel;
-using sydedex_goooooogle.System;
 
 using GameAnalyticsSDK;
 using PirateKings.Assets.Scripts.GUI.NewChooseYourTarget;

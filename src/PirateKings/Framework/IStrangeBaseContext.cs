@@ -2,12 +2,6 @@ namespace PirateKings.Framework
 {
     using System;
     using MideRel;
-    using MideRel.Localization;
-    using MideRel.Web;
-    using MideRel.Web.Http;
-    using Cards;
-    using Cards.API;
-    using MideRel.Web.Rest;
     using strange.extensions.command.api;
     using strange.extensions.context.api;
     using strange.extensions.dispatcher.eventdispatcher.api;

@@ -1,5 +1,4 @@
 using MideRel.Configuration.Interfaces;
-using MideRel.Utils;
 
 namespace MideRel.Configuration.BuiltIn
 {

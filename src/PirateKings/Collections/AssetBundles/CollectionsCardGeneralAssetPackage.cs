@@ -1,4 +1,3 @@
-using PirateKings.Collections.AssetBundles.CardSetThumbnails.Assets;
 using PirateKings.Game.DynamicAssetBundles;
 
 namespace PirateKings.Collections.AssetBundles

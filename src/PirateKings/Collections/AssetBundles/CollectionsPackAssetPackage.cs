@@ -1,4 +1,3 @@
-using PirateKings.Collections.AssetBundles.General;
 using PirateKings.Game.DynamicAssetBundles;
 
 namespace PirateKings.Collections.AssetBundles

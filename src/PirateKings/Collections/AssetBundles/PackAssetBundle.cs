@@ -1,4 +1,3 @@
-using PirateKings.Collections.AssetBundles.General;
 using UnityEngine;
 
 namespace PirateKings.Collections.AssetBundles

@@ -8,10 +8,10 @@ using PirateKings.Collections.Views;
 using PirateKings.Collections.Views.CardPage;
 using PirateKings.Framework.Services;
 using PirateKings.Input;
+using PirateKings.Utils;
 using RSG;
 using strange.extensions.command.impl;
 using UnityEngine;
-using UnitySingletons;
 using Debugger = PirateKings.Assets.Scripts.Utils.Debugger;
 
 namespace PirateKings.Collections.Commands

@@ -1,5 +1,4 @@
 using PirateKings.Framework.DataTypes.Challenges;
-using PirateKings.Framework.Managers.Environment;
 
 namespace PirateKings.Framework.DataTypes
 {

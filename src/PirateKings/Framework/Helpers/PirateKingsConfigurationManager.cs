@@ -5,7 +5,6 @@ using MideRel.Configuration.Data;
 using MideRel.Configuration.Interfaces;
 using MideRel.FacebookAdvanced.Configuration;
 using PirateKings.Config;
-using Zenject;
 
 namespace PirateKings.Framework.Helpers
 {

@@ -2,6 +2,7 @@ namespace PirateKings.Framework.Services
 {
     using System;
     using UnityEngine;
+    using PirateKings.Assets.Scripts.Utils;
 
     /// <summary>
     /// Opens Android's share chooser with a plain-text Intent through JNI.

@@ -1,6 +1,7 @@
 namespace PirateKings.Framework.Services
 {
     using System;
+    using PirateKings.Assets.Scripts.Utils;
     using UnityEngine;
     using System.Runtime.InteropServices;
 

@@ -42,7 +42,7 @@ namespace PirateKings.Framework.Services
                 return;
             }
 
-            if (!Input.anyKey)
+            if (!UnityEngine.Input.anyKey)
             {
                 return;
             }

@@ -564,7 +564,7 @@ namespace PirateKings.Framework.Services
                 && spinResponse.BombDeltaBalance != null)
             {
                 var bombData = new BombData(spinResponse.BombDeltaBalance);
-                bombAmount = JellyServiceLocator.BombStrikeService.UpdateBombsBalance(bombData.Type, bombData.Amount);
+                bombAmount = MideRel.JellyServiceLocator.BombStrikeService.UpdateBombsBalance(bombData.Type, bombData.Amount);
                 slotEconomyAmount = bombData.Amount;
                 bombType = bombData.Type.ToString();
             }

@@ -1,6 +1,6 @@
 namespace PirateKings.Managers.Caching
 {
-    using PirateKings.MideRel.Textures;
+    using global::MideRel.Textures;
     using System;
     using System.Collections;
     using System.IO;

@@ -1,6 +1,5 @@
 using PirateKings.Collections.Data;
 using System.Collections.Generic;
-using PirateKings.Collections.Views.CardPage;
 using UnityEngine;
 
 namespace PirateKings.Collections.Commands.ShowPackCommands

@@ -1,5 +1,4 @@
 using PirateKings.Collections.AssetBundles;
-using PirateKings.Collections.Models;
 using PirateKings.Framework.Services.Timers;
 using UnityEngine;
 

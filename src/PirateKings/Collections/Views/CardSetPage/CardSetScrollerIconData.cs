@@ -1,6 +1,5 @@
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Collections.AssetBundles;
-using PirateKings.Collections.Models;
 
 
 namespace PirateKings.Collections.Views.CardSetPage

@@ -1,6 +1,5 @@
 namespace PirateKings.Framework.DataTypes.Tournaments
 {
-    using PirateKings.Framework.Services.Tournaments;
 
     /// <summary>
     /// Explicit and contiguous from 0 to 14. Values 0 to 3 and 5 match ChallengeActionDetalied,

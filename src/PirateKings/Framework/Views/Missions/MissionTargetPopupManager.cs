@@ -2,7 +2,6 @@ using System;
 using Experiments.PirateKings.Animation;
 using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Extensions;
-using PirateKings.Assets.Scripts.Extensions.SoundSystem;
 using PirateKings.Utils;
 using RSG;
 using TMPro;

@@ -1,6 +1,5 @@
 	using UnityEngine;
 	using MideRel;
-	using MideRel.CkmClientProtocol;
 	using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
 
 	namespace PirateKings.GUI.Side_Menus.Main_Menu_New

@@ -1,5 +1,3 @@
-using PirateKings.Framework.Managers.MiniGames.SantaFrenzy;
-using PirateKings.Gui.PotMinigame.PotDestructionCustomizations;
 using UnityEngine;
 
 namespace PirateKings.Framework.Managers.MiniGames.BombStrike

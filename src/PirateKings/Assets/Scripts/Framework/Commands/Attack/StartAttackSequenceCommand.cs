@@ -107,7 +107,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Attack
             // is shown and none of the setup below runs.
             if (_spinWheelResponseResult.RandomAttackIsland == null || _spinWheelResponseResult.RandomAttackTarget == null)
             {
-                Debug.LogError("Island is null");
+                UnityEngine.Debug.LogError("Island is null");
                 GUIManager.Instance.ShowSimpleTextPopup(SimpleTextPopup.MessageTextType.ServerError);
                 return Promise.Resolved();
             }

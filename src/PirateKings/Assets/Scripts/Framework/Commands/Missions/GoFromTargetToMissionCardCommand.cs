@@ -8,6 +8,7 @@ using PirateKings.Framework.DataTypes.Missions;
 using PirateKings.Framework.DataTypes.Missions.BombStrikeTarget;
 using PirateKings.Framework.Services;
 using PirateKings.Game.Gameplay;
+using PirateKings.Assets.Scripts.Utils;
 using RSG;
 using strange.extensions.command.impl;
 

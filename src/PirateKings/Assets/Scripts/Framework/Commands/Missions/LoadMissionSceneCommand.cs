@@ -17,6 +17,7 @@ using PirateKings.Assets.Scripts.Framework.Signals.Missions;
 using PirateKings.Utils;
 using PirateKings.Assets.Scripts.Debug.CrashlyticsCustomLogs;
 using PirateKings.Assets.Scripts.Managers.Analytics;
+using PirateKings.Assets.Scripts.Utils;
 
 namespace PirateKings.Assets.Scripts.Framework.Commands.Missions
 {

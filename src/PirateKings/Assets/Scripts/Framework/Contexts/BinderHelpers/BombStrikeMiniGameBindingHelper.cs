@@ -1,8 +1,6 @@
 using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
 using PirateKings.Framework;
 using PirateKings.Framework.GameElements;
-using PirateKings.Framework.HUD;
-using PirateKings.Framework.HUD.MiniGames.BombStrike;
 using PirateKings.Framework.Managers.MiniGames.BombStrike;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals.BombStrike;

@@ -1,5 +1,3 @@
-using PirateKings.InAppPurchase;
-
 namespace PirateKings.Assets.Scripts.Framework.DataTypes.Billing
 {
     public class BuyProductRequest

@@ -1,4 +1,3 @@
-using PirateKings.Engine;
 using UnityEngine.SceneManagement;
 using PirateKings.Framework.DataTypes.Missions;
 

@@ -551,7 +551,7 @@ namespace PirateKings.Assets.Scripts.Framework.Managers.Missions
 
         private void OnPlayFxFailure(Exception ex)
         {
-            Debug.LogError(ex.StackTrace);
+            UnityEngine.Debug.LogError(ex.StackTrace);
             ReportError(ex.Message, "HitItemException");
             UnlockInput();
         }

@@ -2,9 +2,7 @@ using MideRel.Extensions;
 using PirateKings.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Services;
 using System.Collections.Generic;
-using PirateKings.Assets.Scripts.Framework.Ui.Game;
 using System;
-using MideRel.Ads;
 using UnityEngine;
 
 namespace PirateKings.Assets.Scripts.Framework.Managers.ScreenActions

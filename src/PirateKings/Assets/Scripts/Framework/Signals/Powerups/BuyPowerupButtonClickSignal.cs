@@ -1,5 +1,4 @@
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
-using PirateKings.InAppPurchase;
 using strange.extensions.signal.impl;
 using UnityEngine;
 

@@ -3,23 +3,13 @@ using MideRel.Billing;
 using MideRel.Billing.Misc;
 using MideRel.Billing.ProductObject;
 using MideRel.Billing.Verification;
-using MideRel.Encryption;
 using JsonFx.Json;
-using PirateKings.Assets.Scripts.Framework.Services.Localization;
-using PirateKings.Assets.Scripts.Framework.Services.Message;
-using PirateKings.Assets.Scripts.Framework.Services.Rooms;
-using PirateKings.Assets.Scripts.Framework.Services.Scenes;
 using PirateKings.Assets.Scripts.Framework.Views;
-using PirateKings.Assets.Scripts.Player;
-using PirateKings.Assets.Scripts.UI.Popups;
 using PirateKings.Assets.Scripts.Utils;
-using PirateKings.Assets.Scripts.UI.Shop;
 using PirateKings.Assets.Scripts.Debug;
 using PirateKings.Assets.Scripts.Debug.CrashlyticsCustomLogs;
 using UnityEngine;
 using RSG;
-using PirateKings.Assets.Scripts.UI.Settings;
-using PirateKings.Assets.Scripts.UI.Login;
 
 namespace PirateKings.Assets.Scripts.Framework.Services.Billing.PurchaseVerifier
 {

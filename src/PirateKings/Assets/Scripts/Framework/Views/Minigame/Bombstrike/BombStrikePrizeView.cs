@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PirateKings.Assets.Scripts.Framework.ScriptableObjectTypes.MiniGames.BombStrike;
 using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
+using PirateKings.Assets.Scripts.Utils;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

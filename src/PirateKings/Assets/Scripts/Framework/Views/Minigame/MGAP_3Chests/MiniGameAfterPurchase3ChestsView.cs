@@ -107,7 +107,7 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests
             // Only the first accepted tap counts. Once an index is stored, later taps are ignored.
             bool didPlayerSelectChest = _selectedChestIndex != INITIAL_SELECTED_CHEST_INDEX;
             // A tap made while more than one finger is down is dropped.
-            bool isMultiTouch = Input.touchCount > 1;
+            bool isMultiTouch = UnityEngine.Input.touchCount > 1;
             if (isMultiTouch || didPlayerSelectChest)
             {
                 return;

@@ -1,6 +1,5 @@
 using PirateKings.Assets.Scripts.Extensions;
 using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
-using PirateKings.Assets.Scripts.MiniGames.Pinata;
 using PirateKings.Utils;
 using RSG;
 using strange.extensions.mediation.impl;

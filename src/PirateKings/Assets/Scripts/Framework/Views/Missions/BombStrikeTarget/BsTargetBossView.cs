@@ -39,7 +39,7 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Missions.BombStrikeTarget
         {
             if (_bossFinalDestructionAnimationPromise.IsPending())
             {
-                Debug.LogError("Mission Boss Target View - Animate state was called before previous animation was complete - this should not happen");
+                UnityEngine.Debug.LogError("Mission Boss Target View - Animate state was called before previous animation was complete - this should not happen");
                 return _bossFinalDestructionAnimationPromise;
             }
 
@@ -57,7 +57,7 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Missions.BombStrikeTarget
         {
             if (_bossDamageAnimationPromise.IsPending())
             {
-                Debug.LogError("Mission Boss Target View - Animate state was called before previous animation was complete - this should not happen");
+                UnityEngine.Debug.LogError("Mission Boss Target View - Animate state was called before previous animation was complete - this should not happen");
                 return _bossDamageAnimationPromise;
             }
             // A part at exactly full health gets no animation and a resolved promise.

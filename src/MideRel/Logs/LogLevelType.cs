@@ -1,0 +1,9 @@
+namespace MideRel.Logs
+{
+    public enum LogLevelType
+    {
+        Log,
+        Warn,
+        Error
+    }
+}

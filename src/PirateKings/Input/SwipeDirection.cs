@@ -1,0 +1,10 @@
+namespace PirateKings.Input
+{
+    public enum SwipeDirection
+    {
+        Left,
+        Right,
+        Up,
+        Down
+    }
+}

@@ -1,0 +1,49 @@
+/// <summary>
+/// A player as the server sends it (leaderboards, friends, attack targets). Two entries are the
+/// same player when their secret keys match, or, where either lacks a key, their public ids.
+/// </summary>
+public class SimplePlayer
+{
+    public enum SimplePlayerType
+    {
+        Random,
+        Friend,
+        Revenge
+    }
+
+    public string SecretKey;
+    public string PublicId;
+    public string Name;
+    public long FBID;
+    public long RankPoints;
+    public string PirateAvatar;
+    public int PirateAvatarVer;
+    public SimplePlayerType PlayerType;
+
+    public override bool Equals(object obj)
+    {
+        var other = obj as SimplePlayer;
+        if (other == null)
+        {
+            return false;
+        }
+
+        if (ReferenceEquals(this, other))
+        {
+            return true;
+        }
+
+        if (!string.IsNullOrEmpty(SecretKey) && !string.IsNullOrEmpty(other.SecretKey))
+        {
+            return SecretKey == other.SecretKey;
+        }
+
+        return !string.IsNullOrEmpty(PublicId) && PublicId == other.PublicId;
+    }
+
+    public override int GetHashCode()
+    {
+        // Equality may rest on either id, so no id can feed the hash.
+        return 0;
+    }
+}

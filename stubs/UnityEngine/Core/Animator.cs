@@ -1,0 +1,238 @@
+// Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): a named state that lasts one frame, stored parameters.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        private readonly int _hash;
+        private readonly bool _finished;
+
+        internal AnimatorStateInfo(int hash, bool finished)
+        {
+            _hash = hash;
+            _finished = finished;
+        }
+
+        public int shortNameHash
+        {
+            get { return _hash; }
+        }
+
+        public float normalizedTime
+        {
+            get { return _finished ? 1f : 0f; }
+        }
+
+        public float length
+        {
+            get { return StandIn.Engine.FrameStep; }
+        }
+
+        public bool IsName(string name)
+        {
+            return Animator.StringToHash(name) == _hash;
+        }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<int, object> _parameters = new Dictionary<int, object>();
+        private readonly List<StateMachineBehaviour> _behaviours = new List<StateMachineBehaviour>();
+        private int _state;
+        private int _enteredFrame = -1;
+
+        public float speed { get; set; } = 1f;
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+
+        public bool isInitialized
+        {
+            get { return isActiveAndEnabled; }
+        }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int hash = (int)2166136261;
+                foreach (char c in name)
+                {
+                    hash = (hash ^ c) * 16777619;
+                }
+                return hash;
+            }
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            Play(StringToHash(stateName), layer, normalizedTime);
+        }
+
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
+        {
+            Exit();
+            _state = stateNameHash;
+            _enteredFrame = Time.frameCount;
+            foreach (StateMachineBehaviour b in _behaviours.ToArray())
+            {
+                b.OnStateEnter(this, new AnimatorStateInfo(_state, false), 0);
+            }
+            int entered = _enteredFrame;
+            StandIn.Engine.OnFrame(() =>
+            {
+                if (_enteredFrame == entered && Time.frameCount > entered + 1)
+                {
+                    Exit();
+                }
+                return _enteredFrame != entered || Time.frameCount > entered + 1;
+            });
+        }
+
+        private void Exit()
+        {
+            if (_enteredFrame >= 0)
+            {
+                AnimatorStateInfo info = new AnimatorStateInfo(_state, true);
+                _state = 0;
+                _enteredFrame = -1;
+                foreach (StateMachineBehaviour b in _behaviours.ToArray())
+                {
+                    b.OnStateExit(this, info, 0);
+                }
+            }
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo(_state, _enteredFrame >= 0 && Time.frameCount > _enteredFrame);
+        }
+
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            foreach (StateMachineBehaviour b in _behaviours)
+            {
+                if (b is T found)
+                {
+                    return found;
+                }
+            }
+            T created = ScriptableObject.CreateInstance<T>();
+            _behaviours.Add(created);
+            return created;
+        }
+
+        public void SetTrigger(string name)
+        {
+            _parameters[StringToHash(name)] = true;
+            Play(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            _parameters[StringToHash(name)] = false;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            _parameters[StringToHash(name)] = value;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            _parameters[StringToHash(name)] = value;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            _parameters[StringToHash(name)] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            return _parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b;
+        }
+
+        public int GetInteger(string name)
+        {
+            return _parameters.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0;
+        }
+
+        public float GetFloat(string name)
+        {
+            return _parameters.TryGetValue(StringToHash(name), out object v) && v is float f ? f : 0f;
+        }
+    }
+
+    public sealed class AnimationState
+    {
+        public string name { get; internal set; }
+
+        public float length
+        {
+            get { return StandIn.Engine.FrameStep; }
+        }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
+        private int _playedFrame = -1;
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!_states.TryGetValue(name, out AnimationState state))
+                {
+                    state = new AnimationState { name = name };
+                    _states[name] = state;
+                }
+                return state;
+            }
+        }
+
+        public bool isPlaying
+        {
+            get { return _playedFrame >= 0 && Time.frameCount <= _playedFrame + 1; }
+        }
+
+        public bool Play()
+        {
+            _playedFrame = Time.frameCount;
+            return true;
+        }
+
+        public bool Play(string animation)
+        {
+            _ = this[animation];
+            return Play();
+        }
+
+        public void Stop()
+        {
+            _playedFrame = -1;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _states.Values.GetEnumerator();
+        }
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in for the Unity engine's player loop (not the engine): the host runs frames, resets state and sets the stand-in's folders.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine.StandIn
+{
+    public static class Engine
+    {
+        private static readonly List<Exception> _exceptions = new List<Exception>();
+        private static readonly List<Func<bool>> _frameHooks = new List<Func<bool>>();
+
+        private static string _persistentDataPath;
+        private static string _resourcesRoot;
+
+        public static float FrameStep { get; set; } = 1f / 30f;
+
+        public static string PersistentDataPath
+        {
+            get
+            {
+                _persistentDataPath ??= Path.Combine(Path.GetTempPath(), "UnityStandIn", "persistent");
+                Directory.CreateDirectory(_persistentDataPath);
+                return _persistentDataPath;
+            }
+            set
+            {
+                _persistentDataPath = value;
+                PlayerPrefs.Unload();
+            }
+        }
+
+        public static string ResourcesRoot
+        {
+            get
+            {
+                if (_resourcesRoot == null)
+                {
+                    for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                    {
+                        if (Directory.Exists(Path.Combine(dir.FullName, "src", "Resources")))
+                        {
+                            _resourcesRoot = Path.Combine(dir.FullName, "src", "Resources");
+                            break;
+                        }
+                    }
+                }
+                return _resourcesRoot;
+            }
+            set { _resourcesRoot = value; }
+        }
+
+        public static bool QuitRequested { get; internal set; }
+
+        public static IReadOnlyList<Exception> Exceptions
+        {
+            get { return _exceptions; }
+        }
+
+        internal static void AddException(Exception e)
+        {
+            _exceptions.Add(e);
+        }
+
+        internal static void OnFrame(Func<bool> hook)
+        {
+            _frameHooks.Add(hook);
+        }
+
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                Step();
+            }
+        }
+
+        public static bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                Step();
+            }
+            return condition();
+        }
+
+        public static void Step()
+        {
+            Time.frameCount++;
+            Time._time += FrameStep * Time.timeScale;
+            Time._unscaledTime += FrameStep;
+            foreach (Func<bool> hook in _frameHooks.ToArray())
+            {
+                if (hook())
+                {
+                    _frameHooks.Remove(hook);
+                }
+            }
+            MonoBehaviour[] behaviours = Lifecycle._behaviours.ToArray();
+            foreach (MonoBehaviour b in behaviours)
+            {
+                if (!b._started && b.isActiveAndEnabled && !b._destroyed)
+                {
+                    b._started = true;
+                    Lifecycle.Call(b, "Start");
+                }
+            }
+            Run(behaviours, "Update");
+            Scheduler.RunInvokes();
+            Scheduler.RunRoutines(false);
+            Run(behaviours, "LateUpdate");
+            Scheduler.RunRoutines(true);
+            Lifecycle.ProcessDestroys();
+        }
+
+        private static void Run(MonoBehaviour[] behaviours, string message)
+        {
+            foreach (MonoBehaviour b in behaviours)
+            {
+                if (b._started && !b._destroyed && b.isActiveAndEnabled)
+                {
+                    Lifecycle.Call(b, message);
+                }
+            }
+        }
+
+        public static void Reset()
+        {
+            Lifecycle.Reset();
+            Scheduler.Reset();
+            SceneRegistry.Reset();
+            _frameHooks.Clear();
+            _exceptions.Clear();
+            Time._time = 0;
+            Time._unscaledTime = 0;
+            Time.frameCount = 0;
+            Time.timeScale = 1f;
+            QuitRequested = false;
+            PlayerPrefs.Unload();
+            Resources.Clear();
+        }
+    }
+}

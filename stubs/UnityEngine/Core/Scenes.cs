@@ -1,0 +1,157 @@
+// Stand-in for the Unity engine's scene loading (not the engine): the host registers a builder per build index; loads run on later frames.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine.StandIn
+{
+    public static class Scenes
+    {
+        public static void Register(int index, string name, Action build)
+        {
+            SceneRegistry._builders[index] = (name, build);
+        }
+    }
+
+    internal static class SceneRegistry
+    {
+        internal sealed class Data
+        {
+            internal int BuildIndex;
+            internal string Name;
+            internal bool IsLoaded;
+        }
+
+        internal const int InitialHandle = 1;
+        internal const int DontDestroyHandle = 2;
+        internal static readonly Dictionary<int, (string name, Action build)> _builders = new Dictionary<int, (string, Action)>();
+        internal static readonly Dictionary<int, Data> _scenes = new Dictionary<int, Data>();
+        internal static readonly List<int> _loaded = new List<int>();
+        private static int _nextHandle;
+        private static int _building;
+        internal static int ActiveHandle;
+
+        static SceneRegistry()
+        {
+            Reset();
+        }
+
+        internal static int CurrentHandle
+        {
+            get { return _building != 0 ? _building : ActiveHandle; }
+        }
+
+        internal static void Reset()
+        {
+            _scenes.Clear();
+            _loaded.Clear();
+            _scenes[InitialHandle] = new Data { BuildIndex = -1, Name = "", IsLoaded = true };
+            _scenes[DontDestroyHandle] = new Data { BuildIndex = -1, Name = "DontDestroyOnLoad", IsLoaded = true };
+            _loaded.Add(InitialHandle);
+            _nextHandle = 3;
+            _building = 0;
+            ActiveHandle = InitialHandle;
+            SceneManager.ClearEvents();
+        }
+
+        internal static int IndexOf(string name)
+        {
+            foreach (KeyValuePair<int, (string name, Action build)> pair in _builders)
+            {
+                if (pair.Value.name == name || pair.Value.name.EndsWith("/" + name))
+                {
+                    return pair.Key;
+                }
+            }
+            return -1;
+        }
+
+        internal static AsyncOperation Load(int buildIndex, LoadSceneMode mode)
+        {
+            if (!_builders.ContainsKey(buildIndex))
+            {
+                Debug.LogError("Scene " + buildIndex + " couldn't be loaded: it is not registered with UnityEngine.StandIn.Scenes");
+                return null;
+            }
+            AsyncOperation op = new AsyncOperation { _progress = 0.9f };
+            Engine.OnFrame(() =>
+            {
+                if (!op.allowSceneActivation)
+                {
+                    return false;
+                }
+                LoadNow(buildIndex, mode);
+                op.Complete();
+                return true;
+            });
+            return op;
+        }
+
+        internal static void LoadNow(int buildIndex, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (GameObject root in new List<GameObject>(Lifecycle.Roots()))
+                {
+                    if (root._scene != DontDestroyHandle)
+                    {
+                        Lifecycle.DestroyNow(root);
+                    }
+                }
+                foreach (int h in _loaded.ToArray())
+                {
+                    MarkUnloaded(h);
+                }
+            }
+            int handle = _nextHandle++;
+            _scenes[handle] = new Data { BuildIndex = buildIndex, Name = _builders[buildIndex].name, IsLoaded = true };
+            _loaded.Add(handle);
+            if (mode == LoadSceneMode.Single)
+            {
+                ActiveHandle = handle;
+            }
+            int previous = _building;
+            _building = handle;
+            try
+            {
+                _builders[buildIndex].build();
+            }
+            finally
+            {
+                _building = previous;
+            }
+            SceneManager.RaiseLoaded(new Scene(handle), mode);
+        }
+
+        internal static AsyncOperation Unload(int handle)
+        {
+            AsyncOperation op = new AsyncOperation();
+            Engine.OnFrame(() =>
+            {
+                foreach (GameObject root in new List<GameObject>(Lifecycle.Roots()))
+                {
+                    if (root._scene == handle)
+                    {
+                        Lifecycle.DestroyNow(root);
+                    }
+                }
+                MarkUnloaded(handle);
+                op.Complete();
+                return true;
+            });
+            return op;
+        }
+
+        private static void MarkUnloaded(int handle)
+        {
+            if (_loaded.Remove(handle))
+            {
+                _scenes[handle].IsLoaded = false;
+                if (_scenes[handle].BuildIndex >= 0)
+                {
+                    SceneManager.RaiseUnloaded(new Scene(handle));
+                }
+            }
+        }
+    }
+}
