@@ -1,11 +1,20 @@
 /// <summary>
-/// The server's answer to the login request, as far as the present code reads it.
+/// The server's answer to the login request: the player's keys and session, profile and feature
+/// flags.
 /// </summary>
-public class LoginResponse
+public class LoginResponse : BaseServerResponse
 {
     public string Key;
+    public string SessionToken;
+    public string BusinessToken;
     public string PublicID;
     public bool IsConnectedToFacebook;
     public SimplePlayer PlayerMetaData;
     public ClientABVariables Variables;
+    public StoredAttackOrSteal StoredAttackOrSteal;
+
+    public override bool IsDataValid()
+    {
+        return IsValid && !string.IsNullOrEmpty(Key) && PlayerMetaData != null;
+    }
 }

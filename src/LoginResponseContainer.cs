@@ -1,4 +1,3 @@
-using PirateKings.Assets.Scripts.Framework.DataTypes.MiniGames.Pinata;
 
 /// <summary>
 /// Holds the latest login response for the whole game; the feature checks read its variables
@@ -8,7 +7,6 @@ public static class LoginResponseContainer
 {
     public static LoginResponse LoginResponse { get; set; }
 
-    public static PinataData PinataData { get; set; }
 
     public static bool IsCollectionsTutorialCompleted { get; set; }
 

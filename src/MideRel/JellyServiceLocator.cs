@@ -1,11 +1,13 @@
 using System;
-using PirateKings.Assets.Scripts.Framework.Managers.MissionCard;
-using PirateKings.Collections;
-using PirateKings.Collections.Views;
+using MideRel.Textures;
+using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Framework;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Services.Timers;
 using PirateKings.Game.AutoSpin;
+using PirateKings.Game.Events;
+using PirateKings.Game.FastSpin;
+using PirateKings.Game.MyPirateAvatar.Inventory;
 using PirateKings.Input;
 using PirateKings.Managers.Caching;
 using PirateKings.Managers.Friends;
@@ -109,6 +111,56 @@ namespace MideRel
             get { return Resolve<IIncentiveManager>(_bootstrapperContext); }
         }
 
+        public static TraceUtils.TraceLogManager TraceLogManager
+        {
+            get { return Resolve<TraceUtils.TraceLogManager>(_bootstrapperContext); }
+        }
+
+        public static IPirateKingsGameplayEventBus GameplayEventBus
+        {
+            get { return Resolve<IPirateKingsGameplayEventBus>(_bootstrapperContext); }
+        }
+
+        public static IPirateKingsAnimationsEventBus AnimationsEventBus
+        {
+            get { return Resolve<IPirateKingsAnimationsEventBus>(_bootstrapperContext); }
+        }
+
+        public static PirateKingsFacebook PirateKingsFacebook
+        {
+            get { return Resolve<PirateKingsFacebook>(_bootstrapperContext); }
+        }
+
+        public static IPirateAvatarsInventory PirateAvatarsInventory
+        {
+            get { return Resolve<IPirateAvatarsInventory>(_bootstrapperContext); }
+        }
+
+        public static AndroidInputManager AndroidInput
+        {
+            get { return Resolve<AndroidInputManager>(_bootstrapperContext); }
+        }
+
+        public static IFastSpinController FastSpinController
+        {
+            get { return Resolve<IFastSpinController>(_bootstrapperContext); }
+        }
+
+        public static ITextureUtils TextureUtils
+        {
+            get { return Resolve<ITextureUtils>(_bootstrapperContext); }
+        }
+
+        public static ResourceManager ResourceManager
+        {
+            get { return Resolve<ResourceManager>(_bootstrapperContext); }
+        }
+
+        public static CKMClient CkmClient
+        {
+            get { return Resolve<CKMClient>(_bootstrapperContext); }
+        }
+
         #endregion Bootstrapper services
 
         #region Gameplay services
@@ -133,37 +185,12 @@ namespace MideRel
             get { return Resolve<IGameCameraService>(_gameplayContext); }
         }
 
-        public static IBombStrikeService BombStrikeService
+        public static AudioManager AudioManager
         {
-            get { return Resolve<IBombStrikeService>(_gameplayContext); }
-        }
-
-        public static ICollectionsService CollectionsService
-        {
-            get { return Resolve<ICollectionsService>(_gameplayContext); }
-        }
-
-        public static ICollectionsRewardsManager CollectionsRewardsManager
-        {
-            get { return Resolve<ICollectionsRewardsManager>(_gameplayContext); }
-        }
-
-        public static ICollectionPackOpeningView CollectionPackOpeningView
-        {
-            get { return Resolve<ICollectionPackOpeningView>(_gameplayContext); }
-        }
-
-        public static IAlbumPageTurnerHandler AlbumPageTurnerHandler
-        {
-            get { return Resolve<IAlbumPageTurnerHandler>(_gameplayContext); }
+            get { return Resolve<AudioManager>(_gameplayContext); }
         }
 
         #endregion Gameplay services
-
-        public static IMissionCardManager MissionCardManager
-        {
-            get { return Resolve<IMissionCardManager>(_missionsContext); }
-        }
 
         private static T Resolve<T>(IStrangeBaseContext context)
         {

@@ -2,10 +2,8 @@ using PirateKings.Assets.Scripts.Framework.DataTypes.Billing;
 using PirateKings.Collections.Signals;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Services.Billing;
-using PirateKings.InAppPurchase;
 using strange.extensions.command.impl;
 using System.Linq;
-using PirateKings.IAP;
 using PirateKings.Assets.Scripts.Debug.CrashlyticsCustomLogs;
 using PirateKings.Assets.Scripts.Utils;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MideRel.Extensions;
-using MideRel.Utils.JBMonoHelper;
+using static MideRel.Utils.JBMonoHelper;
 using UnityEngine;
 
 namespace PirateKings.Framework.Services

@@ -41,12 +41,24 @@ namespace PirateKings.Managers.Caching
             }
         }
 
-        public void ClearCachedFiles(int daysFileReminingInCache, Action<int> resultCallback)
+        public void ClearAllCachedFiles(Action<int> resultCallback)
+        {
+            if (IsBusyWithCleaning)
+            {
+                resultCallback.SafeInvoke(0);
+                return;
+            }
+
+            _clearCachedFilesResultCallback = resultCallback;
+            _lastClearThread = Loom.StartSingleThread(ClearCachedFilesThreadBody, DateTime.MaxValue, ThreadPriority.Normal, true);
+        }
+
+        public void ClearExpiredCachedFiles(int secondsFileRemainingInCache, Action<int> resultCallback)
         {
             // Negative day counts become zero, and zero returns at once with a count of 0, so
             // nothing is deleted.
-            daysFileReminingInCache = Math.Max(0, daysFileReminingInCache);
-            TimeSpan daysSpan = TimeSpan.FromDays(daysFileReminingInCache);            
+            secondsFileRemainingInCache = Math.Max(0, secondsFileRemainingInCache);
+            TimeSpan daysSpan = TimeSpan.FromSeconds(secondsFileRemainingInCache);            
 
             // A second request while a clean is running is not queued; its callback gets 0
             // immediately.
@@ -187,7 +199,7 @@ namespace PirateKings.Managers.Caching
         }
 
 
-        public bool CanCacheLocaly
+        public bool CanCacheLocally
         {
             get
             {
@@ -195,11 +207,11 @@ namespace PirateKings.Managers.Caching
             }
         }
 
-        public int CachingPeriodInDays
+        public int CachingPeriodInSeconds
         {
             get
             {
-                return CACHE_DAYS;
+                return CACHE_DAYS * 24 * 60 * 60;
             }
         }
 

@@ -51,13 +51,13 @@ namespace PirateKings.Assets.Scripts.Framework
             BindIncentiveManager();
             BindAndroidInputManager();
             BindShareGameService();
-            injectionBinder.RegisterCrossContextSingleton<Game.AutoSpin.IAutoSpinController, Game.AutoSpin.AutoSpinController>();
-            injectionBinder.RegisterCrossContextSingleton<Game.FastSpin.IFastSpinController, Game.FastSpin.FastSpinController>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.AutoSpin.IAutoSpinController, PirateKings.Game.AutoSpin.AutoSpinController>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.FastSpin.IFastSpinController, PirateKings.Game.FastSpin.FastSpinController>();
             injectionBinder.RegisterCrossContextSingleton<MideRel.Textures.ITextureUtils, MideRel.Textures.TextureUtils>();
-            injectionBinder.RegisterCrossContextSingleton<Game.Events.IPirateKingsGameplayEventBus, Game.Events.PirateKingsGameplayEventBus>();
-            injectionBinder.RegisterCrossContextSingleton<Game.Events.IPirateKingsStrangeEventBus, Game.Events.PirateKingsesStrangeEventBus>();
-            injectionBinder.RegisterCrossContextSingleton<Game.Events.IPirateKingsAnimationsEventBus, Game.Events.PirateKingsAnimationsEventBus>();
-            injectionBinder.RegisterCrossContextSingleton<Game.MyPirateAvatar.Response.ICkmClientPirateAvatarResponseHandler, Game.MyPirateAvatar.Response.CkmClientPirateAvatarResponseHandler>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.Events.IPirateKingsGameplayEventBus, PirateKings.Game.Events.PirateKingsGameplayEventBus>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.Events.IPirateKingsStrangeEventBus, PirateKings.Game.Events.PirateKingsesStrangeEventBus>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.Events.IPirateKingsAnimationsEventBus, PirateKings.Game.Events.PirateKingsAnimationsEventBus>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.MyPirateAvatar.Response.ICkmClientPirateAvatarResponseHandler, PirateKings.Game.MyPirateAvatar.Response.CkmClientPirateAvatarResponseHandler>();
             injectionBinder.RegisterCrossContextSingleton<PreloginManager>();
             injectionBinder.RegisterCrossContextSingleton<LeaderboardDataManager>();
             injectionBinder.RegisterCrossContextSingleton<PowerupDataManager>();
@@ -65,6 +65,10 @@ namespace PirateKings.Assets.Scripts.Framework
             injectionBinder.RegisterCrossContextSingleton<GoogleAnalytics>();
             injectionBinder.RegisterCrossContextSingleton<AndroidManager>();
             injectionBinder.RegisterCrossContextSingleton<UserTrackingManager>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Framework.Services.Timers.ITimersService, PirateKings.Framework.Services.Timers.TimersService>();
+            injectionBinder.RegisterCrossContextSingleton<IWheelScreenActionsQueue, WheelScreenActionsQueue>();
+            injectionBinder.RegisterCrossContextSingleton<TraceUtils.TraceLogManager>();
+            injectionBinder.RegisterCrossContextSingleton<global::MideRel.Billing.Interfaces.IBillingManager, global::MideRel.Billing.BillingManager>();
         }
 
         private void BindFileCacheManager()
@@ -76,9 +80,9 @@ namespace PirateKings.Assets.Scripts.Framework
 
         private void BindMyPirateAvatarServices()
         {
-            injectionBinder.RegisterCrossContextSingleton<Game.MyPirateAvatar.Controllers.IPirateAvatarIconAndFlagDisplayHelper, Game.MyPirateAvatar.Controllers.PirateAvatarIconAndFlagDisplayHelper>();
-            injectionBinder.RegisterCrossContextSingleton<Game.MyPirateAvatar.Controllers.IMyPirateAvatarController, Game.MyPirateAvatar.Controllers.MyPirateAvatarController>();
-            injectionBinder.RegisterCrossContextSingleton<Game.MyPirateAvatar.Inventory.IPirateAvatarsInventory, Game.MyPirateAvatar.Inventory.PirateAvatarsInventory>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.MyPirateAvatar.Controllers.IPirateAvatarIconAndFlagDisplayHelper, PirateKings.Game.MyPirateAvatar.Controllers.PirateAvatarIconAndFlagDisplayHelper>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.MyPirateAvatar.Controllers.IMyPirateAvatarController, PirateKings.Game.MyPirateAvatar.Controllers.MyPirateAvatarController>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Game.MyPirateAvatar.Inventory.IPirateAvatarsInventory, PirateKings.Game.MyPirateAvatar.Inventory.PirateAvatarsInventory>();
         }
 
         private void BindFacebookManager()
@@ -89,6 +93,7 @@ namespace PirateKings.Assets.Scripts.Framework
             // texture is set before other code receives it.
             PirateKingsFacebook facebookManager = InjectionBinder.GetInstance<PirateKingsFacebook>();
             facebookManager.SetFacebookDefaultProfileTexture(_defaultFacebookProfile);
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Facebook.IPirateKingsFacebook>(facebookManager);
         }
 
         private void BindIncentiveManager()

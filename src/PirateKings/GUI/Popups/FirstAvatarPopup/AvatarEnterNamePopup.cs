@@ -14,7 +14,6 @@ using PirateKings.Managers.Tutorial;
 using PirateKings.Game.MyPirateAvatar.Inventory;
 using UnityEngine;
 using UnityEngine.UI;
-using ErrorCodeType = EnterNameResponse.ErrorCodeType;
 
 
 namespace PirateKings.GUI.Popups.FirstAvatarPopup

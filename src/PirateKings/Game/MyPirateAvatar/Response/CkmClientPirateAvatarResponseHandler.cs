@@ -1,6 +1,5 @@
 using Assets.Scripts.Web_Service.ServerObjects.Responses;
 using MideRel;
-using PirateKings.Background;
 using PirateKings.Game.MyPirateAvatar.DataTypes;
 using PirateKings.Game.MyPirateAvatar.Inventory;
 using System;

@@ -28,6 +28,7 @@ namespace strange.extensions.context.impl
             addCoreComponents();
             instantiateCoreComponents();
             mapBindings();
+            UnityEngine.Debug.Log("[strange stand-in] " + GetType().Name + " mapped its bindings");
             postBindings();
             return this;
         }

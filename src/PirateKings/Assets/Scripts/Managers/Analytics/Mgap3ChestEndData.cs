@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PirateKings.Common;
 
 namespace PirateKings.Assets.Scripts.Managers.Analytics
 {

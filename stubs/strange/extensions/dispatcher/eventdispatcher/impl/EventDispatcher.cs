@@ -1,6 +1,7 @@
 // Stand-in for StrangeIoC's EventDispatcher (not the library): listeners by event key; Dispatch calls them in the order they were added.
 using System;
 using System.Collections.Generic;
+using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace strange.extensions.dispatcher.eventdispatcher.impl
@@ -37,6 +38,10 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 
         public void Dispatch(object evt, object data = null)
         {
+            if (evt is ContextEvent)
+            {
+                UnityEngine.Debug.Log("[strange stand-in] ContextEvent." + evt);
+            }
             List<Delegate> listeners;
             if (!_listeners.TryGetValue(evt, out listeners))
             {

@@ -1,13 +1,9 @@
 using System;
 using MideRel;
-using MideRel.Localization;
 using PirateKings.Assets.Scripts.Managers.Analytics;
-using PirateKings.Assets.Scripts.Utils.Extensions;
-using PirateKings.Assets.Scripts.Sound;
 using PirateKings.Framework.Services.Billing;
 using strange.extensions.command.impl;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Billing;
-using PirateKings.InAppPurchase;
 using MideRel.SaveManger;
 using PirateKings.Assets.Scripts.Managers.Analytics.Events;
 using PirateKings.Assets.Scripts.Utils;

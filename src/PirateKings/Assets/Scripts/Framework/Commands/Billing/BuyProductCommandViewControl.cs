@@ -1,7 +1,5 @@
 using MideRel;
-using MideRel.Localization;
 using PirateKings.Assets.Scripts.Managers;
-using PirateKings.Assets.Scripts.Sound;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.GUI;
 using PirateKings.GUI.Darkbackground;

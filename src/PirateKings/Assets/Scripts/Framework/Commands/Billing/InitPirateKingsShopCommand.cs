@@ -1,12 +1,10 @@
 using MideRel;
-using MideRel.CommandsManager;
 using MideRel.SaveManger;
 using PirateKings.Assets.Scripts.Managers.Analytics;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.Services.Billing;
 using strange.extensions.command.impl;
 using System.Collections.Generic;
-using PirateKings.InAppPurchase;
 using MideRel.Billing.BillingEventArgs;
 using MideRel.Billing.Interfaces;
 using MideRel.Billing.Misc;

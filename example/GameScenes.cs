@@ -1,0 +1,33 @@
+using PirateKings.Assets.Scripts.Framework.Views;
+using PirateKings.Framework;
+using PirateKings.Framework.Views;
+using PirateKings.Game.Gameplay;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace Example
+{
+    /// <summary>
+    /// What the scene files would hold: the GameObjects each scene of the build starts with. The
+    /// example and the tests register the scenes through this one class.
+    /// </summary>
+    public static class GameScenes
+    {
+        public static void Register()
+        {
+            Scenes.Register(0, "Bootstrapper", () => new GameObject("Bootstrapper").AddComponent<BootstrapperContextView>());
+            Scenes.Register(1, "Preloader", BuildPreloader);
+            Scenes.Register((int)PirateKingsSceneManager.Scene.Main, "Main", () => new GameObject("Main"));
+        }
+
+        private static void BuildPreloader()
+        {
+            var root = new GameObject("Preloader");
+            root.AddComponent<PreloginContextView>();
+            var view = new GameObject("PreloaderView");
+            view.transform.SetParent(root.transform);
+            view.AddComponent<PreloaderView>();
+            view.transform.Find("gdprCompliancePopupPrefab").gameObject.AddComponent<GdprPopupView>();
+        }
+    }
+}

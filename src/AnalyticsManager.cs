@@ -1,0 +1,267 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Firebase.Analytics;
+using PirateKings;
+using PirateKings.Assets.Scripts.Framework.DataTypes.WinnersWheel;
+using PirateKings.Assets.Scripts.Managers.Analytics;
+using PirateKings.Assets.Scripts.Managers.Analytics.Events;
+using PirateKings.Framework.DataTypes.Race;
+using PirateKings.Framework.DataTypes.Tournaments;
+using PirateKings.Managers.Analytics;
+
+/// <summary>
+/// The game's analytics events. Each Log/Send call builds one named event with its parameters and
+/// hands it to the analytics SDK; a few values (gifting, earnings, winners wheel) are kept here
+/// between events and sent with the events that report them.
+/// </summary>
+public static class AnalyticsManager
+{
+    #region Types
+
+    public enum PlayerDataAction
+    {
+        Set,
+        Set_Once,
+        Add,
+        Append,
+        Union
+    }
+
+    public enum ComplexEventType
+    {
+        InApp_Purchase_Popup_Opened,
+        InApp_Purchase_Approved,
+        InApp_Purchase_Fail,
+        InApp_Purchase_Canceled
+    }
+
+    public enum ExtraData
+    {
+        Empty,
+        PermissionsGranted,
+        PermissionsDenied
+    }
+
+    public enum PlayerData
+    {
+        Ads_AppsFlyerId
+    }
+
+    #endregion Types
+
+    private static long _sessionEarnings;
+    private static WinnersWheelAnalyticsData _winnersWheelData;
+
+    public static Dictionary<string, object> SuperProperties { get; } = new Dictionary<string, object>();
+
+    #region Gifting state
+
+    public static GiftOpenTriggerType GiftOpenTrigger { get; set; }
+    public static GiftSendScreenState GiftSendScreenState { get; set; }
+    public static int NumberOfFriends { get; set; }
+    public static int NumberOfGiftableFriends { get; set; }
+    public static int NumberofGiftsSent { get; set; }
+    public static bool GiftingSentAll { get; set; }
+
+    public static void LogGiftScreenOpen()
+    {
+        SendEvent("Gift_Screen_Open", "trigger", GiftOpenTrigger);
+    }
+
+    public static void LogGiftScreenClose()
+    {
+        SendEvent("Gift_Screen_Close", "trigger", GiftOpenTrigger, "screen_state", GiftSendScreenState, "friends", NumberOfFriends,
+            "giftable_friends", NumberOfGiftableFriends, "gifts_sent", NumberofGiftsSent, "sent_all", GiftingSentAll);
+        GiftOpenTrigger = GiftOpenTriggerType.None;
+    }
+
+    #endregion Gifting state
+
+    #region Popups
+
+    public static void LogPopupOpened(MessagePopup.PopupType popupType, PopupTrigger popupTrigger = PopupTrigger.None, int triggerData = -1, string inAppItemId = "",
+        string inAppItemTypeAmount = "", long price = -1, string currency = "", int popupsInSession = -1, int betMultiplierUsed = -1)
+    {
+        SendEvent("Popup_Opened", "popup_type", popupType, "trigger", popupTrigger, "trigger_data", triggerData, "inapp_item_id", inAppItemId,
+            "inapp_item_type_amount", inAppItemTypeAmount, "price", price, "currency", currency, "popups_in_session", popupsInSession, "bet_multiplier", betMultiplierUsed);
+    }
+
+    public static void LogPopupClosed(MessagePopup.PopupType popupType, ExtraData actionTaken = ExtraData.Empty, PopupTrigger popupTrigger = PopupTrigger.None, int triggerData = -1,
+        string inAppItemId = "", string inAppItemTypeAmount = "", long price = -1, string currency = "", int betMultiplierUsed = -1)
+    {
+        SendEvent("Popup_Closed", "popup_type", popupType, "action_taken", actionTaken, "trigger", popupTrigger, "trigger_data", triggerData, "inapp_item_id", inAppItemId,
+            "inapp_item_type_amount", inAppItemTypeAmount, "price", price, "currency", currency, "bet_multiplier", betMultiplierUsed);
+    }
+
+    public static void LogPopupClosed(MessagePopup.PopupType popupType, ExtraData actionTaken, int triggerData, string inAppItemId, string inAppItemTypeAmount, long price,
+        string currency, int betMultiplierUsed)
+    {
+        LogPopupClosed(popupType, actionTaken, PopupTrigger.None, triggerData, inAppItemId, inAppItemTypeAmount, price, currency, betMultiplierUsed);
+    }
+
+    public static void LogPopupClosed(AnalyticsPopupData popupData)
+    {
+        LogPopupClosed(popupData.PopupType, popupData.ActionTaken, popupData.PopupTrigger, popupData.TriggerData, popupData.InAppItemId,
+            betMultiplierUsed: popupData.BetMultiplierUsed);
+    }
+
+    #endregion Popups
+
+    #region Purchases and earnings
+
+    public static void LogInAppEvent(InAppEventData data)
+    {
+        PremiumItem item = data.PremiumItem;
+        SendEvent(data.EventType.ToString(), "inapp_item_id", item == null ? string.Empty : item.ID, "product_id", item == null ? string.Empty : item.ExternalId,
+            "trigger", data.Trigger, "trigger_data", data.TriggerData, "inapp_item_type_amount", data.InAppItemTypeAmount, "error", data.ErrorMessage);
+    }
+
+    public static void AddEarnings(long amount)
+    {
+        _sessionEarnings += amount;
+        SendEvent("Earnings_Added", "amount", amount, "session_earnings", _sessionEarnings);
+    }
+
+    public static void LogPlayerAttribution(string rawConversionData)
+    {
+        SendEvent("Player_Attribution", "conversion_data", rawConversionData);
+    }
+
+    #endregion Purchases and earnings
+
+    #region Wheel, race and tournaments
+
+    public static void LogMultiplierChanged(int previousMultiplier, int newMultiplier, int maxMultiplier)
+    {
+        SendEvent("Bet_Multiplier_Changed", "previous", previousMultiplier, "new", newMultiplier, "max", maxMultiplier);
+    }
+
+    public static void CacheWWData(WinnersWheelAnalyticsData data)
+    {
+        _winnersWheelData = data;
+    }
+
+    public static void UpdateTournamentPointsEarned(TournamentActionName action, int earnedPoints)
+    {
+        SendEvent("Tournament_Points_Earned", "action", action, "points", earnedPoints, "ww_bar_index", _winnersWheelData.BarIndex);
+    }
+
+    public static void LogRaceTournamentMilesEarned(RaceTriggerType trigger, long playerRank, long playerScore, long betAmount, long defaultBetAmount, long position,
+        long maxBetIndex, long biggestMilestoneScore)
+    {
+        SendEvent("Race_Miles_Earned", "trigger", trigger, "rank", playerRank, "score", playerScore, "bet", betAmount, "default_bet", defaultBetAmount,
+            "position", position, "max_bet_index", maxBetIndex, "biggest_milestone", biggestMilestoneScore);
+    }
+
+    public static void LogStealDuringRace(long stolenAmount, long betAmount, long cashBalance)
+    {
+        SendEvent("Race_Steal", "stolen", stolenAmount, "bet", betAmount, "cash", cashBalance);
+    }
+
+    #endregion Wheel, race and tournaments
+
+    #region Missions and mini games
+
+    public static void LogTargetEnd(MissionTargetEndAnalyticsData data)
+    {
+        SendEvent("Mission_Target_End", "completed", data.IsTargetCompleted, "time_ended", data.IsTimeEnded, "prize", data.PrizeClaimed);
+    }
+
+    public static void LogMissionsBsAttack(MissionBsAttackAnalyticsData data)
+    {
+        SendEvent("Mission_Bs_Attack", "boss_type", data.BossType, "bomb", data.BombId, "item", data.ItemId, "result", data.Result, "max_hp", data.MaxHp,
+            "items_hp", data.ItemsHp, "items_location", data.ItemsLocation, "prize", data.PrizeClaimed);
+    }
+
+    public static void LogMiniGameAfterPurchase3ChestsEnd(Mgap3ChestEndData data)
+    {
+        SendEvent("MiniGame_End", "type", data.Type, "name", data.Name, "prize", data.Prize, "prize_not_received", data.PrizeNotReceived, "options", data.TotalOptions);
+    }
+
+    #endregion Missions and mini games
+
+    #region Pirate quests
+
+    public static void LogQuestSkiped(string questId)
+    {
+        SendEvent("Quest_Skipped", "quest_id", questId);
+    }
+
+    public static void LogQuestFinished(string questId)
+    {
+        SendEvent("Quest_Finished", "quest_id", questId);
+    }
+
+    #endregion Pirate quests
+
+    #region Leaderboard
+
+    public static void LogLeaderboardOpen()
+    {
+        SendEvent("Leaderboard_Open");
+    }
+
+    public static void LogLeaderboardClose(int globalPosition, int friendsPosition, bool seenAllLists)
+    {
+        SendEvent("Leaderboard_Close", "global_position", globalPosition, "friends_position", friendsPosition, "seen_all_lists", seenAllLists);
+    }
+
+    public static void LogLeaderboardViewIsland(SimplePlayer player, int index)
+    {
+        SendEvent("Leaderboard_View_Island", "player", player == null ? string.Empty : player.PublicId, "index", index);
+    }
+
+    #endregion Leaderboard
+
+    #region Collections
+
+    public static void SendCollectionsOnboardingStartEvent(string trigger)
+    {
+        SendEvent("Collections_Onboarding_Start", "trigger", trigger);
+    }
+
+    public static void SendCollectionsOnboardingIntroPopupEvent()
+    {
+        SendEvent("Collections_Onboarding_Intro_Popup");
+    }
+
+    public static void SendCollectionsOnboardingRevealingCardsEvent()
+    {
+        SendEvent("Collections_Onboarding_Revealing_Cards");
+    }
+
+    public static void SendCollectionsOnboardingEndEvent()
+    {
+        SendEvent("Collections_Onboarding_End");
+    }
+
+    public static void SendAlbumPackAnimationCompletedEvent(bool wasAnimationCompleted)
+    {
+        SendEvent("Album_Pack_Animation", "completed", wasAnimationCompleted);
+    }
+
+    #endregion Collections
+
+    private static void SendEvent(string eventName, params object[] namesAndValues)
+    {
+        var parameters = new List<Parameter>();
+        for (int i = 0; i + 1 < namesAndValues.Length; i += 2)
+        {
+            parameters.Add(new Parameter((string)namesAndValues[i], Format(namesAndValues[i + 1])));
+        }
+
+        parameters.AddRange(SuperProperties.Select(p => new Parameter(p.Key, Format(p.Value))));
+        FirebaseAnalytics.LogEvent(eventName, parameters.ToArray());
+    }
+
+    private static string Format(object value)
+    {
+        if (value is string || !(value is IEnumerable))
+        {
+            return value == null ? string.Empty : value.ToString();
+        }
+
+        return "{" + string.Join(",", ((IEnumerable)value).Cast<object>().Select(Format)) + "}";
+    }
+}

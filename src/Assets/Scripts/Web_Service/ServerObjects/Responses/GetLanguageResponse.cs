@@ -1,0 +1,6 @@
+namespace Assets.Scripts.Web_Service.ServerObjects.Responses
+{
+    public class GetLanguageResponse : BaseServerResponse
+    {
+    }
+}

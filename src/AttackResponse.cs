@@ -1,0 +1,11 @@
+/// <summary>
+/// The outcome of an attack on another player's island item and the gold it brought.
+/// </summary>
+public class AttackResponse : BaseServerResponse
+{
+    public AttackResult Result;
+    public int Multiplier;
+    public string PublicID;
+    public long GoldGained;
+    public long GoldGainedMultiplied;
+}

@@ -1,0 +1,6 @@
+public enum AttackResult
+{
+    Shield,
+    DamagedItem,
+    DestroyedItem
+}

@@ -1,0 +1,265 @@
+using System;
+using Assets.Scripts.Web_Service;
+using Assets.Scripts.Web_Service.ServerObjects.Requests;
+using MideRel.Extensions;
+using Newtonsoft.Json;
+using PirateKings.Assets.Scripts.Web_Service.ServerObjects.Requests;
+using PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses;
+using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
+using PirateKings.Framework.Services;
+using PirateKings.Game.MyPirateAvatar.Response;
+using PirateKings.Web_Service;
+using PirateKings.Web_Service.ServerObjects.Requests;
+using PirateKings.Web_Service.ServerObjects.Responses;
+using strange.extensions.injector.api;
+using UnityEngine;
+
+/// <summary>
+/// The game server's client. Each call posts its request with the keys and session from the last
+/// login, keeps the player's latest state from the reply, tells the listeners and then calls back.
+/// A reply that never arrived comes back as a connection failure.
+/// </summary>
+public class CKMClient
+{
+    #region Injections
+
+    [Inject]
+    public SimpleRetryCommunicator Communicator { get; set; }
+
+    [Inject]
+    public ICoroutineService CoroutineService { get; set; }
+
+    [Inject]
+    public IInjectionBinder InjectionBinder { get; set; }
+
+    #endregion
+
+    private ICkmClientPirateAvatarResponseHandler _avatarResponseHandler;
+
+    public event Action<BaseServerResponse> OnServerResponse;
+    public event Action<SpinWheelResponse> SpinWheelResponse;
+
+    public PlayerState LatestPlayerImage { get; private set; }
+    public PlayerIslandImage LatestPlayerIslandImage { get; private set; }
+    public string SecretKey { get; private set; }
+    public string SessionToken { get; private set; }
+    public string BusinessToken { get; private set; }
+
+    public void Initialize()
+    {
+        LatestPlayerImage = new PlayerState();
+        Debug.Log("CKMClient initialized, server " + Communicator.ServerBaseAddress);
+    }
+
+    #region Login
+
+    public void Login(LoginRequest request, Action<LoginResponse> callback)
+    {
+        Send<LoginResponse>("Login", request, -1, response =>
+        {
+            if (response.IsDataValid())
+            {
+                SecretKey = response.Key;
+                SessionToken = response.SessionToken;
+                BusinessToken = response.BusinessToken;
+            }
+            callback.SafeInvoke(response);
+        });
+    }
+
+    /// <summary>
+    /// Reports the player's consent answer; before a login it goes without keys.
+    /// </summary>
+    public void SendGdprCompliance(bool agreed, string complianceVersion, Action<BaseServerResponse> callback)
+    {
+        Send("SendGdprCompliance", new GdprComplianceRequest(SecretKey, SessionToken, BusinessToken, agreed, complianceVersion), -1, callback);
+    }
+
+    #endregion
+
+    #region Attack
+
+    public void AttackRandom(IslandItemType targetItem, Action<AttackResponse> callback)
+    {
+        Send("AttackRandom", new AttackRequest(SecretKey, SessionToken, BusinessToken, targetItem, null, -1), -1, callback);
+    }
+
+    public void AttackFriend(string friendSecretKey, IslandItemType targetItem, Action<AttackResponse> callback)
+    {
+        Send("AttackFriend", new AttackRequest(SecretKey, SessionToken, BusinessToken, targetItem, friendSecretKey, -1), -1, callback);
+    }
+
+    public void AttackRevenge(int revengeIndex, IslandItemType targetItem, Action<AttackResponse> callback)
+    {
+        Send("AttackRevenge", new AttackRequest(SecretKey, SessionToken, BusinessToken, targetItem, null, revengeIndex), -1, callback);
+    }
+
+    #endregion
+
+    #region Mini games and competitions
+
+    public void SpinRaceCompetitionWheel(long betAmount, Action<RaceCompetitionBetResponse> callback)
+    {
+        Send("SpinRaceCompetitionWheel", new RaceCompetitionBetRequest(betAmount, SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void GetAndClaimMgap3Chests(Action<Mgap3ChestsResponse> callback, int retries)
+    {
+        Send("GetAndClaimMgap3Chests", BasicRequest(), retries, callback);
+    }
+
+    public void GetWinnersWheelCampaignData(Action<GetWinnersWheelCampaignResponse> callback)
+    {
+        Send("GetWinnersWheelCampaignData", BasicRequest(), -1, callback);
+    }
+
+    #endregion
+
+    #region Pirate quests
+
+    public void GetPirateQuests(Action<GetPirateQuestsRespose> callback)
+    {
+        Send("GetPirateQuests", new GetPirateQuestsRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void SkipPirateQuest(string questId, Action<SkipPirateQuestResponse> callback)
+    {
+        Send("SkipPirateQuest", new SkipPirateQuestRequest(SecretKey, SessionToken, BusinessToken, questId), -1, callback);
+    }
+
+    public void ClaimPirateQuest(string questId, Action<ClaimPirateQuestResponse> callback)
+    {
+        Send("ClaimPirateQuest", new ClaimPirateQuestRequest(SecretKey, SessionToken, BusinessToken, questId), -1, callback);
+    }
+
+    #endregion
+
+    #region Missions
+
+    public void GetActiveMission(Action<GetActiveMissionResponse> callback)
+    {
+        Send("GetActiveMission", BasicRequest(), -1, callback);
+    }
+
+    public void GetMissionData(string missionId, Action<GetMissionDataResponse> callback)
+    {
+        Send("GetMissionData", new GetMissionDataRequest(SecretKey, SessionToken, BusinessToken, missionId), -1, callback);
+    }
+
+    public void GetMissionBsTargetData(string missionId, int targetIndex, Action<GetMissionBsTargetResponse> callback)
+    {
+        Send("GetMissionBsTargetData", new GetMissionBsTargetRequest(SecretKey, SessionToken, BusinessToken, missionId, targetIndex), -1, callback);
+    }
+
+    public void HitMissionBsTargetItem(string missionId, int targetIndex, string itemId, int hp, BombType bombType, int bombsAmount, Action<HitMissionBsTargetItemResponse> callback)
+    {
+        Send("HitMissionBsTargetItem", new HitMissionBsTargetItemRequest(SecretKey, SessionToken, BusinessToken, missionId, targetIndex, itemId, hp, bombType, bombsAmount), -1, callback);
+    }
+
+    public void GetBuildIslandTargetData(string missionId, int targetIndex, Action<GetIslandTargetDataResponse> callback)
+    {
+        Send("GetBuildIslandTargetData", new GetMissionBsTargetRequest(SecretKey, SessionToken, BusinessToken, missionId, targetIndex), -1, callback);
+    }
+
+    public void UpgradeIslandItem(string missionId, int targetIndex, IslandItemType itemType, int itemLevel, Action<UpgradeIslandItemResponse> callback)
+    {
+        Send("UpgradeIslandItem", new UpgradeIslandItemRequest(SecretKey, SessionToken, BusinessToken, missionId, targetIndex, itemType, itemLevel), -1, callback);
+    }
+
+    public void ReportMissionCompletedPopupDisplayed(string missionId, Action<BaseServerResponse> callback)
+    {
+        Send("ReportMissionCompletedPopupDisplayed", new ReportMissionCompletedRequest(SecretKey, SessionToken, BusinessToken, missionId), -1, callback);
+    }
+
+    #endregion
+
+    #region Sending
+
+    private BasePlayerRequest BasicRequest()
+    {
+        return new BasicPlayerRequest(SecretKey, SessionToken, BusinessToken);
+    }
+
+    private void Send<TResponse>(string requestName, object request, int retries, Action<TResponse> callback)
+        where TResponse : BaseServerResponse, new()
+    {
+        string json = JsonConvert.SerializeObject(request);
+        int tries = retries < 0 ? Communicator.Retries : retries;
+        CoroutineService.StartCoroutine(Communicator.Send(requestName, json, tries, exchange => OnReply(requestName, exchange, callback)));
+    }
+
+    private void OnReply<TResponse>(string requestName, ICommunicationBus exchange, Action<TResponse> callback)
+        where TResponse : BaseServerResponse, new()
+    {
+        TResponse response = Parse<TResponse>(requestName, exchange);
+        if (!response.IsConnectionFailure)
+        {
+            if (response.PlayerState != null)
+            {
+                LatestPlayerImage = response.PlayerState;
+            }
+            if (response.PlayerIslandImage != null)
+            {
+                LatestPlayerIslandImage = response.PlayerIslandImage;
+            }
+            HandleAvatars(() => AvatarResponseHandler.HandleGenericResponse(response));
+            OnServerResponse.SafeInvoke(response);
+            var spinWheelResponse = response as SpinWheelResponse;
+            if (spinWheelResponse != null)
+            {
+                HandleAvatars(() => AvatarResponseHandler.HandleSpinWheelResponse(spinWheelResponse));
+                SpinWheelResponse.SafeInvoke(spinWheelResponse);
+            }
+        }
+        callback.SafeInvoke(response);
+    }
+
+    private static TResponse Parse<TResponse>(string requestName, ICommunicationBus exchange)
+        where TResponse : BaseServerResponse, new()
+    {
+        if (exchange.Error != null)
+        {
+            Debug.LogWarning("CKMClient: " + requestName + " got no reply: " + exchange.Error);
+            return new TResponse { IsConnectionFailure = true };
+        }
+        try
+        {
+            TResponse response = JsonConvert.DeserializeObject<TResponse>(exchange.Text);
+            if (response != null)
+            {
+                return response;
+            }
+        }
+        catch (JsonException e)
+        {
+            Debug.LogError("CKMClient: " + requestName + " got an unreadable reply: " + e.Message);
+        }
+        return new TResponse { ErrorCode = ErrorCodeType.GeneralError };
+    }
+
+    private ICkmClientPirateAvatarResponseHandler AvatarResponseHandler
+    {
+        get
+        {
+            if (_avatarResponseHandler == null)
+            {
+                _avatarResponseHandler = InjectionBinder.GetInstance<ICkmClientPirateAvatarResponseHandler>();
+            }
+            return _avatarResponseHandler;
+        }
+    }
+
+    private static void HandleAvatars(Action handle)
+    {
+        try
+        {
+            handle();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,6 @@
+namespace MideRel.Billing.Engines.UnityIAP
+{
+    public class GoogleIAPBillingEngine : UnityIAPBillingEngine
+    {
+    }
+}

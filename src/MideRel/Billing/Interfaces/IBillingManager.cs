@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using MideRel.Billing.BillingEventArgs;
+using MideRel.Billing.Engines.Interfaces;
+using MideRel.Billing.Misc;
+
+namespace MideRel.Billing.Interfaces
+{
+    /// <summary>
+    /// The game's billing over one store engine: every paid transaction is verified before it is
+    /// consumed.
+    /// </summary>
+    public interface IBillingManager
+    {
+        event Action<ProductListUpdatedEventArgs> ProductListUpdatedEvent;
+        event Action<PurchaseProgressEventArgs> ProductProgressUpdatedEvent;
+
+        bool IsBillingInitialized { get; }
+
+        void Initialize(Action<InitializationCompleteEventArgs> initCompleteCallback, IBillingEngine billingEngine);
+        void UpdateProductList(List<string> productIds, List<string> additionalProductIds);
+        void PurchaseProduct(PurchaseRequest purchaseRequest);
+    }
+}

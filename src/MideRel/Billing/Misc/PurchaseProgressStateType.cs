@@ -1,0 +1,16 @@
+namespace MideRel.Billing.Misc
+{
+    public enum PurchaseProgressStateType
+    {
+        PurchaseStart,
+        PurchaseSuccess,
+        PurchaseCanceled,
+        PurchaseError,
+        VerificationSuccess,
+        VerificationFailed,
+        VerificationError,
+        VerificationErrorToConsume,
+        PurchaseConsumeSuccess,
+        PurchaseConsumeError
+    }
+}

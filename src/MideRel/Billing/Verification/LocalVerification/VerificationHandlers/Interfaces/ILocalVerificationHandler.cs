@@ -1,0 +1,9 @@
+using MideRel.Billing.ProductObject;
+
+namespace MideRel.Billing.Verification.LocalVerification.VerificationHandlers.Interfaces
+{
+    public interface ILocalVerificationHandler
+    {
+        VerificationResult Verify(TransactionProduct transactionProduct);
+    }
+}

@@ -1,0 +1,7 @@
+namespace MideRel.FacebookConnector.Utils
+{
+    public interface IJellyFacebookSettings
+    {
+        string AppId { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MideRel.Utils
+{
+    public enum TargetPlatformType
+    {
+        Other,
+        Android,
+        iOS
+    }
+}

@@ -1,0 +1,5 @@
+public enum NewsType
+{
+    Attack,
+    Steal
+}

@@ -1,0 +1,8 @@
+namespace PirateKings.Assets.Scripts.Managers.Analytics
+{
+    public enum AnalyticsMiniGameType
+    {
+        MGAP,
+        MGPUF
+    }
+}

@@ -1,0 +1,6 @@
+namespace PirateKings.Framework.DataTypes
+{
+    public class ChestClientData
+    {
+    }
+}

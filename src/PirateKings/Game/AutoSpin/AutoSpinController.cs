@@ -1,0 +1,101 @@
+using System;
+using PirateKings.Assets.Scripts.Utils;
+
+namespace PirateKings.Game.AutoSpin
+{
+    /// <summary>
+    /// Keeps the wheel spinning by itself while the player lets it. The login response sets it
+    /// up; the login variables carry no auto-spin flag, so the feature stays off until they do.
+    /// </summary>
+    public class AutoSpinController : IAutoSpinController
+    {
+        public event Action SetupCompleteEvent;
+        public event Action OnStart;
+        public event Action OnStop;
+        public event Action OnEnabled;
+        public event Action OnDisabled;
+
+        private bool _isAutoSpinActiveUserCtrl;
+
+        public bool AutoSpinFeatureFlagEnabled { get; private set; }
+        public bool IsZeroSpinContinue { get; private set; }
+        public float PreIgnitionTimeSecs { get; private set; }
+        public float IgnitionTimeSecs { get; private set; }
+        public float FullIgnitionTimeSecs { get; private set; }
+        public int AutospinMinIsland { get; private set; }
+        public bool HasShownTutorialPopup { get; private set; }
+        public bool IsShowTutorialPopupFlag { get; private set; }
+        public bool IsAutoSpinRunning { get; private set; }
+        public bool IsMinIslandLevelAchieved { get; private set; }
+        public int TotalAutoSpinUsed { get; set; }
+
+        public bool IsAutoSpinActiveUserCtrl
+        {
+            get { return _isAutoSpinActiveUserCtrl; }
+            set
+            {
+                if (_isAutoSpinActiveUserCtrl == value)
+                {
+                    return;
+                }
+
+                _isAutoSpinActiveUserCtrl = value;
+                if (value)
+                {
+                    OnEnabled?.Invoke();
+                }
+                else
+                {
+                    OnDisabled?.Invoke();
+                }
+            }
+        }
+
+        public bool IsAutoSpinActive
+        {
+            get { return AutoSpinFeatureFlagEnabled && IsMinIslandLevelAchieved && IsAutoSpinActiveUserCtrl; }
+        }
+
+        public void SetupController(LoginResponse loginResponse)
+        {
+            AutoSpinFeatureFlagEnabled = false;
+            IsMinIslandLevelAchieved = false;
+            Debugger.Log("AutoSpinController set up, feature on: " + AutoSpinFeatureFlagEnabled);
+            SetupCompleteEvent?.Invoke();
+        }
+
+        public void StartAutoSpin()
+        {
+            if (!IsAutoSpinActive || IsAutoSpinRunning)
+            {
+                return;
+            }
+
+            IsAutoSpinRunning = true;
+            TotalAutoSpinUsed++;
+            OnStart?.Invoke();
+        }
+
+        public void StopAutoSpin(bool isStoppedByUser)
+        {
+            if (!IsAutoSpinRunning)
+            {
+                return;
+            }
+
+            IsAutoSpinRunning = false;
+            if (isStoppedByUser)
+            {
+                IsAutoSpinActiveUserCtrl = false;
+            }
+            OnStop?.Invoke();
+        }
+
+        public void ShowAutoSpinTutorialPopup(bool isLocked, Action onClose = null)
+        {
+            HasShownTutorialPopup = true;
+            Debugger.Log("AutoSpinController: tutorial popup, locked: " + isLocked);
+            onClose?.Invoke();
+        }
+    }
+}

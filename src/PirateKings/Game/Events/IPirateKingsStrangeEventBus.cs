@@ -1,0 +1,6 @@
+namespace PirateKings.Game.Events
+{
+    public interface IPirateKingsStrangeEventBus
+    {
+    }
+}

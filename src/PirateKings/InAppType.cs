@@ -1,0 +1,10 @@
+namespace PirateKings
+{
+    public enum InAppType
+    {
+        None,
+        Cash,
+        Spins,
+        Bundle
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The result of a wheel spin: the slot hit at the bet multiplier, and the attack target and
+/// revenge list it offers.
+/// </summary>
+public class SpinWheelResponse : BaseServerResponse
+{
+    public int SlotId;
+    public int Multiplier;
+    public SimplePlayer RandomAttackTarget;
+    public SimplePlayer[] RevengeList;
+}

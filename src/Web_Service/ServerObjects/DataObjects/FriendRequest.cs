@@ -1,0 +1,9 @@
+namespace Web_Service.ServerObjects.DataObjects
+{
+    /// <summary>
+    /// A friend request the player has received; IFriendsManager hands a list of them on.
+    /// </summary>
+    public class FriendRequest
+    {
+    }
+}

@@ -1,0 +1,77 @@
+// The game server's stand-in (not the real server): one player's state, kept in memory while the stand-in runs.
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+    public class Player
+    {
+        public const int ItemGoal = 5;
+
+        public Player(int id)
+        {
+            SecretKey = "secret-" + id;
+            PublicId = "player-" + id;
+            MissionId = "mission-" + id;
+            Quests.Add(new Quest("Killer", id * 10 + 1, 3));
+            Quests.Add(new Quest("Robber", id * 10 + 2, 3));
+        }
+
+        public string SecretKey { get; private set; }
+        public string PublicId { get; private set; }
+        public string SessionToken { get; set; }
+        public string MissionId { get; set; }
+        public string GdprComplianceVersion { get; set; }
+        public long Cash { get; set; } = 500000;
+        public int Spins { get; set; } = 50;
+        public int Shields { get; set; } = 1;
+        public int IslandLevel { get; set; } = 3;
+        public int Stars { get; set; }
+        public int Bombs { get; set; } = 10;
+        public int ItemLevel { get; set; }
+        public int RaceScore { get; set; }
+        public int Actions { get; set; }
+        public List<Quest> Quests { get; } = new List<Quest>();
+
+        public JObject Meta()
+        {
+            return new JObject { ["SecretKey"] = SecretKey, ["PublicId"] = PublicId, ["Name"] = "Pirate " + PublicId, ["PirateAvatar"] = "avatar_default", ["PirateAvatarVer"] = 1 };
+        }
+
+        public void Progress(string questType, int amount)
+        {
+            foreach (Quest quest in Quests)
+            {
+                if (quest.Type == questType && quest.QuestProgress < quest.QuestGoal)
+                {
+                    quest.QuestProgress += amount;
+                }
+            }
+        }
+    }
+
+    public class Quest
+    {
+        public Quest(string type, int id, int goal)
+        {
+            Type = type;
+            QuestId = "quest-" + id;
+            QuestGoal = goal;
+        }
+
+        public string Type { get; private set; }
+        public string QuestId { get; private set; }
+        public int QuestGoal { get; private set; }
+        public int QuestProgress { get; set; }
+
+        public long RewardCash
+        {
+            get { return QuestGoal * 10000L; }
+        }
+
+        public JObject ToJson()
+        {
+            return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["QuestReward"] = new JObject { ["Cash"] = RewardCash } };
+        }
+    }
+}
