@@ -17,7 +17,20 @@ namespace Example
         {
             Scenes.Register(0, "Bootstrapper", () => new GameObject("Bootstrapper").AddComponent<BootstrapperContextView>());
             Scenes.Register(1, "Preloader", BuildPreloader);
-            Scenes.Register((int)PirateKingsSceneManager.Scene.Main, "Main", () => new GameObject("Main"));
+            Scenes.Register((int)PirateKingsSceneManager.Scene.Main, "Main", BuildMain);
+        }
+
+        private static void BuildMain()
+        {
+            new GameObject("TransitionManager").AddComponent<TransitionManager>();
+            new GameObject("GUIManager").AddComponent<GUIManager>();
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            new GameObject("TutorialManager").AddComponent<TutorialManager>();
+            new GameObject("SlotMachine").AddComponent<SlotMachine>();
+            new GameObject("SpinBar").AddComponent<SpinBar>();
+            new GameObject("IslandManager").AddComponent<IslandManager>();
+            new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
         }
 
         private static void BuildPreloader()

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using GameServerStandIn;
+using PirateKings.Assets.Scripts.Framework.Views;
+using PirateKingsConfigurationEditor;
+using strange.extensions.context.impl;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game as the example does: the server's stand-in, the scenes, scene 0.
+    /// </summary>
+    [Collection("Engine")]
+    public abstract class GameTestBase : IDisposable
+    {
+        protected readonly GameServer Server = new GameServer();
+
+        protected GameTestBase()
+        {
+            Engine.Reset();
+            Context.firstContext = null;
+            LoginResponseContainer.LoginResponse = null;
+            Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Start();
+            PirateKingsClientMasterConfiguration.Instance.PirateKingsServerBaseAddress = Server.BaseAddress;
+            GameScenes.Register();
+            SceneManager.LoadScene(0);
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+        }
+
+        protected GdprPopupView AgreeToConsent()
+        {
+            GdprPopupView popup = null;
+            Assert.True(Engine.RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<GdprPopupView>().FirstOrDefault(view => view.name.EndsWith("(Clone)"))) != null, 300));
+            popup.transform.Find("agreeButton").GetComponent<Button>().onClick.Invoke();
+            return popup;
+        }
+
+        protected void BootIntoMainScene()
+        {
+            AgreeToConsent();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 600));
+        }
+    }
+}
