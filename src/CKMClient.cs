@@ -1,6 +1,7 @@
 using System;
 using Assets.Scripts.Web_Service;
 using Assets.Scripts.Web_Service.ServerObjects.Requests;
+using Assets.Scripts.Web_Service.ServerObjects.Responses;
 using MideRel.Extensions;
 using Newtonsoft.Json;
 using PirateKings.Assets.Scripts.Web_Service.ServerObjects.Requests;
@@ -73,6 +74,15 @@ public class CKMClient
     public void SendGdprCompliance(bool agreed, string complianceVersion, Action<BaseServerResponse> callback)
     {
         Send("SendGdprCompliance", new GdprComplianceRequest(SecretKey, SessionToken, BusinessToken, agreed, complianceVersion), -1, callback);
+    }
+
+    #endregion
+
+    #region Language
+
+    public void GetLanguage(Action<GetLanguageResponse> callback)
+    {
+        Send("GetLanguage", new GetLanguageRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
     }
 
     #endregion

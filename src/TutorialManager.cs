@@ -24,11 +24,6 @@ public class TutorialManager : JellySingletonHolder<TutorialManager, TutorialMan
         get { return State != TutorialState.None && State != TutorialState.Completed; }
     }
 
-    public void StartTutorial()
-    {
-        SetState(TutorialState.EnterName);
-    }
-
     public void OnEnterName(bool nameEntered, bool skipped, string defaultName)
     {
         if (State == TutorialState.EnterName)
@@ -51,11 +46,6 @@ public class TutorialManager : JellySingletonHolder<TutorialManager, TutorialMan
         {
             SetState(TutorialState.PowerupsTutorialInProgress);
         }
-    }
-
-    public void OnPowerupsTutorialEnded()
-    {
-        SetState(TutorialState.Completed);
     }
 
     private void SetState(TutorialState state)

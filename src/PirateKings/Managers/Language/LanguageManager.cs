@@ -12,6 +12,8 @@ namespace PirateKings.Managers.Language
     /// </summary>
     public class LanguageManager : ILanguageManager
     {
+        [Inject] public CKMClient CkmClient { get; set; }
+
         public bool IsLanguageFeatureOn { get; private set; }
         public ChestClientData WoodenChestData { get; private set; }
         public ShareGameLocalizedData ShareGameLocalizedData { get; private set; }
@@ -38,8 +40,7 @@ namespace PirateKings.Managers.Language
 
         public void GetLanguage(Action<GetLanguageResponse> callback)
         {
-            Debugger.Log("LanguageManager: the client has no language call", Debugger.LogLevelType.Warn, LogEntryCategory.Localization);
-            callback?.Invoke(new GetLanguageResponse { IsConnectionFailure = true });
+            CkmClient.GetLanguage(callback);
         }
     }
 }
