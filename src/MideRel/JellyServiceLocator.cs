@@ -3,6 +3,7 @@ using MideRel.Textures;
 using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Framework;
 using PirateKings.Framework.Services;
+using PirateKings.GUI;
 using PirateKings.Framework.Services.Timers;
 using PirateKings.Game.AutoSpin;
 using PirateKings.Game.Events;
@@ -173,6 +174,11 @@ namespace MideRel
         public static IFriendsManager FriendsManager
         {
             get { return Resolve<IFriendsManager>(_gameplayContext); }
+        }
+
+        public static IMainMenuInteractionInterface MainMenuInterface
+        {
+            get { return Resolve<IMainMenuInteractionInterface>(_gameplayContext); }
         }
 
         public static ITimersService TimersService

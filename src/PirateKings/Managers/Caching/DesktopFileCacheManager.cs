@@ -55,7 +55,7 @@ namespace PirateKings.Managers.Caching
 
         public void ClearExpiredCachedFiles(int secondsFileRemainingInCache, Action<int> resultCallback)
         {
-            // Negative day counts become zero, and zero returns at once with a count of 0, so
+            // Negative second counts become zero, and zero returns at once with a count of 0, so
             // nothing is deleted.
             secondsFileRemainingInCache = Math.Max(0, secondsFileRemainingInCache);
             TimeSpan daysSpan = TimeSpan.FromSeconds(secondsFileRemainingInCache);            

@@ -69,6 +69,7 @@ namespace PirateKings.Assets.Scripts.Framework
             injectionBinder.RegisterCrossContextSingleton<IWheelScreenActionsQueue, WheelScreenActionsQueue>();
             injectionBinder.RegisterCrossContextSingleton<TraceUtils.TraceLogManager>();
             injectionBinder.RegisterCrossContextSingleton<global::MideRel.Billing.Interfaces.IBillingManager, global::MideRel.Billing.BillingManager>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Framework.Services.Billing.IPirateKingsShop, PirateKings.Framework.Services.Billing.PirateKingsShop>();
         }
 
         private void BindFileCacheManager()
