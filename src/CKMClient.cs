@@ -85,6 +85,11 @@ public class CKMClient
         Send("GetLanguage", new GetLanguageRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
     }
 
+    public void SetLanguage(string languageCode, Action<SetLanguageResponse> callback)
+    {
+        Send("SetLanguage", new SetLanguageRequest(SecretKey, SessionToken, BusinessToken, languageCode), -1, callback);
+    }
+
     #endregion
 
     #region Attack
@@ -102,6 +107,15 @@ public class CKMClient
     public void AttackRevenge(int revengeIndex, IslandItemType targetItem, Action<AttackResponse> callback)
     {
         Send("AttackRevenge", new AttackRequest(SecretKey, SessionToken, BusinessToken, targetItem, null, revengeIndex), -1, callback);
+    }
+
+    #endregion
+
+    #region Leaderboard
+
+    public void GetLeaderboardData(Action<GetLeaderboardDataResponse> callback)
+    {
+        Send("GetLeaderboardData", BasicRequest(), -1, callback);
     }
 
     #endregion

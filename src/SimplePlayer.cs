@@ -1,8 +1,9 @@
 /// <summary>
 /// A player as the server sends it (leaderboards, friends, attack targets). Two entries are the
 /// same player when their secret keys match, or, where either lacks a key, their public ids.
+/// Sorted, the player with the most rank points comes first.
 /// </summary>
-public class SimplePlayer
+public class SimplePlayer : System.IComparable<SimplePlayer>
 {
     public enum SimplePlayerType
     {
@@ -39,6 +40,11 @@ public class SimplePlayer
         }
 
         return !string.IsNullOrEmpty(PublicId) && PublicId == other.PublicId;
+    }
+
+    public int CompareTo(SimplePlayer other)
+    {
+        return other == null ? -1 : other.RankPoints.CompareTo(RankPoints);
     }
 
     public override int GetHashCode()

@@ -162,6 +162,11 @@ namespace MideRel
             get { return Resolve<CKMClient>(_bootstrapperContext); }
         }
 
+        public static LeaderboardDataManager LeaderboardDataManager
+        {
+            get { return Resolve<LeaderboardDataManager>(_bootstrapperContext); }
+        }
+
         #endregion Bootstrapper services
 
         #region Gameplay services

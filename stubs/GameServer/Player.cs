@@ -35,7 +35,7 @@ namespace GameServerStandIn
 
         public JObject Meta()
         {
-            return new JObject { ["SecretKey"] = SecretKey, ["PublicId"] = PublicId, ["Name"] = "Pirate " + PublicId, ["PirateAvatar"] = "avatar_default", ["PirateAvatarVer"] = 1 };
+            return new JObject { ["SecretKey"] = SecretKey, ["PublicId"] = PublicId, ["Name"] = "Pirate " + PublicId, ["RankPoints"] = Stars, ["PirateAvatar"] = "avatar_default", ["PirateAvatarVer"] = 1 };
         }
 
         public void Progress(string questType, int amount)

@@ -5,6 +5,11 @@ namespace MideRel.Extensions
 {
     public static class ListExtensions
     {
+        public static int GetIndexOf<T>(this List<T> _this, T item)
+        {
+            return _this.IndexOf(item);
+        }
+
         /// <summary>
         /// Returns default(T) on an empty list instead of throwing, so a null or zero result can
         /// mean either an empty list or a stored default value.

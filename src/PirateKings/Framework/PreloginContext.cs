@@ -27,6 +27,7 @@ namespace PirateKings.Framework
 
         public override void Launch()
         {
+            base.Launch();
             GetInstance<PreloginManager>().StartPrelogin(GetInstance<ShowGdprCompliancePopupSignal>(), GetInstance<GdprCompliancePopupClosedSignal>());
         }
     }

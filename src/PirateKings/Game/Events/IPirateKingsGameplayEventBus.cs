@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.Web_Service.ServerObjects.Responses;
 
 namespace PirateKings.Game.Events
 {
@@ -13,12 +14,14 @@ namespace PirateKings.Game.Events
         event Action UpdateRemaningVideosToday;
         event Action<bool> InAppPurchaseComplete;
         event Action<LoginResponse> OnLoggedIn;
+        event Action<SetLanguageResponse> ServerLanguageSet;
         event Action<string> AttackSequenceStarted;
         event Action<TransitionManager.TransitionState, TransitionManager.TransitionState> CameraTransitionStart;
         event Action<TransitionManager.TransitionState> CameraTransitionEnd;
         event Action<TutorialManager.TutorialState, TutorialManager.TutorialState> TutorialStateChanged;
 
         void ReportLoggedIn(LoginResponse loginResponse);
+        void ReportServerLanguageSet(SetLanguageResponse response);
         void ReportAttackSequenceStarted(string pirateAvatarId);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.Web_Service.ServerObjects.Responses;
 
 namespace PirateKings.Game.Events
 {
@@ -10,6 +11,7 @@ namespace PirateKings.Game.Events
         public event Action UpdateRemaningVideosToday;
         public event Action<bool> InAppPurchaseComplete;
         public event Action<LoginResponse> OnLoggedIn;
+        public event Action<SetLanguageResponse> ServerLanguageSet;
         public event Action<string> AttackSequenceStarted;
         public event Action<TransitionManager.TransitionState, TransitionManager.TransitionState> CameraTransitionStart;
         public event Action<TransitionManager.TransitionState> CameraTransitionEnd;
@@ -18,6 +20,11 @@ namespace PirateKings.Game.Events
         public void ReportLoggedIn(LoginResponse loginResponse)
         {
             OnLoggedIn?.Invoke(loginResponse);
+        }
+
+        public void ReportServerLanguageSet(SetLanguageResponse response)
+        {
+            ServerLanguageSet?.Invoke(response);
         }
 
         public void ReportAttackSequenceStarted(string pirateAvatarId)

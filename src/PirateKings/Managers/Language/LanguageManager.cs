@@ -2,6 +2,7 @@ using System;
 using Assets.Scripts.Web_Service.ServerObjects.Responses;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.DataTypes;
+using PirateKings.Game.Events;
 using UnityEngine;
 
 namespace PirateKings.Managers.Language
@@ -13,6 +14,7 @@ namespace PirateKings.Managers.Language
     public class LanguageManager : ILanguageManager
     {
         [Inject] public CKMClient CkmClient { get; set; }
+        [Inject] public IPirateKingsGameplayEventBus GameplayEventBus { get; set; }
 
         public bool IsLanguageFeatureOn { get; private set; }
         public ChestClientData WoodenChestData { get; private set; }
@@ -28,9 +30,22 @@ namespace PirateKings.Managers.Language
             get { return Application.systemLanguage == SystemLanguage.English ? "en" : string.Empty; }
         }
 
+        /// <summary>
+        /// Only the device's language is available, so the next language is that one again. The
+        /// server is told, its localized data replaces what was held, and the answer, failed or
+        /// not, goes out as ServerLanguageSet.
+        /// </summary>
         public void SetNextLanguage()
         {
-            Debugger.Log("LanguageManager: only " + CurrentLanguageName + " is available", Debugger.LogLevelType.Log, LogEntryCategory.Localization);
+            Debugger.Log("LanguageManager: setting " + CurrentLanguageName + " on the server", Debugger.LogLevelType.Log, LogEntryCategory.Localization);
+            CkmClient.SetLanguage(CurrentLanguageCode, response =>
+            {
+                if (response.IsValid)
+                {
+                    WoodenChestData = response.WoodenChest;
+                }
+                GameplayEventBus.ReportServerLanguageSet(response);
+            });
         }
 
         public void SetDeviceLanguageByFeatureFlag(bool isFeatureOn, bool isFirstTime)

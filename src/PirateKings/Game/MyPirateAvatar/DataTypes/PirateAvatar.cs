@@ -1,3 +1,9 @@
+using System;
+using MideRel.DownloadableContent.EventArguments;
+using MideRel.Extensions;
+using PirateKings.Game.MyPirateAvatar.Inventory;
+using UnityEngine;
+
 namespace PirateKings.Game.MyPirateAvatar.DataTypes
 {
     /// <summary>
@@ -5,6 +11,8 @@ namespace PirateKings.Game.MyPirateAvatar.DataTypes
     /// </summary>
     public class PirateAvatar
     {
+        private static PirateAvatarIconsVisualData _blankIcons;
+
         public PirateAvatar(string id, string category, bool isPresentInPlayerInventory, int bundleVersion)
         {
             Id = id;
@@ -17,5 +25,21 @@ namespace PirateKings.Game.MyPirateAvatar.DataTypes
         public string Category { get; private set; }
         public bool IsPresentInPlayerInventory { get; private set; }
         public int BundleVersion { get; private set; }
+
+        /// <summary>
+        /// The icons come from the avatar's icons bundle, which this build has no source to
+        /// download: the answer says so and carries blank icons, so the callers' flag and face
+        /// slots stay empty.
+        /// </summary>
+        public void GetIconsVisualDataAsync(Action<PirateAvatarsInventoryCallResultType, PirateAvatarIconsVisualData> callback, Action<DownloadProgressEventArgs> downloadProgress = null)
+        {
+            if (_blankIcons == null)
+            {
+                var blank = new Texture2D(1, 1);
+                _blankIcons = new PirateAvatarIconsVisualData(blank, Sprite.Create(blank, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f)));
+            }
+
+            callback.SafeInvoke(PirateAvatarsInventoryCallResultType.ErrorDownloadingBundle, _blankIcons);
+        }
     }
 }

@@ -1,0 +1,8 @@
+namespace PirateKings.Game.MyPirateAvatar.Inventory
+{
+    public enum PirateAvatarsInventoryCallResultType
+    {
+        ErrorDownloadingBundle,
+        ErrorUpdatingPlayerAvatarOnServer
+    }
+}
