@@ -1,6 +1,7 @@
 using MideRel;
 using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Utils;
+using strange.extensions.context.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -32,6 +33,23 @@ namespace Game.Tests
             Assert.Equal(3, Server.RequestCount);
             Assert.Null(LoginResponseContainer.LoginResponse);
             Assert.Equal("Preloader", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void OnTheNextStartTheConsentIsNotAskedAgainAndAFailedLoginStaysInThePreloader()
+        {
+            BootIntoMainScene();
+            Engine.Reset();
+            Context.firstContext = null;
+            LoginResponseContainer.LoginResponse = null;
+            Server.Refuse = true;
+            SceneManager.LoadScene(0);
+
+            Engine.RunFrames(300);
+
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GdprPopupView>(), view => view.name.EndsWith("(Clone)"));
+            Assert.Equal("Preloader", SceneManager.GetActiveScene().name);
+            Assert.Null(LoginResponseContainer.LoginResponse);
         }
 
         [Fact]
