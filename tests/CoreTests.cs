@@ -25,6 +25,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RemovingTheBootContextDisposesWhatItListed()
+        {
+            var backButton = BootContext.GetInstance<AndroidInputManager>();
+            backButton.OnCloseMenu += () => true;
+            Assert.True(backButton.OnBackButtonPressed());
+
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<BootstrapperContextView>().gameObject);
+            Engine.Step();
+
+            Assert.False(backButton.OnBackButtonPressed());
+        }
+
+        [Fact]
         public void ATransitionEndsAndRaisesOnTransitionEnd()
         {
             BootIntoMainScene();
