@@ -24,7 +24,7 @@ public class TutorialManager : JellySingletonHolder<TutorialManager, TutorialMan
         get { return State != TutorialState.None && State != TutorialState.Completed; }
     }
 
-    public void OnEnterName(bool nameEntered, bool skipped, string defaultName)
+    public void OnEnterName(bool nameEntered, bool skipped, bool savedDefaultName)
     {
         if (State == TutorialState.EnterName)
         {

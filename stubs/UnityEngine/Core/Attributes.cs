@@ -19,6 +19,8 @@ namespace UnityEngine
         public HeaderAttribute(string header)
         {
         }
+
+        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

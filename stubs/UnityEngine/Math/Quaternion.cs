@@ -43,6 +43,16 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 axis = Vector3.Cross(fromDirection, toDirection);
+            if (axis.sqrMagnitude < 1e-12f)
+            {
+                axis = Mathf.Abs(fromDirection.x) < 0.9f ? Vector3.Cross(fromDirection, Vector3.right) : Vector3.Cross(fromDirection, Vector3.up);
+            }
+            return AngleAxis(Vector3.Angle(fromDirection, toDirection), axis);
+        }
+
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;

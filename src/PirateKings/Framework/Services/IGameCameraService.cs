@@ -12,8 +12,8 @@ namespace PirateKings.Framework.Services
         Vector3 ScreenToWorld(Vector2 screenPosition, GameCameraType camera);
         Vector3 ScreenToWorld(Vector3 screenPosition, GameCameraType camera);
 
-        void EnableCameras(GameCameraType[] cameraTypes);
-        void DisableCameras(GameCameraType[] cameraTypes);
+        void EnableCameras(params GameCameraType[] cameraTypes);
+        void DisableCameras(params GameCameraType[] cameraTypes);
 
         Camera GetCameraOfType(GameCameraType cameraType);
         void SetCameraOfType(Camera camera, GameCameraType cameraType);

@@ -79,12 +79,12 @@ namespace PirateKings.Assets.Scripts.Framework.Services
             return camera.ScreenToWorldPoint(worldPosition);
         }
 
-        public void EnableCameras(GameCameraType[] cameraTypes)
+        public void EnableCameras(params GameCameraType[] cameraTypes)
         {
             SetCamerasState(cameraTypes, true);
         }
 
-        public void DisableCameras(GameCameraType[] cameraTypes)
+        public void DisableCameras(params GameCameraType[] cameraTypes)
         {
             SetCamerasState(cameraTypes, false);
         }
