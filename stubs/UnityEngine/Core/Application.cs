@@ -6,9 +6,12 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
+        OSXPlayer = 1,
         WindowsPlayer = 2,
         IPhonePlayer = 8,
-        Android = 11
+        Android = 11,
+        LinuxPlayer = 13,
+        WebGLPlayer = 17
     }
 
     public enum SystemLanguage

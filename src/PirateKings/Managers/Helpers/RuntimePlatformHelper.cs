@@ -3,18 +3,23 @@ using UnityEngine;
 namespace PirateKings.Managers.Helpers
 {
     /// <summary>
-    /// The game ships as a mobile player only: no web build, and a Windows player counts as desktop.
+    /// Which kind of player the game runs in: a WebGL build, or a Windows, macOS or Linux desktop player.
     /// </summary>
     public static class RuntimePlatformHelper
     {
         public static bool IsWeb
         {
-            get { return false; }
+            get { return Application.platform == RuntimePlatform.WebGLPlayer; }
         }
 
         public static bool IsDesktop
         {
-            get { return Application.platform == RuntimePlatform.WindowsPlayer; }
+            get
+            {
+                return Application.platform == RuntimePlatform.WindowsPlayer
+                    || Application.platform == RuntimePlatform.OSXPlayer
+                    || Application.platform == RuntimePlatform.LinuxPlayer;
+            }
         }
     }
 }
