@@ -10,7 +10,6 @@ using PirateKings.Assets.Scripts.Framework.Constants;
 using PirateKings.Assets.Scripts.GUI.Popups;
 using PirateKings.Framework.DataTypes;
 using PirateKings.GUI.Popups;
-using PirateKings.GUI.Popups.AttackWon;
 using PirateKings.GUI.Popups.ElementsActionPopup;
 using PirateKings.Managers.Helpers;
 using RSG;

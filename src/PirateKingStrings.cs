@@ -28,6 +28,12 @@ public static class PirateKingStrings
         public const string CanKeepPlayingIsland = "You can keep playing on this island meanwhile.";
     }
 
+    public static class IslandItems
+    {
+        public const string Ship = "ship";
+        public const string Animals = "animals";
+    }
+
     public static class ChangeName
     {
         public const string NameRules = "A name needs at least 3 characters.";

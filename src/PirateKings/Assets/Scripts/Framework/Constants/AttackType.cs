@@ -1,0 +1,8 @@
+namespace PirateKings.Assets.Scripts.Framework.Constants
+{
+    public enum AttackType
+    {
+        Regular,
+        Revenge
+    }
+}

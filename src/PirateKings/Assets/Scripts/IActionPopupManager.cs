@@ -1,0 +1,13 @@
+using RSG;
+
+namespace PirateKings.Assets.Scripts
+{
+    /// <summary>
+    /// Shows the short action popups (attack and steal results, news of other players' actions)
+    /// one at a time.
+    /// </summary>
+    public interface IActionPopupManager
+    {
+        IPromise Show(BaseActionPopupData actionPopupData);
+    }
+}
