@@ -24,6 +24,7 @@ public class GUIManager : JellySingletonHolder<GUIManager, GUIManager>
     private long _cash;
 
     public event Action<bool> PurchaseCompletelyHandled;
+    public event Action OutOfSpinsClosed;
 
     public SimpleTextPopup SimpleTextPopup
     {
@@ -71,6 +72,12 @@ public class GUIManager : JellySingletonHolder<GUIManager, GUIManager>
     public void ShowOutOfSpins(PopupTrigger trigger)
     {
         _outOfSpinsPopup.SetActive(true);
+    }
+
+    public void HideOutOfSpins()
+    {
+        _outOfSpinsPopup.SetActive(false);
+        OutOfSpinsClosed?.Invoke();
     }
 
     public void ShowSideMenu()

@@ -1,11 +1,8 @@
 using UnityEngine;
 using MideRel;
 using System;
-using PirateKings.GUI.MyFacebook;
-using PirateKings.GUI.Main.FriendsPanel;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
-using PirateKings.Framework.SoomlaWrapper;
 
 
 
