@@ -1,0 +1,31 @@
+using System;
+using MideRel.Extensions;
+using strange.extensions.mediation.impl;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PirateKings.Framework.Views.Popups
+{
+    /// <summary>
+    /// Introduces the mission in its picture, with its button.
+    /// </summary>
+    public class MissionIntroPopupView : View
+    {
+        [SerializeField] private Button _button;
+        [SerializeField] private Image _background;
+
+        public event Action ButtonClicked;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            _button.onClick.AddListener(() => ButtonClicked.SafeInvoke());
+        }
+
+        public void InitializeView(Sprite background, Sprite button)
+        {
+            _background.sprite = background;
+            _button.image.sprite = button;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using MideRel.Extensions;
+using strange.extensions.mediation.impl;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PirateKings.Framework.Views.Popups
+{
+    /// <summary>
+    /// Tells the player that the winners wheel campaign's time is up, in its downloaded picture,
+    /// with its button.
+    /// </summary>
+    public class WinnersWheelTimeUpPopupView : View
+    {
+        [SerializeField] private Button _button;
+        [SerializeField] private Image _background;
+
+        public event Action ButtonClicked;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            _button.onClick.AddListener(() => ButtonClicked.SafeInvoke());
+        }
+
+        public void InitializeView(Sprite background, Sprite button)
+        {
+            _background.sprite = background;
+            _button.image.sprite = button;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Web_Service.ServerObjects.DataObjects
+{
+    /// <summary>
+    /// The prize of one leaderboard position; a challenge's tiers are a list of these.
+    /// </summary>
+    public class LeaderboardPositionPrize
+    {
+    }
+}
