@@ -1,6 +1,13 @@
+using System;
+using System.Collections.Generic;
 using PirateKings.Assets.Scripts.Framework.Views;
+using PirateKings.Assets.Scripts.Framework.Views.Challenges;
+using PirateKings.Assets.Scripts.Framework.Views.Popups;
 using PirateKings.Framework;
+using PirateKings.Framework.Contexts.Views;
+using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Views;
+using PirateKings.Framework.Views.FriendsConnect;
 using PirateKings.Game.Gameplay;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -13,6 +20,36 @@ namespace Example
     /// </summary>
     public static class GameScenes
     {
+        private static readonly Dictionary<PopupNamesType, Type> Popups = new Dictionary<PopupNamesType, Type>
+        {
+            { PopupNamesType.ExitApplication, typeof(ExitApplicationPopupView) },
+            { PopupNamesType.Promo, typeof(PirateKings.Framework.Views.Popups.PromoPopupView) },
+            { PopupNamesType.AvatarEnterName, typeof(AvatarEnterNamePopupView) },
+            { PopupNamesType.NoFreeChestVideo, typeof(NoFreeChestVideoPopupView) },
+            { PopupNamesType.IncentiveChestPopup, typeof(FreeChestPopupView) },
+            { PopupNamesType.OutOfCashTheft, typeof(OutOfCashTheftPopupView) },
+            { PopupNamesType.WatchVideo, typeof(WatchVideoPopupView) },
+            { PopupNamesType.SendFourthShield, typeof(SendShieldToFriendView) },
+            { PopupNamesType.AutoSpinTutorial, typeof(AutoSpinTutorialPopupView) },
+            { PopupNamesType.FacebookDisconnect, typeof(FacebookDisconnectPopupView) },
+            { PopupNamesType.InviteMaties, typeof(InviteMatiesPopupView) },
+            { PopupNamesType.InsertFriendCode, typeof(InsertFriendCodePopupView) },
+            { PopupNamesType.RemoveFriend, typeof(RemoveFriendPopupView) },
+            { PopupNamesType.Upsale, typeof(UpsalePopupView) },
+            { PopupNamesType.TriggeredPromotion, typeof(TriggeredPromoPopupView) },
+            { PopupNamesType.Tournament, typeof(TournamentPopupView) },
+            { PopupNamesType.TutorialEnd, typeof(TutorialEndPopupView) },
+            { PopupNamesType.NewWheelBetMultiplier, typeof(NewWheelBetMultiplierPopupView) },
+            { PopupNamesType.GenericChallenge, typeof(GenericChallengePopupView) },
+            { PopupNamesType.GenericChallengeResults, typeof(GenericChallengeResultsPopupView) },
+            { PopupNamesType.RaffleChallenge, typeof(RaffleChallengePopupView) },
+            { PopupNamesType.MissionEnd, typeof(MissionEndedPopupView) },
+            { PopupNamesType.MissionIntro, typeof(PirateKings.Framework.Views.Popups.MissionIntroPopupView) },
+            { PopupNamesType.WinnersWheelInfo, typeof(PirateKings.Framework.Views.Popups.WinnersWheelInfoPopupView) },
+            { PopupNamesType.WinnersWheelTimeUp, typeof(PirateKings.Framework.Views.Popups.WinnersWheelTimeUpPopupView) },
+            { PopupNamesType.CollectionTutorialIntro, typeof(PirateKings.Framework.Views.Popups.CollectionsTutorialIntroPopupView) }
+        };
+
         public static void Register()
         {
             Scenes.Register(0, "Bootstrapper", () => new GameObject("Bootstrapper").AddComponent<BootstrapperContextView>());
@@ -31,6 +68,26 @@ namespace Example
             new GameObject("SpinBar").AddComponent<SpinBar>();
             new GameObject("IslandManager").AddComponent<IslandManager>();
             new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
+            BuildPopups();
+        }
+
+        /// <summary>
+        /// The popup context, its manager and, under the manager, one inactive popup for each name.
+        /// </summary>
+        private static void BuildPopups()
+        {
+            var root = new GameObject("Popups");
+            root.AddComponent<PopupContextView>();
+            var manager = new GameObject("PopupManager");
+            manager.transform.SetParent(root.transform);
+            manager.AddComponent<PopupManagerView>();
+            foreach (KeyValuePair<PopupNamesType, Type> popup in Popups)
+            {
+                var view = new GameObject(popup.Key.ToString());
+                view.SetActive(false);
+                view.transform.SetParent(manager.transform);
+                view.AddComponent(popup.Value);
+            }
         }
 
         private static void BuildPreloader()

@@ -3,23 +3,17 @@ using PirateKings.Framework.Contexts.Views;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Mediators;
 using PirateKings.Framework.Services;
-using PirateKings.Framework.Signals.Marketplace;
 using PirateKings.Framework.Signals.Popups;
 using PirateKings.Framework.Views;
 using strange.extensions.context.api;
 using strange.extensions.injector.api;
 using MideRel;
-using PirateKings.Framework.Signals.MiniGames.Popup;
 using PirateKings.Assets.Scripts.Framework.Views.Popups;
 using PirateKings.Assets.Scripts.Framework.Mediators.Popups;
 using PirateKings.Assets.Scripts.Framework.Views.Challenges;
-using PirateKings.Framework.Services.Theft;
 using PirateKings.Assets.Scripts.Framework.Mediators.Challanges;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators.Powerups;
-using PirateKings.Assets.Scripts.Framework.Views.MiniGames.Popup;
-using PirateKings.Assets.Scripts.Framework.Managers.Popups;
-using PirateKings.Assets.Scripts.Framework.Mediators.MiniGames;
 
 namespace PirateKings.Assets.Scripts.Framework.Contexts {
     /// <summary>

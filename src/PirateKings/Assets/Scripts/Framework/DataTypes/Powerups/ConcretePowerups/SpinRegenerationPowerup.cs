@@ -1,4 +1,3 @@
-using Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups.ServerData;
 
 namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups.ConcretePowerups
