@@ -14,6 +14,7 @@ using PirateKings.Web_Service.ServerObjects.Requests;
 using PirateKings.Web_Service.ServerObjects.Responses;
 using strange.extensions.injector.api;
 using UnityEngine;
+using Web_Service.ServerObjects.Responses;
 
 /// <summary>
 /// The game server's client. Each call posts its request with the keys and session from the last
@@ -137,6 +138,11 @@ public class CKMClient
         Send("GetWinnersWheelCampaignData", BasicRequest(), -1, callback);
     }
 
+    public void GetMgapPinata(Action<MgapGetPinataResponse> callback)
+    {
+        Send("GetMgapPinata", new MgapGetPinataRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
     #endregion
 
     #region Pirate quests
@@ -193,6 +199,25 @@ public class CKMClient
     public void ReportMissionCompletedPopupDisplayed(string missionId, Action<BaseServerResponse> callback)
     {
         Send("ReportMissionCompletedPopupDisplayed", new ReportMissionCompletedRequest(SecretKey, SessionToken, BusinessToken, missionId), -1, callback);
+    }
+
+    #endregion
+
+    #region Bomb strike
+
+    public void GetBombStrikeData(Action<GetBombStrikeDataResponse> callback)
+    {
+        Send("GetBombStrikeData", BasicRequest(), -1, callback);
+    }
+
+    public void HitBombStrikeItem(string itemId, int hp, BombType bombType, Action<BombStrikeHitItemResponse> callback)
+    {
+        Send("HitBombStrikeItem", new HitBombStrikeItemRequest(SecretKey, SessionToken, BusinessToken, itemId, hp, bombType), -1, callback);
+    }
+
+    public void ClaimBombStrikePrizes(Action<ClaimBombStrikePrizesResponse> callback)
+    {
+        Send("ClaimBombStrikePrizes", BasicRequest(), -1, callback);
     }
 
     #endregion

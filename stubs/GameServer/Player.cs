@@ -1,4 +1,5 @@
 // The game server's stand-in (not the real server): one player's state, kept in memory while the stand-in runs.
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -32,6 +33,8 @@ namespace GameServerStandIn
         public int RaceScore { get; set; }
         public int Actions { get; set; }
         public List<Quest> Quests { get; } = new List<Quest>();
+        public List<BombStrikeItem> BombStrikeItems { get; } = new List<BombStrikeItem>();
+        public JArray BombStrikePrizes { get; } = new JArray();
 
         public JObject Meta()
         {
@@ -72,6 +75,51 @@ namespace GameServerStandIn
         public JObject ToJson()
         {
             return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["QuestReward"] = new JObject { ["Cash"] = RewardCash } };
+        }
+    }
+
+    /// <summary>
+    /// One item of the player's bomb strike map. A total time of 0 means it never leaves; otherwise
+    /// it is gone once its time runs out.
+    /// </summary>
+    public class BombStrikeItem
+    {
+        public BombStrikeItem(int id, string type, string locationId, int maxHp, int totalTimeInSeconds)
+        {
+            Id = "bs-item-" + id;
+            Type = type;
+            LocationId = locationId;
+            MaxHp = maxHp;
+            CurrentHp = maxHp;
+            TotalTimeInSeconds = totalTimeInSeconds;
+            EndsAt = DateTime.UtcNow.AddSeconds(totalTimeInSeconds);
+        }
+
+        public string Id { get; private set; }
+        public string Type { get; private set; }
+        public string LocationId { get; private set; }
+        public int MaxHp { get; private set; }
+        public int CurrentHp { get; set; }
+        public int TotalTimeInSeconds { get; private set; }
+        public DateTime EndsAt { get; private set; }
+
+        public int RemainingTimeInSeconds
+        {
+            get { return TotalTimeInSeconds == 0 ? 0 : Math.Max(0, (int)(EndsAt - DateTime.UtcNow).TotalSeconds); }
+        }
+
+        public bool IsStanding
+        {
+            get { return CurrentHp > 0 && (TotalTimeInSeconds == 0 || RemainingTimeInSeconds > 0); }
+        }
+
+        public JObject ToJson()
+        {
+            return new JObject
+            {
+                ["Id"] = Id, ["Type"] = Type, ["LocationId"] = LocationId, ["MaxHp"] = MaxHp, ["CurrentHp"] = CurrentHp,
+                ["RemainingTimeInSeconds"] = RemainingTimeInSeconds, ["TotalTimeInSeconds"] = TotalTimeInSeconds
+            };
         }
     }
 }

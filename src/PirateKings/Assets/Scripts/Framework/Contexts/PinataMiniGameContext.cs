@@ -1,9 +1,6 @@
 using MideRel;
-using PirateKings.Assets.Scripts.Framework.Commands.MiniGames.Pinata;
 using PirateKings.Assets.Scripts.Framework.Contexts.Views;
 using PirateKings.Assets.Scripts.Framework.Managers.MiniGames.Pinata;
-using PirateKings.Assets.Scripts.Framework.Mediators.MiniGames.Pinata;
-using PirateKings.Assets.Scripts.Framework.Mediators.Pinata;
 using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
 using PirateKings.Assets.Scripts.Framework.Views.Minigame.Pinata;
 using PirateKings.Framework;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using PirateKings.Assets.Scripts.Framework.Services.Signals;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
 using PirateKings.Framework.Mediators.MiniGames.BombStrike;
 using PirateKings.Framework.ScriptableObjectTypes.MiniGames.BombStrike;
 using PirateKings.Framework.Services.Timers;
 using PirateKings.Framework.Signals.MiniGames.BombStrike;
-using PirateKings.Framework.Signals.MiniGames.BombStrike.Payloads;
 using PirateKings.Framework.Views.Minigame.Bombstrike;
 using RSG;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using Experiments.PirateKings.Logging;
 using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Extensions;
 using PirateKings.Assets.Scripts.Framework.DataTypes.MiniGames.BombStrike;
