@@ -133,6 +133,11 @@ public class CKMClient
         Send("GetAndClaimMgap3Chests", BasicRequest(), retries, callback);
     }
 
+    public void ClaimMiniGamePickUntilFail(long cash, Action<BaseServerResponse> callback)
+    {
+        Send("ClaimMiniGamePickUntilFail", new ClaimMiniGamePickUntilFailRequest(SecretKey, SessionToken, BusinessToken, cash), -1, callback);
+    }
+
     public void GetWinnersWheelCampaignData(Action<GetWinnersWheelCampaignResponse> callback)
     {
         Send("GetWinnersWheelCampaignData", BasicRequest(), -1, callback);

@@ -12,6 +12,8 @@ public class LoginResponse : BaseServerResponse
     public SimplePlayer PlayerMetaData;
     public ClientABVariables Variables;
     public StoredAttackOrSteal StoredAttackOrSteal;
+    public PirateKings.Framework.DataTypes.MiniGames.PickUntilFail.MiniGamePickUntilFailData MgpufData;
+    public Web_Service.ServerObjects.DataObjects.Mgap3ChestsRewardServerData MgapInfo;
 
     public override bool IsDataValid()
     {

@@ -7,6 +7,8 @@ public static class LoginResponseContainer
 {
     public static LoginResponse LoginResponse { get; set; }
 
+    public static Web_Service.ServerObjects.DataObjects.MgapPinataServerData PinataData { get; set; }
+
 
     public static bool IsCollectionsTutorialCompleted { get; set; }
 

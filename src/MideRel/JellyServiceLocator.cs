@@ -181,6 +181,11 @@ namespace MideRel
             get { return Resolve<IFriendsManager>(_gameplayContext); }
         }
 
+        public static IBombStrikeService BombStrikeService
+        {
+            get { return Resolve<IBombStrikeService>(_gameplayContext); }
+        }
+
         public static IMainMenuInteractionInterface MainMenuInterface
         {
             get { return Resolve<IMainMenuInteractionInterface>(_gameplayContext); }

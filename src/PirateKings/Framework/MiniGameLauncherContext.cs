@@ -1,8 +1,6 @@
 using MideRel;
 using PirateKings.Assets.Scripts.Framework.Commands.MiniGames;
-using PirateKings.Assets.Scripts.Framework.Session;
 using PirateKings.Framework;
-using PirateKings.Framework.Mediation;
 using PirateKings.Framework.Services;
 using Spine.Unity;
 using strange.extensions.context.api;

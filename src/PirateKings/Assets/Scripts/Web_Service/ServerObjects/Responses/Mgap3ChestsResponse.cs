@@ -1,3 +1,5 @@
+using Web_Service.ServerObjects.DataObjects;
+
 namespace PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses
     /// </summary>
     public class Mgap3ChestsResponse : BaseServerResponse
     {
+        public MgapStatus MgapStatus;
+        public Mgap3ChestsRewardServerData ChestsRewards;
     }
 }

@@ -6,7 +6,6 @@ using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Debug.CrashlyticsCustomLogs;
 using PirateKings.Assets.Scripts.Framework.DataTypes.MiniGames.AfterPurchase3Chests;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
-using PirateKings.Assets.Scripts.Framework.Services.MiniGame.MGAP_3Chests;
 using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
 using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
 using strange.extensions.mediation.impl;
