@@ -69,6 +69,7 @@ namespace Example
             new GameObject("IslandManager").AddComponent<IslandManager>();
             new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
             BuildPopups();
+            new GameObject("MiniGameLauncher").AddComponent<MiniGameLauncherContextView>();
         }
 
         /// <summary>

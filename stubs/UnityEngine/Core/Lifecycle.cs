@@ -215,7 +215,7 @@ namespace UnityEngine.StandIn
                 object value = null;
                 if (typeof(Component).IsAssignableFrom(ft) || ft == typeof(GameObject))
                 {
-                    if (depth < 2 && (!ft.IsAbstract || ft.Assembly == typeof(Object).Assembly))
+                    if (depth < 3 && (!ft.IsAbstract || ft.Assembly == typeof(Object).Assembly))
                     {
                         GameObject child = new GameObject(f.Name.TrimStart('_'));
                         child._transform.SetParent(c._gameObject._transform, false);
