@@ -2,14 +2,18 @@ using System;
 using System.Collections.Generic;
 using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Assets.Scripts.Framework.Views.Challenges;
+using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
+using PirateKings.Assets.Scripts.Framework.Views.Minigame.PopUntilFail;
 using PirateKings.Assets.Scripts.Framework.Views.Popups;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Views;
 using PirateKings.Framework.Views.FriendsConnect;
+using PirateKings.Framework.Views.MiniGames;
 using PirateKings.Game.Gameplay;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.StandIn;
 
 namespace Example
@@ -55,6 +59,8 @@ namespace Example
             Scenes.Register(0, "Bootstrapper", () => new GameObject("Bootstrapper").AddComponent<BootstrapperContextView>());
             Scenes.Register(1, "Preloader", BuildPreloader);
             Scenes.Register((int)PirateKingsSceneManager.Scene.Main, "Main", BuildMain);
+            Scenes.Register((int)PirateKingsSceneManager.Scene.PickUntilFail, "PickUntilFail", BuildPickUntilFail);
+            Scenes.Register((int)PirateKingsSceneManager.Scene.GiftAfterPurchase3Chests, "GiftAfterPurchase3Chests", BuildThreeChests);
         }
 
         private static void BuildMain()
@@ -69,7 +75,69 @@ namespace Example
             new GameObject("IslandManager").AddComponent<IslandManager>();
             new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
             BuildPopups();
-            new GameObject("MiniGameLauncher").AddComponent<MiniGameLauncherContextView>();
+            BuildMiniGameLauncher();
+        }
+
+        /// <summary>
+        /// The launcher's transition animators have no controller (blank art): each transition ends at once.
+        /// </summary>
+        private static void BuildMiniGameLauncher()
+        {
+            var launcher = new GameObject("MiniGameLauncher").AddComponent<MiniGameLauncherContextView>();
+            Transform fx = launcher.transform.Find("miniGameFxManager");
+            foreach (string animator in new[] { "leavesAnimator", "raceAnimator", "doorsAnimator", "enterMiniGameAnimator", "shipLoaderAnimator" })
+            {
+                fx.Find(animator).GetComponent<Animator>().runtimeAnimatorController = null;
+            }
+        }
+
+        /// <summary>
+        /// The egg board: nine eggs, each egg's button picking it.
+        /// </summary>
+        private static void BuildPickUntilFail()
+        {
+            var root = new GameObject("PickUntilFail");
+            root.AddComponent<MiniGamePickUntilFailContextView>();
+            var board = new GameObject("Board");
+            board.transform.SetParent(root.transform);
+            for (int i = 0; i < 9; i++)
+            {
+                var egg = new GameObject("Egg" + i);
+                egg.transform.SetParent(board.transform);
+                PickUntilFailItemView eggView = egg.AddComponent<PickUntilFailItemView>();
+                Scenes.SetField(eggView, "_index", i);
+                egg.transform.Find("itemButton").GetComponent<Button>().onClick.AddListener(eggView.Clicked);
+            }
+            board.AddComponent<EasterMiniGameView>();
+        }
+
+        /// <summary>
+        /// Three chests, each with its contents, under the game's view.
+        /// </summary>
+        private static void BuildThreeChests()
+        {
+            var root = new GameObject("GiftAfterPurchase3Chests");
+            root.SetActive(false);
+            root.AddComponent<MiniGameAfterPurchase3ChestsContextView>();
+            var game = new GameObject("Chests");
+            game.transform.SetParent(root.transform);
+            MiniGameAfterPurchase3ChestsView view = game.AddComponent<MiniGameAfterPurchase3ChestsView>();
+            var chests = new MGAPChestView[3];
+            var contents = new MGAPChestContentsView[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var chest = new GameObject("Chest" + i);
+                chest.transform.SetParent(game.transform);
+                chests[i] = chest.AddComponent<MGAPChestView>();
+                Scenes.SetField(chests[i], "_chestIndex", i);
+                var content = new GameObject("Contents" + i);
+                content.transform.SetParent(game.transform);
+                contents[i] = content.AddComponent<MGAPChestContentsView>();
+            }
+            Scenes.SetField(view, "_chests", chests);
+            Scenes.SetField(view, "_chestsContents", contents);
+            game.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(view.OnClaimButtonClick);
+            root.SetActive(true);
         }
 
         /// <summary>

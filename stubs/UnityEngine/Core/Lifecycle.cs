@@ -167,6 +167,11 @@ namespace UnityEngine.StandIn
             }
         }
 
+        internal static FieldInfo SerializedField(Type type, string name)
+        {
+            return Array.Find(Serialized(type), f => f.Name == name) ?? throw new ArgumentException(type.Name + " has no serialized field " + name);
+        }
+
         private static FieldInfo[] Serialized(Type type)
         {
             if (!_fields.TryGetValue(type, out FieldInfo[] fields))

@@ -11,6 +11,14 @@ namespace UnityEngine.StandIn
         {
             SceneRegistry._builders[index] = (name, build);
         }
+
+        /// <summary>
+        /// Sets a serialized field as the scene file would hold it (a scene builder's own data).
+        /// </summary>
+        public static void SetField(Component component, string field, object value)
+        {
+            Lifecycle.SerializedField(component.GetType(), field).SetValue(component, value);
+        }
     }
 
     internal static class SceneRegistry

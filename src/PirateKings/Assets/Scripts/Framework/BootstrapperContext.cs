@@ -66,6 +66,7 @@ namespace PirateKings.Assets.Scripts.Framework
             injectionBinder.RegisterCrossContextSingleton<AndroidManager>();
             injectionBinder.RegisterCrossContextSingleton<UserTrackingManager>();
             injectionBinder.RegisterCrossContextSingleton<PirateKings.Framework.Services.Timers.ITimersService, PirateKings.Framework.Services.Timers.TimersService>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Assets.Scripts.Framework.Signals.ScreenActions.TriggerWheelScreenActionsSignal>();
             injectionBinder.RegisterCrossContextSingleton<IWheelScreenActionsQueue, WheelScreenActionsQueue>();
             injectionBinder.RegisterCrossContextSingleton<TraceUtils.TraceLogManager>();
             injectionBinder.RegisterCrossContextSingleton<global::MideRel.Billing.Interfaces.IBillingManager, global::MideRel.Billing.BillingManager>();

@@ -1,0 +1,71 @@
+using System.Linq;
+using GameServerStandIn;
+using PirateKings.Framework;
+using PirateKings.Framework.DataTypes.MiniGames;
+using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
+using PirateKings.Framework.Services;
+using PirateKings.Framework.Signals.MiniGames;
+using TMPro;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MiniGameTests : GameTestBase
+    {
+        private BaseMvcsContext _launcher;
+
+        private IMiniGameManager BootIntoLauncher()
+        {
+            BootIntoMainScene();
+            _launcher = (BaseMvcsContext)Object.FindObjectOfType<MiniGameLauncherContextView>().context;
+            return _launcher.GetInstance<IMiniGameManager>();
+        }
+
+        private Player ThePlayer
+        {
+            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
+        }
+
+        private static void Click(Transform parent, string path)
+        {
+            parent.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        [Fact]
+        public void PickUntilFailPaysTheCashPickedBeforeTheFailAndEnds()
+        {
+            IMiniGameManager miniGames = BootIntoLauncher();
+            long cashBefore = ThePlayer.Cash;
+            int ended = 0;
+            _launcher.GetInstance<EndMiniGamePickUntilFailSignal>().AddListener(() => ended++);
+            var data = new MiniGamePickUntilFailData
+            {
+                Picks = new[] { new MiniGamePickUntilFailClickResultData(1000, false), new MiniGamePickUntilFailClickResultData(2500, false), new MiniGamePickUntilFailClickResultData(0, true) }
+            };
+
+            miniGames.StartMiniGame(new StartPickUntilFailRequest(data));
+            Transform fx = Object.FindObjectOfType<MiniGameLauncherContextView>().transform.Find("miniGameFxManager");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 120));
+            Click(fx, "startMiniGamePopupView/button");
+            Transform board = GameObject.Find("Board").transform;
+            for (int egg = 0; egg < 3; egg++)
+            {
+                Engine.RunFrames(5);
+                Click(board, "Egg" + egg + "/itemButton");
+            }
+
+            Transform endPopup = fx.Find("endMiniGamePopupView");
+            Assert.True(Engine.RunUntil(() => endPopup.Find("wonCashLabel").GetComponent<TextMeshProUGUI>().text == "3,500", 300));
+            Click(endPopup, "claimButton");
+            Assert.True(Engine.RunUntil(() => ended == 1, 300));
+
+            Assert.Equal(cashBefore + 3500, ThePlayer.Cash);
+            Assert.False(miniGames.IsMiniGameRunning);
+            Assert.Null(GameObject.Find("Board"));
+        }
+
+    }
+}
