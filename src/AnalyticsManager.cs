@@ -8,6 +8,7 @@ using PirateKings.Assets.Scripts.Managers.Analytics;
 using PirateKings.Assets.Scripts.Managers.Analytics.Events;
 using PirateKings.Framework.DataTypes.Race;
 using PirateKings.Framework.DataTypes.Tournaments;
+using PirateKings.Framework.Managers.Analytics;
 using PirateKings.Managers.Analytics;
 
 /// <summary>
@@ -242,6 +243,34 @@ public static class AnalyticsManager
     }
 
     #endregion Collections
+
+    #region Quests, gifting and friends
+
+    public static void LogQuestInSession(IDictionary<PirateKings.Framework.DataTypes.PirateQuests.PirateQuestType, PirateKings.Framework.DataTypes.PirateQuests.PirateQuest> quests)
+    {
+        SendEvent("Quests_In_Session", "quest_ids", quests.Values.Select(quest => quest.QuestId));
+    }
+
+    public static void SendCollectionsQuestChangeEvent(string questId, PirateKings.Framework.DataTypes.PirateQuests.RewardType rewardType, long amount)
+    {
+        SendEvent("Collections_Quest_Change", "quest_id", questId, "reward_type", rewardType, "amount", amount);
+    }
+
+    /// <summary>
+    /// Kept for the gifts screen's close event.
+    /// </summary>
+    public static void SetNumOfGiftableFriends(IList<PirateKings.Managers.Gifting.GiftFriend> friends)
+    {
+        NumberOfFriends = friends.Count;
+        NumberOfGiftableFriends = friends.Count(friend => !friend.IsAlreadySentTo);
+    }
+
+    public static void CountNumberOfNewGifts(List<Web_Service.ServerObjects.DataObjects.GiftData> gifts)
+    {
+        SendEvent("Gifts_Listed", "gifts", gifts.Count, "new_gifts", gifts.Count(gift => gift.Status == Web_Service.ServerObjects.DataObjects.GiftData.StatusType.New));
+    }
+
+    #endregion Quests, gifting and friends
 
     private static void SendEvent(string eventName, params object[] namesAndValues)
     {

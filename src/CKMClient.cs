@@ -227,6 +227,80 @@ public class CKMClient
 
     #endregion
 
+    #region Friends and gifts
+
+    public void GetFriends(Action<GetFriendsResponse> callback)
+    {
+        Send("GetFriends", BasicRequest(), -1, callback);
+    }
+
+    public void GetFriendRequests(Action<GetFriendRequestsResponse> callback)
+    {
+        Send("GetFriendRequests", new GetFriendRequests(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void GetPlayerByCode(string code, Action<GetPlayerByCodeResponse> callback)
+    {
+        Send("GetPlayerByCode", new Web_Service.ServerObjects.Requests.GetPlayerByCodeRequest(SecretKey, SessionToken, BusinessToken, code), -1, callback);
+    }
+
+    public void SendFriendRequest(string friendSecretKey, Action<BaseServerResponse> callback)
+    {
+        Send("SendFriendRequest", FriendAction(friendSecretKey), -1, callback);
+    }
+
+    public void ApproveFriend(string friendSecretKey, Action<ApproveFriendResponse> callback)
+    {
+        Send("ApproveFriend", FriendAction(friendSecretKey), -1, callback);
+    }
+
+    public void DeclineFriend(string friendSecretKey, Action<DeclineFriendResponse> callback)
+    {
+        Send("DeclineFriend", FriendAction(friendSecretKey), -1, callback);
+    }
+
+    public void RemoveFriend(string friendSecretKey, Action<BaseServerResponse> callback)
+    {
+        Send("RemoveFriend", FriendAction(friendSecretKey), -1, callback);
+    }
+
+    public void GetShareLink(Action<GetShareLinkResponse> callback)
+    {
+        Send("GetShareLink", BasicRequest(), -1, callback);
+    }
+
+    public void SendFourthShield(string friendSecretKey, Action<BaseServerResponse> callback)
+    {
+        Send("SendFourthShield", new SendFourthShieldRequest(friendSecretKey, SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void GetGiftData(Action<GetGiftDataResponse> callback)
+    {
+        Send("GetGiftData", new Web_Service.ServerObjects.Requests.GetGiftDataRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void GetGifts(Action<GetGiftsResponse> callback)
+    {
+        Send("GetGifts", new Web_Service.ServerObjects.Requests.GetGiftsRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void SendGift(string giftId, System.Collections.Generic.IList<string> friendIds, Action<BaseServerResponse> callback)
+    {
+        Send("SendGift", new Web_Service.ServerObjects.Requests.SendGiftRequest(SecretKey, SessionToken, BusinessToken, giftId, friendIds), -1, callback);
+    }
+
+    public void ClaimGift(string giftId, Action<BaseServerResponse> callback)
+    {
+        Send("ClaimGift", new Web_Service.ServerObjects.Requests.ClaimGiftRequest(SecretKey, SessionToken, BusinessToken, giftId), -1, callback);
+    }
+
+    private Web_Service.ServerObjects.Requests.FriendActionRequest FriendAction(string friendSecretKey)
+    {
+        return new Web_Service.ServerObjects.Requests.FriendActionRequest(SecretKey, SessionToken, BusinessToken, friendSecretKey);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

@@ -51,6 +51,22 @@ namespace GameServerStandIn
                 }
             }
         }
+
+        #region Friends and gifts
+
+        public const int MaxShields = 3;
+
+        public List<Player> Friends { get; } = new List<Player>();
+        public List<Player> FriendRequests { get; } = new List<Player>();
+        public List<JObject> Gifts { get; } = new List<JObject>();
+        public HashSet<string> GiftsSentTo { get; } = new HashSet<string>();
+
+        public string ShareCode
+        {
+            get { return "PK" + PublicId.Substring(PublicId.IndexOf('-') + 1); }
+        }
+
+        #endregion
     }
 
     public class Quest
@@ -74,7 +90,7 @@ namespace GameServerStandIn
 
         public JObject ToJson()
         {
-            return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["QuestReward"] = new JObject { ["Cash"] = RewardCash } };
+            return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["QuestReward"] = new JObject { ["RewardType"] = "Cash", ["Amount"] = RewardCash } };
         }
     }
 

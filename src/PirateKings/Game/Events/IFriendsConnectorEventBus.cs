@@ -1,3 +1,4 @@
+using System;
 using PirateKings.Framework.Views.FriendsConnect;
 
 namespace PirateKings.Game.Events
@@ -7,6 +8,8 @@ namespace PirateKings.Game.Events
     /// </summary>
     public interface IFriendsConnectorEventBus
     {
+        event Action<MyMatiesViewData> RemovePlayerConfirmedClicked;
+
         void ReportRemovePlayerConfirmedClicked(MyMatiesViewData viewData);
     }
 }

@@ -5,5 +5,6 @@ namespace Web_Service.ServerObjects.DataObjects
     /// </summary>
     public class FriendRequest
     {
+        public SimplePlayer Player;
     }
 }

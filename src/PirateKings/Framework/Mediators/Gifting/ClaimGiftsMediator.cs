@@ -8,7 +8,6 @@ using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Facebook;
 using PirateKings.Framework.DataTypes.Store;
-using PirateKings.Framework.Events;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Game.Events;

@@ -1,6 +1,5 @@
 using System;
 using MideRel;
-using PirateKings.Framework.Mediators.InviteFriends;
 using PirateKings.Framework.Signals.Gifting;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Managers.Gifting;

@@ -1,6 +1,12 @@
+using PirateKings.Framework.DataTypes.PirateQuests;
+
 namespace PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses
 {
+    /// <summary>
+    /// The quest that takes the claimed one's place.
+    /// </summary>
     public class ClaimPirateQuestResponse : BaseServerResponse
     {
+        public PirateQuest NewQuest;
     }
 }

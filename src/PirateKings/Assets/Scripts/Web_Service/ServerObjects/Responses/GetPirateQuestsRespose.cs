@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using PirateKings.Framework.DataTypes.PirateQuests;
+
 namespace PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses
 {
     /// <summary>
@@ -7,5 +10,6 @@ namespace PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses
     {
         public bool CanSkip;
         public ulong PackPrizeTimerInSeconds;
+        public List<PirateQuest> Quests;
     }
 }

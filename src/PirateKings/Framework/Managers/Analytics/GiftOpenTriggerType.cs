@@ -1,4 +1,4 @@
-namespace PirateKings.Managers.Analytics
+namespace PirateKings.Framework.Managers.Analytics
 {
     public enum GiftOpenTriggerType
     {

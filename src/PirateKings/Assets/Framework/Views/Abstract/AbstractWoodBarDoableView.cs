@@ -1,0 +1,37 @@
+using strange.extensions.mediation.impl;
+using UnityEngine;
+
+namespace PirateKings.Assets.Framework.Views.Abstract
+{
+    /// <summary>
+    /// Content of the top wood bar that has two buttons, left and right, each showing its own
+    /// part of the content; each content names the buttons.
+    /// </summary>
+    public abstract class AbstractWoodBarDoableView : View
+    {
+        [SerializeField] private GameObject _leftContent;
+        [SerializeField] private GameObject _rightContent;
+
+        public virtual string LeftButtonText
+        {
+            get { return string.Empty; }
+        }
+
+        public virtual string RightButtonText
+        {
+            get { return string.Empty; }
+        }
+
+        public void ShowLeftContent()
+        {
+            _leftContent.SetActive(true);
+            _rightContent.SetActive(false);
+        }
+
+        public void ShowRightContent()
+        {
+            _leftContent.SetActive(false);
+            _rightContent.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Web_Service.ServerObjects.Responses
+{
+    public class GetShareLinkResponse : BaseServerResponse
+    {
+        public string ShareLink;
+    }
+}
