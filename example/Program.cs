@@ -31,6 +31,7 @@ namespace Example
 
             Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-example-" + Guid.NewGuid().ToString("N"));
             PirateKingsClientMasterConfiguration.Instance.PirateKingsServerBaseAddress = server.BaseAddress;
+            PirateKingsClientMasterConfiguration.Instance.CollectionsBundlesAddress = server.BaseAddress + "/bundles";
             GameScenes.Register();
             SceneManager.sceneLoaded += (scene, mode) => Debug.Log("Scene loaded: " + scene.name);
             SceneManager.LoadScene(0);

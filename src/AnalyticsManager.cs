@@ -242,6 +242,16 @@ public static class AnalyticsManager
         SendEvent("Album_Pack_Animation", "completed", wasAnimationCompleted);
     }
 
+    public static void SendAlbumCardClickEvent(PirateKings.Collections.CardViewModel card)
+    {
+        SendEvent("Album_Card_Click", "card_id", card.CardId, "card_set_id", card.CardSetId, "amount", card.Amount, "is_new", card.IsNew);
+    }
+
+    public static void SendAlbumPacksReceivedEvent(AnalyticsPackReceivedData analyticsPackReceivedData)
+    {
+        SendEvent("Album_Packs_Received", "packs", analyticsPackReceivedData.Packs.Select(pack => pack.PackId), "quest_id", analyticsPackReceivedData.ClaimedQuestId);
+    }
+
     #endregion Collections
 
     #region Quests, gifting and friends

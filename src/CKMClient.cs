@@ -301,6 +301,30 @@ public class CKMClient
 
     #endregion
 
+    #region Collections
+
+    public void GetAlbumsLiteData(Action<GetAlbumsLiteDataResponse> callback)
+    {
+        Send("GetAlbumsLiteData", BasicRequest(), -1, callback);
+    }
+
+    public void GetAlbumData(string albumId, Action<GetAlbumDataResponse> callback)
+    {
+        Send("GetAlbumData", new GetAlbumDataRequest(SecretKey, SessionToken, BusinessToken, albumId), -1, callback);
+    }
+
+    public void GrantCollectionsTutorialCards(Action<GrantCollectionsTutorialCardsResponse> callback)
+    {
+        Send("GrantCollectionsTutorialCards", new GrantCollectionsTutorialCardsRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    public void EndCollectionsTutorial(Action<BaseServerResponse> callback)
+    {
+        Send("EndCollectionsTutorial", BasicRequest(), -1, callback);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

@@ -14,6 +14,7 @@ public class LoginResponse : BaseServerResponse
     public StoredAttackOrSteal StoredAttackOrSteal;
     public PirateKings.Framework.DataTypes.MiniGames.PickUntilFail.MiniGamePickUntilFailData MgpufData;
     public Web_Service.ServerObjects.DataObjects.Mgap3ChestsRewardServerData MgapInfo;
+    public PirateKings.Framework.DataTypes.Store.PremiumPackage SpinStorePremiumPackage;
 
     public override bool IsDataValid()
     {

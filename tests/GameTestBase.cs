@@ -30,6 +30,7 @@ namespace Game.Tests
             Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Server.Start();
             PirateKingsClientMasterConfiguration.Instance.PirateKingsServerBaseAddress = Server.BaseAddress;
+            PirateKingsClientMasterConfiguration.Instance.CollectionsBundlesAddress = Server.BaseAddress + "/bundles";
             GameScenes.Register();
             SceneManager.LoadScene(0);
         }

@@ -1,6 +1,8 @@
 using System;
 using MideRel.Textures;
 using PirateKings.Assets.Scripts.Managers;
+using PirateKings.Collections;
+using PirateKings.Collections.Views;
 using PirateKings.Framework;
 using PirateKings.Framework.Services;
 using PirateKings.GUI;
@@ -204,6 +206,32 @@ namespace MideRel
         public static AudioManager AudioManager
         {
             get { return Resolve<AudioManager>(_gameplayContext); }
+        }
+
+        public static ICollectionsService CollectionsService
+        {
+            get { return Resolve<ICollectionsService>(_gameplayContext); }
+        }
+
+        /// <summary>
+        /// Bound by the album scene's context, cross-context; null until the album scene has loaded.
+        /// </summary>
+        public static IAlbumPageTurnerHandler AlbumPageTurnerHandler
+        {
+            get { return Resolve<IAlbumPageTurnerHandler>(_gameplayContext); }
+        }
+
+        /// <summary>
+        /// Bound by the pack display scene's context, cross-context, as is the rewards manager.
+        /// </summary>
+        public static ICollectionPackOpeningView CollectionPackOpeningView
+        {
+            get { return Resolve<ICollectionPackOpeningView>(_gameplayContext); }
+        }
+
+        public static ICollectionsRewardsManager CollectionsRewardsManager
+        {
+            get { return Resolve<ICollectionsRewardsManager>(_gameplayContext); }
         }
 
         #endregion Gameplay services

@@ -14,6 +14,9 @@ namespace PirateKingsConfigurationEditor
         [SerializeField]
         private string _pirateKingsServerBaseAddress;
 
+        [SerializeField]
+        private string _collectionsBundlesAddress;
+
         public static PirateKingsClientMasterConfiguration Instance
         {
             get
@@ -30,6 +33,12 @@ namespace PirateKingsConfigurationEditor
         {
             get { return _pirateKingsServerBaseAddress; }
             set { _pirateKingsServerBaseAddress = value; }
+        }
+
+        public string CollectionsBundlesAddress
+        {
+            get { return _collectionsBundlesAddress; }
+            set { _collectionsBundlesAddress = value; }
         }
     }
 }

@@ -67,6 +67,23 @@ namespace GameServerStandIn
         }
 
         #endregion
+
+        #region Collections
+
+        public bool CollectionsTutorialCompleted { get; set; }
+        public bool CollectionsTutorialCardsGranted { get; set; }
+        public int CollectionCardsGranted { get; set; }
+        public DateTime CollectionsAlbumEndsAt { get; set; } = DateTime.UtcNow.AddDays(7);
+        public Dictionary<string, int> CollectionCards { get; } = new Dictionary<string, int>();
+        public HashSet<string> NewCollectionCards { get; } = new HashSet<string>();
+        public Dictionary<string, string> CollectionPrizeStates { get; } = new Dictionary<string, string>();
+
+        public long CollectionsAlbumRemainingSeconds
+        {
+            get { return Math.Max(0, (long)(CollectionsAlbumEndsAt - DateTime.UtcNow).TotalSeconds); }
+        }
+
+        #endregion
     }
 
     public class Quest

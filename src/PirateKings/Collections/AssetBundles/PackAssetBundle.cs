@@ -1,3 +1,4 @@
+using PirateKings.Collections.AssetBundles.General;
 using UnityEngine;
 
 namespace PirateKings.Collections.AssetBundles

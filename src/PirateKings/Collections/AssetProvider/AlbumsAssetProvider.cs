@@ -1,5 +1,6 @@
 using PirateKings.Collections.AssetBundles;
 using PirateKings.Collections.AssetBundles.Card.Assets;
+using PirateKings.Collections.AssetProvider.AlbumsAssetBundleProvider;
 using PirateKings.Collections.AssetProvider.AlbumsAssetBundleProvider.CacheContainer;
 using PirateKings.Collections.AssetProvider.AlbumsAssetBundleProvider.RemoteAlbumsAssetBundleProviders;
 using RSG;

@@ -2,7 +2,6 @@ using PirateKings.Framework.Services;
 using PirateKings.Input;
 using RSG;
 using strange.extensions.command.impl;
-using CKM;
 using PirateKings.Assets.Scripts.Framework.Services;
 
 namespace PirateKings.Collections.Commands

@@ -8,6 +8,6 @@ namespace PirateKings.Collections.Views
         /// <summary>
         /// Shows one pack per call; chain the promise to show several packs in sequence.
         /// </summary>
-        IPromise ShowPackOpeningSequence(ShowPackCommands.CardPackData cardPackData);
+        IPromise ShowPackOpeningSequence(Commands.ShowPackCommands.CardPackData cardPackData);
     }
 }

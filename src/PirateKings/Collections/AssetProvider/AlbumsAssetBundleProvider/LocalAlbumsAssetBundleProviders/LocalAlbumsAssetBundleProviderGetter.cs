@@ -6,7 +6,6 @@ using PirateKings.Collections.AssetBundles.General;
 using PirateKings.Collections.AssetBundles.Utils;
 using RSG;
 using System;
-using PirateKings.Collections.AssetBundles.CardSetThumbnails;
 using UnityEngine;
 
 namespace PirateKings.Collections.AssetProvider.AlbumsAssetBundleProvider.LocalAlbumsAssetBundleProviders

@@ -4,7 +4,6 @@ using PirateKings.Collections.AssetBundles.Utils;
 using RSG;
 using PirateKings.Collections.AssetBundles.General;
 using System;
-using PirateKings.Collections.AssetBundles.CardSetThumbnails;
 using PirateKings.Collections.AssetBundles.CardSetThumbnails.Assets;
 using PirateKings.Utils;
 

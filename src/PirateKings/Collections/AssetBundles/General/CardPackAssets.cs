@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace PirateKings.Collections.AssetBundles.General
+{
+    public class CardPackAssets : ScriptableObject
+    {
+        public Texture2D PackTexture;
+    }
+}
