@@ -325,6 +325,28 @@ public class CKMClient
 
     #endregion
 
+    #region Powerups and avatars
+
+    public void EnterName(string name, Action<EnterNameResponse> callback)
+    {
+        Send("EnterName", new EnterNameRequest(SecretKey, SessionToken, BusinessToken, name), -1, callback);
+    }
+
+    public void GetPowerupsData(Action<PowerupsDataResponse> callback)
+    {
+        Send("GetPowerupsData", new PowerupsDataRequest(SecretKey, SessionToken, BusinessToken), -1, callback);
+    }
+
+    /// <summary>
+    /// Asks for the double hit a watched video earns.
+    /// </summary>
+    public void ActivateDoubleHitPowerup(Action<PowerupsDataResponse> callback)
+    {
+        Send("ActivateDoubleHitPowerup", BasicRequest(), -1, callback);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

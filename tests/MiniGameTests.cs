@@ -1,5 +1,6 @@
 using System.Linq;
 using GameServerStandIn;
+using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
@@ -65,6 +66,33 @@ namespace Game.Tests
             Assert.Equal(cashBefore + 3500, ThePlayer.Cash);
             Assert.False(miniGames.IsMiniGameRunning);
             Assert.Null(GameObject.Find("Board"));
+        }
+
+        [Fact]
+        public void ThreeChestsShowTheServersPrizeCreditedAndEndOnClaim()
+        {
+            IMiniGameManager miniGames = BootIntoLauncher();
+            long cashBefore = ThePlayer.Cash;
+            int ended = 0;
+            _launcher.GetInstance<EndMiniGameAfterPurchase3ChestsSignal>().AddListener(() => ended++);
+
+            miniGames.StartMiniGame(new StartMGAP3ChestsRequest());
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
+            Transform chests = GameObject.Find("Chests").transform;
+            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
+            Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
+            Assert.Equal((ThePlayer.Cash - cashBefore).ToString("n0"), prize.text);
+
+            Click(chests, "claimButton");
+            Transform animations = chests.Find("animationsController");
+            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
+            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
+            Assert.True(Engine.RunUntil(() => ended == 1, 300));
+
+            Assert.True(ThePlayer.Cash > cashBefore);
+            Assert.False(miniGames.IsMiniGameRunning);
+            Assert.Null(GameObject.Find("Chests"));
         }
 
     }

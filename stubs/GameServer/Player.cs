@@ -84,6 +84,19 @@ namespace GameServerStandIn
         }
 
         #endregion
+
+        #region Powerups and avatars
+
+        public const int PowerupDurationInSeconds = 3600;
+        public const int DoubleHitCooldownInSeconds = 3600;
+
+        public string Name { get; set; }
+        public Dictionary<string, DateTime> PowerupEndsAt { get; } = new Dictionary<string, DateTime>();
+        public bool IsMinersSpeedActive { get; set; }
+        public bool IsDoubleHitActive { get; set; }
+        public DateTime DoubleHitAvailableAt { get; set; }
+
+        #endregion
     }
 
     public class Quest

@@ -1,17 +1,14 @@
 using PirateKings.Framework.Views;
 using strange.extensions.context.api;
 using strange.extensions.command.api;
-using PirateKings.Framework.Signals.Select;
 using PirateKings.Framework.Mediators;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.impl;
 using strange.extensions.injector.api;
 using UnityEngine;
-using PirateKings.Framework.Statics;
 using PirateKings.Framework.Services;
 using strange.extensions.command.impl;
 using PirateKings.Input;
-using PirateKings.Framework.Signals.Sessions;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators.Powerups;
 using PirateKings.Assets.Scripts.Framework.Signals.Powerups;

@@ -61,6 +61,7 @@ namespace PirateKings.Assets.Scripts.Framework
             injectionBinder.RegisterCrossContextSingleton<PreloginManager>();
             injectionBinder.RegisterCrossContextSingleton<LeaderboardDataManager>();
             injectionBinder.RegisterCrossContextSingleton<PowerupDataManager>();
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Framework.Services.IPowerupManager, PirateKings.Framework.Services.PowerupManager>();
             injectionBinder.RegisterCrossContextSingleton<ResourceManager>();
             injectionBinder.RegisterCrossContextSingleton<GoogleAnalytics>();
             injectionBinder.RegisterCrossContextSingleton<AndroidManager>();

@@ -437,6 +437,17 @@ namespace PirateKings.Assets.Scripts.Framework.Services
             SetSpinRegenerationEffect(isSpinRegenerationActive);
         }
 
+        private void Awake()
+        {
+            InitalizeModels();
+            SubscribeToPickAxeAnimationEvents();
+            JellyServiceLocator.AnimationsEventBus.PowerupAnimationStateCompleted += OnPowerupAnimationStateCompleted;
+            JellyServiceLocator.AnimationsEventBus.WheelSwitchAnimationStarted += OnWheelSwitchAnimationStarted;
+            JellyServiceLocator.AnimationsEventBus.WheelSwitchAnimationEnded += OnWheelSwitchAnimationEnded;
+            JellyServiceLocator.GameplayEventBus.CameraTransitionStart += OnCameraTransitionStart;
+            JellyServiceLocator.GameplayEventBus.CameraTransitionEnd += OnCameraTransitionEnd;
+        }
+
         protected void OnDestroy()
         {
             JellyServiceLocator.AnimationsEventBus.PowerupAnimationStateCompleted -= OnPowerupAnimationStateCompleted;

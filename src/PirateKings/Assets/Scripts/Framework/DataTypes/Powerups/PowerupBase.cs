@@ -5,8 +5,8 @@ using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups.ServerData;
 namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups
 {
     /// <summary>
-    /// A powerup the player owns: its type, the name and description from the server, and
-    /// whether it is active.
+    /// A powerup the player owns: its type, the name, description and premium item from the
+    /// server, and whether it is active.
     /// </summary>
     public abstract class PowerupBase
     {
@@ -14,6 +14,7 @@ namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups
         {
             Name = data.PowerupName;
             Description = data.Description;
+            PremiumItemId = data.PremiumItemId;
         }
 
         public event Action Activated;
@@ -23,6 +24,8 @@ namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups
         public string Name { get; private set; }
 
         public string Description { get; private set; }
+
+        public string PremiumItemId { get; private set; }
 
         public bool IsActive { get; set; }
 

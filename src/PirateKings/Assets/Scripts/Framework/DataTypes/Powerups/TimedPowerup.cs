@@ -5,7 +5,7 @@ namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups
 {
     /// <summary>
     /// A powerup that lasts DurationInSeconds; it ends at EndTime, counted from the seconds the
-    /// server said were left.
+    /// server said were left, and is active while some are left.
     /// </summary>
     public abstract class TimedPowerup : PowerupBase
     {
@@ -14,6 +14,7 @@ namespace PirateKings.Assets.Scripts.Framework.DataTypes.Powerups
         {
             DurationInSeconds = data.DurationInSeconds;
             EndTime = DateTime.UtcNow.AddSeconds(data.RemainingSeconds);
+            IsActive = data.RemainingSeconds > 0;
         }
 
         public int DurationInSeconds { get; private set; }

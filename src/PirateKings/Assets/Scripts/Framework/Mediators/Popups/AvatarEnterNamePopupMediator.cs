@@ -5,7 +5,8 @@ using PirateKings.Framework.Mediators;
 namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
 {
     /// <summary>
-    /// Save takes a name of at least MIN_NAME_LENGTH characters as the player's name; Save and
+    /// Save sends a name of at least MIN_NAME_LENGTH characters to the server; once taken it is the
+    /// player's name and the spins follow the reply, while a refusal shows why. A taken name and
     /// Skip both end the enter-name tutorial step and close the popup. The back button only
     /// closes it.
     /// </summary>
@@ -15,6 +16,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
 
         [Inject] public AvatarEnterNamePopupView View { get; set; }
         [Inject] public AndroidInputManager AndroidInputManager { get; set; }
+        [Inject] public CKMClient CkmClient { get; set; }
 
         public override void OnEnabled()
         {
@@ -22,6 +24,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
             View.SaveButtonClicked += OnSaveButtonClicked;
             View.SkipButtonClicked += OnSkipButtonClicked;
             AndroidInputManager.OnClosePopup += OnAndroidClosePopup;
+            View.SetButtonsInteractable(true);
         }
 
         public override void OnDisabled()
@@ -46,8 +49,41 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
                 return;
             }
 
+            View.SetButtonsInteractable(false);
+            CkmClient.EnterName(playerName, response => OnNameSent(playerName, response));
+        }
+
+        private void OnNameSent(string playerName, EnterNameResponse response)
+        {
+            View.SetButtonsInteractable(true);
+            if (response.IsConnectionFailure)
+            {
+                return;
+            }
+
+            if (!response.IsValid)
+            {
+                View.ShowError(GetErrorMessage(response.ErrorCode));
+                return;
+            }
+
             SetPlayerName(playerName);
+            GameManager.Instance.Spins = response.PlayerState.Spins;
+            SpinBar.Instance.ShowNextSpinTimer(response.PlayerState.Spins);
             FinishEnterName(true, false);
+        }
+
+        private static string GetErrorMessage(ErrorCodeType errorCode)
+        {
+            switch (errorCode)
+            {
+                case ErrorCodeType.NameAlreadyInUse:
+                    return PirateKingStrings.ChangeName.NameAlreadyExists;
+                case ErrorCodeType.NameContainsSwearWord:
+                    return PirateKingStrings.ChangeName.SwearFilter;
+                default:
+                    return PirateKingStrings.ChangeName.ProblemWithUpdatingName;
+            }
         }
 
         private void OnSkipButtonClicked()

@@ -31,5 +31,11 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Popups
         {
             _errorText.text = message;
         }
+
+        public void SetButtonsInteractable(bool interactable)
+        {
+            _saveButton.interactable = interactable;
+            _skipButton.interactable = interactable;
+        }
     }
 }

@@ -1,0 +1,17 @@
+namespace PirateKings.Framework.DataTypes
+{
+    /// <summary>
+    /// The avatar a reward gave the player, for its reveal: its id and bundle version.
+    /// </summary>
+    public class PirateAvatarReceiveSequenceData
+    {
+        public PirateAvatarReceiveSequenceData(string pirateAvatarId, int pirateAvatarVersion)
+        {
+            PirateAvatarId = pirateAvatarId;
+            PirateAvatarVersion = pirateAvatarVersion;
+        }
+
+        public string PirateAvatarId { get; private set; }
+        public int PirateAvatarVersion { get; private set; }
+    }
+}
