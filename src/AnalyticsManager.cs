@@ -284,6 +284,7 @@ public static class AnalyticsManager
 
     private static void SendEvent(string eventName, params object[] namesAndValues)
     {
+        SendToSenders(eventName, namesAndValues);
         var parameters = new List<Parameter>();
         for (int i = 0; i + 1 < namesAndValues.Length; i += 2)
         {
@@ -303,4 +304,35 @@ public static class AnalyticsManager
 
         return "{" + string.Join(",", ((IEnumerable)value).Cast<object>().Select(Format)) + "}";
     }
+
+    #region Senders
+
+    private static readonly IAnalyticsSender[] _senders = { new SQSAnalyticsSender(), new MixPanelSender(), new CloudFrontSender() };
+
+    /// <summary>
+    /// Called once the player is known: the senders that track by user take the player's id.
+    /// </summary>
+    public static void InitSenders(string userId)
+    {
+        foreach (IAnalyticsSender sender in _senders)
+        {
+            sender.Init(userId);
+        }
+    }
+
+    private static void SendToSenders(string eventName, object[] namesAndValues)
+    {
+        var parameters = new Dictionary<string, object>();
+        for (int i = 0; i + 1 < namesAndValues.Length; i += 2)
+        {
+            parameters[(string)namesAndValues[i]] = Format(namesAndValues[i + 1]);
+        }
+
+        foreach (IAnalyticsSender sender in _senders)
+        {
+            sender.OnEvent(eventName, false, parameters);
+        }
+    }
+
+    #endregion Senders
 }

@@ -347,6 +347,19 @@ public class CKMClient
 
     #endregion
 
+    #region Billing verification
+
+    /// <summary>
+    /// Asks the server to validate a store purchase; the request's callback gets the verdict.
+    /// </summary>
+    public void ValidateStorePurchase(PirateKings.Assets.Scripts.Framework.Services.Billing.PurchaseVerifier.ValidateStorePurcahseRequest request)
+    {
+        Send("ValidateStorePurchase", new InAppPurchaseRequest(SecretKey, SessionToken, BusinessToken, request.ExternalId, request.InternalId, request.Reciept,
+            request.Signature, request.SaleType, request.TransactionId, request.AdvertiserID, request.AppsflyerID), -1, request.Callback);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

@@ -1,7 +1,11 @@
+using MideRel.Configuration.Concrete;
+using MideRel.Configuration.Data;
+using MideRel.Configuration.Interfaces;
 using PirateKings.Assets.Scripts.Framework.Mediators.Preloader;
 using PirateKings.Assets.Scripts.Framework.Signals.Preloader;
 using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Assets.Scripts.Managers;
+using PirateKings.Framework.Helpers;
 using UnityEngine;
 
 namespace PirateKings.Framework
@@ -20,9 +24,27 @@ namespace PirateKings.Framework
         protected override void MapBindings()
         {
             base.MapBindings();
+            BindConfiguration();
             injectionBinder.Bind<ShowGdprCompliancePopupSignal>().ToSingleton();
             injectionBinder.Bind<GdprCompliancePopupClosedSignal>().ToSingleton();
             mediationBinder.Bind<PreloaderView>().To<PreloaderMediator>();
+        }
+
+        /// <summary>
+        /// The current deployment's configuration, and the start-up funnel's cloud analytics sent
+        /// to the address it gives; cross-context, so the later scenes read the same.
+        /// </summary>
+        private void BindConfiguration()
+        {
+            var settings = Resources.Load<ConfigurationSettingsData>(ConfigurationSettingsData.RESOURCE_PATH);
+            injectionBinder.RegisterCrossContextSingleton(settings);
+            injectionBinder.RegisterCrossContextSingleton<IConfigurationManager>(new ConfigurationManager(settings));
+            injectionBinder.RegisterCrossContextSingleton<IPirateKingsConfigurationManager, PirateKingsConfigurationManager>();
+
+            var gameConfig = GetInstance<IPirateKingsConfigurationManager>();
+            CloudAnalytics.CloudAnalytics cloudAnalytics = gameConfig.IsDevelopment ? new CloudAnalytics.CloudAnalyticsDebug() : new CloudAnalytics.CloudAnalytics();
+            cloudAnalytics.Initialize(gameConfig.CloudAnalyticsAddress);
+            injectionBinder.RegisterCrossContextSingleton<CloudAnalytics.ICloudAnalytics>(cloudAnalytics);
         }
 
         public override void Launch()

@@ -4,6 +4,8 @@ using MideRel.FacebookConnector.Utils;
 using PirateKings.Assets.Scripts.Framework.Signals.Preloader;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.CloudAnalytics;
+using PirateKings.CloudAnalytics.EventTypes;
+using PirateKings.Framework.Helpers;
 using PirateKings.Framework.Services;
 using PirateKings.Game.AutoSpin;
 using PirateKings.Game.Events;
@@ -22,7 +24,6 @@ namespace PirateKings.Assets.Scripts.Managers
     /// </summary>
     public class PreloginManager
     {
-        public const string GDPR_COMPLIANCE_VERSION = "1";
         private const string GDPR_COMPLIANCE_VERSION_KEY = "GdprComplianceVersion";
         private const string SECRET_KEY_KEY = "SecretKey";
 
@@ -34,21 +35,23 @@ namespace PirateKings.Assets.Scripts.Managers
         [Inject] public IFastSpinController FastSpinController { get; set; }
         [Inject] public IAutoSpinController AutoSpinController { get; set; }
         [Inject] public IPirateKingsGameplayEventBus GameplayEventBus { get; set; }
+        [Inject] public IPirateKingsConfigurationManager GameConfig { get; set; }
+        [Inject] public ICloudAnalytics CloudAnalytics { get; set; }
 
         /// <summary>
         /// Starts on the next frame, once the preloader scene's views are registered.
         /// </summary>
         public void StartPrelogin(ShowGdprCompliancePopupSignal showGdprCompliancePopupSignal, GdprCompliancePopupClosedSignal gdprCompliancePopupClosedSignal)
         {
-            LogStep(CloudAnalyticsEventNames.APPLICATION_START);
+            LogStep(CloudAnalyticsEventNames.APPLICATION_START, new ApplicationStartEvent());
             CoroutineService.WaitForFramesAmount(1)
                 .Then(() => AskForGdprCompliance(showGdprCompliancePopupSignal, gdprCompliancePopupClosedSignal))
                 .Then(() => InitializeFacebook())
                 .Then(() =>
                 {
-                    LogStep(CloudAnalyticsEventNames.INITIALIZE_TRACKING_MANAGER);
+                    LogStep(CloudAnalyticsEventNames.INITIALIZE_TRACKING_MANAGER, new InitializeTrackingManagerEvent());
                     UserTrackingManager.Initialize();
-                    LogStep(CloudAnalyticsEventNames.FURTHER_CHECKS_BEFORE_SERVER_CONNECTION);
+                    LogStep(CloudAnalyticsEventNames.FURTHER_CHECKS_BEFORE_SERVER_CONNECTION, new FurtherChecksBeforeServerConnectionEvent());
                     return Login();
                 })
                 .Done(OnLoginComplete, exception => Debugger.Log("Login failed: " + exception.Message, Debugger.LogLevelType.Error, LogEntryCategory.Preloader));
@@ -82,15 +85,16 @@ namespace PirateKings.Assets.Scripts.Managers
         private IPromise AskForGdprCompliance(ShowGdprCompliancePopupSignal showSignal, GdprCompliancePopupClosedSignal closedSignal)
         {
             LogStep(CloudAnalyticsEventNames.PRELOGIN_DATA_RECEIVED);
-            if (PlayerPrefs.GetString(GDPR_COMPLIANCE_VERSION_KEY, null) == GDPR_COMPLIANCE_VERSION)
+            string complianceVersion = GameConfig.GdprComplianceVersion;
+            if (PlayerPrefs.GetString(GDPR_COMPLIANCE_VERSION_KEY, null) == complianceVersion)
             {
                 return Promise.Resolved();
             }
 
             var answered = new Promise();
             closedSignal.AddOnce((agreed, version) => answered.Resolve());
-            Debugger.Log("Asking for consent " + GDPR_COMPLIANCE_VERSION, Debugger.LogLevelType.Log, LogEntryCategory.Gdpr);
-            showSignal.Dispatch(false, GDPR_COMPLIANCE_VERSION);
+            Debugger.Log("Asking for consent " + complianceVersion, Debugger.LogLevelType.Log, LogEntryCategory.Gdpr);
+            showSignal.Dispatch(false, complianceVersion);
             return answered;
         }
 
@@ -109,13 +113,15 @@ namespace PirateKings.Assets.Scripts.Managers
         {
             var promise = new Promise<LoginResponse>();
             string facebookToken = PirateKingsFacebook.IsLoggedIn ? PirateKingsFacebook.AccessTokenString : null;
-            var request = new LoginRequest(PlayerPrefs.GetString(SECRET_KEY_KEY, string.Empty), SystemInfo.deviceUniqueIdentifier, Platform, GameVersion, facebookToken);
+            string secretKey = PlayerPrefs.GetString(SECRET_KEY_KEY, string.Empty);
+            var request = new LoginRequest(secretKey, SystemInfo.deviceUniqueIdentifier, Platform, GameVersion, facebookToken);
             LogStep(CloudAnalyticsEventNames.SENDING_LOGIN_REQUEST);
             CkmClient.Login(request, response =>
             {
                 if (response == null || !response.IsDataValid())
                 {
                     string reason = response == null ? "no response" : response.IsConnectionFailure ? "connection failure" : "error " + response.ErrorCode;
+                    CloudAnalytics.SendEvent(new LoginCompleteEvent(false, secretKey));
                     promise.Reject(new Exception(reason));
                     return;
                 }
@@ -127,7 +133,7 @@ namespace PirateKings.Assets.Scripts.Managers
 
         private void OnLoginComplete(LoginResponse response)
         {
-            LogStep(CloudAnalyticsEventNames.LOGIN_COMPLETE);
+            LogStep(CloudAnalyticsEventNames.LOGIN_COMPLETE, new LoginCompleteEvent(true, response.Key));
             PlayerPrefs.SetString(SECRET_KEY_KEY, response.Key);
             PlayerPrefs.Save();
             LoginResponseContainer.LoginResponse = response;
@@ -138,9 +144,11 @@ namespace PirateKings.Assets.Scripts.Managers
             }
             AutoSpinController.SetupController(response);
             GameplayEventBus.ReportLoggedIn(response);
+            AnalyticsManager.InitSenders(response.PublicID);
 
-            LogStep(CloudAnalyticsEventNames.LOADING_MAIN_SCENE);
-            SceneManager.LoadSceneAsync((int)PirateKingsSceneManager.Scene.Main);
+            LogStep(CloudAnalyticsEventNames.LOADING_MAIN_SCENE, new LoadingMainSceneEvent());
+            SceneManager.LoadSceneAsync((int)PirateKingsSceneManager.Scene.Main).completed +=
+                operation => LogStep(CloudAnalyticsEventNames.GAME_LOADED, new GameLoadedEvent());
         }
 
         private static LoginRequest.PlatformType Platform
@@ -171,9 +179,13 @@ namespace PirateKings.Assets.Scripts.Managers
             }
         }
 
-        private static void LogStep(string step)
+        private void LogStep(string step, AbstractCloudAnalyticsEvent cloudAnalyticsEvent = null)
         {
             Debugger.Log("Start-up step: " + step, Debugger.LogLevelType.Log, LogEntryCategory.Preloader);
+            if (cloudAnalyticsEvent != null)
+            {
+                CloudAnalytics.SendEvent(cloudAnalyticsEvent);
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using JaldeLia.TestingAutomation.Core;
 using JaldeLia.TestingAutomation.Queries;
 using System;
 using System.Collections.Generic;

@@ -9,13 +9,13 @@ namespace PirateKings.Assets.Scripts.Framework.DataTypes.Billing
         /// <summary>
         /// Pairs one store transaction with the callback that receives its verification result.
         /// </summary>
-        public VerifyProductRequest(ProductObject.TransactionProduct transactionProduct, Action<VerificationResult> callback)
+        public VerifyProductRequest(MideRel.Billing.ProductObject.TransactionProduct transactionProduct, Action<VerificationResult> callback)
         {
             Product = transactionProduct;
             Callback = callback;
         }
 
-        public ProductObject.TransactionProduct Product { get; private set; }
+        public MideRel.Billing.ProductObject.TransactionProduct Product { get; private set; }
         /// <summary>
         /// Private, so only this class can read or invoke the callback.
         /// </summary>

@@ -1,0 +1,8 @@
+namespace MideRel.Facebook.DataTypes.Permissions
+{
+    public enum FacebookPermissionPriority
+    {
+        Required,
+        Optional
+    }
+}

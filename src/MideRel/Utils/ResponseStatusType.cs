@@ -1,0 +1,12 @@
+namespace MideRel.Utils
+{
+    /// <summary>
+    /// How a server call ended.
+    /// </summary>
+    public enum ResponseStatusType
+    {
+        Success,
+        Error,
+        Timeout
+    }
+}
