@@ -281,6 +281,39 @@ public static class AnalyticsManager
     }
 
     #endregion Quests, gifting and friends
+    #region Missions
+
+    public static void LogMissionScreenOpen(MissionCommonAnalyticsData data)
+    {
+        SendEvent("Mission_Screen_Open", "mission", data.MissionId, "target", data.CurrentTargetIndex, "targets", data.TargetsAmount,
+            "trigger", data.TriggerSource, "time_left", data.RemainingTimeInSeconds);
+    }
+
+    public static void LogBsTargetStart(MissionBsTargetStartAnalyticsData data)
+    {
+        SendEvent("Mission_Target_Start", TargetStartParameters(data, "map", data.MapType, "boss_type", data.BossType, "bombs", data.BombsAmount));
+    }
+
+    public static void LogBuildIslandTargetStart(MissionBuildIslandTargetStartAnalyticsData data)
+    {
+        SendEvent("Mission_Target_Start", TargetStartParameters(data, "island_level", data.IslandLevel, "island_cost", data.IslandCost));
+    }
+
+    public static void LogMissionShopItemBought(MissionShopItemBoughtAnalyticsData data)
+    {
+        SendEvent("Mission_Shop_Item_Bought", "item", data.IslandItemType, "level", data.IslandItemLevel, "price", data.IslandItemPrice,
+            "fixed", data.IsItemFixed, "items_level", data.IslandAllItemsLevel);
+    }
+
+    private static object[] TargetStartParameters(MissionTargetAnalyticsBaseData data, params object[] namesAndValues)
+    {
+        var parameters = new List<object> { "mission", data.MissionId, "target", data.TargetId, "type", data.TargetType, "position", data.TargetPosition,
+            "economy_id", data.TargetEconomyId, "economy_name", data.EconomyName, "prize", data.Prize };
+        parameters.AddRange(namesAndValues);
+        return parameters.ToArray();
+    }
+
+    #endregion Missions
 
     private static void SendEvent(string eventName, params object[] namesAndValues)
     {

@@ -169,7 +169,21 @@ namespace MideRel
             get { return Resolve<LeaderboardDataManager>(_bootstrapperContext); }
         }
 
+        public static PirateKings.Framework.Helpers.IPirateKingsConfigurationManager GameConfig
+        {
+            get { return Resolve<PirateKings.Framework.Helpers.IPirateKingsConfigurationManager>(_bootstrapperContext); }
+        }
+
         #endregion Bootstrapper services
+
+        #region Missions services
+
+        public static PirateKings.Assets.Scripts.Framework.Managers.MissionCard.IMissionCardManager MissionCardManager
+        {
+            get { return Resolve<PirateKings.Assets.Scripts.Framework.Managers.MissionCard.IMissionCardManager>(_missionsContext); }
+        }
+
+        #endregion Missions services
 
         #region Gameplay services
 

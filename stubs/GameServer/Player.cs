@@ -1,14 +1,13 @@
 // The game server's stand-in (not the real server): one player's state, kept in memory while the stand-in runs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
     public class Player
     {
-        public const int ItemGoal = 5;
-
         public Player(int id)
         {
             SecretKey = "secret-" + id;
@@ -29,12 +28,20 @@ namespace GameServerStandIn
         public int IslandLevel { get; set; } = 3;
         public int Stars { get; set; }
         public int Bombs { get; set; } = 10;
-        public int ItemLevel { get; set; }
         public int RaceScore { get; set; }
         public int Actions { get; set; }
         public List<Quest> Quests { get; } = new List<Quest>();
         public List<BombStrikeItem> BombStrikeItems { get; } = new List<BombStrikeItem>();
         public JArray BombStrikePrizes { get; } = new JArray();
+
+        #region Missions
+
+        /// <summary>
+        /// The mission running now (its id is MissionId); null until the first mission call.
+        /// </summary>
+        public MissionState Mission { get; set; }
+
+        #endregion
 
         public JObject Meta()
         {
@@ -168,4 +175,136 @@ namespace GameServerStandIn
             };
         }
     }
+
+    #region Missions
+
+    /// <summary>
+    /// One mission: its targets in order (a build-island target, a bomb strike map, a boss), the
+    /// target being played, the prizes, and whether its completion was reported.
+    /// </summary>
+    public class MissionState
+    {
+        public static readonly string[] IslandItemTypes = { "Ships", "Animals" };
+
+        public MissionState(string id, int durationInSeconds, int islandLevel)
+        {
+            Id = id;
+            EndsAt = DateTime.UtcNow.AddSeconds(durationInSeconds);
+            GrandPrize = Prizes(100000L * islandLevel, 25);
+            Targets.Add(new MissionTargetState("BuildYourIsland", null, null, 2, Prizes(20000L * islandLevel, 0)));
+            foreach (string itemType in IslandItemTypes)
+            {
+                Targets[0].Items.Add(new MissionItemState(itemType, itemType, 0, 0) { Prices = new JArray(10000L * islandLevel, 20000L * islandLevel, 30000L * islandLevel, 40000L * islandLevel, 50000L * islandLevel) });
+            }
+            Targets.Add(new MissionTargetState("BombStrike", "BombStrikeClassic", "None", 2, Prizes(50000L * islandLevel, 5)));
+            Targets[1].Items.Add(new MissionItemState(id + "-tower", "Tower", 1, 100));
+            Targets[1].Items.Add(new MissionItemState(id + "-fort", "BigFort", 2, 100));
+            Targets.Add(new MissionTargetState("BombStrikeBoss", "None", "BigShip", 2, new JArray()));
+            Targets[2].Items.Add(new MissionItemState(id + "-bow", "BigShip", 1, 100));
+            Targets[2].Items.Add(new MissionItemState(id + "-stern", "BigShip", 2, 100));
+        }
+
+        public string Id { get; private set; }
+        public DateTime EndsAt { get; set; }
+        public int CurrentTargetIndex { get; set; }
+        public bool IsReported { get; set; }
+        public List<MissionTargetState> Targets { get; } = new List<MissionTargetState>();
+        public JArray GrandPrize { get; private set; }
+
+        public int RemainingTimeInSeconds
+        {
+            get { return Math.Max(0, (int)(EndsAt - DateTime.UtcNow).TotalSeconds); }
+        }
+
+        public bool IsCompleted
+        {
+            get { return CurrentTargetIndex >= Targets.Count; }
+        }
+
+        /// <summary>
+        /// The player's countdown shows whole seconds and ends as it reaches 0, up to a second
+        /// before the exact end; a mission in that last second counts as over.
+        /// </summary>
+        public bool IsOver
+        {
+            get { return IsReported || RemainingTimeInSeconds <= 1; }
+        }
+
+        public static JArray Prizes(long cash, int spins)
+        {
+            JArray prizes = new JArray();
+            if (cash > 0)
+            {
+                prizes.Add(new JObject { ["Type"] = "Cash", ["Amount"] = cash });
+            }
+            if (spins > 0)
+            {
+                prizes.Add(new JObject { ["Type"] = "Spins", ["Amount"] = spins });
+            }
+            return prizes;
+        }
+    }
+
+    /// <summary>
+    /// One target: a bomb strike target's goal is to destroy its items, a build-island target's is
+    /// to raise its items' levels by Goal in all.
+    /// </summary>
+    public class MissionTargetState
+    {
+        public MissionTargetState(string type, string mapType, string bossType, int goal, JArray prizes)
+        {
+            Type = type;
+            MapType = mapType;
+            BossType = bossType;
+            Goal = goal;
+            Prizes = prizes;
+        }
+
+        public string Type { get; private set; }
+        public string MapType { get; private set; }
+        public string BossType { get; private set; }
+        public int Goal { get; private set; }
+        public JArray Prizes { get; private set; }
+        public List<MissionItemState> Items { get; } = new List<MissionItemState>();
+
+        public bool IsBuildIsland
+        {
+            get { return Type == "BuildYourIsland"; }
+        }
+
+        public int Progress
+        {
+            get { return IsBuildIsland ? Items.Sum(item => item.Level) : Items.Count(item => item.CurrentHp == 0); }
+        }
+
+        public JObject Progression()
+        {
+            return new JObject { ["CurrentAmount"] = Math.Min(Progress, Goal), ["GoalAmount"] = Goal };
+        }
+    }
+
+    /// <summary>
+    /// A bomb strike item (with health) or an island item (with a level and the price of each level).
+    /// </summary>
+    public class MissionItemState
+    {
+        public MissionItemState(string id, string type, int locationId, int maxHp)
+        {
+            Id = id;
+            Type = type;
+            LocationId = locationId;
+            MaxHp = maxHp;
+            CurrentHp = maxHp;
+        }
+
+        public string Id { get; private set; }
+        public string Type { get; private set; }
+        public int LocationId { get; private set; }
+        public int MaxHp { get; private set; }
+        public int CurrentHp { get; set; }
+        public int Level { get; set; }
+        public JArray Prices { get; set; }
+    }
+
+    #endregion
 }

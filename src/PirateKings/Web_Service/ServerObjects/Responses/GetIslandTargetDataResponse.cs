@@ -1,3 +1,5 @@
+using PirateKings.Framework.DataTypes.Missions.BuildIslandTarget;
+
 namespace PirateKings.Web_Service.ServerObjects.Responses
 {
     /// <summary>
@@ -6,5 +8,12 @@ namespace PirateKings.Web_Service.ServerObjects.Responses
     public class GetIslandTargetDataResponse : BaseServerResponse
     {
         public long Cash;
+        public IslandTargetDataLite Data;
+
+        public override bool IsDataValid()
+        {
+            return base.IsDataValid() && Data != null && Data.IslandData != null && Data.IslandData.ItemsState != null
+                   && Data.TargetProgression != null && Data.TargetDescription != null;
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace PirateKings.Assets.Scripts.Managers.Analytics
 		public string MissionId { get; private set; }
 		public Dictionary<string, long> Prize { get; private set; }
 
-		public MissionTargetStartAnalyticsData(BsMissionTargetData targetData, string targetId, MissionTargetGameType targetGameType, string missionId, Dictionary<string, long> prize) : base(targetData, targetId, targetGameType)
+		public MissionTargetStartAnalyticsData(BsMissionTargetData targetData, string targetId, MissionTargetGameType targetGameType, string missionId, Dictionary<string, long> prize) : base(targetData, targetId, targetGameType, missionId, prize)
 		{
 			MissionId = missionId;
 			// Prize may be null when no prizes were given.

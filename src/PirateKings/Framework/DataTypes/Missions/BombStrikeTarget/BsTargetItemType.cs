@@ -2,12 +2,16 @@ namespace PirateKings.Framework.DataTypes.Missions.BombStrikeTarget
 {
 	/// <summary>
 	/// Empty and Any (0 and 1), BigFortA (10072) and BigCatapult (10082) exist only here. Shared
-	/// names keep BombStrikeItemType's values.
+	/// names keep BombStrikeItemType's values. Unknown stands for a type number the client does not
+	/// know; SmallBomb and BigBomb name the default items of fixed small and big locations.
 	/// </summary>
 	public enum BsTargetItemType
     {
+        Unknown = -1,
         Empty = 0,
         Any = 1,
+        SmallBomb = 2,
+        BigBomb = 3,
 
         #region ISLANDS_MAP
 

@@ -109,7 +109,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Missions
 			MissionTargetGameType targetGameType = missionTargetInfo.TargetType;
 			// A null prize list gives null prizes. Duplicate gift types make ToDictionary throw.
 			Dictionary<string, long> prizes = prize?.ToDictionary(data => data.Type.ToString(), data => data.Amount);
-			var analyticsData = new MissionTargetEndAnalyticsData(TargetData, targetId, targetGameType, isTargetCompleted, hasTimeEnded, prizes);
+			var analyticsData = new MissionTargetEndAnalyticsData(isTargetCompleted, hasTimeEnded, prizes);
 			SendAnalytics(analyticsData);
 		}
 

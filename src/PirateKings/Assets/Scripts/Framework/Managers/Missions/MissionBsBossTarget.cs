@@ -50,18 +50,19 @@ namespace PirateKings.Assets.Scripts.Framework.Managers.Missions
         [SerializeField] private MissionBsTargetFxManager _fxManager;
 
         /// <summary>
-        /// Any boss type other than MainShip or BigShip is reported as a small ship.
+        /// The big fort boss is its own scene; every other boss type plays in the ship scene, as
+        /// LoadBsTargetSceneCommand loads them.
         /// </summary>
         protected override MissionTargetType TargetMinigameType
         {
             get
             {
-                if (TargetData.BossType == BsBossType.MainShip)
+                if (TargetData.BossType == BsBossType.BigFort_1)
                 {
-                    return MissionTargetType.BombStrikeBossShip;
+                    return MissionTargetType.BombStrikeBossBigFort_1;
                 }
 
-                return (TargetData.BossType == BsBossType.BigShip) ? MissionTargetType.BombStrikeBigShip : MissionTargetType.BombStrikeSmallShip;
+                return MissionTargetType.BombStrikeBossShip;
             }
         }
 

@@ -36,7 +36,7 @@ namespace PirateKings.Assets.Scripts.Framework.Views.MissionCard
 
         [Header("Cash", order = 2)]
         [SerializeField]
-        private CashDisplayHelper _grandPrizeCashText;
+        private CashDisplayer _grandPrizeCashText;
 
         [SerializeField]
         private GameObject _grandPrizeCash;
