@@ -360,6 +360,30 @@ public class CKMClient
 
     #endregion
 
+    #region Competitions
+
+    public void GetActiveCompetition(Action<GetActiveCompetitionResponse> callback)
+    {
+        Send("GetActiveCompetition", BasicRequest(), -1, callback);
+    }
+
+    public void GetCompetitionData(string competitionId, Action<PirateKings.Framework.DataTypes.Competitions.CompetitionLeaderboard> callback)
+    {
+        Send("GetCompetitionData", new GetCompetitionDataRequest(SecretKey, SessionToken, BusinessToken, competitionId), -1, callback);
+    }
+
+    public void SyncRaceCompetition(string competitionId, Action<RaceCompetitionSyncResponse> callback)
+    {
+        Send("SyncRaceCompetition", new GetCompetitionDataRequest(SecretKey, SessionToken, BusinessToken, competitionId), -1, callback);
+    }
+
+    public void ClaimCompetitionPrizes(string competitionId, Action<GetActiveCompetitionResponse> callback)
+    {
+        Send("ClaimCompetitionPrizes", new ClaimCompetitionPrizesRequest(SecretKey, SessionToken, BusinessToken, competitionId), -1, callback);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

@@ -43,6 +43,16 @@ namespace GameServerStandIn
 
         #endregion
 
+        #region Competitions
+
+        public long CompetitionPoints { get; set; }
+        public string ClaimedCompetitionId { get; set; }
+        public int WinnersWheelBarIndex { get; set; }
+        public int WinnersWheelTokens { get; set; }
+        public List<JObject> News { get; } = new List<JObject>();
+
+        #endregion
+
         public JObject Meta()
         {
             return new JObject { ["SecretKey"] = SecretKey, ["PublicId"] = PublicId, ["Name"] = "Pirate " + PublicId, ["RankPoints"] = Stars, ["PirateAvatar"] = "avatar_default", ["PirateAvatarVer"] = 1 };

@@ -5,7 +5,6 @@ using PirateKings.Framework.DataTypes.Competitions;
 using PirateKings.Framework.DataTypes.Tournaments;
 using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Framework.Signals.Tournaments;
-using PirateKings.Framework.TournamentSystem.Modules;
 using PirateKings.Game.Events;
 using PirateKings.GUI;
 using RSG;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Web_Service.ServerObjects.DataObjects
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace Web_Service.ServerObjects.DataObjects
     /// </summary>
     public class LeaderboardPositionPrize
     {
+        public List<CompetitionValuableGift> GiftValuablesAmount;
     }
 }

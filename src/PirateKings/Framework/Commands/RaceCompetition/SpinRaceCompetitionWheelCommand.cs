@@ -115,9 +115,9 @@ namespace PirateKings.Framework.Commands.RaceCompetition
                         break;
                     }
                     // Only results other than ConnectionFailure and Success reach this guard,
-                    // because the switch matches cases in order. A non-success with ErrorCode 0 is
-                    // read as the server refusing the bet for lack of cash.
-                    case ServerResponseResult _ when response.ErrorCode == 0:
+                    // because the switch matches cases in order. A NotEnoughCash error is the
+                    // server refusing the bet for lack of cash.
+                    case ServerResponseResult _ when response.ErrorCode == ErrorCodeType.NotEnoughCash:
                     {
                         HandleNotEnoughCashSpinResponse(response);
                         promise.Reject(new Exception("Not enough cash to bet"));
@@ -147,7 +147,7 @@ namespace PirateKings.Framework.Commands.RaceCompetition
                 RaceCompetitionManager.AnimatePlayerCashBalance(updatedCash);
             }
 
-            RaceCompetitionManager.SyncCampaignRemainingTime((ulong)response.RemainingTimeInSec);
+            RaceCompetitionManager.SyncCampaignRemainingTime((ulong)Math.Max(0L, response.RemainingTimeInSec));
 
             var spinResult = CompetitionRaceSpinResult.CreateFromServerResponse(response);
             return spinResult;

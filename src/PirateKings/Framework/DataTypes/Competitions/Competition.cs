@@ -6,7 +6,8 @@ namespace PirateKings.Framework.DataTypes.Competitions
 {
     /// <summary>
     /// The active competition (a tournament, a challenge or a race) as the client keeps it. Points
-    /// earned stay unconsumed until ConsumeScore, when the counter has shown them.
+    /// earned stay unconsumed until ConsumeScore, when the counter has shown them. Prize is what
+    /// the player won once it has finished.
     /// </summary>
     public class Competition
     {
@@ -21,8 +22,13 @@ namespace PirateKings.Framework.DataTypes.Competitions
         public long CurrentPlayerScore { get; set; }
         public long PreviousPlayerScore { get; set; }
         public ChallengeRedirectActionType RedirectActionType { get; set; }
+        public ChallengeType ChallengeType { get; set; }
         public int ChallengeCurrentTierIndex { get; set; }
         public List<LeaderboardPositionPrize> ChallengeTierPrizes { get; set; }
+        public int PlayerRank { get; set; }
+        public CompetitionGiftInformation Prize { get; set; }
+        public long RaceMinimumEntryScore { get; set; }
+        public CompetitionRaceClientData RaceData { get; set; }
 
         public bool IsTournament
         {
@@ -32,6 +38,11 @@ namespace PirateKings.Framework.DataTypes.Competitions
         public bool IsChallenge
         {
             get { return Type == CompetitionType.Challenge; }
+        }
+
+        public bool IsRace
+        {
+            get { return Type == CompetitionType.Race; }
         }
 
         public bool HasUnconsumedPoints

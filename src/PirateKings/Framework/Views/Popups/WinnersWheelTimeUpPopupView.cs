@@ -23,10 +23,19 @@ namespace PirateKings.Framework.Views.Popups
             _button.onClick.AddListener(() => ButtonClicked.SafeInvoke());
         }
 
+        /// <summary>
+        /// A picture that did not arrive leaves the popup's own.
+        /// </summary>
         public void InitializeView(Sprite background, Sprite button)
         {
-            _background.sprite = background;
-            _button.image.sprite = button;
+            if (background != null)
+            {
+                _background.sprite = background;
+            }
+            if (button != null)
+            {
+                _button.image.sprite = button;
+            }
         }
     }
 }
