@@ -162,6 +162,18 @@ public static class AnalyticsManager
 
     #endregion Wheel, race and tournaments
 
+    #region Wheel spins
+
+    public static void LogSpinEnd(int betMultiplier, int spinsCost, WheelEconomyType slotType, long slotAmount, int maxMultiplier, string bombType,
+        int bombAmount, string packId, int tournamentPoints, PirateKings.Framework.DataTypes.WinnersWheelSpinResultData winnersWheelData)
+    {
+        SendEvent("Spin_End", "multiplier", betMultiplier, "spins_cost", spinsCost, "slot_type", slotType, "slot_amount", slotAmount,
+            "max_multiplier", maxMultiplier, "bomb_type", bombType, "bomb_amount", bombAmount, "pack_id", packId, "tournament_points", tournamentPoints,
+            "ww_bar_index", winnersWheelData == null ? -1 : winnersWheelData.BarIndex, "ww_points", winnersWheelData == null ? 0 : winnersWheelData.PointsEarned);
+    }
+
+    #endregion Wheel spins
+
     #region Missions and mini games
 
     public static void LogTargetEnd(MissionTargetEndAnalyticsData data)
@@ -214,6 +226,18 @@ public static class AnalyticsManager
     }
 
     #endregion Leaderboard
+
+    #region Attack
+
+    public static void LogAttackEnded(SimplePlayer target, AttackResult result, int islandLevel, IslandItemType targetItem, int itemLevel, string itemName,
+        bool forcedAfterDisconnection, string targetPublicId, bool isReDamaged, long goldGained, int tournamentPoints, int multiplier)
+    {
+        SendEvent("Attack_Ended", "target_type", target == null ? string.Empty : target.PlayerType.ToString(), "target", targetPublicId, "result", result,
+            "island_level", islandLevel, "item", targetItem, "item_level", itemLevel, "item_name", itemName, "forced_after_disconnection", forcedAfterDisconnection,
+            "re_damaged", isReDamaged, "gold", goldGained, "tournament_points", tournamentPoints, "multiplier", multiplier);
+    }
+
+    #endregion Attack
 
     #region Collections
 

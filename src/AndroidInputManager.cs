@@ -1,13 +1,27 @@
 using System;
+using MideRel.Utils;
+using PirateKings.Framework.Signals.Input;
+using UnityEngine;
 
 /// <summary>
 /// The Android back button: the newest open popup gets it first, then the menus. A handler
-/// returns true when it used the press, and the press goes no further.
+/// returns true when it used the press, and the press goes no further. Each frame it reads the
+/// back key (Escape), raises AndroidBackButtonPressedSignal and hands the press on.
 /// </summary>
 public class AndroidInputManager : IDisposable
 {
     public event Func<bool> OnCloseMenu;
     public event Func<bool> OnClosePopup;
+
+    [Inject]
+    public AndroidBackButtonPressedSignal BackButtonPressedSignal { get; set; }
+
+    [PostConstruct]
+    public void ListenToBackButton()
+    {
+        JBMonoHelper.HelperGameObject.OnUpdateFrame -= OnUpdateFrame;
+        JBMonoHelper.HelperGameObject.OnUpdateFrame += OnUpdateFrame;
+    }
 
     public bool OnBackButtonPressed()
     {
@@ -16,8 +30,18 @@ public class AndroidInputManager : IDisposable
 
     public void Dispose()
     {
+        JBMonoHelper.HelperGameObject.OnUpdateFrame -= OnUpdateFrame;
         OnCloseMenu = null;
         OnClosePopup = null;
+    }
+
+    private void OnUpdateFrame()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            BackButtonPressedSignal.Dispatch();
+            OnBackButtonPressed();
+        }
     }
 
     private static bool Raise(Func<bool> handlers)

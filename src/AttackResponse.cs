@@ -8,4 +8,9 @@ public class AttackResponse : BaseServerResponse
     public string PublicID;
     public long GoldGained;
     public long GoldGainedMultiplied;
+
+    /// <summary>
+    /// Set when the victim's island changed since it was shown; no shot was made.
+    /// </summary>
+    public PlayerIslandImage UpdatedVictimIsland;
 }

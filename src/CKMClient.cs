@@ -384,6 +384,20 @@ public class CKMClient
 
     #endregion
 
+    #region Gameplay
+
+    public void FinishIsland(Action<FinishIslandResponse> callback)
+    {
+        Send("FinishIsland", BasicRequest(), -1, callback);
+    }
+
+    public void ClaimEndTutorialReward(Action<BaseServerResponse> callback)
+    {
+        Send("ClaimEndTutorialReward", BasicRequest(), -1, callback);
+    }
+
+    #endregion
+
     #region Sending
 
     private BasePlayerRequest BasicRequest()

@@ -110,6 +110,44 @@ public class GUIManager : JellySingletonHolder<GUIManager, GUIManager>
         _navigationButtons.SetActive(false);
     }
 
+    #region Store and promotion openers
+
+    public void ShowCashPremiumStore(string openStoreButton)
+    {
+        ShowPremiumStore(PirateKings.InAppType.Cash, openStoreButton);
+    }
+
+    public void ShowSpinPremiumStore(string openStoreButton)
+    {
+        ShowPremiumStore(PirateKings.InAppType.Spins, openStoreButton);
+    }
+
+    /// <summary>
+    /// Hands the promotion to the promo popup; the trigger tells whether the nav button asked for it.
+    /// </summary>
+    public void SendPromoDataReceivedSignal(PirateKings.Framework.DataTypes.PromoPopupData promoData, PirateKings.Framework.DataTypes.PromoPopupTriggerType trigger)
+    {
+        if (promoData != null)
+        {
+            promoData.TriggeredByNavButton = trigger == PirateKings.Framework.DataTypes.PromoPopupTriggerType.NavButton;
+        }
+
+        MideRel.JellyServiceLocator.GameplayContext.GetInstance<PirateKings.Framework.Signals.Popups.ShowPromoPopupSignal>().Dispatch(promoData);
+    }
+
+    /// <summary>
+    /// The button is a PremiumStoreAnalytics.OpenStoreButton name; an unknown name reads as None.
+    /// </summary>
+    private static void ShowPremiumStore(PirateKings.InAppType inAppType, string openStoreButton)
+    {
+        PirateKings.PremiumStoreAnalytics.OpenStoreButton button;
+        Enum.TryParse(openStoreButton, out button);
+        var data = new PirateKings.Assets.Scripts.Framework.Signals.PremiumStore.ShowPremiumStoreSignalData { InAppType = inAppType, ButtonUsedToOpenStore = button };
+        MideRel.JellyServiceLocator.GameplayContext.GetInstance<PirateKings.Assets.Scripts.Framework.Signals.PremiumStore.ShowPremiumStoreSignal>().Dispatch(data);
+    }
+
+    #endregion
+
     private IEnumerator CountCash(long from, long to)
     {
         for (float t = 0f; t < _cashCountTime && _cash == to; t += Time.deltaTime)

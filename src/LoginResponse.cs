@@ -16,6 +16,13 @@ public class LoginResponse : BaseServerResponse
     public Web_Service.ServerObjects.DataObjects.Mgap3ChestsRewardServerData MgapInfo;
     public PirateKings.Framework.DataTypes.Store.PremiumPackage SpinStorePremiumPackage;
 
+    #region Gameplay
+
+    public PirateKings.Web_Service.ServerObjects.Wheel.BetWheelsData BetWheelsData;
+    public PirateKings.Framework.DataTypes.PromoPopupData PromotionalData;
+
+    #endregion
+
     public override bool IsDataValid()
     {
         return IsValid && !string.IsNullOrEmpty(Key) && PlayerMetaData != null;

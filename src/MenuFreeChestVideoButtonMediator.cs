@@ -9,14 +9,11 @@ using PirateKings.Framework.DataTypes;
 using Assets.Scripts.Web_Service.ServerObjects.Responses;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Assets.Scripts.Web_Service.ServerObjects;
-using PirateKings.Assets.Scripts.Utils.DynamicImage;
 using PirateKings.Managers.Caching;
 using PirateKings.Managers;
 using MideRel;
 using MideRel.Extensions;
 using PirateKings.GUI.MainMenu;
-using MideRel.StatesMachine;
-using PirateKings.Framework.Services.IncentiveManager.IncentiveLogic;
 using PirateKings.Managers.IncentiveManager;
 
 public enum MenuFreeVideoButtonState

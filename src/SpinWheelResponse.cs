@@ -8,4 +8,17 @@ public class SpinWheelResponse : BaseServerResponse
     public int Multiplier;
     public SimplePlayer RandomAttackTarget;
     public SimplePlayer[] RevengeList;
+
+    #region Wheel bets
+
+    public Web_Service.ServerObjects.DataObjects.BombBalanceServerData BombDeltaBalance;
+    public PirateKings.Framework.DataTypes.WinnersWheelSpinResultData WinnersWheelData;
+
+    #endregion
+
+    #region Attack
+
+    public PlayerIslandImage RandomAttackIsland;
+
+    #endregion
 }

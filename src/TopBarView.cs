@@ -6,7 +6,6 @@ using strange.extensions.mediation.impl;
 using MideRel;
 using MideRel.Extensions;
 using UnityEngine.UI;
-using MideRel.CSharp;
 using TMPro;
 
 /// <summary>

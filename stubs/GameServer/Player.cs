@@ -53,10 +53,44 @@ namespace GameServerStandIn
 
         #endregion
 
+        #region Gameplay
+
+        public const long TutorialReward = 100000;
+
+        public bool TutorialRewardClaimed { get; set; }
+
+        #endregion
+
         public JObject Meta()
         {
             return new JObject { ["SecretKey"] = SecretKey, ["PublicId"] = PublicId, ["Name"] = "Pirate " + PublicId, ["RankPoints"] = Stars, ["PirateAvatar"] = "avatar_default", ["PirateAvatarVer"] = 1 };
         }
+
+        #region Attack
+
+        /// <summary>
+        /// The island's items, one for each of the client's IslandItemType (ships, animals).
+        /// </summary>
+        public int[] ItemLevels { get; } = { 3, 3 };
+        public bool[] DamagedItems { get; } = new bool[2];
+        public string AttackTargetKey { get; set; }
+
+        /// <summary>
+        /// The players who attacked this one, the latest first.
+        /// </summary>
+        public List<string> RevengeKeys { get; } = new List<string>();
+
+        public JObject IslandImage()
+        {
+            JArray items = new JArray();
+            for (int i = 0; i < ItemLevels.Length; i++)
+            {
+                items.Add(new JObject { ["IsDamaged"] = DamagedItems[i], ["Level"] = ItemLevels[i] });
+            }
+            return new JObject { ["Level"] = IslandLevel, ["Stars"] = Stars, ["Items"] = items };
+        }
+
+        #endregion
 
         public void Progress(string questType, int amount)
         {

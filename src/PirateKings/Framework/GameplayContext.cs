@@ -58,11 +58,9 @@ using PirateKings.Assets.Scripts.Framework.Views.CashBar;
 using PirateKings.Assets.Scripts.Framework.Views.Leaderboard;
 using PirateKings.Assets.Scripts.Framework.Views.Minigame.Bombstrike;
 using PirateKings.Assets.Scripts.Framework.Views.NavButtons;
-using PirateKings.Assets.Scripts.Framework.Views.OpponentCards;
 using PirateKings.Assets.Scripts.Framework.Views.Player;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Views.PremiumStore;
-using PirateKings.Assets.Scripts.Game.System.ScriptableObjects.GachaMachine;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.IslandShop;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
@@ -71,21 +69,16 @@ using PirateKings.Assets.Scripts.Framework.Commands.Gameplay;
 using PirateKings.Assets.Scripts.Framework.Commands.PremiumStore;
 using PirateKings.Assets.Scripts.Framework.Commands.Tournaments;
 using PirateKings.Assets.Scripts.Framework.Commands.Billing;
-using PirateKings.Assets.Scripts.Framework.Commands.Uninstall;
 using PirateKings.Assets.Scripts.Framework.Commands.Tutorial;
 using PirateKings.Assets.Scripts.Framework.Commands.FriendsConnect;
 using PirateKings.Framework.Contexts.BinderHelpers;
 using PirateKings.Framework.DataTypes;
-using PirateKings.Framework.Loading;
 using PirateKings.Framework.Mediators;
 using PirateKings.Framework.Signals.Gameplay;
 using PirateKings.Framework.Signals.Gameplay.Wheel;
 using PirateKings.Framework.Signals.IncentiveReward;
-using PirateKings.Framework.Signals.SpecialWheel;
 
 using GameAnalyticsSDK;
-using PirateKings.Assets.Scripts.GUI.NewChooseYourTarget;
-using PirateKings.Assets.Scripts.Framework.Signals.Tutorial;
 
 namespace PirateKings.Framework
 {

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine's Screen, SystemInfo and Input (not the engine): a fixed portrait phone with no input.
+// Stand-in for the Unity engine's Screen, SystemInfo and Input (not the engine): a fixed portrait phone with no input but
+// the keys the host presses (Engine.PressKey): such a key is down in the next frame run.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Screen
@@ -35,5 +38,28 @@ namespace UnityEngine
         {
             get { return Vector3.zero; }
         }
+
+        private static readonly Dictionary<KeyCode, int> _keyDownFrames = new Dictionary<KeyCode, int>();
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return _keyDownFrames.TryGetValue(key, out int frame) && frame == Time.frameCount;
+        }
+
+        internal static void PressKey(KeyCode key)
+        {
+            _keyDownFrames[key] = Time.frameCount + 1;
+        }
+
+        internal static void ResetKeys()
+        {
+            _keyDownFrames.Clear();
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27
     }
 }

@@ -88,6 +88,14 @@ namespace UnityEngine.StandIn
             return condition();
         }
 
+        /// <summary>
+        /// The key is down (Input.GetKeyDown) in the next frame run, as a player's press would be.
+        /// </summary>
+        public static void PressKey(KeyCode key)
+        {
+            Input.PressKey(key);
+        }
+
         public static void Step()
         {
             Time.frameCount++;
@@ -142,6 +150,7 @@ namespace UnityEngine.StandIn
             QuitRequested = false;
             PlayerPrefs.Unload();
             Resources.Clear();
+            Input.ResetKeys();
         }
     }
 }

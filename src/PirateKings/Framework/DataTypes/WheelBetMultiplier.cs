@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Framework.DataTypes;
 using UnityEngine;
 using Web_Service.ServerObjects;
 using Web_Service.ServerObjects.DataObjects;

@@ -4,15 +4,12 @@ namespace PirateKings.Framework.Services
     using System.Linq;
     using Assets.Scripts.Framework.Helpers;
     using Assets.Scripts.Framework.Services;
-    using ChestsDefinitions;
     using Collections.Definitions;
     using DataTypes;
     using DataTypes.MiniGames.BombStrike;
-    using DataTypes.Specials;
     using Framework.DataTypes.Tournaments;
     using Framework.GameElements;
     using MideRel.Extensions;
-    using Managers.CloudKingdom;
     using RSG;
     using UniRx;
     using Web_Service.ServerObjects.DataObjects;

@@ -111,6 +111,9 @@ namespace PirateKings.Assets.Scripts.Framework
             var androidInputManager = new AndroidInputManager();
             AddToDisposablesList(androidInputManager);
             InjectionBinder.Bind<AndroidInputManager>().ToValue(androidInputManager).ToSingleton().CrossContext();
+            // Resolved now, so the manager reads the back key from the first frame on.
+            injectionBinder.RegisterCrossContextSingleton<PirateKings.Framework.Signals.Input.AndroidBackButtonPressedSignal>();
+            InjectionBinder.GetInstance<AndroidInputManager>();
         }
 
         private void BindEditorOnlyServices()

@@ -1,7 +1,7 @@
 namespace PirateKings.Framework.Signals.IncentiveReward
 {
-    using System;
-    using Managers.Analytics;
+    using global::System;
+    using PirateKings.Managers.Analytics;
     using strange.extensions.signal.impl;
 
     /// <summary>

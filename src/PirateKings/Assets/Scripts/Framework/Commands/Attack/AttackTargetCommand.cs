@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using PirateKings.Assets.Scripts.Framework.Services;
-using PirateKings.Framework.Providers;
 using PirateKings.Framework.Services;
 using PirateKings.Managers;
 using PirateKings.Managers.Friends;
@@ -9,7 +8,6 @@ using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups.ConcretePowerups;
 using PirateKings.Assets.Scripts.Framework.Helpers;
-using PirateKings.Assets.Scripts.Framework.Services.Logging;
 using PirateKings.Facebook;
 using PirateKings.Framework.DataTypes.Tournaments;
 using PirateKings.Game.Events;
@@ -19,7 +17,6 @@ using strange.extensions.command.impl;
 using UnityEngine;
 using UnityEngine.UI;
 using MideRel;
-using PirateKings.Assets.Scripts.Factories;
 using PirateKings.Assets.Scripts.Utils;
 using Object = UnityEngine.Object;
 

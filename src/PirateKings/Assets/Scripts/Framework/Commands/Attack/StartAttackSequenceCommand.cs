@@ -1,10 +1,7 @@
 using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Assets.Scripts.Utils;
-using PirateKings.Assets.Scripts.Utils.Extensions;
 using PirateKings.Framework.Services;
-using PirateKings.Game.Analytics.Datatypes;
 using PirateKings.Game.Events;
-using PirateKings.Game.Logging;
 using PirateKings.Game.MyPirateAvatar.DataTypes;
 using PirateKings.Game.MyPirateAvatar.Inventory;
 using PirateKings.GUI;

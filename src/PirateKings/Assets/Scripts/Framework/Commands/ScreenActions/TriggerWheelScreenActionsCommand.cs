@@ -1,0 +1,47 @@
+using PirateKings.Assets.Scripts.Framework.Services;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
+using PirateKings.Assets.Scripts.Utils;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.Services;
+using strange.extensions.command.impl;
+
+namespace PirateKings.Assets.Scripts.Framework.Commands.ScreenActions
+{
+    /// <summary>
+    /// Runs the next action queued for the wheel screen and reports it done when it is over, which
+    /// lets the queue run the one after it. An action with no handler here is reported done at once.
+    /// </summary>
+    public class TriggerWheelScreenActionsCommand : Command
+    {
+        [Inject] public IWheelScreenActionsQueue WheelScreenActionsQueue { get; set; }
+        [Inject] public IPopupManager PopupManager { get; set; }
+        [Inject] public ITopWoodBar TopWoodBar { get; set; }
+
+        public override void Execute()
+        {
+            ScreenActionType action = WheelScreenActionsQueue.DequeueAction();
+            switch (action)
+            {
+                case ScreenActionType.MissionTimerEnded:
+                    PopupManager.ShowPopup(PopupNamesType.MissionEnd,
+                        new MissionTimerEndedPopupData(PopupTrigger.Session, () => WheelScreenActionsQueue.ReportActionDone(action)));
+                    break;
+
+                case ScreenActionType.TutorialEnd:
+                    PopupManager.ShowPopup(PopupNamesType.TutorialEnd);
+                    WheelScreenActionsQueue.ReportActionDone(action);
+                    break;
+
+                case ScreenActionType.ShowLeaderboard:
+                    TopWoodBar.Show(TopWoodBarContentType.Leaderboard, "ScreenAction");
+                    WheelScreenActionsQueue.ReportActionDone(action);
+                    break;
+
+                default:
+                    Debugger.Log("No wheel screen handler for " + action, Debugger.LogLevelType.Warn);
+                    WheelScreenActionsQueue.ReportActionDone(action);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using PirateKings.Assets.Scripts.Extensions;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.Views;
+using RSG;
+using TMPro;
+using UnityEngine;
+
+namespace PirateKings.Framework.GameElements
+{
+    /// <summary>
+    /// The bet wheel: its segments show the current stake tier's pay-outs, and its badge the stake
+    /// while it is raised.
+    /// </summary>
+    public class PirateKingWheelView : MonoBehaviour, IPirateKingsWheel
+    {
+        private const string BET_INCREASED_TRIGGER_NAME = "bet_increased";
+        private const string BET_DECREASED_TRIGGER_NAME = "bet_decreased";
+
+        [SerializeField] private WheelBetSegmentView[] _segments;
+        [SerializeField] private GameObject _multiplierBadge;
+        [SerializeField] private TextMeshProUGUI _multiplierBadgeText;
+        [SerializeField] private Animator _animator;
+
+        private bool _isFeatureFlagOn;
+
+        public event Action<bool> StartSpinning;
+        public event Action<WheelSegmentEconomy> EndSpinning;
+
+        public bool IsSpinning { get; private set; }
+
+        public WheelBetMultiplier CurrentMultiplier { get; private set; }
+
+        /// <summary>
+        /// Segment i shows economy i of the tier; the promise resolves once the segments are set.
+        /// </summary>
+        public IPromise UpdateWheel(WheelBetMultiplier multiplier, bool withEffect, bool betWasIncreased, bool isFeatureFlagOn)
+        {
+            CurrentMultiplier = multiplier;
+            _isFeatureFlagOn = isFeatureFlagOn;
+            WheelSegmentEconomy[] economies = multiplier.WheelSegmentEconomies;
+            for (int i = 0; i < _segments.Length && i < economies.Length; i++)
+            {
+                _segments[i].SetEconomy(economies[i]);
+            }
+
+            SetMultiplierBadge(multiplier.Multiplier, withEffect, isFeatureFlagOn);
+            if (withEffect)
+            {
+                _animator.TrySetTrigger(betWasIncreased ? BET_INCREASED_TRIGGER_NAME : BET_DECREASED_TRIGGER_NAME);
+            }
+
+            return Promise.Resolved();
+        }
+
+        /// <summary>
+        /// The wheel takes the new island's tier, then hands the server's response on.
+        /// </summary>
+        public void AdjustToIsland(PlayerIsland island, WheelBetMultiplier economy, bool immediate, Promise<FinishIslandResponse> promise, FinishIslandResponse response)
+        {
+            UpdateWheel(economy, !immediate, false, _isFeatureFlagOn).Done(() => promise.Resolve(response));
+        }
+
+        /// <summary>
+        /// The badges show only with the bet-wheel flag on and a stake above 1x.
+        /// </summary>
+        public void SetMultiplierBadge(int multiplier, bool withEffects, bool isFeatureFlagOn)
+        {
+            bool showBadge = isFeatureFlagOn && multiplier > 1;
+            _multiplierBadge.SetActive(showBadge);
+            _multiplierBadgeText.text = "x" + multiplier;
+            foreach (WheelBetSegmentView segment in _segments)
+            {
+                if (showBadge)
+                {
+                    segment.ShowMultiplierBadge(multiplier);
+                }
+                else
+                {
+                    segment.HideMultiplierBadge();
+                }
+            }
+        }
+
+        public void FakeBadgeRemovalOnSegments()
+        {
+            foreach (WheelBetSegmentView segment in _segments)
+            {
+                segment.HideMultiplierBadge();
+            }
+        }
+    }
+}

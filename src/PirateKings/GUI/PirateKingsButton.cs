@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PirateKings.GUI
+{
+    /// <summary>
+    /// The main screen's Pirate Kings button.
+    /// </summary>
+    public class PirateKingsButton : MonoBehaviour, IPirateKingsButton
+    {
+    }
+}
