@@ -165,11 +165,11 @@ public static class AnalyticsManager
     #region Wheel spins
 
     public static void LogSpinEnd(int betMultiplier, int spinsCost, WheelEconomyType slotType, long slotAmount, int maxMultiplier, string bombType,
-        int bombAmount, string packId, int tournamentPoints, PirateKings.Framework.DataTypes.WinnersWheelSpinResultData winnersWheelData)
+        int bombAmount, string packId, int tournamentPoints, PirateKings.Web_Service.ServerObjects.DataObjects.WinnersWheelSpinResultData winnersWheelData)
     {
         SendEvent("Spin_End", "multiplier", betMultiplier, "spins_cost", spinsCost, "slot_type", slotType, "slot_amount", slotAmount,
             "max_multiplier", maxMultiplier, "bomb_type", bombType, "bomb_amount", bombAmount, "pack_id", packId, "tournament_points", tournamentPoints,
-            "ww_bar_index", winnersWheelData == null ? -1 : winnersWheelData.BarIndex, "ww_points", winnersWheelData == null ? 0 : winnersWheelData.PointsEarned);
+            "ww_points", winnersWheelData == null ? 0 : winnersWheelData.EarnedTokens, "ww_bar_completed", winnersWheelData != null && winnersWheelData.IsBarCompleted);
     }
 
     #endregion Wheel spins
@@ -279,6 +279,12 @@ public static class AnalyticsManager
     #endregion Collections
 
     #region Quests, gifting and friends
+
+    public static void LogQuestClaimed(string questId, PirateKings.Framework.DataTypes.PirateQuests.RewardType rewardType, long amount, PirateKings.Collections.Definitions.CollectiblesTriggerData collectibles, int packSize)
+    {
+        SendEvent("Quest_Claimed", "quest_id", questId, "reward_type", rewardType, "amount", amount,
+            "packs", collectibles == null || collectibles.Packs == null ? 0 : collectibles.Packs.Count(), "pack_size", packSize);
+    }
 
     public static void LogQuestInSession(IDictionary<PirateKings.Framework.DataTypes.PirateQuests.PirateQuestType, PirateKings.Framework.DataTypes.PirateQuests.PirateQuest> quests)
     {

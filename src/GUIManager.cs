@@ -19,6 +19,7 @@ public class GUIManager : JellySingletonHolder<GUIManager, GUIManager>
     [SerializeField] private GameObject _navigationButtons;
     [SerializeField] private GameObject _outOfSpinsPopup;
     [SerializeField] private SimpleTextPopup _simpleTextPopup;
+    [SerializeField] private PirateKings.Assets.Scripts.Framework.Views.NavButtons.PromotionalNavButtonView _promotionalNavButton;
     [SerializeField] private float _cashCountTime = 0.5f;
 
     private long _cash;
@@ -120,6 +121,14 @@ public class GUIManager : JellySingletonHolder<GUIManager, GUIManager>
     public void ShowSpinPremiumStore(string openStoreButton)
     {
         ShowPremiumStore(PirateKings.InAppType.Spins, openStoreButton);
+    }
+
+    /// <summary>
+    /// Shows the promotion button while there is a promotion: the one given or, with none, the login's.
+    /// </summary>
+    public void ShowPromotionalIcon(PirateKings.Framework.DataTypes.PromoPopupData promoData)
+    {
+        _promotionalNavButton.SetShown((promoData ?? LoginResponseContainer.LoginResponse.PromotionalData) != null);
     }
 
     /// <summary>

@@ -12,7 +12,8 @@ public class SpinWheelResponse : BaseServerResponse
     #region Wheel bets
 
     public Web_Service.ServerObjects.DataObjects.BombBalanceServerData BombDeltaBalance;
-    public PirateKings.Framework.DataTypes.WinnersWheelSpinResultData WinnersWheelData;
+    public PirateKings.Web_Service.ServerObjects.DataObjects.WinnersWheelSpinResultData WinnersWheelData;
+    public PirateKings.Collections.Definitions.CollectiblesTriggerData CollectiblesTriggerData;
 
     #endregion
 

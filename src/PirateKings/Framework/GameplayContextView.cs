@@ -1,3 +1,5 @@
+using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
+using PirateKings.Assets.Scripts.Framework.Managers.WinnersWheel;
 using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Views.CashBar;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
@@ -51,6 +53,12 @@ namespace PirateKings.Framework
         [SerializeField] private FlyingStarManager _flyingStarManager;
         [SerializeField] private BombStrikeMainScreenFxManager _bombStrikeMainScreenFxManager;
         [SerializeField] private BombStrikeClaimPrizeAnimation _bombStrikeClaimAnimation;
+        [SerializeField] private TournamentsFxManager _tournamentsFxManager;
+        [SerializeField] private AttackFxManager _attackFxManager;
+        [SerializeField] private OtherPlayerIslandManager _otherPlayerIslandManager;
+        [SerializeField] private WinnersWheelViewManager _winnersWheelViewManager;
+        [SerializeField] private PowerupFxManager _powerupFxManager;
+        [SerializeField] private PowerupTypeToSprite[] _powerupSpritesConfig;
 
         #endregion
 
@@ -148,6 +156,36 @@ namespace PirateKings.Framework
         public BombStrikeClaimPrizeAnimation BombStrikeClaimAnimation
         {
             get { return _bombStrikeClaimAnimation; }
+        }
+
+        public AttackFxManager AttackFxManager
+        {
+            get { return _attackFxManager; }
+        }
+
+        public OtherPlayerIslandManager OtherPlayerIslandManager
+        {
+            get { return _otherPlayerIslandManager; }
+        }
+
+        public TournamentsFxManager TournamentsFxManager
+        {
+            get { return _tournamentsFxManager; }
+        }
+
+        public WinnersWheelViewManager WinnersWheelViewManager
+        {
+            get { return _winnersWheelViewManager; }
+        }
+
+        public PowerupFxManager PowerupFxManager
+        {
+            get { return _powerupFxManager; }
+        }
+
+        public PowerupTypeToSprite[] PowerupSpritesConfig
+        {
+            get { return _powerupSpritesConfig; }
         }
 
         public Camera GameWorldCamera

@@ -1,4 +1,5 @@
 using PirateKings.Assets.Scripts.Framework.Mediators.Gifting;
+using PirateKings.Framework.Commands.Gifting;
 using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Framework.Mediators.Gifting;
@@ -31,12 +32,15 @@ namespace PirateKings.Framework.BinderHelpers
             context.AddToDisposablesList<IGiftingManager>();
             context.AddToInitializeOnStartList((IInitializedOnStartService)context.GetInstance<IGiftingManager>());
 
-            context.InjectionBinder.SafeBind<OpenGiftingViewSignal>().ToSingleton();
+            context.CommandBinder.Bind<OpenGiftingViewSignal>().To<OpenGiftingViewCommand>();
             // The send-shield popup of the popup context dispatches it to the fourth-shield tab.
             context.InjectionBinder.SafeBind<SendFourthShieldSignal>().ToSingleton().CrossContext();
 
             context.MediationBinder.Bind<GiftingIndicatorView>().To<GiftingIndicatorMediator>();
             context.MediationBinder.Bind<SendGiftsView>().To<SendGiftsMediator>();
+            context.MediationBinder.Bind<GiftsView>().To<GiftsMediator>();
+            context.MediationBinder.Bind<ClaimGiftsView>().To<ClaimGiftsMediator>();
+            context.MediationBinder.Bind<GiftForClaimView>().To<GiftForClaimMediator>();
         }
 
         /// <summary>

@@ -11,6 +11,11 @@ namespace PirateKings.Framework.DataTypes
             PirateAvatarVersion = pirateAvatarVersion;
         }
 
+        public static PirateAvatarReceiveSequenceData FromVideoBonusClaimResponse(VideoBonusClaimResponse response)
+        {
+            return new PirateAvatarReceiveSequenceData(response.PirateAvatarId, response.PirateAvatarVersion);
+        }
+
         public string PirateAvatarId { get; private set; }
         public int PirateAvatarVersion { get; private set; }
     }

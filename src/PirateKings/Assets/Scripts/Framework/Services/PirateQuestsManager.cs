@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using MideRel;
 using MideRel.Extensions;
-using MideRel.Utils.Patterns;
-using PirateKings.Assets.Scripts.Framework.DataTypes.PirateQuests;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Store;
 using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Utils;

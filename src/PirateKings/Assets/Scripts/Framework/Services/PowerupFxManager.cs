@@ -212,7 +212,7 @@ namespace PirateKings.Assets.Scripts.Framework.Services
         {
             // Only cash segments show the bonus text; a missing or inactive multiplier shows
             // nothing.
-            if (economy.EconomyType != EconomyType.Cash)
+            if (economy.EconomyType != WheelEconomyType.Cash)
             {
                 return;
             }

@@ -33,7 +33,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Player
 
         private void Show(PlayerState playerState)
         {
-            View.InitializeStatusBar(playerState.Cash, playerState.Spins, SlotMachine.CoinCount, playerState.Shields);
+            View.InitializeStatusBar(playerState.Cash, playerState.Spins, SlotMachine.Instance.CoinCount, playerState.Shields);
         }
     }
 }
