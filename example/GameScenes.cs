@@ -22,7 +22,7 @@ namespace Example
     /// What the scene files would hold: the GameObjects each scene of the build starts with. The
     /// example and the tests register the scenes through this one class.
     /// </summary>
-    public static class GameScenes
+    public static partial class GameScenes
     {
         private static readonly Dictionary<PopupNamesType, Type> Popups = new Dictionary<PopupNamesType, Type>
         {
@@ -61,7 +61,29 @@ namespace Example
             Scenes.Register((int)PirateKingsSceneManager.Scene.Main, "Main", BuildMain);
             Scenes.Register((int)PirateKingsSceneManager.Scene.PickUntilFail, "PickUntilFail", BuildPickUntilFail);
             Scenes.Register((int)PirateKingsSceneManager.Scene.GiftAfterPurchase3Chests, "GiftAfterPurchase3Chests", BuildThreeChests);
+            RegisterMiniGameScenes();
+            RegisterMissionScenes();
+            RegisterCollectionsScenes();
+            RegisterCompetitionScenes();
         }
+
+        static partial void RegisterMiniGameScenes();
+
+        static partial void RegisterMissionScenes();
+
+        static partial void RegisterCollectionsScenes();
+
+        static partial void RegisterCompetitionScenes();
+
+        static partial void AddGameplayViews(GameObject gameplay);
+
+        static partial void AddMissionViews(GameObject gameplay);
+
+        static partial void AddCollectionsViews(GameObject gameplay);
+
+        static partial void AddCompetitionViews(GameObject gameplay);
+
+        static partial void AddFeatureViews(GameObject gameplay);
 
         private static void BuildMain()
         {
@@ -76,6 +98,23 @@ namespace Example
             new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
             BuildPopups();
             BuildMiniGameLauncher();
+            BuildGameplay();
+        }
+
+        /// <summary>
+        /// The gameplay context's view with the scene objects it hands to the context.
+        /// </summary>
+        private static void BuildGameplay()
+        {
+            var root = new GameObject("Gameplay");
+            root.SetActive(false);
+            root.AddComponent<GameplayContextView>();
+            AddGameplayViews(root);
+            AddMissionViews(root);
+            AddCollectionsViews(root);
+            AddCompetitionViews(root);
+            AddFeatureViews(root);
+            root.SetActive(true);
         }
 
         /// <summary>

@@ -27,6 +27,7 @@ namespace Game.Tests
             Engine.Reset();
             Context.firstContext = null;
             LoginResponseContainer.LoginResponse = null;
+            ContestsContainer.ActiveCompetitionResponse = null;
             Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Server.Start();
             PirateKingsClientMasterConfiguration.Instance.PirateKingsServerBaseAddress = Server.BaseAddress;

@@ -138,6 +138,7 @@ namespace PirateKings.Framework
 
 
             injectionBinder.Bind<IPremiumStoreFxManager>().ToValue(_view.PremiumStoreFxManager).ToSingleton();
+            injectionBinder.Bind<Services.Positioning.IGameElementsPositionService>().To<Services.Positioning.GameElementsPositionService>().ToSingleton();
 
             injectionBinder.Bind<PirateKingsClientInputManagerConfiguration>().ToValue(_inputManagerConfig).ToSingleton();
             // Unbind first so the key holds only this context's binder. CrossContext then lets
