@@ -12,6 +12,11 @@ namespace PirateKings.Game.MyPirateAvatar.Inventory
 
         private readonly Dictionary<string, PirateAvatar> _avatars = new Dictionary<string, PirateAvatar>();
 
+        public PirateAvatarsInventory()
+        {
+            AddNonPlayerAvatar(DEFAULT_PIRATE_AVATAR_ID, 1);
+        }
+
         public PirateAvatar this[string avatarId]
         {
             get

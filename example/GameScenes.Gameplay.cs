@@ -1,0 +1,98 @@
+using PirateKings.Assets.Scripts.Framework.Views.Leaderboard;
+using PirateKings.Assets.Scripts.Framework.Views.NavButtons;
+using PirateKings.Assets.Scripts.Framework.Views.PremiumStore;
+using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar.Leaderboard;
+using PirateKings.Framework;
+using PirateKings.Framework.Views;
+using PirateKings.GUI.MainMenu;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class GameScenes
+    {
+        /// <summary>
+        /// The main screen's own objects: the main menu's view with the free-chest button in its side
+        /// menu, the nav free-chest button, the top wood bar's leaderboard and store contents, the
+        /// legacy wheel's spin button and the attack view (cannon, target buttons, menu).
+        /// </summary>
+        static partial void AddGameplayViews(GameObject gameplay)
+        {
+            GameplayContextView contextView = gameplay.GetComponent<GameplayContextView>();
+            Transform root = gameplay.transform;
+
+            MainMenuController menu = contextView.MainMenuController;
+            MainMenuView menuView = GameplayScene.Inactive(menu.transform, "MainMenuView").AddComponent<MainMenuView>();
+            Scenes.SetField(menuView, "_mainMenuController", menu);
+            menuView.gameObject.SetActive(true);
+
+            GameObject chestButton = GameplayScene.Inactive(menu.transform.Find("sideMenu"), "MenuFreeChestVideoButton");
+            MenuFreeChestVideoButtonView chestView = chestButton.AddComponent<MenuFreeChestVideoButtonView>();
+            chestButton.AddComponent<Button>().onClick.AddListener(chestView.ButtonClickedHandler);
+            chestButton.SetActive(true);
+
+            GameplayScene.Inactive(root, "NavFreeChestVideoButton").AddComponent<NavFreeChestVideoButtonView>().gameObject.SetActive(true);
+
+            AddWoodBarContents(contextView.TopWoodBarView);
+
+            GameplayScene.Inactive(root, "Wheel").AddComponent<Wheel>().gameObject.SetActive(true);
+            GameplayScene.Inactive(root, "AttackManager").AddComponent<AttackManager>().gameObject.SetActive(true);
+            GameplayScene.Inactive(root, "AttackMenu").AddComponent<AttackMenu>().gameObject.SetActive(true);
+            GameplayScene.Inactive(root, "AttackButtons").AddComponent<AttackButtons>().gameObject.SetActive(true);
+            GameplayScene.Inactive(root, "Cannon").AddComponent<CannonAnimations>().gameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// One content a TopWoodBarContentType, in its order: the leaderboard and the premium store;
+        /// the others stay empty holders until their area fills them.
+        /// </summary>
+        private static void AddWoodBarContents(TopWoodBarView woodBar)
+        {
+            var contents = new GameObject[(int)TopWoodBarContentType.FriendsConnect + 1];
+            for (int i = 0; i < contents.Length; i++)
+            {
+                contents[i] = GameplayScene.Inactive(woodBar.transform, (TopWoodBarContentType)i + "Content");
+            }
+
+            LeaderboardView leaderboard = contents[(int)TopWoodBarContentType.Leaderboard].AddComponent<LeaderboardView>();
+            LeaderboardItemList list = leaderboard.transform.Find("itemList").GetComponent<LeaderboardItemList>();
+            Scenes.SetField(list, "_itemTemplate", LeaderboardRow(list.transform, "Row"));
+            Scenes.SetField(list, "_mainPlayerItem", LeaderboardRow(list.transform, "PlayerRow"));
+            Scenes.SetField(list, "_content", list.transform);
+
+            contents[(int)TopWoodBarContentType.PremiumStore].AddComponent<PremiumStoreView>();
+            Scenes.SetField(woodBar, "_contents", contents);
+        }
+
+        /// <summary>
+        /// A leaderboard row with a trophy for each of the first three places.
+        /// </summary>
+        private static LeaderBoardItem LeaderboardRow(Transform parent, string name)
+        {
+            LeaderBoardItem row = GameplayScene.Inactive(parent, name).AddComponent<LeaderBoardItem>();
+            var trophies = new Sprite[3];
+            for (int i = 0; i < trophies.Length; i++)
+            {
+                trophies[i] = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
+            }
+            Scenes.SetField(row, "_trophyTextures", trophies);
+            row.gameObject.SetActive(true);
+            return row;
+        }
+
+        private static class GameplayScene
+        {
+            public static GameObject Inactive(Transform parent, string name)
+            {
+                var child = new GameObject(name);
+                child.SetActive(false);
+                child.transform.SetParent(parent, false);
+                return child;
+            }
+        }
+    }
+}

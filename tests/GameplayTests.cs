@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameServerStandIn;
+using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar.Leaderboard;
+using PirateKings.Framework;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.Services;
+using PirateKings.Framework.Signals;
+using PirateKings.Framework.Views;
+using PirateKings.GUI.MainMenu;
+using TMPro;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameplayTests : GameTestBase
+    {
+        private BaseMvcsContext _gameplay;
+        private GameplayContextView _view;
+
+        private void BootIntoGameplay()
+        {
+            BootIntoMainScene();
+            _view = UnityEngine.Object.FindObjectOfType<GameplayContextView>();
+            _gameplay = (BaseMvcsContext)_view.context;
+        }
+
+        private Player ThePlayer
+        {
+            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
+        }
+
+        private static void Click(Transform parent, string path)
+        {
+            parent.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        private static string Text(Transform parent, string path)
+        {
+            return parent.Find(path).GetComponent<TextMeshProUGUI>().text;
+        }
+
+        [Fact]
+        public void TheMainMenuOpensAndClosesItsSideMenu()
+        {
+            BootIntoGameplay();
+            var states = new List<MainMenuState>();
+            _gameplay.GetInstance<SideMenuOpenStartSignal>().AddListener(states.Add);
+            _gameplay.GetInstance<SideMenuClosedSignal>().AddListener(states.Add);
+            Transform menu = _view.MainMenuController.transform;
+
+            Click(menu, "openButton");
+            Engine.RunFrames(30);
+            Assert.True(menu.Find("sideMenu").gameObject.activeSelf);
+
+            Click(menu, "closeButton");
+            Engine.RunFrames(30);
+
+            Assert.False(menu.Find("sideMenu").gameObject.activeSelf);
+            Assert.Equal(new[] { MainMenuState.SideMenuOpened, MainMenuState.Closed }, states);
+        }
+
+        [Fact]
+        public void TheBetControlsRaiseAndLowerTheMultiplierAndSaveItAfterTheThrottle()
+        {
+            BootIntoGameplay();
+            var bets = _gameplay.GetInstance<IWheelBetsController>();
+            Transform controls = _view.BetControlsView.transform;
+            Assert.Equal(1, bets.CurrentBetMultiplier);
+
+            Click(controls, "increaseButton");
+            Click(controls, "increaseButton");
+            Assert.Equal(5, bets.CurrentBetMultiplier);
+            Assert.Equal("x5", Text(controls, "multiplierText"));
+            Assert.Equal(1, SaveManager.LastBetMultiplier);
+
+            Engine.RunFrames(30);
+            Assert.Equal(5, SaveManager.LastBetMultiplier);
+        }
+
+        [Fact]
+        public void RaisingAtTheTopAndLoweringAtTheBottomWrapAround()
+        {
+            BootIntoGameplay();
+            var bets = _gameplay.GetInstance<IWheelBetsController>();
+            Transform controls = _view.BetControlsView.transform;
+
+            Click(controls, "decreaseButton");
+            Assert.Equal(10, bets.CurrentBetMultiplier);
+            Click(controls, "increaseButton");
+            Assert.Equal(1, bets.CurrentBetMultiplier);
+        }
+
+        [Fact]
+        public void TheLeaderboardShowsFriendsThenGlobalWithThePlayerInPlace()
+        {
+            BootIntoGameplay();
+            Player rival = Server.AddPlayer();
+            rival.Stars = ThePlayer.Stars + 100;
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            Transform list = _view.TopWoodBarView.transform.Find("LeaderboardContent/itemList");
+
+            woodBar.Show(TopWoodBarContentType.Leaderboard);
+            Engine.RunUntil(() => list.Find("PlayerRow/indexText").GetComponent<TextMeshProUGUI>().text == "1", 300);
+            Assert.Equal("1", Text(list, "PlayerRow/indexText"));
+            Assert.Equal(LoginResponseContainer.LoginResponse.PlayerMetaData.Name, Text(list, "PlayerRow/playerName"));
+
+            _view.TopWoodBarView.transform.Find("leftButton").GetComponent<Toggle>().isOn = true;
+            Engine.RunFrames(2);
+
+            Assert.Equal("2", Text(list, "PlayerRow/indexText"));
+            Assert.Equal("Pirate " + rival.PublicId, list.GetComponent<LeaderboardItemList>().Items[0].transform.Find("playerName").GetComponent<TextMeshProUGUI>().text);
+        }
+
+        [Fact]
+        public void TheCashBarShowsThePlayersCash()
+        {
+            BootIntoGameplay();
+
+            Transform bar = _view.CashBarView.transform;
+
+            Assert.True(Engine.RunUntil(() => Text(bar, "topBarCash/cashText") == ThePlayer.Cash.ToString("N0"), 60));
+        }
+
+        [Fact]
+        public void ShareFromTheMainMenuOpensTheShareService()
+        {
+            BootIntoGameplay();
+            TextWriter console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Click(_view.MainMenuController.transform, "shareButton");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("createChooser", log.ToString());
+            Assert.Contains("Come and play Pirate Kings with me!", log.ToString());
+        }
+
+        [Fact]
+        public void TheFreeChestButtonWithNoVideoShowsTheNoVideoPopupOnceTheSideMenuCloses()
+        {
+            BootIntoGameplay();
+            Transform menu = _view.MainMenuController.transform;
+            GameObject popup = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find(PopupNamesType.NoFreeChestVideo.ToString()).gameObject;
+            TransitionManager.Instance.TransitionPromised(TransitionManager.TransitionState.MainMenu);
+            Assert.True(Engine.RunUntil(() => TransitionManager.Instance.CurrentState == TransitionManager.TransitionState.MainMenu, 60));
+            Click(menu, "openButton");
+            Engine.RunFrames(30);
+
+            Click(menu, "sideMenu/MenuFreeChestVideoButton");
+            Engine.RunFrames(2);
+            Assert.False(popup.activeSelf);
+            Click(menu, "closeButton");
+            Engine.RunFrames(30);
+
+            Assert.True(popup.activeSelf);
+        }
+    }
+}
