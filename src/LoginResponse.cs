@@ -12,6 +12,7 @@ public class LoginResponse : BaseServerResponse
     public SimplePlayer PlayerMetaData;
     public ClientABVariables Variables;
     public StoredAttackOrSteal StoredAttackOrSteal;
+    public PirateKings.PremiumItem[] PremiumItems;
     public PirateKings.Framework.DataTypes.MiniGames.PickUntilFail.MiniGamePickUntilFailData MgpufData;
     public Web_Service.ServerObjects.DataObjects.Mgap3ChestsRewardServerData MgapInfo;
     public PirateKings.Framework.DataTypes.Store.PremiumPackage SpinStorePremiumPackage;

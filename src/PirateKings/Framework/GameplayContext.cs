@@ -426,7 +426,9 @@ namespace PirateKings.Framework
 
             commandBinder.Bind<ClaimEndTutorialRewardSignal>().To<ClaimEndTutorialRewardCommand>();
 
+            injectionBinder.Bind<BuyProductSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<BuyProductSignal>().To<BuyProductCommand>();
+            commandBinder.Bind<InitBillingSignal>().To<InitBillingCommand>().To<InitPirateKingsShopCommand>().InSequence();
 
             commandBinder.Bind<StartAttackSequenceSignal>().To<StartAttackSequenceCommand>();
             commandBinder.Bind<AttackTargetSignal>().To<AttackTargetCommand>();
@@ -434,6 +436,8 @@ namespace PirateKings.Framework
 
             commandBinder.Bind<PirateKings.Assets.Scripts.Framework.Signals.ScreenActions.TriggerWheelScreenActionsSignal>()
                 .To<PirateKings.Assets.Scripts.Framework.Commands.ScreenActions.TriggerWheelScreenActionsCommand>();
+
+            injectionBinder.GetInstance<InitBillingSignal>().Dispatch();
         }
 
         private void EarlyInjects()

@@ -1,6 +1,8 @@
 using PirateKings.Framework.Commands.Challenges;
+using PirateKings.Framework.Mediators;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals.Challenges;
+using PirateKings.Framework.Views;
 using PirateKings.Game.Challenges;
 
 namespace PirateKings.Framework.Contexts.BinderHelpers
@@ -13,6 +15,7 @@ namespace PirateKings.Framework.Contexts.BinderHelpers
         /// </summary>
         public static void BindChallengesFeature(BaseMvcsContext context)
         {
+            context.MediationBinder.Bind<ChallengeCounterView>().To<ChallengeCounterMediator>();
             context.InjectionBinder.SafeBind<IChallengeBundleLoader, ChallengeBundleLoader>().ToSingleton();
             context.InjectionBinder.SafeBind<ShowChallengePopupSignal>().ToSingleton();
             context.InjectionBinder.SafeBind<ConsumeChallengePointsSignal>().ToSingleton();

@@ -50,6 +50,7 @@ namespace PirateKings.Framework.Services.Billing
         {
             if (!IsInitialized)
             {
+                _premiumItemsHandler.UpdateItems(LoginResponseContainer.LoginResponse.PremiumItems ?? new PremiumItem[0]);
                 BillingManager.ProductListUpdatedEvent += OnProductListUpdated;
                 IsInitialized = true;
             }
