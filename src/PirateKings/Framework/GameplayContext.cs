@@ -137,6 +137,9 @@ namespace PirateKings.Framework
             autoSpinTextController.Initialize();
 
 
+            // As in the bootstrapper, whose binding does not reach this context: the gameplay's
+            // commands and mediators that download pictures each get their own cache manager.
+            injectionBinder.Bind<PirateKings.Managers.Caching.IFileCacheManager>().To<PirateKings.Managers.Caching.MobileFileCacheManager>();
             injectionBinder.Bind<IPremiumStoreFxManager>().ToValue(_view.PremiumStoreFxManager).ToSingleton();
             injectionBinder.Bind<Services.Positioning.IGameElementsPositionService>().To<Services.Positioning.GameElementsPositionService>().ToSingleton();
 

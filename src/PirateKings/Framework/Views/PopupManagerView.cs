@@ -21,6 +21,7 @@ namespace PirateKings.Framework.Views
         [SerializeField] private TextMeshProUGUI _textMessageText;
         [SerializeField] private GameObject _connectionErrorMessage;
         [SerializeField] private TextMeshProUGUI _connectionErrorMessageText;
+        [SerializeField] private Camera _popupFxCamera;
 
         private GameObject _openPopup;
         private Promise _textMessageHidden;
@@ -40,6 +41,22 @@ namespace PirateKings.Framework.Views
             _loader.SetActive(false);
             _textMessage.SetActive(false);
             _connectionErrorMessage.SetActive(false);
+            MideRel.JellyServiceLocator.GameplayStrangeContextInitialized += SetCameraToCameraService;
+        }
+
+        protected override void OnDestroy()
+        {
+            MideRel.JellyServiceLocator.GameplayStrangeContextInitialized -= SetCameraToCameraService;
+            base.OnDestroy();
+        }
+
+        /// <summary>
+        /// The popups' effects camera joins the gameplay's camera service once that exists.
+        /// </summary>
+        private void SetCameraToCameraService()
+        {
+            MideRel.JellyServiceLocator.GameplayStrangeContextInitialized -= SetCameraToCameraService;
+            MideRel.JellyServiceLocator.GameCameraService.SetCameraOfType(_popupFxCamera, GameCameraType.PopupFx);
         }
 
         public bool ShowPopup(PopupNamesType popupName)
