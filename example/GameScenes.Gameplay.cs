@@ -24,6 +24,7 @@ namespace Example
         {
             GameplayContextView contextView = gameplay.GetComponent<GameplayContextView>();
             Transform root = gameplay.transform;
+            AddBombsCounter(gameplay);
 
             MainMenuController menu = contextView.MainMenuController;
             MainMenuView menuView = GameplayScene.Inactive(menu.transform, "MainMenuView").AddComponent<MainMenuView>();

@@ -1,0 +1,175 @@
+using System;
+using System.Reflection;
+using PirateKings.Assets.Scripts.Framework.Contexts.Views;
+using PirateKings.Assets.Scripts.Framework.ScriptableObjectTypes.MiniGames.BombStrike;
+using PirateKings.Assets.Scripts.Framework.Services.MiniGame.BombStrike;
+using PirateKings.Assets.Scripts.Framework.Views.Minigame.Bombstrike;
+using PirateKings.Assets.Scripts.Framework.Views.Minigame.Pinata;
+using PirateKings.Framework;
+using PirateKings.Framework.DataTypes.MiniGames.BombStrike;
+using PirateKings.Framework.Mediators.MiniGames.BombStrike;
+using PirateKings.Framework.ScriptableObjectTypes.MiniGames.BombStrike;
+using PirateKings.Framework.Services.MiniGame.BombStrike;
+using PirateKings.Framework.Views.Minigame.Bombstrike;
+using PirateKings.Game.Gameplay;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class GameScenes
+    {
+        static partial void RegisterMiniGameScenes()
+        {
+            Scenes.Register((int)PirateKingsSceneManager.Scene.BombStrikeMiniGame, "BombStrikeMiniGame", BuildBombStrike);
+            Scenes.Register((int)PirateKingsSceneManager.Scene.Pinata, "Pinata", BuildPinata);
+        }
+
+        /// <summary>
+        /// The main screen's bomb counter: the bomb and the wood panel are its two buttons.
+        /// </summary>
+        private static void AddBombsCounter(GameObject gameplay)
+        {
+            var counter = new GameObject("BombsCounter");
+            counter.SetActive(false);
+            counter.transform.SetParent(gameplay.transform);
+            BombsCounterView view = counter.AddComponent<BombsCounterView>();
+            counter.transform.Find("counterButton").GetComponent<Button>().onClick.AddListener(view.OnBombClicked);
+            var woodPanel = new GameObject("woodPanelButton");
+            woodPanel.transform.SetParent(counter.transform);
+            woodPanel.AddComponent<Button>().onClick.AddListener(view.OnWoodPanelClicked);
+            counter.SetActive(true);
+        }
+
+        /// <summary>
+        /// The bomb strike map: one location for each place the server puts items (the ocean road
+        /// moves), the item, health bar and prize chest prefabs, and the tutorial popup.
+        /// </summary>
+        private static void BuildBombStrike()
+        {
+            var root = new GameObject("BombStrikeMiniGame");
+            root.SetActive(false);
+            BombStrikeMiniGameContextView contextView = root.AddComponent<BombStrikeMiniGameContextView>();
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            prefabs.transform.SetParent(root.transform);
+
+            var chests = new BombStrikePrizeChestView[3];
+            PrizeType[] prizeTypes = { PrizeType.Cash, PrizeType.Spins, PrizeType.DailyCoins };
+            for (int i = 0; i < chests.Length; i++)
+            {
+                chests[i] = AddPrefab<BombStrikePrizeChestView>(prefabs, prizeTypes[i] + "Chest");
+                chests[i].PrizeType = prizeTypes[i];
+            }
+            var prizePrefabs = ScriptableObject.CreateInstance<BombStrikePrizePrefabs>();
+            SetAssetField(prizePrefabs, "_prizeChests", chests);
+
+            BombStrikeItemType[] itemTypes = { BombStrikeItemType.Tower, BombStrikeItemType.BigFort, BombStrikeItemType.Ship };
+            var items = new DamageableItemView[itemTypes.Length];
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = AddPrefab<DamageableItemView>(prefabs, itemTypes[i].ToString());
+                Scenes.SetField(items[i], "_itemType", itemTypes[i]);
+                Scenes.SetField(items[i], "_smokeColumnHealthActivationPoints", new[] { 0.5f });
+                Scenes.SetField(items[i], "_smokeFxAndBombLocation", SmokePairs(items[i]));
+            }
+            var itemPrefabs = ScriptableObject.CreateInstance<BombStrikeDamageableItemPrefabs>();
+            SetAssetField(itemPrefabs, "_damageableItems", items);
+
+            BombStrikeLocationType[] locationTypes = { BombStrikeLocationType.Braavos, BombStrikeLocationType.Winterfell, BombStrikeLocationType.OceanRoad };
+            var locations = new GameObject[locationTypes.Length];
+            for (int i = 0; i < locations.Length; i++)
+            {
+                locations[i] = new GameObject(locationTypes[i].ToString());
+                locations[i].transform.SetParent(root.transform);
+                LocationMediator location = locations[i].AddComponent<LocationMediator>();
+                Scenes.SetField(location, "_type", locationTypes[i]);
+                Scenes.SetField(location, "_isMoveableLocation", locationTypes[i] == BombStrikeLocationType.OceanRoad);
+                BombStrikePrizeContainer prizeContainer = locations[i].transform.Find("prizeContainer").GetComponent<BombStrikePrizeContainer>();
+                foreach (BombStrikePrizeView prizeView in prizeContainer.GetComponentsInChildren<BombStrikePrizeView>(true))
+                {
+                    Scenes.SetField(prizeView, "_bombStrikePrizePrefabs", prizePrefabs);
+                    Scenes.SetField(prizeView, "_prizeLocations", new[] { Child(prizeView, "prize0"), Child(prizeView, "prize1"), Child(prizeView, "prize2") });
+                }
+            }
+
+            BombStrikeMapBuilderService mapBuilder = contextView.MapBuilderService;
+            Scenes.SetField(mapBuilder, "_locations", locations);
+            Scenes.SetField(mapBuilder, "_damageableItemPrefabs", itemPrefabs);
+            Scenes.SetField(mapBuilder, "_healthBarPrefab", AddPrefab<HealthBarView>(prefabs, "HealthBar").gameObject);
+
+            Transform prizeBar = contextView.MiniGameManager.transform.Find("prizeBarView");
+            foreach (string item in new[] { "cashItemView", "spinsItemView", "dailyCoinsItemView" })
+            {
+                BombStrikePrizeBarItemView itemView = prizeBar.Find(item).GetComponent<BombStrikePrizeBarItemView>();
+                Scenes.SetField(itemView, "_runningTextTween", itemView.gameObject.AddComponent<ValueToTween>());
+                Scenes.SetField(itemView, "_prizeAmountText", Child(itemView, "prizeAmountText").gameObject.AddComponent<TextMeshProUGUI>());
+            }
+
+            var tutorial = new GameObject("TutorialPopup");
+            tutorial.transform.SetParent(root.transform);
+            BombStrikeTutorialPopupView tutorialView = tutorial.AddComponent<BombStrikeTutorialPopupView>();
+            Scenes.SetField(tutorialView, "_slides", new[] { Child(tutorialView, "slide0").gameObject, Child(tutorialView, "slide1").gameObject });
+            root.SetActive(true);
+        }
+
+        /// <summary>
+        /// The piñata game's screen with its ready button and the event system its taps come from.
+        /// The piñata's animator has no controller (blank art): its show, break and hide end at once.
+        /// </summary>
+        private static void BuildPinata()
+        {
+            var root = new GameObject("Pinata");
+            root.SetActive(false);
+            PinataMiniGameContextView contextView = root.AddComponent<PinataMiniGameContextView>();
+            contextView.PinataMiniGamePinataView.transform.Find("animator").GetComponent<Animator>().runtimeAnimatorController = null;
+            Transform popup = contextView.PinataMiniGameUiManager.transform.Find("popupView");
+            var ready = new GameObject("readyButton");
+            ready.transform.SetParent(popup);
+            ready.AddComponent<Button>().onClick.AddListener(popup.GetComponent<PinataPopupView>().OnReadyButtonClicked);
+            var events = new GameObject("EventSystem");
+            events.transform.SetParent(root.transform);
+            events.AddComponent<EventSystem>();
+            events.AddComponent<StandaloneInputModule>();
+            root.SetActive(true);
+        }
+
+        private static T AddPrefab<T>(GameObject holder, string name) where T : Component
+        {
+            var prefab = new GameObject(name);
+            prefab.transform.SetParent(holder.transform);
+            return prefab.AddComponent<T>();
+        }
+
+        private static void SetAssetField(ScriptableObject asset, string field, object value)
+        {
+            asset.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(asset, value);
+        }
+
+        private static Transform Child(Component parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child.transform;
+        }
+
+        /// <summary>
+        /// One smoke column and the spot a bomb lands for it.
+        /// </summary>
+        private static Array SmokePairs(DamageableItemView item)
+        {
+            Type pairType = typeof(DamageableItemView).GetNestedType("SmokeFXAndBombLocationPair", BindingFlags.NonPublic);
+            object pair = Activator.CreateInstance(pairType);
+            pairType.GetField("BombStrikeLocation").SetValue(pair, Child(item, "bombLocation").gameObject);
+            GameObject smoke = Child(item, "smokeColumn").gameObject;
+            smoke.SetActive(false);
+            pairType.GetField("SmokeColumnFx").SetValue(pair, smoke);
+            Array pairs = Array.CreateInstance(pairType, 1);
+            pairs.SetValue(pair, 0);
+            return pairs;
+        }
+    }
+}
