@@ -96,6 +96,7 @@ namespace Example
             new GameObject("SpinBar").AddComponent<SpinBar>();
             new GameObject("IslandManager").AddComponent<IslandManager>();
             new GameObject("LoadingIcon").AddComponent<LoadingIcon>();
+            new GameObject("UguiDarkBackgrounds").AddComponent<PirateKings.GUI.Darkbackground.UguiDarkBackgrounds>();
             BuildPopups();
             BuildMiniGameLauncher();
             BuildGameplay();

@@ -167,5 +167,34 @@ namespace Game.Tests
 
             Assert.True(popup.activeSelf);
         }
+
+        [Fact]
+        public void AStorePurchaseComesBackUnpaidAndReleasesTheInput()
+        {
+            BootIntoGameplay();
+            long cashBefore = ThePlayer.Cash;
+            var input = (PirateKings.Input.LegacyInputManager)_gameplay.GetInstance<PirateKings.Input.ILegacyInputManager>();
+            var console = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(console);
+            try
+            {
+                _gameplay.GetInstance<ITopWoodBar>().Show(TopWoodBarContentType.PremiumStore);
+                Transform store = _view.TopWoodBarView.transform.Find("PremiumStoreContent");
+                Assert.True(Engine.RunUntil(() => store.GetComponentsInChildren<PirateKings.Assets.Scripts.Framework.Views.PremiumStore.PremiumStoreItemView>().Length == 2, 60));
+
+                Click(store.GetComponentsInChildren<PirateKings.Assets.Scripts.Framework.Views.PremiumStore.PremiumStoreItemView>()[0].transform, "buyButton");
+                Engine.RunFrames(5);
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.Contains("InApp_Purchase_Canceled", console.ToString());
+            Assert.Equal(PirateKings.Input.InputMode.All, input.CurrentInputMode);
+            Assert.Equal(cashBefore, ThePlayer.Cash);
+        }
+
     }
 }

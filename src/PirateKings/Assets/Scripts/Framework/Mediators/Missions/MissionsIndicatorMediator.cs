@@ -182,6 +182,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Missions
             // Reset so a restarted indicator does not carry over the previous mission's ended
             // state.
             _timeIsUp = false;
+            SubscribeToTimerEvents();
         }
 
         private void OnTimerTick(ulong remainingTime)

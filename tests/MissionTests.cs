@@ -1,0 +1,247 @@
+using System.Linq;
+using GameServerStandIn;
+using PirateKings.Assets.Scripts.Framework.Managers.Mission_card;
+using PirateKings.Assets.Scripts.Framework.Managers.MissionCard;
+using PirateKings.Assets.Scripts.Framework.Views.MissionCard;
+using PirateKings.Assets.Scripts.Framework.Views.Missions.BombStrikeTarget;
+using PirateKings.Framework.Views.Minigame.Bombstrike;
+using PirateKings.Framework.Views.Missions;
+using PirateKings.Assets.Scripts.Framework.Views.Missions;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.Views;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MissionTests : GameTestBase
+    {
+        public MissionTests()
+        {
+            Server.MissionDurationInSeconds = 3600;
+        }
+
+        private Player ThePlayer
+        {
+            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
+        }
+
+        private static Transform Indicator
+        {
+            get { return Object.FindObjectOfType<MissionsIndicatorView>().transform; }
+        }
+
+        private static GameObject Popup(PopupNamesType name)
+        {
+            return Object.FindObjectOfType<PopupManagerView>().transform.Find(name.ToString()).gameObject;
+        }
+
+        private static bool SceneLoaded(string name)
+        {
+            return SceneManager.GetSceneByName(name).isLoaded;
+        }
+
+        /// <summary>
+        /// Clicks the indicator and closes the intro popup if it shows; the card is then open.
+        /// </summary>
+        private static MissionCardView OpenMissionCard(bool expectIntro)
+        {
+            Indicator.Find("button").GetComponent<Button>().onClick.Invoke();
+            if (expectIntro)
+            {
+                GameObject intro = Popup(PopupNamesType.MissionIntro);
+                Assert.True(Engine.RunUntil(() => intro.activeSelf, 300));
+                intro.transform.Find("button").GetComponent<Button>().onClick.Invoke();
+            }
+
+            Assert.True(Engine.RunUntil(() => SceneLoaded("MissionCard") && Object.FindObjectOfType<MissionCardView>() != null, 300));
+            Engine.RunFrames(60);
+            return Object.FindObjectOfType<MissionCardView>();
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds or the seconds pass on the wall clock (timers
+        /// run on real time).
+        /// </summary>
+        private static bool RunUntilInRealTime(System.Func<bool> condition, double seconds)
+        {
+            System.DateTime end = System.DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (System.DateTime.UtcNow > end)
+                {
+                    return false;
+                }
+
+                Engine.Step();
+                System.Threading.Thread.Sleep(10);
+            }
+
+            return true;
+        }
+
+        private void BootWithMission()
+        {
+            BootIntoMainScene();
+            Assert.True(Engine.RunUntil(() => ThePlayer.Mission != null, 300));
+        }
+
+        [Fact]
+        public void TheIndicatorCountsTheActiveMissionDown()
+        {
+            BootIntoMainScene();
+            TextMeshProUGUI timer = Indicator.Find("timerText").GetComponent<TextMeshProUGUI>();
+            Assert.True(Engine.RunUntil(() => timer.text.StartsWith("00:59:"), 300));
+            string first = timer.text;
+
+            Assert.True(RunUntilInRealTime(() => timer.text != first, 3));
+            Assert.True(string.CompareOrdinal(timer.text, first) < 0);
+        }
+
+        [Fact]
+        public void ClickingTheIndicatorShowsTheIntroOnceThenOpensTheMissionCard()
+        {
+            BootIntoMainScene();
+            Engine.RunFrames(30);
+
+            MissionCardView card = OpenMissionCard(expectIntro: true);
+
+            Assert.Equal("The Captain's Errand", card.transform.Find("missionCardTitle").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(Popup(PopupNamesType.MissionIntro).activeSelf);
+        }
+    
+
+        /// <summary>
+        /// Clicks the card's button of the target at the index; its scene loads.
+        /// </summary>
+        private static Transform GoToTarget(int index, string scene)
+        {
+            Transform targets = Object.FindObjectOfType<MissionCardMapController>().transform.Find("targetsRoot");
+            targets.GetChild(index).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => SceneLoaded(scene) && GameObject.Find(scene) != null, 600));
+            Engine.RunFrames(5);
+            return GameObject.Find(scene).transform;
+        }
+
+        private static void HitItemAt(Transform scene, int location)
+        {
+            scene.Find("Location" + location + "/itemPivot").GetComponentInChildren<BsTargetItemView>().OnItemClicked();
+            Engine.RunFrames(30);
+        }
+
+        [Fact]
+        public void ABombStrikeTargetSendsHitsShowsThemAndEndsBackOnTheCard()
+        {
+            BootWithMission();
+            ThePlayer.Mission.CurrentTargetIndex = 1;
+            OpenMissionCard(expectIntro: true);
+            Transform scene = GoToTarget(1, "BombStrikeClassic");
+            int bombs = ThePlayer.Bombs;
+
+            HitItemAt(scene, 1);
+            HitItemAt(scene, 1);
+            HitItemAt(scene, 2);
+            HitItemAt(scene, 2);
+
+            Assert.Equal(bombs - 4, ThePlayer.Bombs);
+            Assert.All(ThePlayer.Mission.Targets[1].Items, item => Assert.Equal(0, item.CurrentHp));
+            Assert.Equal((bombs - 4).ToString(), scene.Find("Target/uiManager/bombsAmountText").GetComponent<TextMeshProUGUI>().text);
+            Assert.True(scene.Find("Location1/itemPivot").GetComponentInChildren<BsTargetItemView>().transform.Find("destroyedItem").gameObject.activeSelf);
+            Assert.Equal(2, ThePlayer.Mission.CurrentTargetIndex);
+
+            Engine.RunFrames(60);
+            scene.Find("Target/popupManager").GetComponent<MissionTargetPopupManager>().HideEndTargetPopup();
+            Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeClassic"), 300));
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MissionCardFxManager>().transform.Find("prizesPanel").gameObject.activeSelf, 300));
+        }
+
+        private static BsTargetHealthBarView HealthBar(Transform scene, int index)
+        {
+            return scene.Find("Target/uiManager/healthBarsRoot").GetChild(index).GetComponent<BsTargetHealthBarView>();
+        }
+
+        [Fact]
+        public void TheBossTargetTakesHitsOnItsPartsAndEndsBackOnTheCard()
+        {
+            BootWithMission();
+            ThePlayer.Mission.CurrentTargetIndex = 2;
+            OpenMissionCard(expectIntro: true);
+            Transform scene = GoToTarget(2, "BombStrikeBossShip");
+
+            for (int hit = 0; hit < 4; hit++)
+            {
+                HealthBar(scene, 0).OnButtonPressed();
+                Engine.RunFrames(30);
+            }
+
+            Assert.All(ThePlayer.Mission.Targets[2].Items, part => Assert.Equal(0, part.CurrentHp));
+            Assert.True(ThePlayer.Mission.IsCompleted);
+            Engine.RunFrames(60);
+            scene.Find("Target/popupManager").GetComponent<MissionTargetPopupManager>().HideEndMissionPopup();
+            Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeBossShip"), 300));
+            Assert.True(Object.FindObjectOfType<MissionCardView>() != null);
+        }
+
+        [Fact]
+        public void TheCardsBackButtonReturnsToTheMainSceneAndTheCardReopensWithoutTheIntro()
+        {
+            BootIntoMainScene();
+            MissionCardView card = OpenMissionCard(expectIntro: true);
+
+            card.OnBackButtonClicked();
+            Assert.True(Engine.RunUntil(() => !SceneLoaded("MissionCard"), 300));
+            Assert.True(GameObject.Find("Gameplay").transform.Find("gameWorldCamera").gameObject.activeSelf);
+
+            OpenMissionCard(expectIntro: false);
+            Assert.False(Popup(PopupNamesType.MissionIntro).activeSelf);
+        }
+
+        [Fact]
+        public void AMissionWhoseTimeEndsShowsTheMissionEndPopup()
+        {
+            Server.MissionDurationInSeconds = 3;
+            BootIntoMainScene();
+            TextMeshProUGUI timer = Indicator.Find("timerText").GetComponent<TextMeshProUGUI>();
+            GameObject timeUp = Indicator.Find("timerEnded").gameObject;
+            Assert.True(Engine.RunUntil(() => timer.gameObject.activeSelf && !timeUp.activeSelf, 300));
+            Assert.True(RunUntilInRealTime(() => timeUp.activeSelf, 5));
+
+            Indicator.Find("button").GetComponent<Button>().onClick.Invoke();
+            Engine.RunFrames(5);
+
+            Assert.True(Popup(PopupNamesType.MissionEnd).activeSelf);
+            Assert.False(SceneLoaded("MissionCard"));
+        }
+
+        [Fact]
+        public void AMissionExpiredOnTheCardShowsTheMissionEndPopupThere()
+        {
+            BootWithMission();
+            ThePlayer.Mission.EndsAt = System.DateTime.UtcNow;
+
+            OpenMissionCard(expectIntro: true);
+
+            Assert.True(Popup(PopupNamesType.MissionEnd).activeSelf);
+        }
+
+        [Fact]
+        public void ASecondHitOnAnotherItemIsSentForThatItem()
+        {
+            BootWithMission();
+            ThePlayer.Mission.CurrentTargetIndex = 1;
+            OpenMissionCard(expectIntro: true);
+            Transform scene = GoToTarget(1, "BombStrikeClassic");
+
+            HitItemAt(scene, 1);
+            HitItemAt(scene, 2);
+
+            Assert.Equal(new[] { 50, 50 }, ThePlayer.Mission.Targets[1].Items.Select(item => item.CurrentHp));
+            Assert.Equal(0.5f, HealthBar(scene, 0).transform.Find("fillImage").GetComponent<Image>().fillAmount, 2);
+            Assert.Equal(0.5f, HealthBar(scene, 1).transform.Find("fillImage").GetComponent<Image>().fillAmount, 2);
+        }
+    }
+}
