@@ -3,7 +3,6 @@ using PirateKings.Assets.Scripts.Framework.DataTypes.WinnersWheel;
 using PirateKings.Assets.Scripts.Framework.Managers.WinnersWheel;
 using PirateKings.Framework.Commands.WinnersWheel;
 using PirateKings.Framework.Signals.WinnersWheel;
-using PirateKings.Managers.Caching;
 using strange.extensions.injector.api;
 
 namespace PirateKings.Framework.Contexts.BinderHelpers
@@ -36,7 +35,6 @@ namespace PirateKings.Framework.Contexts.BinderHelpers
                 // Info and time-up signals both open the same popup command.
                 context.CommandBinder.Bind<ShowWinnersWheelInfoSignal>().To<ShowWinnersWheelPopupCommand>();
                 context.CommandBinder.Bind<ShowWinnersWheelTimeUpSignal>().To<ShowWinnersWheelPopupCommand>();
-                context.InjectionBinder.SafeBind<IFileCacheManager, MobileFileCacheManager>();
 
                 // Dispatch must follow the command bindings above, or no command would run; the
                 // signal is a singleton, so this is the instance they listen on.

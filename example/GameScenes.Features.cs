@@ -1,0 +1,160 @@
+using System.Reflection;
+using PirateKings.Assets.Scripts.Framework.Mediators;
+using PirateKings.Assets.Scripts.Framework.Views.Gifting;
+using PirateKings.Assets.Scripts.Framework.Views.Powerups;
+using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
+using PirateKings.Framework;
+using PirateKings.Framework.DataTypes.PirateQuests;
+using PirateKings.Framework.Views;
+using PirateKings.Framework.Views.FriendsConnect;
+using PirateKings.Framework.Views.Gifting;
+using PirateKings.Framework.Views.Indicators;
+using TMPro;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class GameScenes
+    {
+        private const int GiftBoxesCount = 3;
+
+        /// <summary>
+        /// The quest items, the indicator bar with its indicator prefabs, the powerups store, and
+        /// the gifts and friends screens as the top wood bar's Gifting and FriendsConnect contents.
+        /// </summary>
+        static partial void AddFeatureViews(GameObject gameplay)
+        {
+            foreach (PirateQuestType type in new[] { PirateQuestType.Killer, PirateQuestType.Robber, PirateQuestType.Other })
+            {
+                QuestItemView quest = Child(gameplay.transform, "Quest" + type, false).AddComponent<QuestItemView>();
+                Scenes.SetField(quest, "_questType", type);
+                quest.gameObject.SetActive(true);
+            }
+
+            AddIndicatorsBar(gameplay.transform);
+            AddPowerupStore(gameplay.transform);
+
+            TopWoodBarView woodBar = gameplay.GetComponent<GameplayContextView>().TopWoodBarView;
+            SetWoodBarContent(woodBar, TopWoodBarContentType.Gifting, BuildGifts(woodBar.transform));
+            SetWoodBarContent(woodBar, TopWoodBarContentType.FriendsConnect, BuildFriendsConnect(woodBar.transform));
+        }
+
+        private static GameObject Child(Transform parent, string name, bool active = true)
+        {
+            var child = new GameObject(name);
+            child.SetActive(active);
+            child.transform.SetParent(parent, false);
+            return child;
+        }
+
+        /// <summary>
+        /// The bar's indicator prefabs wait under an inactive holder; the mediator places copies.
+        /// </summary>
+        private static void AddIndicatorsBar(Transform parent)
+        {
+            GameObject bar = Child(parent, "GameIndicators", false);
+            bar.AddComponent<Animator>();
+            GameIndicatorsView view = bar.AddComponent<GameIndicatorsView>();
+            Transform prefabs = Child(bar.transform, "IndicatorPrefabs", false).transform;
+            Scenes.SetField(view, "_powerupsIndicatorPrefab", Child(prefabs, "PowerupsIndicator").AddComponent<PowerupsIndicatorView>().gameObject);
+            Scenes.SetField(view, "_giftingIndicatorPrefab", Child(prefabs, "GiftingIndicator").AddComponent<GiftingIndicatorView>().gameObject);
+            Scenes.SetField(view, "_bombStrikeIndicatorPrefab", Child(prefabs, "BombStrikeIndicator"));
+            Scenes.SetField(view, "_disabledBombStrikeIndicatorPrefab", Child(prefabs, "DisabledBombStrikeIndicator"));
+            Scenes.SetField(view, "_missionsIndicatorPrefab", Child(prefabs, "MissionsIndicator"));
+            bar.SetActive(true);
+        }
+
+        private static void AddPowerupStore(Transform parent)
+        {
+            GameObject store = Child(parent, "PowerupStore", false);
+            PowerupStoreView view = store.AddComponent<PowerupStoreView>();
+            Transform templates = Child(store.transform, "Templates", false).transform;
+            Scenes.SetField(view, "_itemPrefab", Child(templates, "PowerupStoreItem").AddComponent<PowerupStoreItemView>());
+            store.SetActive(true);
+        }
+
+        /// <summary>
+        /// The gifts screen: the send content with its three gift boxes, and the claim content
+        /// (shown first, so active in the scene) with its inactive row template.
+        /// </summary>
+        private static GameObject BuildGifts(Transform parent)
+        {
+            GameObject gifts = Child(parent, "Gifts", false);
+            GiftsView view = gifts.AddComponent<GiftsView>();
+
+            GameObject send = Child(gifts.transform, "SendGifts", false);
+            SendGiftsView sendView = send.AddComponent<SendGiftsView>();
+            var images = new Image[GiftBoxesCount];
+            var titles = new TextMeshProUGUI[GiftBoxesCount];
+            var descriptions = new TextMeshProUGUI[GiftBoxesCount];
+            var animators = new Animator[GiftBoxesCount];
+            var loadingIcons = new GameObject[GiftBoxesCount];
+            for (int i = 0; i < GiftBoxesCount; i++)
+            {
+                Transform box = Child(send.transform, "GiftBox" + i).transform;
+                images[i] = Child(box, "image").AddComponent<Image>();
+                titles[i] = Child(box, "title").AddComponent<TextMeshProUGUI>();
+                descriptions[i] = Child(box, "description").AddComponent<TextMeshProUGUI>();
+                animators[i] = box.gameObject.AddComponent<Animator>();
+                loadingIcons[i] = Child(box, "loadingIcon");
+                int index = i;
+                Child(box, "button").AddComponent<Button>().onClick.AddListener(() => sendView.GoToSelectFriendsView(index));
+            }
+            Scenes.SetField(sendView, "_giftBoxImages", images);
+            Scenes.SetField(sendView, "_giftBoxTitles", titles);
+            Scenes.SetField(sendView, "_giftBoxDescriptions", descriptions);
+            Scenes.SetField(sendView, "_giftBoxAnimators", animators);
+            Scenes.SetField(sendView, "_loadingIcons", loadingIcons);
+            send.transform.Find("sendButton").GetComponent<Button>().onClick.AddListener(sendView.OnSendGiftsButtonClick);
+            send.transform.Find("selectAllButton").GetComponent<Button>().onClick.AddListener(sendView.OnSelectAllButtonClick);
+            send.transform.Find("selectNoneButton").GetComponent<Button>().onClick.AddListener(sendView.OnSelectNoneButtonClick);
+
+            GameObject claim = Child(gifts.transform, "ClaimGifts");
+            ClaimGiftsView claimView = claim.AddComponent<ClaimGiftsView>();
+            GameObject row = Child(claim.transform, "GiftRowTemplate", false);
+            row.AddComponent<GiftForClaimView>();
+            Scenes.SetField(claimView, "_giftItemPrefab", row);
+
+            Scenes.SetField(view, "_sendContent", send);
+            Scenes.SetField(view, "_collectContent", claim);
+            return gifts;
+        }
+
+        private static GameObject BuildFriendsConnect(Transform parent)
+        {
+            GameObject friends = Child(parent, "FriendsConnect", false);
+            FriendsConnectView view = friends.AddComponent<FriendsConnectView>();
+            Scenes.SetField(view, "_leftContent", Child(friends.transform, "MyMaties").AddComponent<MyMatiesView>().gameObject);
+            Scenes.SetField(view, "_rightContent", Child(friends.transform, "MatiesRequests", false).AddComponent<MatiesRequestsView>().gameObject);
+            return friends;
+        }
+
+        /// <summary>
+        /// The bar holds its contents in TopWoodBarContentType order; slots no area filled get an
+        /// empty content.
+        /// </summary>
+        private static void SetWoodBarContent(TopWoodBarView woodBar, TopWoodBarContentType type, GameObject content)
+        {
+            FieldInfo field = typeof(TopWoodBarView).GetField("_contents", BindingFlags.NonPublic | BindingFlags.Instance);
+            var contents = (GameObject[])field.GetValue(woodBar) ?? new GameObject[0];
+            if (contents.Length <= (int)type)
+            {
+                var larger = new GameObject[(int)type + 1];
+                contents.CopyTo(larger, 0);
+                contents = larger;
+            }
+            for (int i = 0; i < contents.Length; i++)
+            {
+                if (contents[i] == null && i != (int)type)
+                {
+                    contents[i] = Child(woodBar.transform, ((TopWoodBarContentType)i) + "Content", false);
+                }
+            }
+            contents[(int)type] = content;
+            Scenes.SetField(woodBar, "_contents", contents);
+        }
+    }
+}

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using GameServerStandIn;
+using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
+using PirateKings.Assets.Scripts.Framework.Mediators;
+using PirateKings.Assets.Scripts.Framework.Signals.FriendsConnect;
+using PirateKings.Assets.Scripts.Framework.Views.Gifting;
+using PirateKings.Assets.Scripts.Framework.Views.Powerups;
+using PirateKings.Assets.Scripts.GUI.VirtualItemList;
+using PirateKings.Framework;
+using PirateKings.Framework.Contexts.Views;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.DataTypes.PirateQuests;
+using PirateKings.Framework.Services;
+using PirateKings.Framework.Views;
+using PirateKings.Framework.Views.FriendsConnect;
+using PirateKings.Framework.Views.Gifting;
+using PirateKings.Framework.Views.Indicators;
+using PirateKings.Game.Events;
+using PirateKings.Managers.Gifting;
+using strange.extensions.context.impl;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Web_Service.ServerObjects.DataObjects;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    public class FeatureTests : GameTestBase
+    {
+        private BaseMvcsContext _gameplay;
+
+        private Player ThePlayer
+        {
+            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
+        }
+
+        private void Boot()
+        {
+            BootIntoMainScene();
+            _gameplay = (BaseMvcsContext)Object.FindObjectOfType<GameplayContextView>().context;
+        }
+
+        /// <summary>
+        /// The game started again over the same player, as StartTests does.
+        /// </summary>
+        private void Restart()
+        {
+            Engine.Reset();
+            Context.firstContext = null;
+            LoginResponseContainer.LoginResponse = null;
+            ContestsContainer.ActiveCompetitionResponse = null;
+            SceneManager.LoadScene(0);
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 600));
+            _gameplay = (BaseMvcsContext)Object.FindObjectOfType<GameplayContextView>().context;
+        }
+
+        private static T[] Clones<T>() where T : Component
+        {
+            return Object.FindObjectsOfType<T>().Where(c => c.name.EndsWith("(Clone)")).ToArray();
+        }
+
+        private static T Placed<T>() where T : Component
+        {
+            T placed = null;
+            Assert.True(Engine.RunUntil(() => (placed = Clones<T>().FirstOrDefault()) != null, 600));
+            return placed;
+        }
+
+        private static string Text(Component view, string path)
+        {
+            return view.transform.Find(path).GetComponent<TextMeshProUGUI>().text;
+        }
+
+        private static bool Shown(Component view, string path)
+        {
+            return view.transform.Find(path).gameObject.activeSelf;
+        }
+
+        private static void Click(Component view, string path)
+        {
+            view.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        private static void WoodBarTab(string button)
+        {
+            Object.FindObjectOfType<GameplayContextView>().TopWoodBarView.transform.Find(button).GetComponent<Toggle>().isOn = true;
+        }
+
+        private static bool WaitRealTime(Func<bool> condition, int seconds)
+        {
+            return Engine.RunUntil(() => { Thread.Sleep(5); return condition(); }, seconds * 200);
+        }
+
+        /// <summary>
+        /// New players ask to be friends; the player opens the requests tab and approves each one.
+        /// </summary>
+        private List<Player> BefriendThroughRequests(int count)
+        {
+            var friends = new List<Player>();
+            for (int i = 0; i < count; i++)
+            {
+                friends.Add(Server.AddPlayer());
+                ThePlayer.FriendRequests.Add(friends[i]);
+            }
+            _gameplay.GetInstance<OpenFriendsConnectSignal>().Dispatch("test");
+            WoodBarTab("rightButton");
+            for (int i = 0; i < count; i++)
+            {
+                VirtualListItemRowView<MatiesRequestViewData> row = null;
+                string key = friends[i].SecretKey;
+                Assert.True(Engine.RunUntil(() => (row = Clones<VirtualListItemRowView<MatiesRequestViewData>>().FirstOrDefault(r => r.Data.SimplePlayer.SecretKey == key)) != null, 600));
+                Click(row, "leftButton");
+                Assert.True(Engine.RunUntil(() => Clones<VirtualListItemRowView<MatiesRequestViewData>>().All(r => r.Data.SimplePlayer.SecretKey != key), 600));
+            }
+            return friends;
+        }
+
+        private static QuestItemView Quest(PirateQuestType type)
+        {
+            return Object.FindObjectsOfType<QuestItemView>().Single(view => view.QuestType == type);
+        }
+
+        [Fact]
+        public void QuestsLoadAtLoginFollowTheServersProgressAndAreSkippedAndClaimed()
+        {
+            Boot();
+            QuestItemView killer = Quest(PirateQuestType.Killer), robber = Quest(PirateQuestType.Robber);
+            Assert.True(Engine.RunUntil(() => Text(killer, "progressText") == "0/3" && Text(robber, "progressText") == "0/3", 600));
+            Assert.Equal(string.Empty, Text(Quest(PirateQuestType.Other), "progressText"));
+            Assert.False(Shown(killer, "claimButton"));
+
+            ThePlayer.Quests[0].QuestProgress = 3;
+            string skipped = ThePlayer.Quests[1].QuestId;
+            Click(robber, "skipButton");
+            Assert.True(Engine.RunUntil(() => Text(robber, "progressText") == "0/4", 600));
+            Assert.NotEqual(skipped, ThePlayer.Quests[1].QuestId);
+            Assert.False(Shown(robber, "skipButton"));
+            Assert.Equal("3/3", Text(killer, "progressText"));
+            Assert.True(Shown(killer, "claimButton"));
+
+            long cash = ThePlayer.Cash;
+            Click(killer, "claimButton");
+            Assert.True(Engine.RunUntil(() => Text(killer, "progressText") == "0/4", 600));
+            Assert.Equal(cash + 30000, ThePlayer.Cash);
+            Assert.False(Shown(killer, "claimButton"));
+        }
+
+        [Fact]
+        public void TheGiftBadgeShowsAGiftNewAtLogin()
+        {
+            Boot();
+            // The login's gift list comes back first: a list sent later would see the gift.
+            WaitRealTime(() => false, 1);
+            Assert.False(Shown(Placed<GiftingIndicatorView>(), "newGiftsBadge"));
+
+            ThePlayer.Gifts.Add(Server.NewGift(Server.AddPlayer(), "Cash", 1000));
+            Restart();
+
+            GiftingIndicatorView badge = Placed<GiftingIndicatorView>();
+            Assert.True(WaitRealTime(() => Shown(badge, "newGiftsBadge"), 5));
+        }
+
+        [Fact]
+        public void GiftsFromFriendsAreListedAndClaimedButAFourthShieldIsRefused()
+        {
+            Boot();
+            Player friend = BefriendThroughRequests(1)[0];
+            ThePlayer.Gifts.Add(Server.NewGift(friend, "Cash", 1000));
+            ThePlayer.Gifts.Add(Server.NewGift(friend, "Shield", 1));
+            ThePlayer.Shields = Player.MaxShields;
+            long cash = ThePlayer.Cash;
+            int refused = 0;
+            _gameplay.GetInstance<IGiftingEventBus>().AttempToClaimForthShield += () => refused++;
+
+            Click(Placed<GiftingIndicatorView>(), "button");
+            GiftForClaimView[] rows = null;
+            Assert.True(Engine.RunUntil(() => (rows = Clones<GiftForClaimView>()).Length == 2, 600));
+            GiftForClaimView cashRow = rows.Single(row => row.SourceGiftData.Valuables[0].Valuable == GiftValuableType.Cash);
+            GiftForClaimView shieldRow = rows.Single(row => row.SourceGiftData.Valuables[0].Valuable == GiftValuableType.Shield);
+
+            Click(cashRow, "claimButton");
+            Assert.True(Engine.RunUntil(() => ThePlayer.Gifts.Count == 1, 600));
+            Click(shieldRow, "claimButton");
+            Engine.RunFrames(30);
+
+            Assert.Equal(cash + 1000, ThePlayer.Cash);
+            Assert.Equal(1, refused);
+            Assert.Equal("Shield", (string)ThePlayer.Gifts.Single()["Valuables"][0]["Valuable"]);
+            Assert.Equal(Player.MaxShields, ThePlayer.Shields);
+        }
+
+        [Fact]
+        public void AGiftBoxIsSentToTheChosenFriendOnly()
+        {
+            Boot();
+            List<Player> friends = BefriendThroughRequests(2);
+            Click(Placed<GiftingIndicatorView>(), "button");
+            WoodBarTab("leftButton");
+            SendGiftsView send = null;
+            Assert.True(Engine.RunUntil(() => (send = Object.FindObjectOfType<SendGiftsView>()) != null, 600));
+            VirtualListItemRowView<GiftFriend>[] rows = null;
+            Assert.True(Engine.RunUntil(() => (rows = Clones<VirtualListItemRowView<GiftFriend>>()).Length == 2, 600));
+
+            Click(send, "GiftBox1/button");
+            Click(rows.Single(row => row.Data.SecretKey == friends[0].SecretKey), "leftButton");
+            Click(send, "sendButton");
+
+            Assert.True(Engine.RunUntil(() => friends[0].Gifts.Count == 1, 600));
+            Assert.Equal("Spins", (string)friends[0].Gifts[0]["Valuables"][0]["Valuable"]);
+            Assert.Empty(friends[1].Gifts);
+            Assert.Contains(friends[0].SecretKey, ThePlayer.GiftsSentTo);
+        }
+
+        [Fact]
+        public void AnApprovedRequestMakesBothFriendsAndTheFriendIsListed()
+        {
+            Boot();
+            Player friend = BefriendThroughRequests(1)[0];
+
+            WoodBarTab("leftButton");
+            MyMatiesView maties = null;
+            Assert.True(Engine.RunUntil(() => (maties = Object.FindObjectOfType<MyMatiesView>()) != null, 600));
+
+            Assert.Contains(ThePlayer, friend.Friends);
+            Assert.Empty(ThePlayer.FriendRequests);
+            Assert.Equal("1", Text(maties, "friendsCountText"));
+            Assert.Equal("Pirate " + friend.PublicId, Text(Clones<VirtualListItemRowView<MyMatiesViewData>>().Single(), "text"));
+        }
+
+        private static PowerupStoreItemView StoreItem(PowerupType type)
+        {
+            PowerupStoreItemView item = null;
+            Assert.True(Engine.RunUntil(() => (item = Clones<PowerupStoreItemView>().FirstOrDefault(i => i.PowerupType == type)) != null, 600));
+            return item;
+        }
+
+        [Fact]
+        public void TheStoreListsTheTimedPowerupsWithTheirBuyButtons()
+        {
+            Boot();
+            PowerupStoreItemView cashMultiplier = StoreItem(PowerupType.CashMultiplier);
+
+            Assert.Equal("Cash multiplier", Text(cashMultiplier, "name"));
+            Assert.Equal("Spin cap", Text(StoreItem(PowerupType.SpinCap), "name"));
+            Assert.Equal("Spin regeneration", Text(StoreItem(PowerupType.SpinRegeneration), "name"));
+            Assert.Equal(3, Clones<PowerupStoreItemView>().Length);
+            Assert.True(Shown(cashMultiplier, "buyButton"));
+            Assert.False(Shown(cashMultiplier, "timer"));
+        }
+
+        [Fact]
+        public void APowerupRunningAtLoginShowsOnTheIndicatorAndStoreAndEndsOnItsTimer()
+        {
+            Boot();
+            ThePlayer.PowerupEndsAt["SpinCap"] = DateTime.UtcNow.AddSeconds(4);
+            Restart();
+
+            PowerupsIndicatorView indicator = Placed<PowerupsIndicatorView>();
+            PowerupStoreItemView spinCap = StoreItem(PowerupType.SpinCap);
+            Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer"), 600));
+            Assert.False(Shown(spinCap, "buyButton"));
+
+            Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0", 8));
+            Assert.True(Shown(spinCap, "buyButton"));
+            Assert.False(_gameplay.GetInstance<IPowerupManager>().IsPowerupActive(PowerupType.SpinCap));
+        }
+
+        [Fact]
+        public void TheIndicatorBarPlacesTheEnabledIndicatorsInOrder()
+        {
+            Boot();
+            GameIndicatorsView bar = Object.FindObjectOfType<GameIndicatorsView>();
+            Assert.True(Engine.RunUntil(() => bar.ForthPlaceholder.childCount == 1, 600));
+
+            Assert.NotNull(bar.FirstIconPlaceholder.GetChild(0).GetComponent<PowerupsIndicatorView>());
+            Assert.NotNull(bar.SecondPlaceholder.GetChild(0).GetComponent<GiftingIndicatorView>());
+            Assert.Equal("BombStrikeIndicator(Clone)", bar.ThirdPlaceholder.GetChild(0).name);
+            Assert.Equal("MissionsIndicator(Clone)", bar.ForthPlaceholder.GetChild(0).name);
+        }
+
+        private GameObject ShowEnterName()
+        {
+            BaseMvcsContext popups = (BaseMvcsContext)Object.FindObjectOfType<PopupContextView>().context;
+            popups.GetInstance<IPopupManager>().ShowPopup(PopupNamesType.AvatarEnterName);
+            Engine.RunFrames(2);
+            return Object.FindObjectOfType<PopupManagerView>().transform.Find("AvatarEnterName").gameObject;
+        }
+
+        private static void Save(GameObject popup, string name)
+        {
+            popup.transform.Find("nameInputField").GetComponent<InputField>().text = name;
+            popup.transform.Find("saveButton").GetComponent<Button>().onClick.Invoke();
+        }
+
+        [Fact]
+        public void AnEnteredNameIsTakenByTheServerAndThePopupCloses()
+        {
+            Boot();
+            GameObject popup = ShowEnterName();
+            Assert.True(popup.activeSelf);
+
+            Save(popup, "Captain Kidd");
+
+            Assert.True(Engine.RunUntil(() => !popup.activeSelf, 600));
+            Assert.Equal("Captain Kidd", ThePlayer.Name);
+            Assert.Equal("Captain Kidd", LoginResponseContainer.LoginResponse.PlayerMetaData.Name);
+        }
+
+        [Fact]
+        public void AShortOrTakenNameShowsWhyAndKeepsThePopupOpen()
+        {
+            Boot();
+            Server.AddPlayer().Name = "Blackbeard";
+            GameObject popup = ShowEnterName();
+            TextMeshProUGUI error = popup.transform.Find("errorText").GetComponent<TextMeshProUGUI>();
+
+            Save(popup, "Al");
+            Assert.Equal(PirateKingStrings.ChangeName.NameRules, error.text);
+
+            Save(popup, "Blackbeard");
+            Assert.True(Engine.RunUntil(() => error.text == PirateKingStrings.ChangeName.NameAlreadyExists, 600));
+            Assert.True(popup.activeSelf);
+            Assert.Null(ThePlayer.Name);
+        }
+    }
+}
