@@ -95,5 +95,24 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("Chests"));
         }
 
+        [Fact]
+        public void AChestPickWhoseCallFailsOnEveryTryRevealsAndCreditsNothing()
+        {
+            IMiniGameManager miniGames = BootIntoLauncher();
+            long cashBefore = ThePlayer.Cash;
+            miniGames.StartMiniGame(new StartMGAP3ChestsRequest());
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
+            Server.Refuse = true;
+            int requestsBefore = Server.RequestCount;
+
+            GameObject.Find("Chest0").SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+
+            Assert.True(Engine.RunUntil(() => Server.RequestCount == requestsBefore + 11, 200000));
+            Engine.RunFrames(30);
+            Transform chests = GameObject.Find("Chests").transform;
+            Assert.True(string.IsNullOrEmpty(chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>().text));
+            Assert.Equal(cashBefore, ThePlayer.Cash);
+            Assert.True(miniGames.IsMiniGameRunning);
+        }
     }
 }
