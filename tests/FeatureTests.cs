@@ -256,6 +256,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APowerupPurchaseComesBackUnpaidAndActivatesNothing()
+        {
+            Boot();
+            var ended = new List<bool>();
+            _gameplay.GetInstance<IPowerupsEventBus>().PurchaseEnded += (type, isPaid) => ended.Add(isPaid);
+            PowerupStoreItemView cashMultiplier = StoreItem(PowerupType.CashMultiplier);
+
+            cashMultiplier.BuyButtonClickedHandler();
+
+            Assert.True(Engine.RunUntil(() => ended.Count == 1, 300));
+            Assert.False(ended[0]);
+            Assert.False(ThePlayer.PowerupEndsAt.ContainsKey("CashMultiplier"));
+            Assert.True(Shown(cashMultiplier, "buyButton"));
+        }
+
+        [Fact]
         public void APowerupRunningAtLoginShowsOnTheIndicatorAndStoreAndEndsOnItsTimer()
         {
             Boot();
