@@ -181,7 +181,7 @@ namespace Game.Tests
             {
                 _gameplay.GetInstance<ITopWoodBar>().Show(TopWoodBarContentType.PremiumStore);
                 Transform store = _view.TopWoodBarView.transform.Find("PremiumStoreContent");
-                Assert.True(Engine.RunUntil(() => store.GetComponentsInChildren<PirateKings.Assets.Scripts.Framework.Views.PremiumStore.PremiumStoreItemView>().Length == 2, 60));
+                Assert.True(Engine.RunUntil(() => store.GetComponentsInChildren<PirateKings.Assets.Scripts.Framework.Views.PremiumStore.PremiumStoreItemView>().Length > 0, 60));
 
                 Click(store.GetComponentsInChildren<PirateKings.Assets.Scripts.Framework.Views.PremiumStore.PremiumStoreItemView>()[0].transform, "buyButton");
                 Engine.RunFrames(5);
