@@ -159,6 +159,27 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MissionCardFxManager>().transform.Find("prizesPanel").gameObject.activeSelf, 300));
         }
 
+        [Fact]
+        public void TheBuildIslandTargetSendsUpgradesShowsThemAndCompletesBackOnTheCard()
+        {
+            BootWithMission();
+            OpenMissionCard(expectIntro: true);
+            Transform scene = GoToTarget(0, "BuildIsland");
+            long cash = ThePlayer.Cash;
+
+            for (int upgrade = 0; upgrade < ThePlayer.Mission.Targets[0].Goal; upgrade++)
+            {
+                System.Array.Find(scene.GetComponentsInChildren<PirateKings.Framework.Views.BuildIsland.BuildIslandShopItemView>(), item => item.name.EndsWith("(Clone)"))
+                    .transform.Find("buyButton").GetComponent<Button>().onClick.Invoke();
+                Engine.RunFrames(60);
+            }
+
+            Assert.True(ThePlayer.Cash < cash);
+            Assert.Equal(ThePlayer.Mission.Targets[0].Goal, ThePlayer.Mission.Targets[0].Progress);
+            Assert.True(Engine.RunUntil(() => !SceneLoaded("BuildIsland"), 600));
+            Assert.True(Object.FindObjectOfType<MissionCardView>() != null);
+        }
+
         private static BsTargetHealthBarView HealthBar(Transform scene, int index)
         {
             return scene.Find("Target/uiManager/healthBarsRoot").GetChild(index).GetComponent<BsTargetHealthBarView>();

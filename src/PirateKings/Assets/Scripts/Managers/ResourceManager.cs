@@ -1,20 +1,18 @@
 using System;
 using System.Collections;
-using PirateKings.Assets.Scripts.Utils;
 
 namespace PirateKings.Assets.Scripts.Managers
 {
     /// <summary>
-    /// Hands out downloadable island content. The player carries no asset bundles, so every
-    /// request ends with null after a frame.
+    /// Hands out downloadable island content. The game carries no asset bundles, so a request ends
+    /// after a frame with a blank package, its art left as placeholders.
     /// </summary>
     public class ResourceManager
     {
-        public IEnumerator GetIslandData<T>(int islandLevel, Action<T> callback) where T : class
+        public IEnumerator GetIslandData<T>(int islandLevel, Action<T> callback) where T : class, new()
         {
             yield return null;
-            Debugger.Log("ResourceManager: no " + typeof(T).Name + " for island " + islandLevel, Debugger.LogLevelType.Warn);
-            callback?.Invoke(null);
+            callback?.Invoke(new T());
         }
     }
 }
