@@ -114,5 +114,30 @@ namespace Game.Tests
             Assert.Equal(cashBefore, ThePlayer.Cash);
             Assert.True(miniGames.IsMiniGameRunning);
         }
+
+        [Fact]
+        public void AQueuedThreeChestsScreenActionStartsTheGameAndIsDoneWhenItEnds()
+        {
+            IMiniGameManager miniGames = BootIntoLauncher();
+            var queue = _launcher.GetInstance<PirateKings.Framework.Services.IWheelScreenActionsQueue>();
+
+            queue.QueueAction(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.GiftAfterPurchase3Chests);
+            queue.Trigger();
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
+            Assert.True(miniGames.IsMiniGameRunning);
+
+            Transform chests = GameObject.Find("Chests").transform;
+            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
+            Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
+            Click(chests, "claimButton");
+            Transform animations = chests.Find("animationsController");
+            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
+            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
+
+            Assert.True(Engine.RunUntil(() => !miniGames.IsMiniGameRunning && queue.ActionsCount == 0, 300));
+            Assert.True(queue.IsActionOnceDone(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.GiftAfterPurchase3Chests));
+        }
+
     }
 }

@@ -1,7 +1,10 @@
 using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.Utils;
+using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
 using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.DataTypes.MiniGames;
+using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Framework.Services;
 using strange.extensions.command.impl;
 
@@ -16,6 +19,11 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.ScreenActions
         [Inject] public IWheelScreenActionsQueue WheelScreenActionsQueue { get; set; }
         [Inject] public IPopupManager PopupManager { get; set; }
         [Inject] public ITopWoodBar TopWoodBar { get; set; }
+        [Inject] public IMiniGameManager MiniGameManager { get; set; }
+        [Inject] public EndMiniGamePickUntilFailSignal EndPickUntilFailSignal { get; set; }
+        [Inject] public EndMiniGameAfterPurchase3ChestsSignal EndThreeChestsSignal { get; set; }
+        [Inject] public InitiateMiniGameAfterPurchasePinataSignal InitiatePinataSignal { get; set; }
+        [Inject] public EndMiniGameAfterPurchasePinataSignal EndPinataSignal { get; set; }
 
         public override void Execute()
         {
@@ -35,6 +43,21 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.ScreenActions
                 case ScreenActionType.ShowLeaderboard:
                     TopWoodBar.Show(TopWoodBarContentType.Leaderboard, "ScreenAction");
                     WheelScreenActionsQueue.ReportActionDone(action);
+                    break;
+
+                case ScreenActionType.PickUntilFail:
+                    EndPickUntilFailSignal.AddOnce(() => WheelScreenActionsQueue.ReportActionDone(action));
+                    MiniGameManager.StartMiniGame(new StartPickUntilFailRequest(LoginResponseContainer.LoginResponse.MgpufData));
+                    break;
+
+                case ScreenActionType.GiftAfterPurchase3Chests:
+                    EndThreeChestsSignal.AddOnce(() => WheelScreenActionsQueue.ReportActionDone(action));
+                    MiniGameManager.StartMiniGame(new StartMGAP3ChestsRequest());
+                    break;
+
+                case ScreenActionType.Pinata:
+                    EndPinataSignal.AddOnce(isSuccess => WheelScreenActionsQueue.ReportActionDone(action));
+                    InitiatePinataSignal.Dispatch();
                     break;
 
                 default:
