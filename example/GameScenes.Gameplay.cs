@@ -45,6 +45,35 @@ namespace Example
             GameplayScene.Inactive(root, "AttackMenu").AddComponent<AttackMenu>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "AttackButtons").AddComponent<AttackButtons>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "Cannon").AddComponent<CannonAnimations>().gameObject.SetActive(true);
+            AddAttackWorld(contextView);
+        }
+
+        /// <summary>
+        /// What the attack needs beside its views: the top menu, the splash, the shaking world camera,
+        /// and the attack island's items and flag.
+        /// </summary>
+        private static void AddAttackWorld(GameplayContextView contextView)
+        {
+            Transform root = contextView.transform;
+            GameplayScene.Inactive(root, "TopMenu").AddComponent<TopMenu>().gameObject.SetActive(true);
+            GameplayScene.Inactive(root, "WaterSplash").AddComponent<WaterSplash>().gameObject.SetActive(true);
+
+            GameObject worldCamera = GameplayScene.Inactive(root, "WorldCamera");
+            worldCamera.tag = "MainCamera";
+            worldCamera.AddComponent<Camera>();
+            worldCamera.AddComponent<CameraShake>();
+            worldCamera.SetActive(true);
+
+            Island attackIsland = IslandManager.Instance.AttackIsland;
+            var items = new ItemContainer[(int)IslandItemType.Animals + 1];
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = GameplayScene.Inactive(attackIsland.transform, (IslandItemType)i + "Item").AddComponent<ItemContainer>();
+                Scenes.SetField(items[i], "_itemType", (IslandItemType)i);
+                items[i].gameObject.SetActive(true);
+            }
+            Scenes.SetField(attackIsland, "_items", items);
+            attackIsland.transform.Find("flag").GetComponent<Renderer>().material = new Material(Shader.Find("Standard"));
         }
 
         /// <summary>

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
+using Newtonsoft.Json;
+using PirateKings.Assets.Scripts.Framework.Signals.Attack;
+using PirateKings.Assets.Scripts.GUI.Popups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar.Leaderboard;
@@ -10,6 +13,7 @@ using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals;
 using PirateKings.Framework.Views;
+using PirateKings.Game.MyPirateAvatar.Response;
 using PirateKings.GUI.MainMenu;
 using TMPro;
 using UnityEngine;
@@ -194,6 +198,87 @@ namespace Game.Tests
             Assert.Contains("InApp_Purchase_Canceled", console.ToString());
             Assert.Equal(PirateKings.Input.InputMode.All, input.CurrentInputMode);
             Assert.Equal(cashBefore, ThePlayer.Cash);
+        }
+
+        private Player OfferAttackAndWaitForTheTargetButtons()
+        {
+            var spin = JsonConvert.DeserializeObject<SpinWheelResponse>(Server.OfferAttackTarget(ThePlayer).ToString());
+            Player target = Server.FindPlayer(ThePlayer.AttackTargetKey);
+            _gameplay.GetInstance<ICkmClientPirateAvatarResponseHandler>().HandleSpinWheelResponse(spin);
+            _gameplay.GetInstance<StartAttackSequenceSignal>().Dispatch(spin, false);
+            Assert.True(Engine.RunUntil(() => TransitionManager.Instance.CurrentState == TransitionManager.TransitionState.Attack
+                && AttackButtons.Instance.transform.Find("shipsButton").gameObject.activeInHierarchy, 600));
+            return target;
+        }
+
+        private string FireAt(string button)
+        {
+            var log = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Click(AttackButtons.Instance.transform, button);
+                Engine.RunUntil(() => ShownAttackPopup() != null, 1200);
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            return log.ToString();
+        }
+
+        private static AbstractActionPopup ShownAttackPopup()
+        {
+            return Array.Find(UnityEngine.Object.FindObjectsOfType<AbstractActionPopup>(), popup => popup.name.EndsWith("(Clone)") && popup.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void AnAttackFromASpinShowsTheTargetsIslandWithTheTargetButtons()
+        {
+            BootIntoGameplay();
+
+            Player target = OfferAttackAndWaitForTheTargetButtons();
+
+            Assert.Equal(target.PublicId, AttackManager.Instance.CurrentTarget.PublicId);
+            Assert.True(AttackButtons.Instance.transform.Find("animalsButton").gameObject.activeInHierarchy);
+            Assert.Equal(Island.IslandType.AttackIsland, IslandManager.Instance.AttackIsland.Type);
+            Assert.Equal(target.ItemLevels[0], IslandManager.Instance.AttackIsland[IslandItemType.Ships].Level);
+        }
+
+        [Fact]
+        public void AShotAtAShieldedTargetIsBlockedPaysTheBlockAndReturnsToTheWheel()
+        {
+            BootIntoGameplay();
+            Player target = OfferAttackAndWaitForTheTargetButtons();
+            long cashBefore = ThePlayer.Cash;
+
+            string log = FireAt("shipsButton");
+
+            Assert.Contains("AttackRandom -> 200", log);
+            Assert.Equal(0, target.Shields);
+            Assert.Equal(cashBefore + 30000, ThePlayer.Cash);
+            Assert.False(target.DamagedItems[0]);
+            string message = ShownAttackPopup().transform.Find("messageText").GetComponent<TextMeshProUGUI>().text;
+            Assert.Contains("blocked your attack, you get", message);
+            Assert.Contains("$30,000", message);
+            Assert.True(Engine.RunUntil(() => TransitionManager.Instance.CurrentState == TransitionManager.TransitionState.Wheel && ShownAttackPopup() == null, 600));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AShotAtAnUnshieldedTargetDamagesTheItem()
+        {
+            BootIntoGameplay();
+            Player target = OfferAttackAndWaitForTheTargetButtons();
+            target.Shields = 0;
+
+            FireAt("animalsButton");
+
+            Assert.True(target.DamagedItems[(int)IslandItemType.Animals]);
+            Assert.Equal(ItemContainer.ItemState.Damaged, IslandManager.Instance.AttackIsland[IslandItemType.Animals].CurrentState);
+            Assert.Contains("You damaged", ShownAttackPopup().transform.Find("messageText").GetComponent<TextMeshProUGUI>().text);
+            Assert.Empty(Engine.Exceptions);
         }
 
     }
