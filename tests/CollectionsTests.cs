@@ -1,11 +1,10 @@
 using System.Linq;
 using GameServerStandIn;
-using Newtonsoft.Json;
+using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Collections;
-using PirateKings.Collections.Definitions;
-using PirateKings.Collections.Utils;
 using PirateKings.Collections.Views;
 using PirateKings.Framework;
+using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Views;
 using PirateKings.Game.Gameplay;
 using PirateKingsConfigurationEditor;
@@ -161,16 +160,16 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Hands the server's packs to the game as a claimed quest does, then opens them.
+        /// The server completes the player's quest of that type; the player claims it on its quest item.
         /// </summary>
-        private void WinPacks(params int[] cardsPerPack)
+        private void ClaimQuest(PirateQuestType type)
         {
-            foreach (int cards in cardsPerPack)
-            {
-                var won = JsonConvert.DeserializeObject<CollectiblesTriggerData>(Server.GrantCollectionsPack(ThePlayer, cards, "Quest claimed").ToString());
-                Collections.AddUnclaimedPacks(won.Packs, won.TextData);
-            }
-            OpenCardPackUtil.TryPlayShowCardPackFx();
+            Quest quest = ThePlayer.Quests.Single(q => q.Type == type.ToString());
+            quest.QuestProgress = quest.QuestGoal;
+            RefreshLiteData();
+            Transform item = Object.FindObjectsOfType<QuestItemView>().Single(view => view.QuestType == type).transform;
+            Assert.True(Engine.RunUntil(() => item.Find("claimButton").gameObject.activeSelf, 300));
+            Click(item, "claimButton");
         }
 
         private static Transform PackView
@@ -195,14 +194,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PacksWonElsewhereOpenOneByOneAndTheSetTheyCompleteShowsItsPrizeToClaim()
+        public void PacksWonByQuestClaimsOpenOneByOneAndTheSetTheyCompleteShowsItsPrizeToClaim()
         {
             BootIntoCollections(true);
 
-            WinPacks(2, 2);
-
+            ClaimQuest(PirateQuestType.Killer);
             ShowPack(2);
             Assert.Equal("x1", PackView.Find("cardAmountText").GetComponent<Text>().text);
+            Assert.True(Engine.RunUntil(() => !SceneLoaded(PirateKingsSceneManager.Scene.CollectionsPackDisplay), 300));
+            ClaimQuest(PirateQuestType.Robber);
             ShowPack(2);
             Assert.True(Engine.RunUntil(() => RewardsView.Find("rewardPanel").gameObject.activeSelf, 300));
             Assert.Equal("+10", RewardsView.Find("rewardText").GetComponent<Text>().text);
@@ -271,7 +271,9 @@ namespace Game.Tests
             BootIntoCollections(true);
             PirateKingsClientMasterConfiguration.Instance.CollectionsBundlesAddress = "http://127.0.0.1:1/bundles";
 
-            WinPacks(4);
+            ClaimQuest(PirateQuestType.Killer);
+            Assert.True(Engine.RunUntil(() => Collections.GetUnclaimedPacks().Count == 0 && !SceneLoaded(PirateKingsSceneManager.Scene.CollectionsPackDisplay), 600));
+            ClaimQuest(PirateQuestType.Robber);
 
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CollectionsRewardsManager>() != null && RewardsView.Find("rewardPanel").gameObject.activeSelf, 600));
             Assert.Equal("+10", RewardsView.Find("rewardText").GetComponent<Text>().text);

@@ -13,8 +13,8 @@ namespace GameServerStandIn
             SecretKey = "secret-" + id;
             PublicId = "player-" + id;
             MissionId = "mission-" + id;
-            Quests.Add(new Quest("Killer", id * 10 + 1, 3));
-            Quests.Add(new Quest("Robber", id * 10 + 2, 3));
+            Quests.Add(new Quest("Killer", id * 10 + 1, 3, 2));
+            Quests.Add(new Quest("Robber", id * 10 + 2, 3, 2));
         }
 
         public string SecretKey { get; private set; }
@@ -152,17 +152,23 @@ namespace GameServerStandIn
 
     public class Quest
     {
-        public Quest(string type, int id, int goal)
+        public Quest(string type, int id, int goal, int packSize)
         {
             Type = type;
             QuestId = "quest-" + id;
             QuestGoal = goal;
+            PackSize = packSize;
         }
 
         public string Type { get; private set; }
         public string QuestId { get; private set; }
         public int QuestGoal { get; private set; }
         public int QuestProgress { get; set; }
+
+        /// <summary>
+        /// The cards of the pack a claim grants besides the cash; 0 grants no pack.
+        /// </summary>
+        public int PackSize { get; private set; }
 
         public long RewardCash
         {
@@ -171,7 +177,7 @@ namespace GameServerStandIn
 
         public JObject ToJson()
         {
-            return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["QuestReward"] = new JObject { ["RewardType"] = "Cash", ["Amount"] = RewardCash } };
+            return new JObject { ["QuestId"] = QuestId, ["Type"] = Type, ["QuestGoal"] = QuestGoal, ["QuestProgress"] = QuestProgress, ["PackSize"] = PackSize, ["QuestReward"] = new JObject { ["RewardType"] = "Cash", ["Amount"] = RewardCash } };
         }
     }
 
