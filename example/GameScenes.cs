@@ -85,6 +85,8 @@ namespace Example
 
         static partial void AddFeatureViews(GameObject gameplay);
 
+        static partial void AddRootComponents(GameObject main);
+
         private static void BuildMain()
         {
             new GameObject("TransitionManager").AddComponent<TransitionManager>();
@@ -100,6 +102,7 @@ namespace Example
             BuildPopups();
             BuildMiniGameLauncher();
             BuildGameplay();
+            AddRootComponents(new GameObject("RootComponents"));
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Config;
 using PirateKings.Framework;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -183,6 +184,30 @@ namespace Game.Tests
             finally
             {
                 analytics.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheMainScenesRootComponentsRunInADevelopmentBuild()
+        {
+            Screen.dpi = 630f;
+            try
+            {
+                BootIntoMainScene();
+                Transform rotating = UnityEngine.Object.FindObjectOfType<AutoRotate>().transform;
+                Quaternion before = rotating.rotation;
+
+                Engine.RunFrames(10);
+
+                Assert.True(Quaternion.Angle(before, rotating.rotation) > 0f);
+                Assert.Equal(15, UnityEngine.Object.FindObjectOfType<EventSystem>().pixelDragThreshold);
+                Assert.True(UnityEngine.Object.FindObjectOfType<TimeCheatColliders>() != null);
+                Assert.False(UnityEngine.Object.FindObjectOfType<FastSpinIndicatorEffect>().IsVisible);
+                Assert.Empty(Engine.Exceptions);
+            }
+            finally
+            {
+                Screen.dpi = 420f;
             }
         }
     }
