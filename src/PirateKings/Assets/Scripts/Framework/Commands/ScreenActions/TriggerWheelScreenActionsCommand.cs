@@ -3,7 +3,9 @@ using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Assets.Scripts.Framework.Signals.MiniGames;
 using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.DataTypes.Competitions;
 using PirateKings.Framework.DataTypes.MiniGames;
+using PirateKings.Framework.Signals.Competitions;
 using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Framework.Services;
 using strange.extensions.command.impl;
@@ -24,6 +26,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.ScreenActions
         [Inject] public EndMiniGameAfterPurchase3ChestsSignal EndThreeChestsSignal { get; set; }
         [Inject] public InitiateMiniGameAfterPurchasePinataSignal InitiatePinataSignal { get; set; }
         [Inject] public EndMiniGameAfterPurchasePinataSignal EndPinataSignal { get; set; }
+        [Inject] public HandleCompetitionEndSignal HandleCompetitionEndSignal { get; set; }
 
         public override void Execute()
         {
@@ -58,6 +61,13 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.ScreenActions
                 case ScreenActionType.Pinata:
                     EndPinataSignal.AddOnce(isSuccess => WheelScreenActionsQueue.ReportActionDone(action));
                     InitiatePinataSignal.Dispatch();
+                    break;
+
+                case ScreenActionType.TournamentEnd:
+                case ScreenActionType.ChallengeEnd:
+                case ScreenActionType.RaceCompetitionEnd:
+                    HandleCompetitionEndSignal.Dispatch(new HandleCompetitionEndSignalParam { HasWonPrizes = true });
+                    WheelScreenActionsQueue.ReportActionDone(action);
                     break;
 
                 default:
