@@ -83,6 +83,27 @@ namespace Game.Tests
             Click(race, "betView/spinButton");
         }
 
+        /// <summary>
+        /// Plays a pick-until-fail game whose first egg wins the cash and second fails, and claims it.
+        /// </summary>
+        private static void PlayPickUntilFailWonAndClaim(long cash)
+        {
+            var launcher = (BaseMvcsContext)Object.FindObjectOfType<MiniGameLauncherContextView>().context;
+            var data = new MiniGamePickUntilFailData { Picks = new[] { new MiniGamePickUntilFailClickResultData(cash, false), new MiniGamePickUntilFailClickResultData(0, true) } };
+
+            launcher.GetInstance<IMiniGameManager>().StartMiniGame(new StartPickUntilFailRequest(data));
+            Transform fx = Object.FindObjectOfType<MiniGameLauncherContextView>().transform.Find("miniGameFxManager");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 120));
+            Click(fx, "startMiniGamePopupView/button");
+            for (int egg = 0; egg < 2; egg++)
+            {
+                Engine.RunFrames(5);
+                Click(GameObject.Find("Board").transform, "Egg" + egg + "/itemButton");
+            }
+            Assert.True(Engine.RunUntil(() => Text(fx, "endMiniGamePopupView/wonCashLabel") == cash.ToString("N0"), 300));
+            Click(fx, "endMiniGamePopupView/claimButton");
+        }
+
         [Fact]
         public void TheWinnersWheelCampaignShowsItsBarAtLogin()
         {
@@ -251,25 +272,43 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => ActiveCompetition != null, 300));
             int skulls = 0;
             Gameplay.GetInstance<SkullReachedCounterSignal>().AddListener(() => skulls++);
-            var launcher = (BaseMvcsContext)Object.FindObjectOfType<MiniGameLauncherContextView>().context;
-            var data = new MiniGamePickUntilFailData { Picks = new[] { new MiniGamePickUntilFailClickResultData(1000, false), new MiniGamePickUntilFailClickResultData(0, true) } };
 
-            launcher.GetInstance<IMiniGameManager>().StartMiniGame(new StartPickUntilFailRequest(data));
-            Transform fx = Object.FindObjectOfType<MiniGameLauncherContextView>().transform.Find("miniGameFxManager");
-            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 120));
-            Click(fx, "startMiniGamePopupView/button");
-            for (int egg = 0; egg < 2; egg++)
-            {
-                Engine.RunFrames(5);
-                Click(GameObject.Find("Board").transform, "Egg" + egg + "/itemButton");
-            }
-            Assert.True(Engine.RunUntil(() => Text(fx, "endMiniGamePopupView/wonCashLabel") == "1,000", 300));
-            Click(fx, "endMiniGamePopupView/claimButton");
+            PlayPickUntilFailWonAndClaim(1000);
 
             Assert.True(Engine.RunUntil(() => skulls == 1, 300));
             Assert.Equal(15, ActiveCompetition.CurrentPlayerScore);
             Assert.False(ActiveCompetition.HasUnconsumedPoints);
             Assert.Equal(15, ThePlayer.CompetitionPoints);
+        }
+
+        [Fact]
+        public void TheChallengeCounterCountsPointsEarnedInAGameAndATapOpensTheChallengePopup()
+        {
+            Server.CompetitionType = "Challenge";
+            BootIntoMainScene();
+            Transform counter = GameObject.Find("ChallengeCounter").transform;
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "0", 300));
+
+            PlayPickUntilFailWonAndClaim(1000);
+            Assert.True(Engine.RunUntil(() => ActiveCompetition.HasUnconsumedPoints, 300));
+            Assert.Equal("0", Text(counter, "scoreText"));
+            TransitionManager.Instance.TransitionPromised(TransitionManager.TransitionState.EndTransition);
+
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "15", 300));
+            Assert.False(ActiveCompetition.HasUnconsumedPoints);
+            Assert.Equal(15, ThePlayer.CompetitionPoints);
+            Click(counter, "button");
+            GameObject popup = Popup(PopupNamesType.GenericChallenge);
+            Assert.True(Engine.RunUntil(() => popup.activeSelf, 300));
+            Assert.Equal("15", Text(popup.transform, "scoreText"));
+        }
+
+        [Fact]
+        public void WithoutARunningChallengeTheChallengeCounterIsRemoved()
+        {
+            BootIntoMainScene();
+
+            Assert.True(Engine.RunUntil(() => GameObject.Find("ChallengeCounter") == null, 300));
         }
 
         [Fact]
@@ -283,7 +322,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => ActiveCompetition != null && ActiveCompetition.State == CompetitionStateType.FinishedNotClaimed, 100000));
             System.Threading.Thread.Sleep(2500);
 
-            Gameplay.GetInstance<HandleCompetitionEndSignal>().Dispatch(new HandleCompetitionEndSignalParam { HasWonPrizes = true });
+            Gameplay.GetInstance<PirateKings.Framework.Services.IWheelScreenActionsQueue>().Trigger();
 
             Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedAndClaimed, 300));
             Assert.Equal(cashBefore + 1000000, ThePlayer.Cash);
