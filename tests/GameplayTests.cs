@@ -281,5 +281,20 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void FastSpinGoesAboveTheLoginsMinimumAndAutoSpinStaysOffWithItsFeatureOff()
+        {
+            BootIntoGameplay();
+            var fastSpin = MideRel.JellyServiceLocator.FastSpinController;
+            var autoSpin = MideRel.JellyServiceLocator.AutoSpinController;
+
+            Assert.True(fastSpin.ShouldSpinFast(11));
+            Assert.False(fastSpin.ShouldSpinFast(10));
+
+            autoSpin.IsAutoSpinActiveUserCtrl = true;
+            autoSpin.StartAutoSpin();
+            Assert.False(autoSpin.IsAutoSpinRunning);
+        }
+
     }
 }
