@@ -296,5 +296,25 @@ namespace Game.Tests
             Assert.False(autoSpin.IsAutoSpinRunning);
         }
 
+        [Fact]
+        public void TheTopWoodBarOpensEachOfItsContentsAndCloses()
+        {
+            BootIntoGameplay();
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            var contents = (GameObject[])typeof(TopWoodBarView).GetField("_contents", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(_view.TopWoodBarView);
+
+            foreach (TopWoodBarContentType type in new[] { TopWoodBarContentType.Leaderboard, TopWoodBarContentType.Gifting, TopWoodBarContentType.PremiumStore, TopWoodBarContentType.FriendsConnect })
+            {
+                woodBar.Show(type);
+                Assert.True(Engine.RunUntil(() => woodBar.IsOpen, 60));
+                Assert.Equal(type, woodBar.LastContentType);
+                Assert.True(contents[(int)type].activeSelf);
+                Assert.Single(contents, content => content.activeSelf);
+
+                _view.StartCoroutine(woodBar.Close());
+                Assert.True(Engine.RunUntil(() => !woodBar.IsOpen, 60));
+            }
+        }
+
     }
 }
