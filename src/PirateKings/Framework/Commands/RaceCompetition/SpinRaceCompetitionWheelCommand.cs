@@ -147,7 +147,7 @@ namespace PirateKings.Framework.Commands.RaceCompetition
                 RaceCompetitionManager.AnimatePlayerCashBalance(updatedCash);
             }
 
-            RaceCompetitionManager.SyncCampaignRemainingTime((ulong)response.RemainingTimeInSec);
+            RaceCompetitionManager.SyncCampaignRemainingTime((ulong)Math.Max(0L, response.RemainingTimeInSec));
 
             var spinResult = CompetitionRaceSpinResult.CreateFromServerResponse(response);
             return spinResult;
