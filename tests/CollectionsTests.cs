@@ -20,11 +20,6 @@ namespace Game.Tests
     {
         private BaseMvcsContext _gameplay;
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
         private ICollectionsService Collections
         {
             get { return _gameplay.GetInstance<ICollectionsService>(); }
@@ -38,11 +33,6 @@ namespace Game.Tests
         private static bool LoaderShown
         {
             get { return Object.FindObjectOfType<PopupManagerView>().transform.Find("loader").gameObject.activeSelf; }
-        }
-
-        private static void Click(Transform parent, string path)
-        {
-            parent.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         private static Transform Album

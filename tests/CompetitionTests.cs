@@ -25,11 +25,6 @@ namespace Game.Tests
 {
     public class CompetitionTests : GameTestBase
     {
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
         private static BaseMvcsContext Gameplay
         {
             get { return (BaseMvcsContext)Object.FindObjectOfType<GameplayContextView>().context; }
@@ -43,11 +38,6 @@ namespace Game.Tests
                 Gameplay.GetInstance<ICompetitionManager>().GetActiveCompetition().Done(c => competition = c);
                 return competition;
             }
-        }
-
-        private static void Click(Transform parent, string path)
-        {
-            parent.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         private static string Text(Transform parent, string path)

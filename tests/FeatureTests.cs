@@ -36,11 +36,6 @@ namespace Game.Tests
     {
         private BaseMvcsContext _gameplay;
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
         private void Boot()
         {
             BootIntoMainScene();
@@ -81,11 +76,6 @@ namespace Game.Tests
         private static bool Shown(Component view, string path)
         {
             return view.transform.Find(path).gameObject.activeSelf;
-        }
-
-        private static void Click(Component view, string path)
-        {
-            view.transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         private static void WoodBarTab(string button)

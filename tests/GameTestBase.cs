@@ -36,6 +36,16 @@ namespace Game.Tests
             SceneManager.LoadScene(0);
         }
 
+        protected Player ThePlayer
+        {
+            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
+        }
+
+        protected static void Click(Component parent, string path)
+        {
+            parent.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
         public void Dispose()
         {
             Server.Stop();

@@ -35,16 +35,6 @@ namespace Game.Tests
             _gameplay = (BaseMvcsContext)_view.context;
         }
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
-        private static void Click(Transform parent, string path)
-        {
-            parent.Find(path).GetComponent<Button>().onClick.Invoke();
-        }
-
         private static string Text(Transform parent, string path)
         {
             return parent.Find(path).GetComponent<TextMeshProUGUI>().text;

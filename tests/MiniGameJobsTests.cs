@@ -24,11 +24,6 @@ namespace Game.Tests
     {
         private BaseMvcsContext _launcher;
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
         private IMiniGameManager BootIntoLauncher()
         {
             BootIntoMainScene();
@@ -39,11 +34,6 @@ namespace Game.Tests
         private static string Text(Component parent, string path)
         {
             return parent.transform.Find(path).GetComponent<TextMeshProUGUI>().text;
-        }
-
-        private static void Click(Component parent, string path)
-        {
-            parent.transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         private BombsCounterView BombsCounterShowing(string text, string path)

@@ -25,16 +25,6 @@ namespace Game.Tests
             return _launcher.GetInstance<IMiniGameManager>();
         }
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
-        private static void Click(Transform parent, string path)
-        {
-            parent.Find(path).GetComponent<Button>().onClick.Invoke();
-        }
-
         [Fact]
         public void PickUntilFailPaysTheCashPickedBeforeTheFailAndEnds()
         {

@@ -25,11 +25,6 @@ namespace Game.Tests
             Server.MissionDurationInSeconds = 3600;
         }
 
-        private Player ThePlayer
-        {
-            get { return Server.FindPlayer(LoginResponseContainer.LoginResponse.Key); }
-        }
-
         private static Transform Indicator
         {
             get { return Object.FindObjectOfType<MissionsIndicatorView>().transform; }
