@@ -15,6 +15,7 @@ public class LoginResponse : BaseServerResponse
     public PirateKings.PremiumItem[] PremiumItems;
     public PirateKings.Framework.DataTypes.MiniGames.PickUntilFail.MiniGamePickUntilFailData MgpufData;
     public Web_Service.ServerObjects.DataObjects.Mgap3ChestsRewardServerData MgapInfo;
+    public Web_Service.ServerObjects.DataObjects.MgapPinataServerData PinataData;
     public PirateKings.Framework.DataTypes.Store.PremiumPackage SpinStorePremiumPackage;
 
     #region Gameplay

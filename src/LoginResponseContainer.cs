@@ -7,7 +7,11 @@ public static class LoginResponseContainer
 {
     public static LoginResponse LoginResponse { get; set; }
 
-    public static Web_Service.ServerObjects.DataObjects.MgapPinataServerData PinataData { get; set; }
+    public static Web_Service.ServerObjects.DataObjects.MgapPinataServerData PinataData
+    {
+        get { return LoginResponse == null ? null : LoginResponse.PinataData; }
+        set { LoginResponse.PinataData = value; }
+    }
 
 
     public static bool IsCollectionsTutorialCompleted { get; set; }

@@ -47,11 +47,7 @@ namespace Game.Tests
         /// </summary>
         private void Restart()
         {
-            Engine.Reset();
-            Context.firstContext = null;
-            LoginResponseContainer.LoginResponse = null;
-            ContestsContainer.ActiveCompetitionResponse = null;
-            SceneManager.LoadScene(0);
+            StartTheGame();
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 600));
             _gameplay = (BaseMvcsContext)Object.FindObjectOfType<GameplayContextView>().context;
         }

@@ -24,14 +24,22 @@ namespace Game.Tests
 
         protected GameTestBase()
         {
-            Engine.Reset();
-            Context.firstContext = null;
-            LoginResponseContainer.LoginResponse = null;
-            ContestsContainer.ActiveCompetitionResponse = null;
             Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Server.Start();
             PirateKingsClientMasterConfiguration.Instance.PirateKingsServerBaseAddress = Server.BaseAddress;
             PirateKingsClientMasterConfiguration.Instance.CollectionsBundlesAddress = Server.BaseAddress + "/bundles";
+            StartTheGame();
+        }
+
+        /// <summary>
+        /// Starts the game from scene 0 on a fresh engine; the device's saved data stays.
+        /// </summary>
+        protected void StartTheGame()
+        {
+            Engine.Reset();
+            Context.firstContext = null;
+            LoginResponseContainer.LoginResponse = null;
+            ContestsContainer.ActiveCompetitionResponse = null;
             GameScenes.Register();
             SceneManager.LoadScene(0);
         }

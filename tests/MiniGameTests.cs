@@ -1,9 +1,11 @@
 using System.Linq;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
+using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals.MiniGames;
 using TMPro;
@@ -25,6 +27,27 @@ namespace Game.Tests
             return _launcher.GetInstance<IMiniGameManager>();
         }
 
+        /// <summary>
+        /// Plays the pick-until-fail board that is loading: start, the eggs in order, then the claim
+        /// once the end popup shows the cash won.
+        /// </summary>
+        private void PickEggsAndClaim(int eggs, string wonCash)
+        {
+            Transform fx = Object.FindObjectOfType<MiniGameLauncherContextView>().transform.Find("miniGameFxManager");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 1200));
+            Click(fx, "startMiniGamePopupView/button");
+            Transform board = GameObject.Find("Board").transform;
+            for (int egg = 0; egg < eggs; egg++)
+            {
+                Engine.RunFrames(5);
+                Click(board, "Egg" + egg + "/itemButton");
+            }
+
+            Transform endPopup = fx.Find("endMiniGamePopupView");
+            Assert.True(Engine.RunUntil(() => endPopup.Find("wonCashLabel").GetComponent<TextMeshProUGUI>().text == wonCash, 300));
+            Click(endPopup, "claimButton");
+        }
+
         [Fact]
         public void PickUntilFailPaysTheCashPickedBeforeTheFailAndEnds()
         {
@@ -38,19 +61,7 @@ namespace Game.Tests
             };
 
             miniGames.StartMiniGame(new StartPickUntilFailRequest(data));
-            Transform fx = Object.FindObjectOfType<MiniGameLauncherContextView>().transform.Find("miniGameFxManager");
-            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 120));
-            Click(fx, "startMiniGamePopupView/button");
-            Transform board = GameObject.Find("Board").transform;
-            for (int egg = 0; egg < 3; egg++)
-            {
-                Engine.RunFrames(5);
-                Click(board, "Egg" + egg + "/itemButton");
-            }
-
-            Transform endPopup = fx.Find("endMiniGamePopupView");
-            Assert.True(Engine.RunUntil(() => endPopup.Find("wonCashLabel").GetComponent<TextMeshProUGUI>().text == "3,500", 300));
-            Click(endPopup, "claimButton");
+            PickEggsAndClaim(3, "3,500");
             Assert.True(Engine.RunUntil(() => ended == 1, 300));
 
             Assert.Equal(cashBefore + 3500, ThePlayer.Cash);
@@ -111,7 +122,7 @@ namespace Game.Tests
             IMiniGameManager miniGames = BootIntoLauncher();
             var queue = _launcher.GetInstance<PirateKings.Framework.Services.IWheelScreenActionsQueue>();
 
-            queue.QueueAction(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.GiftAfterPurchase3Chests);
+            queue.QueueAction(ScreenActionType.GiftAfterPurchase3Chests);
             queue.Trigger();
             Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
             Assert.True(miniGames.IsMiniGameRunning);
@@ -126,8 +137,49 @@ namespace Game.Tests
             animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
 
             Assert.True(Engine.RunUntil(() => !miniGames.IsMiniGameRunning && queue.ActionsCount == 0, 300));
-            Assert.True(queue.IsActionOnceDone(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.GiftAfterPurchase3Chests));
+            Assert.True(queue.IsActionOnceDone(ScreenActionType.GiftAfterPurchase3Chests));
         }
 
+        [Fact]
+        public void APickUntilFailLeftUnfinishedIsPlayedOnTheNextStartAndThenTheWheelScreensActionsRun()
+        {
+            BootIntoMainScene();
+            Player player = ThePlayer;
+            player.PendingMiniGames["MgpufData"] = new JObject
+            {
+                ["Picks"] = new JArray { new JObject { ["Result"] = 4000, ["IsFail"] = false }, new JObject { ["Result"] = 0, ["IsFail"] = true } }
+            };
+            long cashBefore = player.Cash;
+            StartTheGame();
+
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Board") != null, 1200));
+            var queue = ((BaseMvcsContext)Object.FindObjectOfType<MiniGameLauncherContextView>().context).GetInstance<IWheelScreenActionsQueue>();
+            queue.QueueAction(ScreenActionType.TutorialEnd);
+            PickEggsAndClaim(2, "4,000");
+
+            Assert.True(Engine.RunUntil(() => queue.IsActionOnceDone(ScreenActionType.TutorialEnd), 300));
+            Assert.Null(LoginResponseContainer.LoginResponse.MgpufData);
+            Assert.Equal(cashBefore + 4000, player.Cash);
+            Assert.Empty(player.PendingMiniGames);
+        }
+
+        [Fact]
+        public void APinataTheLoginHandsBackIsPlayedOnStartAndHandedBackOnce()
+        {
+            BootIntoMainScene();
+            Player player = ThePlayer;
+            player.PendingMiniGames["PinataData"] = new JObject
+            {
+                ["MiniGameId"] = "pinata-1", ["EconomyId"] = 3, ["DurationInSeconds"] = 10, ["Pinatas"] = new JArray
+                {
+                    new JObject { ["TapRewards"] = new JArray { new JObject { ["Type"] = "Cash", ["TapAmount"] = 2, ["RewardPerTap"] = 1000 } }, ["FinalRewards"] = new JArray() }
+                }
+            };
+            StartTheGame();
+
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PirateKings.Assets.Scripts.Framework.Views.Minigame.Pinata.PinataPopupView>() != null, 1200));
+            Assert.Equal("pinata-1", LoginResponseContainer.PinataData.MiniGameId);
+            Assert.Empty(player.PendingMiniGames);
+        }
     }
 }

@@ -91,6 +91,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTutorialEndPopupFromTheWheelScreenClaimsTheRewardAndCloses()
+        {
+            BootIntoPopups();
+            long cashBefore = ThePlayer.Cash;
+            var queue = _gameplayContext.GetInstance<IWheelScreenActionsQueue>();
+
+            queue.QueueAction(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.TutorialEnd);
+            queue.Trigger();
+            GameObject popup = Popup(PopupNamesType.TutorialEnd);
+            Assert.True(Engine.RunUntil(() => popup.activeSelf, 120));
+            Click(popup.transform, "claimButton");
+
+            Assert.False(popup.activeSelf);
+            Assert.True(Engine.RunUntil(() => ThePlayer.TutorialRewardClaimed, 120));
+            Assert.Equal(cashBefore + Player.TutorialReward, ThePlayer.Cash);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ThePromoPopupsCallToActionClosesItAndOpensTheStore()
+        {
+            BootIntoPopups();
+            var woodBar = _gameplayContext.GetInstance<PirateKings.Assets.Scripts.GUI.TopWoodBar.ITopWoodBar>();
+
+            GUIManager.Instance.SendPromoDataReceivedSignal(new PromoPopupData { PremiumItemType = PirateKings.InAppType.Cash }, PromoPopupTriggerType.NavButton);
+            GameObject popup = Popup(PopupNamesType.Promo);
+            Assert.True(Engine.RunUntil(() => popup.activeSelf, 120));
+            Click(popup.transform, "actionButton");
+
+            Assert.False(popup.activeSelf);
+            Assert.True(Engine.RunUntil(() => woodBar.IsOpen, 120));
+            Assert.Equal(PirateKings.Assets.Scripts.GUI.TopWoodBar.TopWoodBarContentType.PremiumStore, woodBar.LastContentType);
+        }
+
+        [Fact]
         public void CancelAndTheBackKeyCloseTheRemoveFriendPopupAndKeepTheFriend()
         {
             IPopupManager popups = BootIntoPopups();

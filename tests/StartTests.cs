@@ -39,11 +39,8 @@ namespace Game.Tests
         public void OnTheNextStartTheConsentIsNotAskedAgainAndAFailedLoginStaysInThePreloader()
         {
             BootIntoMainScene();
-            Engine.Reset();
-            Context.firstContext = null;
-            LoginResponseContainer.LoginResponse = null;
             Server.Refuse = true;
-            SceneManager.LoadScene(0);
+            StartTheGame();
 
             Engine.RunFrames(300);
 

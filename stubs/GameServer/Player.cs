@@ -34,6 +34,12 @@ namespace GameServerStandIn
         public List<BombStrikeItem> BombStrikeItems { get; } = new List<BombStrikeItem>();
         public JArray BombStrikePrizes { get; } = new JArray();
 
+        /// <summary>
+        /// Mini-games given and not played to their end, under the login fields that hand them back
+        /// (MgpufData, MgapInfo, PinataData).
+        /// </summary>
+        public JObject PendingMiniGames { get; } = new JObject();
+
         #region Missions
 
         /// <summary>

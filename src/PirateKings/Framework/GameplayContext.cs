@@ -122,7 +122,24 @@ namespace PirateKings.Framework
             RegisterAndBindMissionsIndicator();
             RegisterAndBindWinnersWheelFeature();
             RegisterAndBindCollectionsFeature();
+            RecoverMiniGame();
+        }
 
+        /// <summary>
+        /// A mini-game that the login hands back was given and not played to its end: it is played
+        /// now, and the wheel screen's actions run after it.
+        /// </summary>
+        private void RecoverMiniGame()
+        {
+            IMiniGameManager miniGameManager = injectionBinder.GetInstance<IMiniGameManager>();
+            LoginResponse loginResponse = LoginResponseContainer.LoginResponse;
+            if (loginResponse.MgpufData != null)
+                miniGameManager.StartMiniGameRecovery(new PirateKings.Framework.DataTypes.MiniGames.StartPickUntilFailRequest(loginResponse.MgpufData));
+            else if (loginResponse.MgapInfo != null)
+                miniGameManager.StartMiniGameRecovery(new PirateKings.Framework.DataTypes.MiniGames.StartMGAP3ChestsRequest());
+            else if (LoginResponseContainer.PinataData != null)
+                miniGameManager.StartMiniGameRecovery(new PirateKings.Framework.DataTypes.MiniGames.StartPinataMiniGameRequest(
+                    new PirateKings.Assets.Scripts.Framework.DataTypes.MiniGames.Pinata.MiniGameAfterPurchasePinataData(LoginResponseContainer.PinataData)));
         }
 
         private void BindServices()
@@ -410,6 +427,7 @@ namespace PirateKings.Framework
             commandBinder.Bind<CloseApplicationSignal>().To<CloseApplicationCommand>();
             commandBinder.Bind<ShowTournamentPopupSignal>().To<ShowTournamentPopupCommand>();
             commandBinder.Bind<ShowPromoPopupSignal>().To<ShowPromoPopupCommand>();
+            injectionBinder.Bind<PromoPopupButtonClickSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<PromoPopupButtonClickSignal>().To<PromoPopupButtonClickCommand>();
 
             commandBinder.Bind<ShowPremiumStoreSignal>().To<ShowPremiumStoreCommand>();
@@ -427,6 +445,7 @@ namespace PirateKings.Framework
 
             commandBinder.Bind<PurchasePromoPopupBundleSignal>().To<PurchasePromoPopupBundleCommand>();
 
+            injectionBinder.Bind<ClaimEndTutorialRewardSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<ClaimEndTutorialRewardSignal>().To<ClaimEndTutorialRewardCommand>();
 
             injectionBinder.Bind<BuyProductSignal>().ToSingleton().CrossContext();
