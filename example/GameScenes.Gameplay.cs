@@ -8,6 +8,7 @@ using PirateKings.Framework;
 using PirateKings.Framework.Views;
 using PirateKings.GUI.MainMenu;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 
@@ -40,12 +41,30 @@ namespace Example
 
             AddWoodBarContents(contextView.TopWoodBarView);
 
-            GameplayScene.Inactive(root, "Wheel").AddComponent<Wheel>().gameObject.SetActive(true);
+            AddWheel(contextView);
             GameplayScene.Inactive(root, "AttackManager").AddComponent<AttackManager>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "AttackMenu").AddComponent<AttackMenu>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "AttackButtons").AddComponent<AttackButtons>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "Cannon").AddComponent<CannonAnimations>().gameObject.SetActive(true);
             AddAttackWorld(contextView);
+        }
+
+        /// <summary>
+        /// The spin button on the bet wheel's view: a tap spins, pressing and holding it starts auto spin.
+        /// </summary>
+        private static void AddWheel(GameplayContextView contextView)
+        {
+            Wheel wheel = GameplayScene.Inactive(contextView.transform, "Wheel").AddComponent<Wheel>();
+            Object.DestroyImmediate(wheel.transform.Find("wheelView").gameObject);
+            Scenes.SetField(wheel, "_wheelView", contextView.WheelView);
+            EventTrigger hold = wheel.transform.Find("spinButton").gameObject.AddComponent<EventTrigger>();
+            var down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+            down.callback.AddListener(data => wheel.OnSpinButtonDown());
+            var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+            up.callback.AddListener(data => wheel.OnSpinButtonUp());
+            hold.triggers.Add(down);
+            hold.triggers.Add(up);
+            wheel.gameObject.SetActive(true);
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace Example
         private static void BuildMain()
         {
             new GameObject("TransitionManager").AddComponent<TransitionManager>();
-            new GameObject("GUIManager").AddComponent<GUIManager>();
+            new GameObject("GUIManager").AddComponent<GUIManager>().transform.Find("outOfSpinsPopup").gameObject.SetActive(false);
             new GameObject("AudioManager").AddComponent<AudioManager>();
             new GameObject("GameManager").AddComponent<GameManager>();
             new GameObject("TutorialManager").AddComponent<TutorialManager>();

@@ -93,6 +93,15 @@ public class CKMClient
 
     #endregion
 
+    #region Wheel
+
+    public void SpinWheel(int betMultiplier, Action<SpinWheelResponse> callback)
+    {
+        Send("SpinWheel", new SpinWheelRequest(SecretKey, SessionToken, BusinessToken, betMultiplier), -1, callback);
+    }
+
+    #endregion
+
     #region Attack
 
     public void AttackRandom(IslandItemType targetItem, Action<AttackResponse> callback)

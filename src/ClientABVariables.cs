@@ -24,6 +24,13 @@ public class ClientABVariables
     public bool fast_spin_enabled;
     public int fastspin_min_amount;
     public int fastspin_min_spin_time_ms;
+    public bool auto_spin_enabled;
+    public bool autospin_zero_spin_continue;
+    public int autospin_pre_ignition_time_ms;
+    public int autospin_ignition_time_ms;
+    public int autospin_full_ignition_time_ms;
+    public int autospin_min_island;
+    public bool autospin_show_tutorial_popup;
     public int fb_connect_spin_bonus;
     public long fb_connect_cash_bonus;
     public long fb_connect_rank_point_bonus;

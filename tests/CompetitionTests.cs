@@ -1,6 +1,4 @@
 using GameServerStandIn;
-using Newtonsoft.Json.Linq;
-using PirateKings.Assets.Scripts.Framework.DataTypes.WinnersWheel;
 using PirateKings.Assets.Scripts.Framework.Managers.WinnersWheel;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
@@ -12,8 +10,6 @@ using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
 using PirateKings.Framework.Signals.Competitions;
 using PirateKings.Framework.Signals.Tournaments;
-using PirateKings.Framework.Signals.WinnersWheel;
-using PirateKings.Web_Service.ServerObjects.DataObjects;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -107,12 +103,10 @@ namespace Game.Tests
         public void ASpinsTokensFillTheWinnersWheelBar()
         {
             WinnersWheelViewManager wheel = BootWithWinnersWheel();
-            JObject tokens = Server.AddWinnersWheelTokens(ThePlayer, 40);
 
-            Gameplay.GetInstance<UpdateWinnersWheelProgressSignal>().Dispatch(
-                WinnersWheelUpdateProgressSignalData.CreateFromServerData(tokens.ToObject<WinnersWheelSpinResultData>()));
+            TapSpin();
 
-            Assert.True(Engine.RunUntil(() => Text(wheel.transform, "progressText") == "40/100", 300));
+            Assert.True(Engine.RunUntil(() => Text(wheel.transform, "progressText") == "10/100", 300));
         }
 
         [Fact]
@@ -312,10 +306,10 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => ActiveCompetition != null && ActiveCompetition.State == CompetitionStateType.FinishedNotClaimed, 100000));
             System.Threading.Thread.Sleep(2500);
 
-            Gameplay.GetInstance<PirateKings.Framework.Services.IWheelScreenActionsQueue>().Trigger();
+            PirateKings.WheelSegmentEconomy cashSlot = TapSpin();
 
             Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedAndClaimed, 300));
-            Assert.Equal(cashBefore + 1000000, ThePlayer.Cash);
+            Assert.Equal(cashBefore + cashSlot.Parameter1 + 1000000, ThePlayer.Cash);
             Assert.Equal("tournament-1", ThePlayer.ClaimedCompetitionId);
         }
     }

@@ -54,6 +54,22 @@ namespace Game.Tests
             parent.transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
+        /// <summary>
+        /// Taps the main wheel's spin button and waits until the wheel lands; returns the slot, or
+        /// null when it did not spin.
+        /// </summary>
+        protected static PirateKings.WheelSegmentEconomy TapSpin()
+        {
+            Wheel wheel = UnityEngine.Object.FindObjectOfType<Wheel>();
+            PirateKings.WheelSegmentEconomy landed = null;
+            Action<PirateKings.WheelSegmentEconomy> onLanded = economy => landed = economy;
+            wheel.OnFinishSpin += onLanded;
+            Click(wheel, "spinButton");
+            Engine.RunUntil(() => landed != null, 300);
+            wheel.OnFinishSpin -= onLanded;
+            return landed;
+        }
+
         public void Dispose()
         {
             Server.Stop();

@@ -2,18 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
-using Newtonsoft.Json;
-using PirateKings.Assets.Scripts.Framework.Signals.Attack;
 using PirateKings.Assets.Scripts.GUI.Popups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar.Leaderboard;
+using PirateKings;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals;
 using PirateKings.Framework.Views;
-using PirateKings.Game.MyPirateAvatar.Response;
 using PirateKings.GUI.MainMenu;
 using TMPro;
 using UnityEngine;
@@ -192,10 +190,10 @@ namespace Game.Tests
 
         private Player OfferAttackAndWaitForTheTargetButtons()
         {
-            var spin = JsonConvert.DeserializeObject<SpinWheelResponse>(Server.OfferAttackTarget(ThePlayer).ToString());
+            while (TapSpin().EconomyType != WheelEconomyType.Attack)
+            {
+            }
             Player target = Server.FindPlayer(ThePlayer.AttackTargetKey);
-            _gameplay.GetInstance<ICkmClientPirateAvatarResponseHandler>().HandleSpinWheelResponse(spin);
-            _gameplay.GetInstance<StartAttackSequenceSignal>().Dispatch(spin, false);
             Assert.True(Engine.RunUntil(() => TransitionManager.Instance.CurrentState == TransitionManager.TransitionState.Attack
                 && AttackButtons.Instance.transform.Find("shipsButton").gameObject.activeInHierarchy, 600));
             return target;
@@ -272,18 +270,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FastSpinGoesAboveTheLoginsMinimumAndAutoSpinStaysOffWithItsFeatureOff()
+        public void FastSpinGoesAboveTheLoginsMinimum()
         {
             BootIntoGameplay();
             var fastSpin = MideRel.JellyServiceLocator.FastSpinController;
-            var autoSpin = MideRel.JellyServiceLocator.AutoSpinController;
 
             Assert.True(fastSpin.ShouldSpinFast(11));
             Assert.False(fastSpin.ShouldSpinFast(10));
-
-            autoSpin.IsAutoSpinActiveUserCtrl = true;
-            autoSpin.StartAutoSpin();
-            Assert.False(autoSpin.IsAutoSpinRunning);
         }
 
         [Fact]

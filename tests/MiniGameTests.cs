@@ -123,7 +123,7 @@ namespace Game.Tests
             var queue = _launcher.GetInstance<PirateKings.Framework.Services.IWheelScreenActionsQueue>();
 
             queue.QueueAction(ScreenActionType.GiftAfterPurchase3Chests);
-            queue.Trigger();
+            TapSpin();
             Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
             Assert.True(miniGames.IsMiniGameRunning);
 

@@ -98,14 +98,14 @@ namespace Game.Tests
             var queue = _gameplayContext.GetInstance<IWheelScreenActionsQueue>();
 
             queue.QueueAction(PirateKings.Assets.Scripts.Framework.Services.ScreenActionType.TutorialEnd);
-            queue.Trigger();
+            long slotCash = TapSpin().Parameter1;
             GameObject popup = Popup(PopupNamesType.TutorialEnd);
             Assert.True(Engine.RunUntil(() => popup.activeSelf, 120));
             Click(popup.transform, "claimButton");
 
             Assert.False(popup.activeSelf);
             Assert.True(Engine.RunUntil(() => ThePlayer.TutorialRewardClaimed, 120));
-            Assert.Equal(cashBefore + Player.TutorialReward, ThePlayer.Cash);
+            Assert.Equal(cashBefore + slotCash + Player.TutorialReward, ThePlayer.Cash);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -13,6 +13,7 @@ namespace GameServerStandIn
             SecretKey = "secret-" + id;
             PublicId = "player-" + id;
             MissionId = "mission-" + id;
+            SpinDraws = new Random(id);
             Quests.Add(new Quest("Killer", id * 10 + 1, 3, 2));
             Quests.Add(new Quest("Robber", id * 10 + 2, 3, 2));
         }
@@ -29,6 +30,12 @@ namespace GameServerStandIn
         public int Stars { get; set; }
         public int Bombs { get; set; } = 10;
         public int RaceScore { get; set; }
+        public int SpinsPlayed { get; set; }
+
+        /// <summary>
+        /// The draws that pick the slot each wheel spin lands on.
+        /// </summary>
+        public Random SpinDraws { get; }
         public int Actions { get; set; }
         public List<Quest> Quests { get; } = new List<Quest>();
         public List<BombStrikeItem> BombStrikeItems { get; } = new List<BombStrikeItem>();

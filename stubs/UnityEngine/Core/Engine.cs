@@ -96,6 +96,34 @@ namespace UnityEngine.StandIn
             Input.PressKey(key);
         }
 
+        /// <summary>
+        /// The player's finger goes down on the object: its pointer-down handlers run.
+        /// </summary>
+        public static void Press(GameObject target)
+        {
+            var data = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { pointerPress = target };
+            foreach (EventSystems.IPointerDownHandler handler in target.GetComponents<EventSystems.IPointerDownHandler>())
+            {
+                handler.OnPointerDown(data);
+            }
+        }
+
+        /// <summary>
+        /// The finger comes up on the pressed object: its pointer-up handlers run, then its click handlers.
+        /// </summary>
+        public static void Release(GameObject target)
+        {
+            var data = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { pointerPress = target };
+            foreach (EventSystems.IPointerUpHandler handler in target.GetComponents<EventSystems.IPointerUpHandler>())
+            {
+                handler.OnPointerUp(data);
+            }
+            foreach (EventSystems.IPointerClickHandler handler in target.GetComponents<EventSystems.IPointerClickHandler>())
+            {
+                handler.OnPointerClick(data);
+            }
+        }
+
         public static void Step()
         {
             Time.frameCount++;

@@ -30,11 +30,13 @@ namespace UnityEngine.UI
         public virtual bool IsInteractable() { return interactable; }
     }
 
-    public class Button : Selectable
+    public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
     }
 
     public class Toggle : Selectable

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using MideRel;
+using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Extensions;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Views;
@@ -10,7 +13,8 @@ namespace PirateKings.Framework.GameElements
 {
     /// <summary>
     /// The bet wheel: its segments show the current stake tier's pay-outs, and its badge the stake
-    /// while it is raised.
+    /// while it is raised. A spin turns it until it lands on the slot the server picked, after its
+    /// spin time: the fast-spin time while the player's spins are above the fast-spin minimum.
     /// </summary>
     public class PirateKingWheelView : MonoBehaviour, IPirateKingsWheel
     {
@@ -21,8 +25,10 @@ namespace PirateKings.Framework.GameElements
         [SerializeField] private GameObject _multiplierBadge;
         [SerializeField] private TextMeshProUGUI _multiplierBadgeText;
         [SerializeField] private Animator _animator;
+        [SerializeField] private float _spinTimeSecs = 2f;
 
         private bool _isFeatureFlagOn;
+        private float _spinStartTime;
 
         public event Action<bool> StartSpinning;
         public event Action<WheelSegmentEconomy> EndSpinning;
@@ -30,6 +36,40 @@ namespace PirateKings.Framework.GameElements
         public bool IsSpinning { get; private set; }
 
         public WheelBetMultiplier CurrentMultiplier { get; private set; }
+
+        public void StartSpin(bool isAutoSpin)
+        {
+            IsSpinning = true;
+            _spinStartTime = Time.time;
+            StartSpinning.SafeInvoke(isAutoSpin);
+        }
+
+        public void StopOnSlot(WheelSegmentEconomy economy)
+        {
+            StartCoroutine(StopAfterSpinTime(economy));
+        }
+
+        /// <summary>
+        /// Stops a spin that has no result, without landing.
+        /// </summary>
+        public void CancelSpin()
+        {
+            IsSpinning = false;
+        }
+
+        private IEnumerator StopAfterSpinTime(WheelSegmentEconomy economy)
+        {
+            var fastSpinController = JellyServiceLocator.FastSpinController;
+            bool spinFast = fastSpinController.IsFeatureFlagEnabled && fastSpinController.ShouldSpinFast(GameManager.Instance.Spins);
+            float spinTime = spinFast ? fastSpinController.MinSpinTimeSecs : _spinTimeSecs;
+            while (Time.time - _spinStartTime < spinTime)
+            {
+                yield return null;
+            }
+
+            IsSpinning = false;
+            EndSpinning.SafeInvoke(economy);
+        }
 
         /// <summary>
         /// Segment i shows economy i of the tier; the promise resolves once the segments are set.

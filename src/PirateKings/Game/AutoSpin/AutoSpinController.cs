@@ -4,8 +4,8 @@ using PirateKings.Assets.Scripts.Utils;
 namespace PirateKings.Game.AutoSpin
 {
     /// <summary>
-    /// Keeps the wheel spinning by itself while the player lets it. The login response sets it
-    /// up; the login variables carry no auto-spin flag, so the feature stays off until they do.
+    /// Keeps the wheel spinning by itself while the player lets it: the wheel spins again after
+    /// each spin while it runs. The login response's variables set it up.
     /// </summary>
     public class AutoSpinController : IAutoSpinController
     {
@@ -58,8 +58,15 @@ namespace PirateKings.Game.AutoSpin
 
         public void SetupController(LoginResponse loginResponse)
         {
-            AutoSpinFeatureFlagEnabled = false;
-            IsMinIslandLevelAchieved = false;
+            ClientABVariables variables = loginResponse.Variables;
+            AutoSpinFeatureFlagEnabled = variables.auto_spin_enabled;
+            IsZeroSpinContinue = variables.autospin_zero_spin_continue;
+            PreIgnitionTimeSecs = variables.autospin_pre_ignition_time_ms / 1000f;
+            IgnitionTimeSecs = variables.autospin_ignition_time_ms / 1000f;
+            FullIgnitionTimeSecs = variables.autospin_full_ignition_time_ms / 1000f;
+            AutospinMinIsland = variables.autospin_min_island;
+            IsShowTutorialPopupFlag = variables.autospin_show_tutorial_popup;
+            IsMinIslandLevelAchieved = loginResponse.PlayerIslandImage != null && loginResponse.PlayerIslandImage.Level >= AutospinMinIsland;
             Debugger.Log("AutoSpinController set up, feature on: " + AutoSpinFeatureFlagEnabled);
             SetupCompleteEvent?.Invoke();
         }

@@ -141,8 +141,8 @@ namespace PirateKings.Assets.Scripts.Managers
             if (response.Variables != null)
             {
                 FastSpinController.SetupController(response);
+                AutoSpinController.SetupController(response);
             }
-            AutoSpinController.SetupController(response);
             GameplayEventBus.ReportLoggedIn(response);
             AnalyticsManager.InitSenders(response.PublicID);
 
