@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): a named state that lasts one frame, stored parameters.
+// Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): the states a scene builder gives the
+// controller last their time and send their clip events; any other named state lasts one frame; stored parameters.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,12 +8,14 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly int _hash;
-        private readonly bool _finished;
+        private readonly float _normalizedTime;
+        private readonly float _length;
 
-        internal AnimatorStateInfo(int hash, bool finished)
+        internal AnimatorStateInfo(int hash, float normalizedTime, float length)
         {
             _hash = hash;
-            _finished = finished;
+            _normalizedTime = normalizedTime;
+            _length = length;
         }
 
         public int shortNameHash
@@ -22,12 +25,12 @@ namespace UnityEngine
 
         public float normalizedTime
         {
-            get { return _finished ? 1f : 0f; }
+            get { return _normalizedTime; }
         }
 
         public float length
         {
-            get { return StandIn.Engine.FrameStep; }
+            get { return _length; }
         }
 
         public bool IsName(string name)
@@ -38,6 +41,14 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        internal readonly Dictionary<int, int> _triggers = new Dictionary<int, int>();
+        internal readonly Dictionary<int, AnimatorClip> _states = new Dictionary<int, AnimatorClip>();
+    }
+
+    internal sealed class AnimatorClip
+    {
+        internal float Length;
+        internal (float time, string method)[] Events;
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -57,6 +68,9 @@ namespace UnityEngine
         private readonly List<StateMachineBehaviour> _behaviours = new List<StateMachineBehaviour>();
         private int _state;
         private int _enteredFrame = -1;
+        private int _plays;
+        private float _elapsed;
+        private AnimatorClip _clip;
 
         public float speed { get; set; } = 1f;
 
@@ -88,20 +102,51 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
         {
             Exit();
+            AnimatorClip clip = null;
+            runtimeAnimatorController?._states.TryGetValue(stateNameHash, out clip);
+            _clip = clip;
             _state = stateNameHash;
             _enteredFrame = Time.frameCount;
+            _elapsed = 0f;
+            int play = ++_plays;
             foreach (StateMachineBehaviour b in _behaviours.ToArray())
             {
-                b.OnStateEnter(this, new AnimatorStateInfo(_state, false), 0);
+                b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
             }
-            int entered = _enteredFrame;
+            int fired = 0;
             StandIn.Engine.OnFrame(() =>
             {
-                if (_enteredFrame == entered && Time.frameCount > entered + 1)
+                if (_plays != play || !this)
+                {
+                    return true;
+                }
+                if (clip == null)
+                {
+                    if (Time.frameCount > _enteredFrame + 1)
+                    {
+                        Exit();
+                        return true;
+                    }
+                    return false;
+                }
+                if (isActiveAndEnabled)
+                {
+                    _elapsed += Time.deltaTime * speed;
+                }
+                while (fired < clip.Events.Length && clip.Events[fired].time <= _elapsed)
+                {
+                    gameObject.SendMessage(clip.Events[fired++].method, null, SendMessageOptions.DontRequireReceiver);
+                    if (_plays != play)
+                    {
+                        return true;
+                    }
+                }
+                if (_elapsed >= clip.Length)
                 {
                     Exit();
+                    return true;
                 }
-                return _enteredFrame != entered || Time.frameCount > entered + 1;
+                return false;
             });
         }
 
@@ -109,9 +154,10 @@ namespace UnityEngine
         {
             if (_enteredFrame >= 0)
             {
-                AnimatorStateInfo info = new AnimatorStateInfo(_state, true);
+                AnimatorStateInfo info = new AnimatorStateInfo(_state, 1f, GetCurrentAnimatorStateInfo(0).length);
                 _state = 0;
                 _enteredFrame = -1;
+                _clip = null;
                 foreach (StateMachineBehaviour b in _behaviours.ToArray())
                 {
                     b.OnStateExit(this, info, 0);
@@ -121,7 +167,11 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(_state, _enteredFrame >= 0 && Time.frameCount > _enteredFrame);
+            if (_clip != null)
+            {
+                return new AnimatorStateInfo(_state, _clip.Length > 0f ? _elapsed / _clip.Length : 1f, _clip.Length);
+            }
+            return new AnimatorStateInfo(_state, _enteredFrame >= 0 && Time.frameCount > _enteredFrame ? 1f : 0f, StandIn.Engine.FrameStep);
         }
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour
@@ -140,8 +190,9 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            _parameters[StringToHash(name)] = true;
-            Play(name);
+            int hash = StringToHash(name);
+            _parameters[hash] = true;
+            Play(runtimeAnimatorController != null && runtimeAnimatorController._triggers.TryGetValue(hash, out int state) ? state : hash);
         }
 
         public void ResetTrigger(string name)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's scene loading (not the engine): the host registers a builder per build index; loads run on later frames.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine.StandIn
@@ -18,6 +19,21 @@ namespace UnityEngine.StandIn
         public static void SetField(Component component, string field, object value)
         {
             Lifecycle.SerializedField(component.GetType(), field).SetValue(component, value);
+        }
+
+        /// <summary>
+        /// A state of the animator's controller as the controller file holds it: the trigger that leads to it (null: only
+        /// Play enters it), how long it lasts, and its clip's events, each a method sent by name at its time into the
+        /// clip to the components on the animator's GameObject. The state ends when its time is up.
+        /// </summary>
+        public static void AddAnimatorState(Animator animator, string trigger, string state, float seconds, params (float time, string method)[] events)
+        {
+            int hash = Animator.StringToHash(state);
+            if (trigger != null)
+            {
+                animator.runtimeAnimatorController._triggers[Animator.StringToHash(trigger)] = hash;
+            }
+            animator.runtimeAnimatorController._states[hash] = new AnimatorClip { Length = seconds, Events = events.OrderBy(e => e.time).ToArray() };
         }
     }
 
