@@ -155,7 +155,8 @@ namespace Example
         }
 
         /// <summary>
-        /// Three chests, each with its contents, under the game's view.
+        /// Three chests, each with its contents, under the game's view; the chests' animator sits on
+        /// their animations controller, whose claim clip sends ConsumeReward.
         /// </summary>
         private static void BuildThreeChests()
         {
@@ -180,6 +181,10 @@ namespace Example
             Scenes.SetField(view, "_chests", chests);
             Scenes.SetField(view, "_chestsContents", contents);
             game.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(view.OnClaimButtonClick);
+            MGAPChestsAnimationsController animations = game.transform.Find("animationsController").GetComponent<MGAPChestsAnimationsController>();
+            Animator chestsAnimator = animations.gameObject.AddComponent<Animator>();
+            Scenes.SetField(animations, "_chestsAnimator", chestsAnimator);
+            Scenes.AddAnimatorState(chestsAnimator, "Claimed", "ClaimedReward", 2f, (1f, "ConsumeReward"));
             root.SetActive(true);
         }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
-using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
@@ -86,9 +85,6 @@ namespace Game.Tests
             Assert.Equal((ThePlayer.Cash - cashBefore).ToString("n0"), prize.text);
 
             Click(chests, "claimButton");
-            Transform animations = chests.Find("animationsController");
-            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
-            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
             Assert.True(Engine.RunUntil(() => ended == 1, 300));
 
             Assert.True(ThePlayer.Cash > cashBefore);
@@ -132,9 +128,6 @@ namespace Game.Tests
             TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
             Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
             Click(chests, "claimButton");
-            Transform animations = chests.Find("animationsController");
-            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
-            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
 
             Assert.True(Engine.RunUntil(() => !miniGames.IsMiniGameRunning && queue.ActionsCount == 0, 300));
             Assert.True(queue.IsActionOnceDone(ScreenActionType.GiftAfterPurchase3Chests));
