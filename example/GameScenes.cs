@@ -155,7 +155,7 @@ namespace Example
         }
 
         /// <summary>
-        /// Three chests, each with its contents, under the game's view; the chests' animator sits on
+        /// Three chests, each with its collider and contents, under the game's view; the chests' animator sits on
         /// their animations controller, whose claim clip sends ConsumeReward.
         /// </summary>
         private static void BuildThreeChests()
@@ -173,6 +173,7 @@ namespace Example
                 var chest = new GameObject("Chest" + i);
                 chest.transform.SetParent(game.transform);
                 chests[i] = chest.AddComponent<MGAPChestView>();
+                chest.AddComponent<BoxCollider>();
                 Scenes.SetField(chests[i], "_chestIndex", i);
                 var content = new GameObject("Contents" + i);
                 content.transform.SetParent(game.transform);

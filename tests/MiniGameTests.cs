@@ -79,7 +79,7 @@ namespace Game.Tests
             miniGames.StartMiniGame(new StartMGAP3ChestsRequest());
             Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
             Transform chests = GameObject.Find("Chests").transform;
-            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(chests.Find("Chest1").gameObject);
             TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
             Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
             Assert.Equal((ThePlayer.Cash - cashBefore).ToString("n0"), prize.text);
@@ -102,7 +102,7 @@ namespace Game.Tests
             Server.Refuse = true;
             int requestsBefore = Server.RequestCount;
 
-            GameObject.Find("Chest0").SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(GameObject.Find("Chest0"));
 
             Assert.True(Engine.RunUntil(() => Server.RequestCount == requestsBefore + 11, 200000));
             Engine.RunFrames(30);
@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.True(miniGames.IsMiniGameRunning);
 
             Transform chests = GameObject.Find("Chests").transform;
-            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(chests.Find("Chest1").gameObject);
             TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
             Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
             Click(chests, "claimButton");

@@ -96,6 +96,21 @@ namespace UnityEngine.StandIn
             Input.PressKey(key);
         }
 
+        /// <summary>
+        /// A player's tap on a world object, as the engine and its event system take it: only an active object with an
+        /// enabled collider is hit; it gets OnMouseDown, and its EventTrigger the pointer click.
+        /// </summary>
+        public static void Tap(GameObject target)
+        {
+            Collider collider = target.GetComponent<Collider>();
+            if (!target.activeInHierarchy || collider == null || !collider.enabled)
+            {
+                return;
+            }
+            target.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            target.GetComponent<EventSystems.EventTrigger>()?.OnPointerClick(new EventSystems.PointerEventData(EventSystems.EventSystem.current));
+        }
+
         public static void Step()
         {
             Time.frameCount++;

@@ -7,6 +7,11 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine.StandIn
 {
+    internal interface IListenerHolder
+    {
+        object Copy(Func<object, object> remap);
+    }
+
     internal static class Lifecycle
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -437,6 +442,7 @@ namespace UnityEngine.StandIn
                 if (pair.Key is Component && !(pair.Key is Transform))
                 {
                     CopyFields(pair.Key, pair.Value, map);
+                    CopyListeners(pair.Key, pair.Value, map);
                 }
             }
             clone._transform.localPosition = source._transform.localPosition;
@@ -507,6 +513,35 @@ namespace UnityEngine.StandIn
                     if (!f.IsInitOnly)
                     {
                         f.SetValue(to, Remap(f.GetValue(from), map));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The copy's events get their own listeners, a method of an original component becoming the copy's, as the
+        /// engine does with a prefab's persistent listeners.
+        /// </summary>
+        private static void CopyListeners(Object from, Object to, Dictionary<Object, Object> map)
+        {
+            Func<object, object> remap = target => target is Object o && map.TryGetValue(o, out Object mapped) ? mapped : target;
+            for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Members))
+                {
+                    object value = f.GetValue(from);
+                    if (value is IListenerHolder holder)
+                    {
+                        f.SetValue(to, holder.Copy(remap));
+                    }
+                    else if (value is IList list && list.Count > 0 && list[0] is IListenerHolder)
+                    {
+                        IList copy = (IList)Activator.CreateInstance(value.GetType());
+                        foreach (IListenerHolder item in list)
+                        {
+                            copy.Add(item.Copy(remap));
+                        }
+                        f.SetValue(to, copy);
                     }
                 }
             }

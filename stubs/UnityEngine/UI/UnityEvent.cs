@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's UnityEngine.Events (not the engine): events whose Invoke runs the added listeners in order.
+// Stand-in for the Unity engine's UnityEngine.Events (not the engine): events whose Invoke runs the added listeners in order;
+// an instantiated copy calls the copy's components where a listener was a method of the original's.
 using System;
 using System.Collections.Generic;
+using UnityEngine.StandIn;
 
 namespace UnityEngine.Events
 {
@@ -10,9 +12,20 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
-    public abstract class UnityEventBase<TAction> where TAction : Delegate
+    public abstract class UnityEventBase<TAction> : IListenerHolder where TAction : Delegate
     {
         private readonly List<TAction> _listeners = new List<TAction>();
+
+        object IListenerHolder.Copy(Func<object, object> remap)
+        {
+            UnityEventBase<TAction> copy = (UnityEventBase<TAction>)Activator.CreateInstance(GetType());
+            foreach (TAction listener in _listeners)
+            {
+                object target = listener.Target == null ? null : remap(listener.Target);
+                copy._listeners.Add(target != null && target != listener.Target ? (TAction)Delegate.CreateDelegate(typeof(TAction), target, listener.Method) : listener);
+            }
+            return copy;
+        }
 
         public void AddListener(TAction call) { _listeners.Add(call); }
         public void RemoveListener(TAction call) { _listeners.Remove(call); }
