@@ -118,18 +118,39 @@ namespace Example
 
         /// <summary>
         /// The piñata game's screen with its ready button and the event system its taps come from.
-        /// The piñata's animator has no controller (blank art): its show, break and hide end at once.
+        /// The facade, the popup and the piñata each have their animator on their own object, whose
+        /// clips send the ends the code waits for; a tap on the piñata's collider goes to OnClick.
         /// </summary>
         private static void BuildPinata()
         {
             var root = new GameObject("Pinata");
             root.SetActive(false);
             PinataMiniGameContextView contextView = root.AddComponent<PinataMiniGameContextView>();
-            contextView.PinataMiniGamePinataView.transform.Find("animator").GetComponent<Animator>().runtimeAnimatorController = null;
-            Transform popup = contextView.PinataMiniGameUiManager.transform.Find("popupView");
+            Transform ui = contextView.PinataMiniGameUiManager.transform;
+            Transform popup = ui.Find("popupView");
             var ready = new GameObject("readyButton");
             ready.transform.SetParent(popup);
             ready.AddComponent<Button>().onClick.AddListener(popup.GetComponent<PinataPopupView>().OnReadyButtonClicked);
+            Animator popupAnimator = popup.gameObject.AddComponent<Animator>();
+            Scenes.AddAnimatorState(popupAnimator, "Show", "Show", 0.5f);
+            Scenes.AddAnimatorState(popupAnimator, "Click", "CountDown", 3f, (0f, "OnCountDownStarted"), (3f, "OnCountDownFinished"));
+            Scenes.AddAnimatorState(popupAnimator, "TimesUp", "TimesUp", 1f, (1f, "OnTimesUpAnimationEnded"));
+            Scenes.AddAnimatorState(popupAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHideAnimationEnded"));
+            Animator facadeAnimator = ui.Find("facadeView").gameObject.AddComponent<Animator>();
+            Scenes.AddAnimatorState(facadeAnimator, "Open", "Open", 1f, (1f, "OnFacadeOpen"));
+            Scenes.AddAnimatorState(facadeAnimator, "Close", "Close", 1f, (1f, "OnFacadeClose"));
+
+            PinataMiniGamePinataView pinata = contextView.PinataMiniGamePinataView;
+            Animator pinataAnimator = pinata.gameObject.AddComponent<Animator>();
+            Scenes.SetField(pinata, "_animator", pinataAnimator);
+            Scenes.AddAnimatorState(pinataAnimator, "Show", "Show", 0.5f);
+            Scenes.AddAnimatorState(pinataAnimator, "Click", "Click", 0.2f);
+            Scenes.AddAnimatorState(pinataAnimator, "Die", "Break", 0.5f, (0.5f, "OnBreakAnimationEnded"));
+            Scenes.AddAnimatorState(pinataAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnPinataHidden"));
+            pinata.gameObject.AddComponent<BoxCollider>();
+            var tap = new EventTrigger.Entry();
+            tap.callback.AddListener(pinata.OnClick);
+            pinata.gameObject.AddComponent<EventTrigger>().triggers.Add(tap);
             var events = new GameObject("EventSystem");
             events.transform.SetParent(root.transform);
             events.AddComponent<EventSystem>();

@@ -12,7 +12,6 @@ using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Framework.Views.Minigame.Bombstrike;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -71,18 +70,17 @@ namespace Game.Tests
             PinataPopupView popup = null;
             Assert.True(Engine.RunUntil(() => (popup = Object.FindObjectOfType<PinataPopupView>()) != null, 300));
             Click(popup, "readyButton");
-            popup.OnCountDownStarted();
-            popup.OnCountDownFinished();
             PinataMiniGamePinataView pinata = Object.FindObjectOfType<PinataMiniGamePinataView>();
             Transform ui = Object.FindObjectOfType<PinataMiniGameContextView>().PinataMiniGameUiManager.transform;
+            Assert.True(Engine.RunUntil(() => Text(ui, "timerText") == "2", 300));
             for (int tap = 0; tap < 4; tap++)
             {
                 Engine.RunFrames(8);
-                pinata.OnClick(new BaseEventData(Object.FindObjectOfType<EventSystem>()));
+                Engine.Tap(pinata.gameObject);
             }
 
             Assert.Equal("+3,000", Text(ui, "cashPrizeAmountFx/amountText"));
-            Assert.Equal("+30,000", Text(ui, "bigCashPrizeAmountFx/amountText"));
+            Assert.True(Engine.RunUntil(() => Text(ui, "bigCashPrizeAmountFx/amountText") == "+30,000", 30));
             Assert.True(Engine.RunUntil(() => ended != null, 1000000));
             Assert.True(ended);
             Assert.True(ThePlayer.Cash > cashBefore);
