@@ -46,7 +46,8 @@ namespace Example
 
         /// <summary>
         /// The bomb strike map: one location for each place the server puts items (the ocean road
-        /// moves), the item, health bar and prize chest prefabs, and the tutorial popup.
+        /// moves), the item, health bar and prize chest prefabs, and the tutorial popup. An item or a
+        /// chest is tapped on its collider and button; the animators send the ends the game waits for.
         /// </summary>
         private static void BuildBombStrike()
         {
@@ -63,6 +64,12 @@ namespace Example
             {
                 chests[i] = AddPrefab<BombStrikePrizeChestView>(prefabs, prizeTypes[i] + "Chest");
                 chests[i].PrizeType = prizeTypes[i];
+                Scenes.SetField(chests[i], "_collider", chests[i].gameObject.AddComponent<BoxCollider>());
+                chests[i].gameObject.AddComponent<Button>().onClick.AddListener(chests[i].OnChestClicked);
+                Animator chestAnimator = chests[i].gameObject.AddComponent<Animator>();
+                Scenes.SetField(chests[i], "_animator", chestAnimator);
+                Scenes.AddAnimatorState(chestAnimator, "Land", "ChestOnLand", 1f, (1f, "OnChestRevealAnimationCompleted"));
+                Scenes.AddAnimatorState(chestAnimator, "Sea", "ChestAtSea", 1f, (1f, "OnChestRevealAnimationCompleted"));
             }
             var prizePrefabs = ScriptableObject.CreateInstance<BombStrikePrizePrefabs>();
             SetAssetField(prizePrefabs, "_prizeChests", chests);
@@ -75,6 +82,9 @@ namespace Example
                 Scenes.SetField(items[i], "_itemType", itemTypes[i]);
                 Scenes.SetField(items[i], "_smokeColumnHealthActivationPoints", new[] { 0.5f });
                 Scenes.SetField(items[i], "_smokeFxAndBombLocation", SmokePairs(items[i]));
+                items[i].gameObject.AddComponent<BoxCollider>();
+                items[i].gameObject.AddComponent<Button>().onClick.AddListener(items[i].OnItemClicked);
+                Scenes.AddAnimatorState(items[i].gameObject.AddComponent<Animator>(), "Sink", "Sink", 1f, (1f, "OnItemSinkAnimationEnded"));
             }
             var itemPrefabs = ScriptableObject.CreateInstance<BombStrikeDamageableItemPrefabs>();
             SetAssetField(itemPrefabs, "_damageableItems", items);
@@ -99,9 +109,19 @@ namespace Example
             BombStrikeMapBuilderService mapBuilder = contextView.MapBuilderService;
             Scenes.SetField(mapBuilder, "_locations", locations);
             Scenes.SetField(mapBuilder, "_damageableItemPrefabs", itemPrefabs);
-            Scenes.SetField(mapBuilder, "_healthBarPrefab", AddPrefab<HealthBarView>(prefabs, "HealthBar").gameObject);
+            HealthBarView healthBar = AddPrefab<HealthBarView>(prefabs, "HealthBar");
+            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
+            Animator healthBarAnimator = healthBar.gameObject.AddComponent<Animator>();
+            Scenes.SetField(healthBar, "_animator", healthBarAnimator);
+            Scenes.AddAnimatorState(healthBarAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHealthBarHidden"));
+            Scenes.SetField(mapBuilder, "_healthBarPrefab", healthBar.gameObject);
+
+            BombHitFxView bomb = contextView.FxManager.transform.Find("bombStrikePrefab").GetComponent<BombHitFxView>();
+            Scenes.AddAnimatorState(bomb.gameObject.AddComponent<Animator>(), "playBombStrike", "BombStrike", 0.5f, (0.5f, "BombStrikeAnimaitonEnded"), (0.5f, "DestroyBomb"));
+            Scenes.AddAnimatorState(contextView.BombsIndicator.transform.Find("animator").GetComponent<Animator>(), "OutOfBombs", "out_of_bombs_message", 2f);
 
             Transform prizeBar = contextView.MiniGameManager.transform.Find("prizeBarView");
+            Scenes.AddAnimatorState(prizeBar.Find("animator").GetComponent<Animator>(), "OpenPrizesBar", "PrizesBarIsOpen", 0.5f);
             foreach (string item in new[] { "cashItemView", "spinsItemView", "dailyCoinsItemView" })
             {
                 BombStrikePrizeBarItemView itemView = prizeBar.Find(item).GetComponent<BombStrikePrizeBarItemView>();

@@ -100,7 +100,7 @@ namespace Game.Tests
             DamageableItemMediator tower = Item("Tower");
             for (int bombs = 9; bombs >= 8; bombs--)
             {
-                tower.GetComponent<DamageableItemView>().OnItemClicked();
+                Engine.Tap(tower.gameObject);
                 int left = bombs;
                 Assert.True(Engine.RunUntil(() => Text(game.BombsIndicator, "standardBombBalance") == left.ToString(), 300));
             }
@@ -110,6 +110,10 @@ namespace Game.Tests
             Assert.Equal(2, Object.FindObjectsOfType<BombStrikePrizeChestView>().Count(chest => chest.name.EndsWith("(Clone)")));
             Assert.Equal(cashBefore + 30000, ThePlayer.Cash);
             Assert.Equal(8, ThePlayer.Bombs);
+            Engine.Tap(Object.FindObjectsOfType<BombStrikePrizeChestView>().First(chest => chest.name == "CashChest(Clone)").gameObject);
+            Transform bar = game.MiniGameManager.transform.Find("prizeBarView");
+            Assert.True(Engine.RunUntil(() => Text(bar, "cashItemView/prizeAmountText") == "30,000", 60));
+            Assert.True(Engine.RunUntil(() => Text(bar, "spinsItemView/prizeAmountText") == "2", 200));
 
             Click(game.MiniGameManager, "backButton");
             Assert.True(Engine.RunUntil(() => ended == 1, 300));
@@ -127,7 +131,7 @@ namespace Game.Tests
             StartBombStrikeFromCounter();
             int requests = Server.RequestCount;
 
-            Item("Tower").GetComponent<DamageableItemView>().OnItemClicked();
+            Engine.Tap(Item("Tower").gameObject);
             Engine.RunFrames(30);
 
             Assert.Equal(requests, Server.RequestCount);

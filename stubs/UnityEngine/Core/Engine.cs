@@ -98,7 +98,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// A player's tap on a world object, as the engine and its event system take it: only an active object with an
-        /// enabled collider is hit; it gets OnMouseDown, and its EventTrigger the pointer click.
+        /// enabled collider is hit; it gets OnMouseDown, and its click handlers (an EventTrigger, an interactable
+        /// Button) the pointer click.
         /// </summary>
         public static void Tap(GameObject target)
         {
@@ -109,6 +110,11 @@ namespace UnityEngine.StandIn
             }
             target.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
             target.GetComponent<EventSystems.EventTrigger>()?.OnPointerClick(new EventSystems.PointerEventData(EventSystems.EventSystem.current));
+            UI.Button button = target.GetComponent<UI.Button>();
+            if (button != null && button.isActiveAndEnabled && button.interactable)
+            {
+                button.onClick.Invoke();
+            }
         }
 
         public static void Step()
