@@ -122,16 +122,26 @@ namespace Example
         }
 
         /// <summary>
-        /// The launcher's transition animators have no controller (blank art): each transition ends at once.
+        /// The launcher's transition animators, each transition's state lasting its clip; the blast
+        /// camera starts inactive until a mini-game turns it on.
         /// </summary>
         private static void BuildMiniGameLauncher()
         {
             var launcher = new GameObject("MiniGameLauncher").AddComponent<MiniGameLauncherContextView>();
             Transform fx = launcher.transform.Find("miniGameFxManager");
-            foreach (string animator in new[] { "leavesAnimator", "raceAnimator", "doorsAnimator", "enterMiniGameAnimator", "shipLoaderAnimator" })
+            Animator enter = fx.Find("enterMiniGameAnimator").GetComponent<Animator>();
+            Scenes.AddAnimatorState(enter, "TeaseMiniGame", "TeaserState", 1f);
+            Scenes.AddAnimatorState(enter, "StartMiniGame", "EnterMiniGameState", 1f);
+            Animator leaves = fx.Find("leavesAnimator").GetComponent<Animator>();
+            Scenes.AddAnimatorState(leaves, "CoverLeaves", "CoverLeavesState", 0.5f);
+            Scenes.AddAnimatorState(leaves, "UncoverLeaves", "UncoverLeavesState", 0.5f);
+            foreach (string doors in new[] { "raceAnimator", "doorsAnimator" })
             {
-                fx.Find(animator).GetComponent<Animator>().runtimeAnimatorController = null;
+                Animator animator = fx.Find(doors).GetComponent<Animator>();
+                Scenes.AddAnimatorState(animator, "DoorClose", "DoorCloseState", 0.5f);
+                Scenes.AddAnimatorState(animator, "DoorOpen", "DoorOpenState", 0.5f);
             }
+            fx.Find("blastCamera").gameObject.SetActive(false);
         }
 
         /// <summary>
