@@ -9,7 +9,6 @@ using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.Mediators.MiniGames.BombStrike;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Signals.MiniGames;
-using PirateKings.Framework.Views.Minigame.Bombstrike;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -123,12 +122,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithoutBombsAHitSendsNoRequest()
+        public void WithoutBombsATapSendsNoRequestAndShowsTheOutOfBombsMessage()
         {
             BootIntoLauncher();
             BombsCounterShowing("10", "currentBombsCountText");
             ThePlayer.Bombs = 0;
-            StartBombStrikeFromCounter();
+            BombStrikeMiniGameContextView game = StartBombStrikeFromCounter();
             int requests = Server.RequestCount;
 
             Engine.Tap(Item("Tower").gameObject);
@@ -136,6 +135,7 @@ namespace Game.Tests
 
             Assert.Equal(requests, Server.RequestCount);
             Assert.Equal(100, Item("Tower").ItemData.CurrentHp);
+            Assert.True(game.BombsIndicator.transform.Find("animator").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("out_of_bombs_message"));
         }
 
         [Fact]
