@@ -122,16 +122,26 @@ namespace Example
         }
 
         /// <summary>
-        /// The launcher's transition animators have no controller (blank art): each transition ends at once.
+        /// The launcher's transition animators, each transition's state lasting its clip; the blast
+        /// camera starts inactive until a mini-game turns it on.
         /// </summary>
         private static void BuildMiniGameLauncher()
         {
             var launcher = new GameObject("MiniGameLauncher").AddComponent<MiniGameLauncherContextView>();
             Transform fx = launcher.transform.Find("miniGameFxManager");
-            foreach (string animator in new[] { "leavesAnimator", "raceAnimator", "doorsAnimator", "enterMiniGameAnimator", "shipLoaderAnimator" })
+            Animator enter = fx.Find("enterMiniGameAnimator").GetComponent<Animator>();
+            Scenes.AddAnimatorState(enter, "TeaseMiniGame", "TeaserState", 1f);
+            Scenes.AddAnimatorState(enter, "StartMiniGame", "EnterMiniGameState", 1f);
+            Animator leaves = fx.Find("leavesAnimator").GetComponent<Animator>();
+            Scenes.AddAnimatorState(leaves, "CoverLeaves", "CoverLeavesState", 0.5f);
+            Scenes.AddAnimatorState(leaves, "UncoverLeaves", "UncoverLeavesState", 0.5f);
+            foreach (string doors in new[] { "raceAnimator", "doorsAnimator" })
             {
-                fx.Find(animator).GetComponent<Animator>().runtimeAnimatorController = null;
+                Animator animator = fx.Find(doors).GetComponent<Animator>();
+                Scenes.AddAnimatorState(animator, "DoorClose", "DoorCloseState", 0.5f);
+                Scenes.AddAnimatorState(animator, "DoorOpen", "DoorOpenState", 0.5f);
             }
+            fx.Find("blastCamera").gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -155,7 +165,8 @@ namespace Example
         }
 
         /// <summary>
-        /// Three chests, each with its contents, under the game's view.
+        /// Three chests, each with its collider and contents, under the game's view; the chests' animator sits on
+        /// their animations controller, whose claim clip sends ConsumeReward.
         /// </summary>
         private static void BuildThreeChests()
         {
@@ -172,6 +183,7 @@ namespace Example
                 var chest = new GameObject("Chest" + i);
                 chest.transform.SetParent(game.transform);
                 chests[i] = chest.AddComponent<MGAPChestView>();
+                chest.AddComponent<BoxCollider>();
                 Scenes.SetField(chests[i], "_chestIndex", i);
                 var content = new GameObject("Contents" + i);
                 content.transform.SetParent(game.transform);
@@ -180,6 +192,10 @@ namespace Example
             Scenes.SetField(view, "_chests", chests);
             Scenes.SetField(view, "_chestsContents", contents);
             game.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(view.OnClaimButtonClick);
+            MGAPChestsAnimationsController animations = game.transform.Find("animationsController").GetComponent<MGAPChestsAnimationsController>();
+            Animator chestsAnimator = animations.gameObject.AddComponent<Animator>();
+            Scenes.SetField(animations, "_chestsAnimator", chestsAnimator);
+            Scenes.AddAnimatorState(chestsAnimator, "Claimed", "ClaimedReward", 2f, (1f, "ConsumeReward"));
             root.SetActive(true);
         }
 

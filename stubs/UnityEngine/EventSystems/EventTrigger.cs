@@ -1,8 +1,10 @@
-// Stand-in for the Unity engine's pointer events and EventTrigger (not the engine): the host's press and release
-// (Engine.Press, Engine.Release) send pointer down, up and click to the handlers on the pressed object.
+// Stand-in for the Unity engine's pointer events and EventTrigger (not the engine): the entries a scene sets, whose
+// callbacks run with the event's data when the event system sends that event to the object: a press and release
+// (Engine.Press, Engine.Release) send pointer down, up and click; a tap on a world object (Engine.Tap) the click.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.StandIn;
 
 namespace UnityEngine.EventSystems
 {
@@ -36,11 +38,9 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter,
-        PointerExit,
-        PointerDown,
-        PointerUp,
-        PointerClick
+        PointerDown = 2,
+        PointerUp = 3,
+        PointerClick = 4
     }
 
     public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
@@ -51,19 +51,24 @@ namespace UnityEngine.EventSystems
         }
 
         [Serializable]
-        public class Entry
+        public class Entry : IListenerHolder
         {
             public EventTriggerType eventID = EventTriggerType.PointerClick;
             public TriggerEvent callback = new TriggerEvent();
+
+            object IListenerHolder.Copy(Func<object, object> remap)
+            {
+                return new Entry { eventID = eventID, callback = (TriggerEvent)((IListenerHolder)callback).Copy(remap) };
+            }
         }
 
         public List<Entry> triggers { get; set; } = new List<Entry>();
 
-        public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+        public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
 
-        public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+        public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
 
-        public void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
+        public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
 
         private void Execute(EventTriggerType id, BaseEventData eventData)
         {
