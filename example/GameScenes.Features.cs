@@ -63,7 +63,7 @@ namespace Example
             Scenes.SetField(view, "_giftingIndicatorPrefab", Child(prefabs, "GiftingIndicator").AddComponent<GiftingIndicatorView>().gameObject);
             Scenes.SetField(view, "_bombStrikeIndicatorPrefab", Child(prefabs, "BombStrikeIndicator"));
             Scenes.SetField(view, "_disabledBombStrikeIndicatorPrefab", Child(prefabs, "DisabledBombStrikeIndicator"));
-            Scenes.SetField(view, "_missionsIndicatorPrefab", Child(prefabs, "MissionsIndicator"));
+            Scenes.SetField(view, "_missionsIndicatorPrefab", MissionsIndicatorPrefab(prefabs));
             bar.SetActive(true);
         }
 

@@ -4,16 +4,20 @@ using PirateKings.Assets.Scripts.Framework.Contexts.Views;
 using PirateKings.Assets.Scripts.Framework.Helpers.CashDisplay;
 using PirateKings.Assets.Scripts.Framework.Managers.Missions;
 using PirateKings.Assets.Scripts.Framework.Mediators.Missions.BombStrikeTarget;
+using PirateKings.Assets.Scripts.Framework.Views.MissionCard;
 using PirateKings.Assets.Scripts.Framework.Views.Missions;
 using PirateKings.Assets.Scripts.Framework.Views.Missions.BombStrikeTarget;
 using PirateKings.Framework.Contexts.Views;
 using PirateKings.Framework.DataTypes.Missions.BombStrikeTarget;
 using PirateKings.Framework.Managers.Missions.BuildIsland;
 using PirateKings.Framework.ScriptableObjectTypes.Missions.BombStrikeMissionTarget.Boss;
+using PirateKings.Framework.Views.Minigame.Bombstrike;
+using PirateKings.Framework.Views.Missions;
 using PirateKings.Game.Gameplay;
 using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -35,6 +39,10 @@ namespace Example
                 var text = new GameObject("cashText");
                 text.transform.SetParent(cash);
                 Scenes.SetField(cash.GetComponent<CashDisplayer>(), "_cashText", text.AddComponent<TextMeshProUGUI>());
+                MissionCardView card = cash.parent.GetComponent<MissionCardView>();
+                card.transform.Find("backButton").GetComponent<Button>().onClick.AddListener(card.OnBackButtonClicked);
+                Child(card.transform, "infoButton").AddComponent<Button>().onClick.AddListener(card.OnInfoButtonClicked);
+                root.transform.Find("missionCardFxManager/prizesPanel").gameObject.SetActive(false);
             }));
             Scenes.Register((int)PirateKingsSceneManager.Scene.BombStrikeIslandsMap, "BombStrikeIslandsMap", () => BuildBsTarget<MissionBsIslandsTarget>("BombStrikeIslandsMap"));
             Scenes.Register((int)PirateKingsSceneManager.Scene.BombStrikeOceanMap, "BombStrikeOceanMap", () => BuildBsTarget<MissionBsOceanTarget>("BombStrikeOceanMap"));
@@ -47,15 +55,24 @@ namespace Example
                 var target = new GameObject("Target");
                 target.transform.SetParent(root.transform);
                 target.AddComponent<MissionBuildIslandTarget>();
+                root.transform.Find("buildIslandShopView/shopPanel").gameObject.SetActive(false);
             }));
         }
 
         static partial void AddMissionViews(GameObject gameplay)
         {
-            var indicator = new GameObject("MissionsIndicator");
-            indicator.transform.SetParent(gameplay.transform);
-            indicator.AddComponent<MissionsIndicatorView>();
             gameplay.transform.Find("gameWorldCamera").gameObject.AddComponent<AudioListener>();
+        }
+
+        /// <summary>
+        /// The indicators bar's missions indicator, its time-up mark hidden until the time is up.
+        /// </summary>
+        private static GameObject MissionsIndicatorPrefab(Transform parent)
+        {
+            GameObject indicator = Child(parent, "MissionsIndicator");
+            indicator.AddComponent<MissionsIndicatorView>();
+            indicator.transform.Find("timerEnded").gameObject.SetActive(false);
+            return indicator;
         }
 
         /// <summary>
@@ -100,6 +117,7 @@ namespace Example
                 var target = new GameObject("Target");
                 target.transform.SetParent(root.transform);
                 Scenes.SetField(target.AddComponent<TTarget>(), "_locationControllers", locations);
+                AddTargetButtons(target.transform);
             });
         }
 
@@ -120,7 +138,20 @@ namespace Example
                 var triggers = ScriptableObject.CreateInstance<MissionBossItemTriggerNames>();
                 SetPrivate(triggers, "_placementTriggers", PrivateArray(typeof(MissionBossItemTriggerNames), "PlacementTrigger", id => new object[] { "PlacementId", id, "TriggerBaseName", "Part" + id }));
                 Scenes.SetField(boss.transform.Find("view").GetComponent<BsTargetBossView>(), "_bossItemBaseTriggerNames", triggers);
+                AddTargetButtons(target.transform);
             });
+        }
+
+        /// <summary>
+        /// The end-target and end-mission popups' buttons, and the health bar prefab's button.
+        /// </summary>
+        private static void AddTargetButtons(Transform target)
+        {
+            MissionTargetPopupManager popups = target.Find("popupManager").GetComponent<MissionTargetPopupManager>();
+            Child(popups.transform, "endTargetButton").AddComponent<Button>().onClick.AddListener(popups.HideEndTargetPopup);
+            Child(popups.transform, "endMissionButton").AddComponent<Button>().onClick.AddListener(popups.HideEndMissionPopup);
+            BsTargetHealthBarView healthBar = target.Find("uiManager/healthBarPrefab").GetComponent<BsTargetHealthBarView>();
+            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
         }
 
         /// <summary>
@@ -140,6 +171,7 @@ namespace Example
             var item = new GameObject(type.ToString());
             item.transform.SetParent(holder);
             BsTargetItemView view = item.AddComponent<BsTargetItemView>();
+            Child(item.transform, "button").AddComponent<Button>().onClick.AddListener(view.OnItemClicked);
             Scenes.SetField(view, "_itemType", type);
             Scenes.SetField(view, "_smokeColumnHealthActivationPoints", new[] { 0.5f });
             var bomb = new GameObject("BombLocation");

@@ -7,6 +7,7 @@ using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Assets.Scripts.Framework.Signals.FriendsConnect;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
+using PirateKings.Assets.Scripts.Framework.Views.Missions;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.GUI.VirtualItemList;
 using PirateKings.Framework;
@@ -284,7 +285,7 @@ namespace Game.Tests
             Assert.NotNull(bar.FirstIconPlaceholder.GetChild(0).GetComponent<PowerupsIndicatorView>());
             Assert.NotNull(bar.SecondPlaceholder.GetChild(0).GetComponent<GiftingIndicatorView>());
             Assert.Equal("BombStrikeIndicator(Clone)", bar.ThirdPlaceholder.GetChild(0).name);
-            Assert.Equal("MissionsIndicator(Clone)", bar.ForthPlaceholder.GetChild(0).name);
+            Assert.NotNull(bar.ForthPlaceholder.GetChild(0).GetComponent<MissionsIndicatorView>());
         }
 
         private GameObject ShowEnterName()

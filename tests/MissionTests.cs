@@ -5,7 +5,6 @@ using PirateKings.Assets.Scripts.Framework.Managers.MissionCard;
 using PirateKings.Assets.Scripts.Framework.Views.MissionCard;
 using PirateKings.Assets.Scripts.Framework.Views.Missions.BombStrikeTarget;
 using PirateKings.Framework.Views.Minigame.Bombstrike;
-using PirateKings.Framework.Views.Missions;
 using PirateKings.Assets.Scripts.Framework.Views.Missions;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Views;
@@ -149,7 +148,7 @@ namespace Game.Tests
             Assert.Equal(2, ThePlayer.Mission.CurrentTargetIndex);
 
             Engine.RunFrames(60);
-            scene.Find("Target/popupManager").GetComponent<MissionTargetPopupManager>().HideEndTargetPopup();
+            Click(scene, "Target/popupManager/endTargetButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeClassic"), 300));
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MissionCardFxManager>().transform.Find("prizesPanel").gameObject.activeSelf, 300));
         }
@@ -161,6 +160,9 @@ namespace Game.Tests
             OpenMissionCard(expectIntro: true);
             Transform scene = GoToTarget(0, "BuildIsland");
             long cash = ThePlayer.Cash;
+            Assert.False(scene.Find("buildIslandShopView/shopPanel").gameObject.activeSelf);
+            Click(scene, "buildIslandShopView/openCloseButton");
+            Assert.True(scene.Find("buildIslandShopView/shopPanel").gameObject.activeSelf);
 
             for (int upgrade = 0; upgrade < ThePlayer.Mission.Targets[0].Goal; upgrade++)
             {
@@ -197,18 +199,24 @@ namespace Game.Tests
             Assert.All(ThePlayer.Mission.Targets[2].Items, part => Assert.Equal(0, part.CurrentHp));
             Assert.True(ThePlayer.Mission.IsCompleted);
             Engine.RunFrames(60);
-            scene.Find("Target/popupManager").GetComponent<MissionTargetPopupManager>().HideEndMissionPopup();
+            Click(scene, "Target/popupManager/endMissionButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeBossShip"), 300));
             Assert.True(Object.FindObjectOfType<MissionCardView>() != null);
         }
 
         [Fact]
-        public void TheCardsBackButtonReturnsToTheMainSceneAndTheCardReopensWithoutTheIntro()
+        public void TheCardsInfoButtonShowsTheIntroAndItsBackButtonReturnsToTheMainSceneWhereTheCardReopensWithoutTheIntro()
         {
             BootIntoMainScene();
             MissionCardView card = OpenMissionCard(expectIntro: true);
+            GameObject intro = Popup(PopupNamesType.MissionIntro);
 
-            card.OnBackButtonClicked();
+            Click(card, "infoButton");
+            Assert.True(Engine.RunUntil(() => intro.activeSelf, 300));
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => !intro.activeSelf, 30));
+
+            Click(card, "backButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("MissionCard"), 300));
             Assert.True(GameObject.Find("Gameplay").transform.Find("gameWorldCamera").gameObject.activeSelf);
 
