@@ -5,11 +5,13 @@ using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
+using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Views;
 using PirateKings.Framework.Views.FriendsConnect;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Framework.Views.Indicators;
+using PirateKings.GUI.Popups;
 using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -22,8 +24,9 @@ namespace Example
         private const int GiftBoxesCount = 3;
 
         /// <summary>
-        /// The quest items, the indicator bar with its indicator prefabs, the powerups store, and
-        /// the gifts and friends screens as the top wood bar's Gifting and FriendsConnect contents.
+        /// The quest items, the indicator bar with its indicator prefabs, the powerups store popup's
+        /// item template, the double hit and the claim bar, and the gifts and friends screens as the
+        /// top wood bar's Gifting and FriendsConnect contents.
         /// </summary>
         static partial void AddFeatureViews(GameObject gameplay)
         {
@@ -35,7 +38,11 @@ namespace Example
             }
 
             AddIndicatorsBar(gameplay.transform);
-            AddPowerupStore(gameplay.transform);
+            AddPowerupStoreItem();
+            DoubleHitPowerupView doubleHit = Child(gameplay.transform, "DoubleHitPowerup", false).AddComponent<DoubleHitPowerupView>();
+            doubleHit.transform.Find("watchVideoButton").gameObject.AddComponent<Button>().onClick.AddListener(doubleHit.WatchVideoButtonClicked);
+            doubleHit.gameObject.SetActive(true);
+            Child(gameplay.transform, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>().gameObject.SetActive(true);
 
             TopWoodBarView woodBar = gameplay.GetComponent<GameplayContextView>().TopWoodBarView;
             SetWoodBarContent(woodBar, TopWoodBarContentType.Gifting, BuildGifts(woodBar.transform));
@@ -67,13 +74,15 @@ namespace Example
             bar.SetActive(true);
         }
 
-        private static void AddPowerupStore(Transform parent)
+        /// <summary>
+        /// The store popup's item prefab waits under an inactive holder, its buy button wired.
+        /// </summary>
+        private static void AddPowerupStoreItem()
         {
-            GameObject store = Child(parent, "PowerupStore", false);
-            PowerupStoreView view = store.AddComponent<PowerupStoreView>();
-            Transform templates = Child(store.transform, "Templates", false).transform;
-            Scenes.SetField(view, "_itemPrefab", Child(templates, "PowerupStoreItem").AddComponent<PowerupStoreItemView>());
-            store.SetActive(true);
+            Transform store = Object.FindObjectOfType<PopupManagerView>().transform.Find(nameof(PopupNamesType.PowerupsStore));
+            PowerupStoreItemView item = store.Find("itemPrefab").GetComponent<PowerupStoreItemView>();
+            item.transform.SetParent(Child(store, "Templates", false).transform, false);
+            item.transform.Find("buyButton").gameObject.AddComponent<Button>().onClick.AddListener(item.BuyButtonClickedHandler);
         }
 
         /// <summary>
@@ -117,6 +126,10 @@ namespace Example
             GameObject row = Child(claim.transform, "GiftRowTemplate", false);
             row.AddComponent<GiftForClaimView>();
             Scenes.SetField(claimView, "_giftItemPrefab", row);
+            foreach (string state in new[] { "waitingForClaimView", "claimedView", "expiredView" })
+            {
+                row.transform.Find(state).gameObject.SetActive(false);
+            }
 
             Scenes.SetField(view, "_sendContent", send);
             Scenes.SetField(view, "_collectContent", claim);
@@ -127,7 +140,11 @@ namespace Example
         {
             GameObject friends = Child(parent, "FriendsConnect", false);
             FriendsConnectView view = friends.AddComponent<FriendsConnectView>();
-            Scenes.SetField(view, "_leftContent", Child(friends.transform, "MyMaties").AddComponent<MyMatiesView>().gameObject);
+            GameObject maties = Child(friends.transform, "MyMaties");
+            Scenes.SetField(view, "_leftContent", maties.AddComponent<MyMatiesView>().gameObject);
+            AddMatiesView addMaties = Child(maties.transform, "AddMaties").AddComponent<AddMatiesView>();
+            addMaties.gameObject.AddComponent<Button>().onClick.AddListener(addMaties.AddMatiesButtonClicked);
+            Child(maties.transform, "SendFourthShieldTab").AddComponent<SendFourthShieldTabView>();
             Scenes.SetField(view, "_rightContent", Child(friends.transform, "MatiesRequests", false).AddComponent<MatiesRequestsView>().gameObject);
             return friends;
         }

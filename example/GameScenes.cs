@@ -51,7 +51,8 @@ namespace Example
             { PopupNamesType.MissionIntro, typeof(PirateKings.Framework.Views.Popups.MissionIntroPopupView) },
             { PopupNamesType.WinnersWheelInfo, typeof(PirateKings.Framework.Views.Popups.WinnersWheelInfoPopupView) },
             { PopupNamesType.WinnersWheelTimeUp, typeof(PirateKings.Framework.Views.Popups.WinnersWheelTimeUpPopupView) },
-            { PopupNamesType.CollectionTutorialIntro, typeof(PirateKings.Framework.Views.Popups.CollectionsTutorialIntroPopupView) }
+            { PopupNamesType.CollectionTutorialIntro, typeof(PirateKings.Framework.Views.Popups.CollectionsTutorialIntroPopupView) },
+            { PopupNamesType.PowerupsStore, typeof(PowerupStoreView) }
         };
 
         public static void Register()

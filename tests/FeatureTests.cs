@@ -218,7 +218,38 @@ namespace Game.Tests
             Assert.Contains(ThePlayer, friend.Friends);
             Assert.Empty(ThePlayer.FriendRequests);
             Assert.Equal("1", Text(maties, "friendsCountText"));
-            Assert.Equal("Pirate " + friend.PublicId, Text(Clones<VirtualListItemRowView<MyMatiesViewData>>().Single(), "text"));
+            Assert.Equal("Pirate " + friend.PublicId, Text(maties, "friendsList/content/rowPrefab(Clone)/text"));
+        }
+
+        [Fact]
+        public void TheFriendsTabAddsMatiesAndSendsAFriendAFourthShield()
+        {
+            Boot();
+            Player friend = BefriendThroughRequests(1)[0];
+            friend.Shields = 0;
+            WoodBarTab("leftButton");
+            Transform tab = null;
+            Assert.True(Engine.RunUntil(() => (tab = Object.FindObjectOfType<SendFourthShieldTabView>()?.transform) != null, 600));
+            Transform popups = Object.FindObjectOfType<PopupManagerView>().transform;
+
+            Click(tab, "friendsList/content/rowPrefab(Clone)/rightButton");
+            Engine.RunFrames(2);
+            Assert.Equal("Pirate " + friend.PublicId, Text(popups, "SendFourthShield/friendNameText"));
+            Click(popups, "SendFourthShield/sendButton");
+            Assert.True(Engine.RunUntil(() => friend.Shields == 1, 600));
+
+            Click(tab.parent, "AddMaties");
+            Engine.RunFrames(2);
+            Assert.True(Shown(popups, "InviteMaties"));
+        }
+
+        /// <summary>
+        /// The powerups indicator's button opens the store popup.
+        /// </summary>
+        private static GameObject OpenStore()
+        {
+            Click(Placed<PowerupsIndicatorView>(), "button");
+            return Object.FindObjectOfType<PopupManagerView>().transform.Find("PowerupsStore").gameObject;
         }
 
         private static PowerupStoreItemView StoreItem(PowerupType type)
@@ -229,9 +260,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStoreListsTheTimedPowerupsWithTheirBuyButtons()
+        public void TheIndicatorOpensTheStoreWithTheTimedPowerupsAndTheirBuyButtons()
         {
             Boot();
+            Assert.True(OpenStore().activeSelf);
             PowerupStoreItemView cashMultiplier = StoreItem(PowerupType.CashMultiplier);
 
             Assert.Equal("Cash multiplier", Text(cashMultiplier, "name"));
@@ -248,6 +280,7 @@ namespace Game.Tests
             Boot();
             var ended = new List<bool>();
             _gameplay.GetInstance<IPowerupsEventBus>().PurchaseEnded += (type, isPaid) => ended.Add(isPaid);
+            OpenStore();
             PowerupStoreItemView cashMultiplier = StoreItem(PowerupType.CashMultiplier);
 
             cashMultiplier.BuyButtonClickedHandler();
@@ -266,6 +299,7 @@ namespace Game.Tests
             Restart();
 
             PowerupsIndicatorView indicator = Placed<PowerupsIndicatorView>();
+            OpenStore();
             PowerupStoreItemView spinCap = StoreItem(PowerupType.SpinCap);
             Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer"), 600));
             Assert.False(Shown(spinCap, "buyButton"));

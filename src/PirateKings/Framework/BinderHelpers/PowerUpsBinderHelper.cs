@@ -8,7 +8,8 @@ namespace PirateKings.Framework.BinderHelpers
     {
         /// <summary>
         /// These bindings belong to the given context only (no CrossContext), so other contexts
-        /// cannot inject them. The view's fields must be populated before this call.
+        /// cannot inject them; only the buy signal, which the store popup's items dispatch, is
+        /// cross-context. The view's fields must be populated before this call.
         /// </summary>
         public static void BindPowerUpFeature(BaseMvcsContext context, GameplayContextView view)
         {
@@ -22,7 +23,7 @@ namespace PirateKings.Framework.BinderHelpers
             context.mediationBinder.Bind<Assets.Scripts.Framework.Views.Popups.BuyFasterMinersPowerupPopupView>().To<Assets.Scripts.Framework.Mediators.Popups.BuyFasterMinersPowerupPopupMediator>();
 
             // Dispatching BuyPowerupButtonClickSignal runs BuyPowerupCommand.
-            context.injectionBinder.Bind<Assets.Scripts.Framework.Signals.Powerups.BuyPowerupButtonClickSignal>().ToSingleton();
+            context.injectionBinder.Bind<Assets.Scripts.Framework.Signals.Powerups.BuyPowerupButtonClickSignal>().ToSingleton().CrossContext();
             context.commandBinder.Bind<Assets.Scripts.Framework.Signals.Powerups.BuyPowerupButtonClickSignal>().To<Assets.Scripts.Framework.Commands.Powerups.BuyPowerupCommand>();
 
             RegisterPowerupsManager(context);

@@ -82,6 +82,7 @@ namespace PirateKings.Assets.Scripts.Framework.Contexts {
             // PowerupStoreItemView is also paired with this mediator in PowerupContext. Each
             // context keeps its own mediation bindings.
             mediationBinder.Bind<PowerupStoreItemView>().To<PowerupStoreItemMediator>();
+            mediationBinder.Bind<PowerupStoreView>().To<PowerupStoreMediator>();
             mediationBinder.Bind<AddMatiesView>().To<AddMatiesMediator>();
             mediationBinder.Bind<MissionEndedPopupView>().To<MissionEndedPopupMediator>();
 
