@@ -6,7 +6,9 @@ using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar.Leaderboard;
 using PirateKings.Framework;
 using PirateKings.Framework.Views;
+using PirateKings.Framework.Views.FirstMenuPage.SideMenu;
 using PirateKings.GUI.MainMenu;
+using PirateKings.GUI.Side_Menus.Main_Menu_New;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -16,9 +18,10 @@ namespace Example
     public static partial class GameScenes
     {
         /// <summary>
-        /// The main screen's own objects: the main menu's view with the free-chest button in its side
-        /// menu, the nav free-chest button, the top wood bar's leaderboard and store contents, the
-        /// legacy wheel's spin button and the attack view (cannon, target buttons, menu).
+        /// The main screen's own objects: the main menu's view and avatars page with the free-chest
+        /// and other buttons in its side menu, the nav free-chest button, the top wood bar's
+        /// leaderboard and store contents, the legacy wheel's spin button and the attack view
+        /// (cannon, its double-hit indicator hidden, target buttons, menu).
         /// </summary>
         static partial void AddGameplayViews(GameObject gameplay)
         {
@@ -28,13 +31,16 @@ namespace Example
 
             MainMenuController menu = contextView.MainMenuController;
             MainMenuView menuView = GameplayScene.Inactive(menu.transform, "MainMenuView").AddComponent<MainMenuView>();
+            Object.DestroyImmediate(menuView.transform.Find("mainMenuController").gameObject);
             Scenes.SetField(menuView, "_mainMenuController", menu);
             menuView.gameObject.SetActive(true);
+            Child(menu.transform, "MyPirateAvatars").AddComponent<MyPirateAvatarsView>();
 
             GameObject chestButton = GameplayScene.Inactive(menu.transform.Find("sideMenu"), "MenuFreeChestVideoButton");
             MenuFreeChestVideoButtonView chestView = chestButton.AddComponent<MenuFreeChestVideoButtonView>();
             chestButton.AddComponent<Button>().onClick.AddListener(chestView.ButtonClickedHandler);
             chestButton.SetActive(true);
+            AddSideMenuButtons(menu.transform.Find("sideMenu"));
 
             GameplayScene.Inactive(root, "NavFreeChestVideoButton").AddComponent<NavFreeChestVideoButtonView>().gameObject.SetActive(true);
 
@@ -44,8 +50,23 @@ namespace Example
             GameplayScene.Inactive(root, "AttackManager").AddComponent<AttackManager>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "AttackMenu").AddComponent<AttackMenu>().gameObject.SetActive(true);
             GameplayScene.Inactive(root, "AttackButtons").AddComponent<AttackButtons>().gameObject.SetActive(true);
-            GameplayScene.Inactive(root, "Cannon").AddComponent<CannonAnimations>().gameObject.SetActive(true);
+            GameObject cannon = GameplayScene.Inactive(root, "Cannon");
+            cannon.AddComponent<CannonAnimations>();
+            cannon.transform.Find("multiplierIndicator").gameObject.SetActive(false);
+            cannon.SetActive(true);
             AddAttackWorld(contextView);
+        }
+
+        /// <summary>
+        /// The side menu's settings button and share region (one of them stays, by the login's
+        /// share flag), its offerwall button and its bomb strike button.
+        /// </summary>
+        private static void AddSideMenuButtons(Transform sideMenu)
+        {
+            Child(sideMenu, "SettingsButton").AddComponent<SettingsButtonVisibilityController>();
+            Child(sideMenu, "ShareGameRegion").AddComponent<ShareGameRegionVisibilityController>();
+            Child(sideMenu, "OfferwallButton").AddComponent<MenuOfferwallButtonView>();
+            Child(sideMenu, "BombStrikeButton").AddComponent<MainMenuBombStrikeButton>();
         }
 
         /// <summary>
@@ -89,6 +110,7 @@ namespace Example
             }
 
             LeaderboardView leaderboard = contents[(int)TopWoodBarContentType.Leaderboard].AddComponent<LeaderboardView>();
+            Child(leaderboard.transform, "closeButton").AddComponent<Button>().onClick.AddListener(leaderboard.OnCloseLeaderboardClicked);
             LeaderboardItemList list = leaderboard.transform.Find("itemList").GetComponent<LeaderboardItemList>();
             Scenes.SetField(list, "_itemTemplate", LeaderboardRow(list.transform, "Row"));
             Scenes.SetField(list, "_mainPlayerItem", LeaderboardRow(list.transform, "PlayerRow"));

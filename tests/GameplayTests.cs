@@ -52,6 +52,11 @@ namespace Game.Tests
             Click(menu, "openButton");
             Engine.RunFrames(30);
             Assert.True(menu.Find("sideMenu").gameObject.activeSelf);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<MainMenuController>());
+            Assert.Null(menu.Find("sideMenu/SettingsButton"));
+            Assert.NotNull(menu.Find("sideMenu/ShareGameRegion"));
+            Assert.Null(menu.Find("sideMenu/OfferwallButton"));
+            Assert.True(menu.Find("sideMenu/BombStrikeButton").gameObject.activeSelf);
 
             Click(menu, "closeButton");
             Engine.RunFrames(30);
@@ -92,7 +97,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLeaderboardShowsFriendsThenGlobalWithThePlayerInPlace()
+        public void TheLeaderboardShowsFriendsThenGlobalWithThePlayerInPlaceAndItsCloseButtonClosesIt()
         {
             BootIntoGameplay();
             Player rival = Server.AddPlayer();
@@ -110,6 +115,9 @@ namespace Game.Tests
 
             Assert.Equal("2", Text(list, "PlayerRow/indexText"));
             Assert.Equal("Pirate " + rival.PublicId, list.GetComponent<LeaderboardItemList>().Items[0].transform.Find("playerName").GetComponent<TextMeshProUGUI>().text);
+
+            Click(list.parent, "closeButton");
+            Assert.True(Engine.RunUntil(() => !woodBar.IsOpen, 60));
         }
 
         [Fact]

@@ -409,6 +409,7 @@ namespace PirateKings.Framework
             injectionBinder.Bind<AttackTargetSignal>().ToSingleton();
             injectionBinder.Bind<ReturnCrmNavButtonSignal>().ToSingleton();
             injectionBinder.Bind<ReturnCompetitionNavButtonSignal>().ToSingleton();
+            injectionBinder.Bind<PirateKings.Framework.Signals.IncentiveReward.IncentivePirateAvatarRewardSequenceSignal>().ToSingleton();
 
             // Replace-then-bind, cross-context, so a dispatch in any context reaches listeners
             // here.
