@@ -46,7 +46,8 @@ namespace Example
 
         /// <summary>
         /// The bomb strike map: one location for each place the server puts items (the ocean road
-        /// moves), the item, health bar and prize chest prefabs, and the tutorial popup.
+        /// moves), the item, health bar and prize chest prefabs, and the tutorial popup. An item or a
+        /// chest is tapped on its collider and button; the animators send the ends the game waits for.
         /// </summary>
         private static void BuildBombStrike()
         {
@@ -63,6 +64,12 @@ namespace Example
             {
                 chests[i] = AddPrefab<BombStrikePrizeChestView>(prefabs, prizeTypes[i] + "Chest");
                 chests[i].PrizeType = prizeTypes[i];
+                Scenes.SetField(chests[i], "_collider", chests[i].gameObject.AddComponent<BoxCollider>());
+                chests[i].gameObject.AddComponent<Button>().onClick.AddListener(chests[i].OnChestClicked);
+                Animator chestAnimator = chests[i].gameObject.AddComponent<Animator>();
+                Scenes.SetField(chests[i], "_animator", chestAnimator);
+                Scenes.AddAnimatorState(chestAnimator, "Land", "ChestOnLand", 1f, (1f, "OnChestRevealAnimationCompleted"));
+                Scenes.AddAnimatorState(chestAnimator, "Sea", "ChestAtSea", 1f, (1f, "OnChestRevealAnimationCompleted"));
             }
             var prizePrefabs = ScriptableObject.CreateInstance<BombStrikePrizePrefabs>();
             SetAssetField(prizePrefabs, "_prizeChests", chests);
@@ -75,6 +82,9 @@ namespace Example
                 Scenes.SetField(items[i], "_itemType", itemTypes[i]);
                 Scenes.SetField(items[i], "_smokeColumnHealthActivationPoints", new[] { 0.5f });
                 Scenes.SetField(items[i], "_smokeFxAndBombLocation", SmokePairs(items[i]));
+                items[i].gameObject.AddComponent<BoxCollider>();
+                items[i].gameObject.AddComponent<Button>().onClick.AddListener(items[i].OnItemClicked);
+                Scenes.AddAnimatorState(items[i].gameObject.AddComponent<Animator>(), "Sink", "Sink", 1f, (1f, "OnItemSinkAnimationEnded"));
             }
             var itemPrefabs = ScriptableObject.CreateInstance<BombStrikeDamageableItemPrefabs>();
             SetAssetField(itemPrefabs, "_damageableItems", items);
@@ -99,9 +109,19 @@ namespace Example
             BombStrikeMapBuilderService mapBuilder = contextView.MapBuilderService;
             Scenes.SetField(mapBuilder, "_locations", locations);
             Scenes.SetField(mapBuilder, "_damageableItemPrefabs", itemPrefabs);
-            Scenes.SetField(mapBuilder, "_healthBarPrefab", AddPrefab<HealthBarView>(prefabs, "HealthBar").gameObject);
+            HealthBarView healthBar = AddPrefab<HealthBarView>(prefabs, "HealthBar");
+            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
+            Animator healthBarAnimator = healthBar.gameObject.AddComponent<Animator>();
+            Scenes.SetField(healthBar, "_animator", healthBarAnimator);
+            Scenes.AddAnimatorState(healthBarAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHealthBarHidden"));
+            Scenes.SetField(mapBuilder, "_healthBarPrefab", healthBar.gameObject);
+
+            BombHitFxView bomb = contextView.FxManager.transform.Find("bombStrikePrefab").GetComponent<BombHitFxView>();
+            Scenes.AddAnimatorState(bomb.gameObject.AddComponent<Animator>(), "playBombStrike", "BombStrike", 0.5f, (0.5f, "BombStrikeAnimaitonEnded"), (0.5f, "DestroyBomb"));
+            Scenes.AddAnimatorState(contextView.BombsIndicator.transform.Find("animator").GetComponent<Animator>(), "OutOfBombs", "out_of_bombs_message", 2f);
 
             Transform prizeBar = contextView.MiniGameManager.transform.Find("prizeBarView");
+            Scenes.AddAnimatorState(prizeBar.Find("animator").GetComponent<Animator>(), "OpenPrizesBar", "PrizesBarIsOpen", 0.5f);
             foreach (string item in new[] { "cashItemView", "spinsItemView", "dailyCoinsItemView" })
             {
                 BombStrikePrizeBarItemView itemView = prizeBar.Find(item).GetComponent<BombStrikePrizeBarItemView>();
@@ -118,18 +138,39 @@ namespace Example
 
         /// <summary>
         /// The piñata game's screen with its ready button and the event system its taps come from.
-        /// The piñata's animator has no controller (blank art): its show, break and hide end at once.
+        /// The facade, the popup and the piñata each have their animator on their own object, whose
+        /// clips send the ends the code waits for; a tap on the piñata's collider goes to OnClick.
         /// </summary>
         private static void BuildPinata()
         {
             var root = new GameObject("Pinata");
             root.SetActive(false);
             PinataMiniGameContextView contextView = root.AddComponent<PinataMiniGameContextView>();
-            contextView.PinataMiniGamePinataView.transform.Find("animator").GetComponent<Animator>().runtimeAnimatorController = null;
-            Transform popup = contextView.PinataMiniGameUiManager.transform.Find("popupView");
+            Transform ui = contextView.PinataMiniGameUiManager.transform;
+            Transform popup = ui.Find("popupView");
             var ready = new GameObject("readyButton");
             ready.transform.SetParent(popup);
             ready.AddComponent<Button>().onClick.AddListener(popup.GetComponent<PinataPopupView>().OnReadyButtonClicked);
+            Animator popupAnimator = popup.gameObject.AddComponent<Animator>();
+            Scenes.AddAnimatorState(popupAnimator, "Show", "Show", 0.5f);
+            Scenes.AddAnimatorState(popupAnimator, "Click", "CountDown", 3f, (0f, "OnCountDownStarted"), (3f, "OnCountDownFinished"));
+            Scenes.AddAnimatorState(popupAnimator, "TimesUp", "TimesUp", 1f, (1f, "OnTimesUpAnimationEnded"));
+            Scenes.AddAnimatorState(popupAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHideAnimationEnded"));
+            Animator facadeAnimator = ui.Find("facadeView").gameObject.AddComponent<Animator>();
+            Scenes.AddAnimatorState(facadeAnimator, "Open", "Open", 1f, (1f, "OnFacadeOpen"));
+            Scenes.AddAnimatorState(facadeAnimator, "Close", "Close", 1f, (1f, "OnFacadeClose"));
+
+            PinataMiniGamePinataView pinata = contextView.PinataMiniGamePinataView;
+            Animator pinataAnimator = pinata.gameObject.AddComponent<Animator>();
+            Scenes.SetField(pinata, "_animator", pinataAnimator);
+            Scenes.AddAnimatorState(pinataAnimator, "Show", "Show", 0.5f);
+            Scenes.AddAnimatorState(pinataAnimator, "Click", "Click", 0.2f);
+            Scenes.AddAnimatorState(pinataAnimator, "Die", "Break", 0.5f, (0.5f, "OnBreakAnimationEnded"));
+            Scenes.AddAnimatorState(pinataAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnPinataHidden"));
+            pinata.gameObject.AddComponent<BoxCollider>();
+            var tap = new EventTrigger.Entry();
+            tap.callback.AddListener(pinata.OnClick);
+            pinata.gameObject.AddComponent<EventTrigger>().triggers.Add(tap);
             var events = new GameObject("EventSystem");
             events.transform.SetParent(root.transform);
             events.AddComponent<EventSystem>();

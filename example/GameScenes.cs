@@ -156,7 +156,8 @@ namespace Example
         }
 
         /// <summary>
-        /// Three chests, each with its contents, under the game's view.
+        /// Three chests, each with its collider and contents, under the game's view; the chests' animator sits on
+        /// their animations controller, whose claim clip sends ConsumeReward.
         /// </summary>
         private static void BuildThreeChests()
         {
@@ -173,6 +174,7 @@ namespace Example
                 var chest = new GameObject("Chest" + i);
                 chest.transform.SetParent(game.transform);
                 chests[i] = chest.AddComponent<MGAPChestView>();
+                chest.AddComponent<BoxCollider>();
                 Scenes.SetField(chests[i], "_chestIndex", i);
                 var content = new GameObject("Contents" + i);
                 content.transform.SetParent(game.transform);
@@ -181,6 +183,10 @@ namespace Example
             Scenes.SetField(view, "_chests", chests);
             Scenes.SetField(view, "_chestsContents", contents);
             game.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(view.OnClaimButtonClick);
+            MGAPChestsAnimationsController animations = game.transform.Find("animationsController").GetComponent<MGAPChestsAnimationsController>();
+            Animator chestsAnimator = animations.gameObject.AddComponent<Animator>();
+            Scenes.SetField(animations, "_chestsAnimator", chestsAnimator);
+            Scenes.AddAnimatorState(chestsAnimator, "Claimed", "ClaimedReward", 2f, (1f, "ConsumeReward"));
             root.SetActive(true);
         }
 

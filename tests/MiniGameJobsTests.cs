@@ -12,7 +12,6 @@ using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Framework.Views.Minigame.Bombstrike;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -71,18 +70,17 @@ namespace Game.Tests
             PinataPopupView popup = null;
             Assert.True(Engine.RunUntil(() => (popup = Object.FindObjectOfType<PinataPopupView>()) != null, 300));
             Click(popup, "readyButton");
-            popup.OnCountDownStarted();
-            popup.OnCountDownFinished();
             PinataMiniGamePinataView pinata = Object.FindObjectOfType<PinataMiniGamePinataView>();
             Transform ui = Object.FindObjectOfType<PinataMiniGameContextView>().PinataMiniGameUiManager.transform;
+            Assert.True(Engine.RunUntil(() => Text(ui, "timerText") == "2", 300));
             for (int tap = 0; tap < 4; tap++)
             {
                 Engine.RunFrames(8);
-                pinata.OnClick(new BaseEventData(Object.FindObjectOfType<EventSystem>()));
+                Engine.Tap(pinata.gameObject);
             }
 
             Assert.Equal("+3,000", Text(ui, "cashPrizeAmountFx/amountText"));
-            Assert.Equal("+30,000", Text(ui, "bigCashPrizeAmountFx/amountText"));
+            Assert.True(Engine.RunUntil(() => Text(ui, "bigCashPrizeAmountFx/amountText") == "+30,000", 30));
             Assert.True(Engine.RunUntil(() => ended != null, 1000000));
             Assert.True(ended);
             Assert.True(ThePlayer.Cash > cashBefore);
@@ -102,7 +100,7 @@ namespace Game.Tests
             DamageableItemMediator tower = Item("Tower");
             for (int bombs = 9; bombs >= 8; bombs--)
             {
-                tower.GetComponent<DamageableItemView>().OnItemClicked();
+                Engine.Tap(tower.gameObject);
                 int left = bombs;
                 Assert.True(Engine.RunUntil(() => Text(game.BombsIndicator, "standardBombBalance") == left.ToString(), 300));
             }
@@ -112,6 +110,10 @@ namespace Game.Tests
             Assert.Equal(2, Object.FindObjectsOfType<BombStrikePrizeChestView>().Count(chest => chest.name.EndsWith("(Clone)")));
             Assert.Equal(cashBefore + 30000, ThePlayer.Cash);
             Assert.Equal(8, ThePlayer.Bombs);
+            Engine.Tap(Object.FindObjectsOfType<BombStrikePrizeChestView>().First(chest => chest.name == "CashChest(Clone)").gameObject);
+            Transform bar = game.MiniGameManager.transform.Find("prizeBarView");
+            Assert.True(Engine.RunUntil(() => Text(bar, "cashItemView/prizeAmountText") == "30,000", 60));
+            Assert.True(Engine.RunUntil(() => Text(bar, "spinsItemView/prizeAmountText") == "2", 200));
 
             Click(game.MiniGameManager, "backButton");
             Assert.True(Engine.RunUntil(() => ended == 1, 300));
@@ -129,7 +131,7 @@ namespace Game.Tests
             StartBombStrikeFromCounter();
             int requests = Server.RequestCount;
 
-            Item("Tower").GetComponent<DamageableItemView>().OnItemClicked();
+            Engine.Tap(Item("Tower").gameObject);
             Engine.RunFrames(30);
 
             Assert.Equal(requests, Server.RequestCount);

@@ -1,7 +1,6 @@
 using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
-using PirateKings.Assets.Scripts.Framework.Views.Minigame.MGAP_3Chests;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.MiniGames;
 using PirateKings.Framework.DataTypes.MiniGames.PickUntilFail;
@@ -80,15 +79,12 @@ namespace Game.Tests
             miniGames.StartMiniGame(new StartMGAP3ChestsRequest());
             Assert.True(Engine.RunUntil(() => GameObject.Find("Chests") != null, 120));
             Transform chests = GameObject.Find("Chests").transform;
-            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(chests.Find("Chest1").gameObject);
             TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
             Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
             Assert.Equal((ThePlayer.Cash - cashBefore).ToString("n0"), prize.text);
 
             Click(chests, "claimButton");
-            Transform animations = chests.Find("animationsController");
-            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
-            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
             Assert.True(Engine.RunUntil(() => ended == 1, 300));
 
             Assert.True(ThePlayer.Cash > cashBefore);
@@ -106,7 +102,7 @@ namespace Game.Tests
             Server.Refuse = true;
             int requestsBefore = Server.RequestCount;
 
-            GameObject.Find("Chest0").SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(GameObject.Find("Chest0"));
 
             Assert.True(Engine.RunUntil(() => Server.RequestCount == requestsBefore + 11, 200000));
             Engine.RunFrames(30);
@@ -128,13 +124,10 @@ namespace Game.Tests
             Assert.True(miniGames.IsMiniGameRunning);
 
             Transform chests = GameObject.Find("Chests").transform;
-            chests.Find("Chest1").gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            Engine.Tap(chests.Find("Chest1").gameObject);
             TextMeshProUGUI prize = chests.Find("claimScreen/prizeAmountLabel").GetComponent<TextMeshProUGUI>();
             Assert.True(Engine.RunUntil(() => !string.IsNullOrEmpty(prize.text), 300));
             Click(chests, "claimButton");
-            Transform animations = chests.Find("animationsController");
-            animations.GetComponent<MGAPChestsAnimationsController>().ConsumeReward();
-            animations.Find("chestsAnimator").GetComponent<Animator>().Play("ClaimedReward");
 
             Assert.True(Engine.RunUntil(() => !miniGames.IsMiniGameRunning && queue.ActionsCount == 0, 300));
             Assert.True(queue.IsActionOnceDone(ScreenActionType.GiftAfterPurchase3Chests));
