@@ -143,10 +143,12 @@ namespace Example
         }
 
         /// <summary>
-        /// The end-target and end-mission popups' buttons, and the health bar prefab's button.
+        /// The end-target and end-mission popups' buttons, the health bar prefab's button, and the
+        /// out-of-bombs message hidden until the bombs run out.
         /// </summary>
         private static void AddTargetButtons(Transform target)
         {
+            target.Find("uiManager/outOfBombsMessage").gameObject.SetActive(false);
             MissionTargetPopupManager popups = target.Find("popupManager").GetComponent<MissionTargetPopupManager>();
             Child(popups.transform, "endTargetButton").AddComponent<Button>().onClick.AddListener(popups.HideEndTargetPopup);
             Child(popups.transform, "endMissionButton").AddComponent<Button>().onClick.AddListener(popups.HideEndMissionPopup);

@@ -283,7 +283,7 @@ namespace Game.Tests
             OpenStore();
             PowerupStoreItemView cashMultiplier = StoreItem(PowerupType.CashMultiplier);
 
-            cashMultiplier.BuyButtonClickedHandler();
+            Click(cashMultiplier, "buyButton");
 
             Assert.True(Engine.RunUntil(() => ended.Count == 1, 300));
             Assert.False(ended[0]);

@@ -123,7 +123,7 @@ namespace Game.Tests
 
         private static void HitItemAt(Transform scene, int location)
         {
-            scene.Find("Location" + location + "/itemPivot").GetComponentInChildren<BsTargetItemView>().OnItemClicked();
+            Click(scene.Find("Location" + location + "/itemPivot").GetComponentInChildren<BsTargetItemView>(), "button");
             Engine.RunFrames(30);
         }
 
@@ -151,6 +151,23 @@ namespace Game.Tests
             Click(scene, "Target/popupManager/endTargetButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeClassic"), 300));
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MissionCardFxManager>().transform.Find("prizesPanel").gameObject.activeSelf, 300));
+        }
+
+        [Fact]
+        public void WithoutBombsATapOnAnItemShowsTheOutOfBombsMessageAndSendsNoHit()
+        {
+            BootWithMission();
+            ThePlayer.Mission.CurrentTargetIndex = 1;
+            ThePlayer.Bombs = 0;
+            OpenMissionCard(expectIntro: true);
+            Transform scene = GoToTarget(1, "BombStrikeClassic");
+            GameObject message = scene.Find("Target/uiManager/outOfBombsMessage").gameObject;
+            Assert.False(message.activeSelf);
+
+            HitItemAt(scene, 1);
+
+            Assert.True(message.activeSelf);
+            Assert.All(ThePlayer.Mission.Targets[1].Items, item => Assert.Equal(100, item.CurrentHp));
         }
 
         [Fact]
@@ -192,7 +209,7 @@ namespace Game.Tests
 
             for (int hit = 0; hit < 4; hit++)
             {
-                HealthBar(scene, 0).OnButtonPressed();
+                Click(HealthBar(scene, 0), "button");
                 Engine.RunFrames(30);
             }
 
