@@ -1,4 +1,5 @@
 using PirateKings.Assets.Scripts.Framework.Views.Minigame.Race;
+using PirateKings.Assets.Scripts.Framework.Views.NavButtons;
 using PirateKings.Assets.Scripts.Framework.Views.Race;
 using PirateKings.Framework;
 using PirateKings.Framework.Commands.RaceCompetition;
@@ -22,10 +23,11 @@ namespace Example
         }
 
         /// <summary>
-        /// The race and challenge counters of the main screen.
+        /// The race and challenge counters and the promotion or tournament icon of the main screen.
         /// </summary>
         static partial void AddCompetitionViews(GameObject gameplay)
         {
+            AddChild<PromoOrTournamentIconView>(gameplay, "PromoOrTournamentIcon");
             var race = new GameObject("RaceCounter");
             race.transform.SetParent(gameplay.transform);
             race.AddComponent<RaceCounterView>();

@@ -294,6 +294,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARunningTournamentShowsOnTheNavIconWhoseTapOpensTheTournamentPopup()
+        {
+            Server.CompetitionType = "Tournament";
+            BootIntoMainScene();
+            Transform icon = GameObject.Find("PromoOrTournamentIcon").transform;
+
+            Assert.True(Engine.RunUntil(() => icon.Find("button").gameObject.activeSelf && !icon.Find("promoIcon").gameObject.activeSelf, 300));
+            Assert.True(icon.Find("tournamentIcon").gameObject.activeSelf && icon.Find("tournamentTimer").gameObject.activeSelf);
+            Click(icon, "button");
+
+            Assert.True(Engine.RunUntil(() => Popup(PopupNamesType.Tournament).activeSelf, 300));
+        }
+
+        [Fact]
         public void WithoutARunningChallengeTheChallengeCounterIsRemoved()
         {
             BootIntoMainScene();

@@ -4,6 +4,7 @@ using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.DataTypes.Competitions;
 using PirateKings.Framework.Services.Timers;
+using PirateKings.Framework.Signals.Competitions;
 using PirateKings.Utils;
 using PirateKings.Web_Service.ServerObjects.DataObjects;
 using PirateKings.Web_Service.ServerObjects.Responses;
@@ -26,6 +27,9 @@ namespace PirateKings.Framework.Services
 
         [Inject]
         public IWheelScreenActionsQueue WheelScreenActionsQueue { get; set; }
+
+        [Inject]
+        public ReturnCompetitionNavButtonSignal ReturnCompetitionNavButtonSignal { get; set; }
 
         private Competition _competition;
         private IPromise<Competition> _pendingFetch;
@@ -60,6 +64,7 @@ namespace PirateKings.Framework.Services
             if (_competition.State == CompetitionStateType.Running)
             {
                 StartTimer(_competition.RemainingTimeInSec);
+                ReturnCompetitionNavButtonSignal.Dispatch(_competition);
             }
             else if (_competition.State == CompetitionStateType.FinishedNotClaimed && !isEndQueued)
             {

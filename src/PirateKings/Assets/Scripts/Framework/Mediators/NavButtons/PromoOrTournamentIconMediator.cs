@@ -1,7 +1,9 @@
 using PirateKings.Assets.Scripts.Framework.Views.NavButtons;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.Competitions;
+using PirateKings.Framework.DataTypes.Tournaments;
 using PirateKings.Framework.Signals.Competitions;
+using PirateKings.Framework.Signals.Tournaments;
 using strange.extensions.mediation.impl;
 
 namespace PirateKings.Assets.Scripts.Framework.Mediators.NavButtons
@@ -9,13 +11,14 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.NavButtons
     /// <summary>
     /// The icon shows the promotion of the login, and turns to a tournament while one is returned
     /// to the nav bar; the CRM signal turns it back to the promotion. A click on the promotion opens
-    /// its popup.
+    /// its popup, a click on the tournament the tournament's popup.
     /// </summary>
     public class PromoOrTournamentIconMediator : Mediator
     {
         [Inject] public PromoOrTournamentIconView View { get; set; }
         [Inject] public ReturnCrmNavButtonSignal ReturnCrmNavButtonSignal { get; set; }
         [Inject] public ReturnCompetitionNavButtonSignal ReturnCompetitionNavButtonSignal { get; set; }
+        [Inject] public ShowTournamentPopupSignal ShowTournamentPopupSignal { get; set; }
 
         private bool _isShowingPromo;
 
@@ -61,6 +64,10 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.NavButtons
             if (_isShowingPromo)
             {
                 GUIManager.Instance.SendPromoDataReceivedSignal(LoginResponseContainer.LoginResponse.PromotionalData, PromoPopupTriggerType.NavButton);
+            }
+            else
+            {
+                ShowTournamentPopupSignal.Dispatch(new ShowTournamentPopupSignalParam { PopupTrigger = PopupTrigger.CounterBar });
             }
         }
     }
