@@ -1,11 +1,14 @@
+using System.Linq;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
 using PirateKings.Assets.Scripts.Framework.DataTypes.WinnersWheel;
 using PirateKings.Assets.Scripts.Framework.Managers.WinnersWheel;
+using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.Competitions;
+using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Views;
 using PirateKings.Framework.DataTypes.MiniGames;
@@ -56,6 +59,11 @@ namespace Game.Tests
             var wheel = (WinnersWheelViewManager)Gameplay.GetInstance<IWinnersWheelViewManager>();
             Assert.True(Engine.RunUntil(() => wheel.IsWinnersWheelActive, 300));
             return wheel;
+        }
+
+        private static Transform Quest(PirateQuestType type)
+        {
+            return Object.FindObjectsOfType<QuestItemView>().Single(view => view.QuestType == type).transform;
         }
 
         private Transform OpenRace()
@@ -272,25 +280,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheChallengeCounterCountsPointsEarnedInAGameAndATapOpensTheChallengePopup()
+        public void TheChallengeCounterCountsAQuestClaimsPointsAsTheSideMenuClosesAndATapOpensTheChallengePopup()
         {
             Server.CompetitionType = "Challenge";
             BootIntoMainScene();
             Transform counter = GameObject.Find("ChallengeCounter").transform;
-            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "0", 300));
+            Transform menu = Object.FindObjectOfType<GameplayContextView>().MainMenuController.transform;
+            Transform killer = Quest(PirateQuestType.Killer), robber = Quest(PirateQuestType.Robber);
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "0" && Text(robber, "progressText") == "0/3", 600));
 
-            PlayPickUntilFailWonAndClaim(1000);
-            Assert.True(Engine.RunUntil(() => ActiveCompetition.HasUnconsumedPoints, 300));
+            Click(menu, "openButton");
+            ThePlayer.Quests[0].QuestProgress = 3;
+            Click(robber, "skipButton");
+            Assert.True(Engine.RunUntil(() => killer.Find("claimButton").gameObject.activeSelf, 600));
+            Click(killer, "claimButton");
+            Assert.True(Engine.RunUntil(() => ActiveCompetition.HasUnconsumedPoints, 600));
             Assert.Equal("0", Text(counter, "scoreText"));
-            TransitionManager.Instance.TransitionPromised(TransitionManager.TransitionState.EndTransition);
+            Click(menu, "closeButton");
 
-            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "15", 300));
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "20", 300));
             Assert.False(ActiveCompetition.HasUnconsumedPoints);
-            Assert.Equal(15, ThePlayer.CompetitionPoints);
+            Assert.Equal(20, ThePlayer.CompetitionPoints);
             Click(counter, "button");
             GameObject popup = Popup(PopupNamesType.GenericChallenge);
             Assert.True(Engine.RunUntil(() => popup.activeSelf, 300));
-            Assert.Equal("15", Text(popup.transform, "scoreText"));
+            Assert.Equal("20", Text(popup.transform, "scoreText"));
         }
 
         [Fact]

@@ -1,16 +1,20 @@
 using System;
+using MideRel;
 using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Utils;
 using PirateKings.Framework.DataTypes.Competitions;
 using PirateKings.Framework.Signals.Challenges;
+using PirateKings.Framework.Signals.MiniGames;
 using PirateKings.Game.Events;
+using PirateKings.GUI;
+using PirateKings.GUI.MainMenu;
 
 namespace PirateKings.Framework.Services
 {
     /// <summary>
     /// Only listens while the active competition is a challenge. It takes the challenge's score
-    /// and time from server replies, and asks for the new points to be shown after transitions
-    /// and the golden wedge and island building animations.
+    /// and time from server replies, and asks for the new points to be shown at the moments the
+    /// tournament points are: after menus, transitions, animations, purchases and mini games.
     /// </summary>
     public class ChallengePointsSyncService : IChallengePointsSyncService
     {
@@ -29,6 +33,26 @@ namespace PirateKings.Framework.Services
         [Inject]
         public ConsumeChallengePointsSignal ConsumeChallengePointsSignal { get; set; }
 
+        [Inject]
+        public IMainMenuInteractionInterface MainMenu { get; set; }
+
+        [Inject]
+        public IMiniGameManager MiniGameManager { get; set; }
+
+        [Inject]
+        public EndMiniGameBombStrikeSignal EndMiniGameBombStrikeSignal { get; set; }
+
+        [Inject]
+        public EndMiniGamePickUntilFailSignal EndMiniGamePickUntilFailSignal { get; set; }
+
+        [Inject]
+        public EndMiniGameAfterPurchase3ChestsSignal EndMiniGameAfterPurchase3ChestsSignal { get; set; }
+
+        [Inject]
+        public EndMiniGameAfterPurchasePinataSignal EndMiniGameAfterPurchasePinataSignal { get; set; }
+
+        private bool _sideMenuOpened;
+
         public void Initialize()
         {
             CompetitionManager.GetActiveCompetition().Done(SubscribeToEvents, exception =>
@@ -41,6 +65,15 @@ namespace PirateKings.Framework.Services
             TransitionManager.OnTransitionEnd -= OnTransitionEnd;
             AnimationEvents.GoldenWedgeAnimationEnded -= TryConsumeChallengePoints;
             AnimationEvents.BuildIslandItemAnimationCompleted -= TryConsumeChallengePoints;
+            MainMenu.SideMenuStateChanged -= OnSideMenuStateChanged;
+            EndMiniGameBombStrikeSignal.RemoveListener(TryConsumeChallengePoints);
+            EndMiniGamePickUntilFailSignal.RemoveListener(TryConsumeChallengePoints);
+            EndMiniGameAfterPurchase3ChestsSignal.RemoveListener(TryConsumeChallengePoints);
+            EndMiniGameAfterPurchasePinataSignal.RemoveListener(OnPinataMiniGameEnded);
+            if (JellySingletonHolder<GUIManager, GUIManager>.Instance != null)
+            {
+                JellySingletonHolder<GUIManager, GUIManager>.Instance.PurchaseCompletelyHandled -= OnPurchaseCompletelyHandled;
+            }
         }
 
         private void SubscribeToEvents(Competition competition)
@@ -55,6 +88,12 @@ namespace PirateKings.Framework.Services
             TransitionManager.OnTransitionEnd += OnTransitionEnd;
             AnimationEvents.GoldenWedgeAnimationEnded += TryConsumeChallengePoints;
             AnimationEvents.BuildIslandItemAnimationCompleted += TryConsumeChallengePoints;
+            MainMenu.SideMenuStateChanged += OnSideMenuStateChanged;
+            EndMiniGameBombStrikeSignal.AddListener(TryConsumeChallengePoints);
+            EndMiniGamePickUntilFailSignal.AddListener(TryConsumeChallengePoints);
+            EndMiniGameAfterPurchase3ChestsSignal.AddListener(TryConsumeChallengePoints);
+            EndMiniGameAfterPurchasePinataSignal.AddListener(OnPinataMiniGameEnded);
+            JellySingletonHolder<GUIManager, GUIManager>.Instance.PurchaseCompletelyHandled += OnPurchaseCompletelyHandled;
         }
 
         private void OnServerResponse(BaseServerResponse response)
@@ -90,6 +129,38 @@ namespace PirateKings.Framework.Services
             {
                 TryConsumeChallengePoints();
             }
+        }
+
+        /// <summary>
+        /// Points are consumed only when the side menu closes after having been open.
+        /// </summary>
+        private void OnSideMenuStateChanged(MainMenuState state)
+        {
+            if (state == MainMenuState.SideMenuOpened)
+            {
+                _sideMenuOpened = true;
+            }
+            else if (state == MainMenuState.Closed && _sideMenuOpened)
+            {
+                _sideMenuOpened = false;
+                TryConsumeChallengePoints();
+            }
+        }
+
+        /// <summary>
+        /// A purchase made during a mini game leaves the points to the mini game's end.
+        /// </summary>
+        private void OnPurchaseCompletelyHandled(bool success)
+        {
+            if (!MiniGameManager.IsMiniGameInProgress)
+            {
+                TryConsumeChallengePoints();
+            }
+        }
+
+        private void OnPinataMiniGameEnded(bool isSuccess)
+        {
+            TryConsumeChallengePoints();
         }
 
         private void TryConsumeChallengePoints()
