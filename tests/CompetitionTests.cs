@@ -322,6 +322,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChallengeEndedInTheSessionShowsThePrizeTheServerHoldsWhoseClaimPaysIt()
+        {
+            Server.CompetitionType = "Challenge";
+            Server.CompetitionDurationInSeconds = 2;
+            BootIntoMainScene();
+            ThePlayer.CompetitionPoints = 40;
+            long cashBefore = ThePlayer.Cash;
+            Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedNotClaimed, 100000));
+            System.Threading.Thread.Sleep(2500);
+
+            Click(GameObject.Find("ChallengeCounter").transform, "button");
+            GameObject popup = Popup(PopupNamesType.GenericChallengeResults);
+            Assert.True(Engine.RunUntil(() => popup.activeSelf, 300));
+            Assert.True(popup.transform.Find("claimButton").gameObject.activeSelf);
+            Click(popup.transform, "claimButton");
+
+            Assert.True(Engine.RunUntil(() => ThePlayer.ClaimedCompetitionId == "challenge-1", 300));
+            Assert.Equal(cashBefore + 1000000, ThePlayer.Cash);
+        }
+
+        [Fact]
         public void WithoutARunningChallengeTheChallengeCounterIsRemoved()
         {
             BootIntoMainScene();

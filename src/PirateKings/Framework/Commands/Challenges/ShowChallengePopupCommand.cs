@@ -13,7 +13,7 @@ namespace PirateKings.Framework.Commands.Challenges
 {
     /// <summary>
     /// Shows the active challenge with its art: the running generic or raffle popup, or the
-    /// results popup once it has finished (with its prize while unclaimed).
+    /// results popup once it has finished (with the prize the server holds while unclaimed).
     /// </summary>
     public class ShowChallengePopupCommand : Command
     {
@@ -39,6 +39,8 @@ namespace PirateKings.Framework.Commands.Challenges
         {
             Retain();
             CompetitionManager.GetActiveCompetition()
+                .Then(competition => competition != null && competition.State == CompetitionStateType.FinishedNotClaimed
+                    ? CompetitionManager.GetActiveCompetitionFromServer() : Promise<Competition>.Resolved(competition))
                 .Then(competition => ShowChallenge(competition))
                 .Catch(OnFailed)
                 .Done(Release);
