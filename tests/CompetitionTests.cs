@@ -171,6 +171,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterAnOvertakeTheLanesShowTheRivalsAroundThePlayer()
+        {
+            Transform race = OpenRace();
+            Server.AddPlayer().RaceScore = 300;
+            Server.AddPlayer().RaceScore = 115;
+            ThePlayer.RaceScore = 95;
+            var bets = ((BaseMvcsContext)race.GetComponent<RaceCompetitionContextView>().context)
+                .GetInstance<PirateKings.Assets.Scripts.Framework.Managers.Race.IRaceBetManager>();
+
+            SpinRace(race);
+            Assert.True(Engine.RunUntil(() => Text(race, "leaderboardView/Wave0/scoreText") == "300" && !bets.IsInputLockEnabled, 600));
+            SpinRace(race);
+
+            Assert.True(Engine.RunUntil(() => Text(race, "leaderboardView/Wave2/scoreText") == "125" && !bets.IsInputLockEnabled, 600));
+            Assert.False(race.Find("leaderboardView/Wave0/playerRow").gameObject.activeSelf);
+            Assert.Equal("300", Text(race, "leaderboardView/Wave1/scoreText"));
+            Assert.Equal("115", Text(race, "leaderboardView/Wave3/scoreText"));
+            Assert.True(race.Find("leaderboardView/Wave3/playerRow").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void PassingAMilestoneOpensItsChestWhichIsCollected()
         {
             Transform race = OpenRace();

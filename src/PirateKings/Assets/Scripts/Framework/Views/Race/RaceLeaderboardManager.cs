@@ -41,10 +41,20 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Race
             LeaderboardView.SetupRace(ToLanes(Players));
         }
 
+        /// <summary>
+        /// When the lanes' players change, the lanes are set up again at the players' previous
+        /// scores, then animated to the new ones.
+        /// </summary>
         public IPromise UpdateRaceProgress(List<RacePlayerData> playersData)
         {
+            string[] lanePlayerIds = _lanePlayerIds;
+            RacePlayerViewData[] lanes = ToLanes(playersData);
+            if (!lanePlayerIds.SequenceEqual(_lanePlayerIds))
+            {
+                LeaderboardView.SetupRace(ToLanes(playersData.Select(player => Players.Find(previous => previous.PlayerId == player.PlayerId) ?? player).ToList()));
+            }
             Players = playersData;
-            return LeaderboardView.UpdateRaceProgress(ToLanes(playersData));
+            return LeaderboardView.UpdateRaceProgress(lanes);
         }
 
         public IPromise UpdatePreRaceProgress(int playerScore)
