@@ -1,9 +1,12 @@
+using System.Linq;
 using GameServerStandIn;
 using PirateKings.Assets.Scripts.Framework.Managers.WinnersWheel;
+using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.Competitions;
+using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Services;
 using PirateKings.Framework.Views;
 using PirateKings.Framework.DataTypes.MiniGames;
@@ -52,6 +55,11 @@ namespace Game.Tests
             var wheel = (WinnersWheelViewManager)Gameplay.GetInstance<IWinnersWheelViewManager>();
             Assert.True(Engine.RunUntil(() => wheel.IsWinnersWheelActive, 300));
             return wheel;
+        }
+
+        private static Transform Quest(PirateQuestType type)
+        {
+            return Object.FindObjectsOfType<QuestItemView>().Single(view => view.QuestType == type).transform;
         }
 
         private Transform OpenRace()
@@ -154,6 +162,27 @@ namespace Game.Tests
             Assert.Equal(105, ThePlayer.RaceScore);
             Assert.Equal(cashBefore - 10000, ThePlayer.Cash);
             Assert.True(Engine.RunUntil(() => Text(race, "leaderboardView/Wave2/scoreText") == "105", 300));
+        }
+
+        [Fact]
+        public void AfterAnOvertakeTheLanesShowTheRivalsAroundThePlayer()
+        {
+            Transform race = OpenRace();
+            Server.AddPlayer().RaceScore = 300;
+            Server.AddPlayer().RaceScore = 115;
+            ThePlayer.RaceScore = 95;
+            var bets = ((BaseMvcsContext)race.GetComponent<RaceCompetitionContextView>().context)
+                .GetInstance<PirateKings.Assets.Scripts.Framework.Managers.Race.IRaceBetManager>();
+
+            SpinRace(race);
+            Assert.True(Engine.RunUntil(() => Text(race, "leaderboardView/Wave0/scoreText") == "300" && !bets.IsInputLockEnabled, 600));
+            SpinRace(race);
+
+            Assert.True(Engine.RunUntil(() => Text(race, "leaderboardView/Wave2/scoreText") == "125" && !bets.IsInputLockEnabled, 600));
+            Assert.False(race.Find("leaderboardView/Wave0/playerRow").gameObject.activeSelf);
+            Assert.Equal("300", Text(race, "leaderboardView/Wave1/scoreText"));
+            Assert.Equal("115", Text(race, "leaderboardView/Wave3/scoreText"));
+            Assert.True(race.Find("leaderboardView/Wave3/playerRow").gameObject.activeSelf);
         }
 
         [Fact]
@@ -266,25 +295,66 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheChallengeCounterCountsPointsEarnedInAGameAndATapOpensTheChallengePopup()
+        public void TheChallengeCounterCountsAQuestClaimsPointsAsTheSideMenuClosesAndATapOpensTheChallengePopup()
         {
             Server.CompetitionType = "Challenge";
             BootIntoMainScene();
             Transform counter = GameObject.Find("ChallengeCounter").transform;
-            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "0", 300));
+            Transform menu = Object.FindObjectOfType<GameplayContextView>().MainMenuController.transform;
+            Transform killer = Quest(PirateQuestType.Killer), robber = Quest(PirateQuestType.Robber);
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "0" && Text(robber, "progressText") == "0/3", 600));
 
-            PlayPickUntilFailWonAndClaim(1000);
-            Assert.True(Engine.RunUntil(() => ActiveCompetition.HasUnconsumedPoints, 300));
+            Click(menu, "openButton");
+            ThePlayer.Quests[0].QuestProgress = 3;
+            Click(robber, "skipButton");
+            Assert.True(Engine.RunUntil(() => killer.Find("claimButton").gameObject.activeSelf, 600));
+            Click(killer, "claimButton");
+            Assert.True(Engine.RunUntil(() => ActiveCompetition.HasUnconsumedPoints, 600));
             Assert.Equal("0", Text(counter, "scoreText"));
-            TransitionManager.Instance.TransitionPromised(TransitionManager.TransitionState.EndTransition);
+            Click(menu, "closeButton");
 
-            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "15", 300));
+            Assert.True(Engine.RunUntil(() => Text(counter, "scoreText") == "20", 300));
             Assert.False(ActiveCompetition.HasUnconsumedPoints);
-            Assert.Equal(15, ThePlayer.CompetitionPoints);
+            Assert.Equal(20, ThePlayer.CompetitionPoints);
             Click(counter, "button");
             GameObject popup = Popup(PopupNamesType.GenericChallenge);
             Assert.True(Engine.RunUntil(() => popup.activeSelf, 300));
-            Assert.Equal("15", Text(popup.transform, "scoreText"));
+            Assert.Equal("20", Text(popup.transform, "scoreText"));
+        }
+
+        [Fact]
+        public void ARunningTournamentShowsOnTheNavIconWhoseTapOpensTheTournamentPopup()
+        {
+            Server.CompetitionType = "Tournament";
+            BootIntoMainScene();
+            Transform icon = GameObject.Find("PromoOrTournamentIcon").transform;
+
+            Assert.True(Engine.RunUntil(() => icon.Find("button").gameObject.activeSelf && !icon.Find("promoIcon").gameObject.activeSelf, 300));
+            Assert.True(icon.Find("tournamentIcon").gameObject.activeSelf && icon.Find("tournamentTimer").gameObject.activeSelf);
+            Click(icon, "button");
+
+            Assert.True(Engine.RunUntil(() => Popup(PopupNamesType.Tournament).activeSelf, 300));
+        }
+
+        [Fact]
+        public void AChallengeEndedInTheSessionShowsThePrizeTheServerHoldsWhoseClaimPaysIt()
+        {
+            Server.CompetitionType = "Challenge";
+            Server.CompetitionDurationInSeconds = 2;
+            BootIntoMainScene();
+            ThePlayer.CompetitionPoints = 40;
+            long cashBefore = ThePlayer.Cash;
+            Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedNotClaimed, 100000));
+            System.Threading.Thread.Sleep(2500);
+
+            Click(GameObject.Find("ChallengeCounter").transform, "button");
+            GameObject popup = Popup(PopupNamesType.GenericChallengeResults);
+            Assert.True(Engine.RunUntil(() => popup.activeSelf, 300));
+            Assert.True(popup.transform.Find("claimButton").gameObject.activeSelf);
+            Click(popup.transform, "claimButton");
+
+            Assert.True(Engine.RunUntil(() => ThePlayer.ClaimedCompetitionId == "challenge-1", 300));
+            Assert.Equal(cashBefore + 1000000, ThePlayer.Cash);
         }
 
         [Fact]
