@@ -229,6 +229,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnTheNextStartTheIntroPopupShowsItsArtFromTheFileCache()
+        {
+            BootIntoCollections(false);
+            ClickNavButton();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PopupManagerView>().transform.Find("CollectionTutorialIntro").gameObject.activeSelf, 600));
+
+            StartTheGame();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 600));
+            _gameplay = (BaseMvcsContext)Object.FindObjectOfType<GameplayContextView>().context;
+            Assert.True(Engine.RunUntil(() => Collections.IsInitialized, 300));
+            ClickNavButton();
+            Transform popup = Object.FindObjectOfType<PopupManagerView>().transform.Find("CollectionTutorialIntro");
+            Assert.True(Engine.RunUntil(() => popup.gameObject.activeSelf, 600));
+            Assert.NotNull(popup.Find("background").GetComponent<Image>().sprite);
+        }
+
+        [Fact]
         public void BelowTheMinimumIslandLevelTheNavButtonOpensNothing()
         {
             BootIntoCollections(true);

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's UnityWebRequest (not the engine): hands on to HttpClient; the request completes on a later frame.
+// Stand-in for the Unity engine's UnityWebRequest (not the engine): hands on to HttpClient (file:// addresses read the file); the request completes on a later frame.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -163,6 +164,16 @@ namespace UnityEngine.Networking
         {
             try
             {
+                if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                {
+                    byte[] file = await File.ReadAllBytesAsync(new Uri(url).LocalPath, token).ConfigureAwait(false);
+                    if (downloadHandler != null)
+                    {
+                        downloadHandler._data = file;
+                    }
+                    result = Result.Success;
+                    return;
+                }
                 using HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method), url);
                 if (uploadHandler != null)
                 {
