@@ -289,7 +289,7 @@ public class CKMClient
         Send("SendGift", new Web_Service.ServerObjects.Requests.SendGiftRequest(SecretKey, SessionToken, BusinessToken, giftId, friendIds), -1, callback);
     }
 
-    public void ClaimGift(string giftId, Action<BaseServerResponse> callback)
+    public void ClaimGift(string giftId, Action<Web_Service.ServerObjects.Responses.ClaimGiftResponse> callback)
     {
         Send("ClaimGift", new Web_Service.ServerObjects.Requests.ClaimGiftRequest(SecretKey, SessionToken, BusinessToken, giftId), -1, callback);
     }

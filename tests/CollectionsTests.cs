@@ -1,11 +1,14 @@
 using System.Linq;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Collections;
 using PirateKings.Collections.Views;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Views;
+using PirateKings.Assets.Scripts.Framework.Views.Gifting;
+using PirateKings.Framework.Views.Gifting;
 using PirateKings.Game.Gameplay;
 using PirateKingsConfigurationEditor;
 using UnityEngine;
@@ -243,6 +246,25 @@ namespace Game.Tests
             Transform popup = Object.FindObjectOfType<PopupManagerView>().transform.Find("CollectionTutorialIntro");
             Assert.True(Engine.RunUntil(() => popup.gameObject.activeSelf, 600));
             Assert.NotNull(popup.Find("background").GetComponent<Image>().sprite);
+        }
+
+        [Fact]
+        public void AClaimedCardsGiftOpensItsPack()
+        {
+            BootIntoCollections(true);
+            JObject gift = Server.NewGift(Server.AddPlayer(), "Cards", 2);
+            gift["Source"] = "Collections";
+            ThePlayer.Gifts.Add(gift);
+
+            GiftingIndicatorView indicator = null;
+            Assert.True(Engine.RunUntil(() => (indicator = Object.FindObjectsOfType<GiftingIndicatorView>().FirstOrDefault(view => view.name.EndsWith("(Clone)"))) != null, 600));
+            Click(indicator, "button");
+            GiftForClaimView row = null;
+            Assert.True(Engine.RunUntil(() => (row = Object.FindObjectsOfType<GiftForClaimView>().FirstOrDefault(view => view.name.EndsWith("(Clone)"))) != null, 600));
+            Click(row, "claimButton");
+
+            ShowPack(2);
+            Assert.Equal(2, ThePlayer.CollectionCards.Count);
         }
 
         [Fact]

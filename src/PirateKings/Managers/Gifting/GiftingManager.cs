@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using MideRel;
 using MideRel.Extensions;
 using PirateKings.Assets.Scripts.Framework.Services;
+using PirateKings.Collections;
+using PirateKings.Collections.Definitions;
 using PirateKings.Game.Events;
 using PirateKings.Managers.Friends;
 using UniRx;
@@ -80,6 +83,7 @@ namespace PirateKings.Managers.Gifting
                     {
                         CardsPackIsClaimed = true;
                         _isClaimingAllowed = false;
+                        AddPacksToCollections(response.CollectiblesTriggerData);
                     }
                 }
                 GiftingEventBus.ReportGiftClaimed(gift, response.IsValid);
@@ -133,6 +137,15 @@ namespace PirateKings.Managers.Gifting
         public void ResetCardsClaimedState()
         {
             CardsPackIsClaimed = false;
+        }
+
+        private static void AddPacksToCollections(CollectiblesTriggerData collectibles)
+        {
+            ICollectionsService collectionsService = JellyServiceLocator.CollectionsService;
+            if (collectionsService != null && collectibles != null && collectibles.IsValid())
+            {
+                collectionsService.AddUnclaimedPacks(collectibles.Packs, collectibles.TextData);
+            }
         }
 
         private void OnGiftDataReceived(GetGiftDataResponse response)
