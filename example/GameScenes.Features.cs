@@ -1,8 +1,13 @@
+using System.Collections.Generic;
 using System.Reflection;
+using Nortaria.TWeener;
+using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators;
+using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.Game.Powerups;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes.PirateQuests;
@@ -36,6 +41,7 @@ namespace Example
 
             AddIndicatorsBar(gameplay.transform);
             AddPowerupStore(gameplay.transform);
+            AddPowerupBottles(gameplay.GetComponent<GameplayContextView>().PowerupFxManager);
 
             TopWoodBarView woodBar = gameplay.GetComponent<GameplayContextView>().TopWoodBarView;
             SetWoodBarContent(woodBar, TopWoodBarContentType.Gifting, BuildGifts(woodBar.transform));
@@ -74,6 +80,24 @@ namespace Example
             Transform templates = Child(store.transform, "Templates", false).transform;
             Scenes.SetField(view, "_itemPrefab", Child(templates, "PowerupStoreItem").AddComponent<PowerupStoreItemView>());
             store.SetActive(true);
+        }
+
+        /// <summary>
+        /// The bottle models that the powerup effects fly to the wheel, one for each powerup on sale.
+        /// </summary>
+        private static void AddPowerupBottles(PowerupFxManager fx)
+        {
+            Transform models = Child(fx.transform, "BottleModels").transform;
+            var bottles = new List<PowerupTypeToModel>();
+            foreach (PowerupType type in new[] { PowerupType.CashMultiplier, PowerupType.MinersSpeed, PowerupType.SpinCap, PowerupType.SpinRegeneration })
+            {
+                GameObject bottle = Child(models, type + "Bottle");
+                Child(bottle.transform, "mesh").AddComponent<MeshRenderer>();
+                bottle.AddComponent<Animator>();
+                bottle.AddComponent<Vector3Tween>();
+                bottles.Add(new PowerupTypeToModel { Type = type, Model = bottle });
+            }
+            Scenes.SetField(fx, "_powerupTypeToModel", bottles.ToArray());
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using PirateKings.Assets.Scripts.Framework.Mediators;
 using PirateKings.Assets.Scripts.Framework.Signals.FriendsConnect;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
+using PirateKings.Assets.Scripts.Framework.Views.PremiumStore;
 using PirateKings.Assets.Scripts.GUI.VirtualItemList;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
@@ -242,6 +243,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePowerupAndPremiumStoresShowTheStoresPrices()
+        {
+            Boot();
+            Assert.Equal("$0.01", Text(StoreItem(PowerupType.CashMultiplier), "price"));
+
+            Click(Object.FindObjectOfType<GameplayContextView>().CashBarView, "buyButton");
+            PremiumStoreItemView[] items = null;
+            Assert.True(Engine.RunUntil(() => (items = Clones<PremiumStoreItemView>()).Length > 0, 600));
+            Assert.All(items, item => Assert.Equal("$0.01", Text(item, "priceText")));
+        }
+
+        [Fact]
         public void APowerupPurchaseComesBackUnpaidAndActivatesNothing()
         {
             Boot();
@@ -258,7 +271,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APowerupRunningAtLoginShowsOnTheIndicatorAndStoreAndEndsOnItsTimer()
+        public void APowerupRunningAtLoginShowsOnTheIndicatorStoreAndSpinBarAndEndsOnItsTimer()
         {
             Boot();
             ThePlayer.PowerupEndsAt["SpinCap"] = DateTime.UtcNow.AddSeconds(4);
@@ -266,10 +279,11 @@ namespace Game.Tests
 
             PowerupsIndicatorView indicator = Placed<PowerupsIndicatorView>();
             PowerupStoreItemView spinCap = StoreItem(PowerupType.SpinCap);
-            Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer"), 600));
+            Text spinBar = SpinBar.Instance.transform.Find("spinsText").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer") && spinBar.text.EndsWith("/100"), 600));
             Assert.False(Shown(spinCap, "buyButton"));
 
-            Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0", 8));
+            Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0" && spinBar.text.EndsWith("/50"), 8));
             Assert.True(Shown(spinCap, "buyButton"));
             Assert.False(_gameplay.GetInstance<IPowerupManager>().IsPowerupActive(PowerupType.SpinCap));
         }

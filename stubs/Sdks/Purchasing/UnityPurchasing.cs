@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing, not the SDK): the store starts with the products given, and every purchase fails as cancelled unless a test called StandInStore.SetNextPurchasePaid.
+// Stand-in for Unity IAP (UnityEngine.Purchasing, not the SDK): the store starts with the products given, each priced $0.01 as the editor's fake store prices them, and every purchase fails as cancelled unless a test called StandInStore.SetNextPurchasePaid.
 using System.Collections.Generic;
 using System.Linq;
 using StandIn.Sdks;
@@ -67,7 +67,7 @@ namespace UnityEngine.Purchasing
         {
             this.definition = definition;
             availableToPurchase = available;
-            metadata = new ProductMetadata { localizedTitle = definition.id };
+            metadata = new ProductMetadata { localizedTitle = definition.id, localizedPriceString = "$0.01", localizedPrice = 0.01m, isoCurrencyCode = "USD" };
         }
 
         public ProductDefinition definition { get; private set; }

@@ -26,6 +26,7 @@ namespace PirateKings.Framework.BinderHelpers
             context.commandBinder.Bind<Assets.Scripts.Framework.Signals.Powerups.BuyPowerupButtonClickSignal>().To<Assets.Scripts.Framework.Commands.Powerups.BuyPowerupCommand>();
 
             RegisterPowerupsManager(context);
+            context.injectionBinder.GetInstance<PowerupFxManager>();
         }
 
         private static void RegisterPowerupsManager(BaseMvcsContext context)

@@ -207,6 +207,18 @@ namespace PirateKings.Assets.Scripts.Framework.Services
         {
             SpinEndSignal.AddListener(OnWheelSpinEnd);
         }
+
+        [PostConstruct]
+        public void ListenToPowerupManager()
+        {
+            PowerupManager.PowerupActivated += OnPowerupActivated;
+            PowerupManager.PowerupStopped += PlayPowerupStoppedFx;
+        }
+
+        private void OnPowerupActivated(PowerupType powerupType)
+        {
+            PlayPowerupStartedFx(powerupType, false);
+        }
         
         private void OnWheelSpinEnd(WheelSegmentEconomy economy)
         {
@@ -461,6 +473,8 @@ namespace PirateKings.Assets.Scripts.Framework.Services
             {
                 if(PowerupManager.IsPowerupExists(PowerupType.MinersSpeed))
                     UnsubscribeFromPickAxeAnimationEvents();
+                PowerupManager.PowerupActivated -= OnPowerupActivated;
+                PowerupManager.PowerupStopped -= PlayPowerupStoppedFx;
             }
             
 

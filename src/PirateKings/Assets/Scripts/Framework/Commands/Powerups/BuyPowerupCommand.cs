@@ -1,5 +1,6 @@
 using PirateKings.Assets.Scripts.Framework.DataTypes.Billing;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
+using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Signals.Powerups;
 using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Framework.Services.Billing;
@@ -10,7 +11,8 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Powerups
 {
     /// <summary>
     /// Buys a powerup through the shop, as the premium item the server names for it. A paid
-    /// purchase reads the player's powerups again, which starts the bought one.
+    /// purchase flies the powerup's bottle to the wheel and reads the player's powerups again,
+    /// which starts the bought one.
     /// </summary>
     public class BuyPowerupCommand : Command
     {
@@ -18,6 +20,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Powerups
         [Inject] public IPirateKingsShop Shop { get; set; }
         [Inject] public PowerupDataManager DataManager { get; set; }
         [Inject] public IPowerupsEventBus PowerupsEventBus { get; set; }
+        [Inject] public PowerupFxManager PowerupFxManager { get; set; }
 
         public override void Execute()
         {
@@ -37,6 +40,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Powerups
         {
             if (isPaid)
             {
+                PowerupFxManager.PlayStorePowerupPurchasedFx(Data.PowerupIcon, Data.PowerupType, null, null);
                 DataManager.Refresh();
             }
 
