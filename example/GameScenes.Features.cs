@@ -15,6 +15,7 @@ using PirateKings.Framework.Views;
 using PirateKings.Framework.Views.FriendsConnect;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Framework.Views.Indicators;
+using PirateKings.GUI.Popups;
 using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -42,6 +43,7 @@ namespace Example
             AddIndicatorsBar(gameplay.transform);
             AddPowerupStore(gameplay.transform);
             AddPowerupBottles(gameplay.GetComponent<GameplayContextView>().PowerupFxManager);
+            AddClaimProgressBar(gameplay.transform);
 
             TopWoodBarView woodBar = gameplay.GetComponent<GameplayContextView>().TopWoodBarView;
             SetWoodBarContent(woodBar, TopWoodBarContentType.Gifting, BuildGifts(woodBar.transform));
@@ -98,6 +100,14 @@ namespace Example
                 bottles.Add(new PowerupTypeToModel { Type = type, Model = bottle });
             }
             Scenes.SetField(fx, "_powerupTypeToModel", bottles.ToArray());
+        }
+
+        private static void AddClaimProgressBar(Transform parent)
+        {
+            ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
+            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
+            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
+            bar.gameObject.SetActive(true);
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ using PirateKings.Framework.Views.FriendsConnect;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Framework.Views.Indicators;
 using PirateKings.Game.Events;
+using PirateKings.GUI.Popups;
 using PirateKings.Managers.Gifting;
 using strange.extensions.context.impl;
 using TMPro;
@@ -286,6 +287,19 @@ namespace Game.Tests
             Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0" && spinBar.text.EndsWith("/50"), 8));
             Assert.True(Shown(spinCap, "buyButton"));
             Assert.False(_gameplay.GetInstance<IPowerupManager>().IsPowerupActive(PowerupType.SpinCap));
+        }
+
+        [Fact]
+        public void FasterMinersRunningAtLoginPowerUpTheClaimBar()
+        {
+            Boot();
+            ThePlayer.IsMinersSpeedActive = true;
+            Restart();
+
+            ClaimProgressBarView bar = Object.FindObjectOfType<ClaimProgressBarView>();
+            Assert.True(Engine.RunUntil(() => Shown(bar, "poweredUpProgressBarContainer"), 600));
+            Assert.False(Shown(bar, "regularProgressBarContainer"));
+            Assert.Equal("x2", Text(bar, "multiplierTmText"));
         }
 
         [Fact]
