@@ -257,6 +257,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShotWithDoubleHitActivePaysDoubleAndEndsTheDoubleHit()
+        {
+            BootIntoGameplay();
+            OfferAttackAndWaitForTheTargetButtons();
+            ThePlayer.IsDoubleHitActive = true;
+            long cashBefore = ThePlayer.Cash;
+
+            FireAt("shipsButton");
+
+            Assert.Equal(cashBefore + 60000, ThePlayer.Cash);
+            Assert.Contains("$60,000", ShownAttackPopup().transform.Find("messageText").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(ThePlayer.IsDoubleHitActive);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AShotAtAnUnshieldedTargetDamagesTheItem()
         {
             BootIntoGameplay();
