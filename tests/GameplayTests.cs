@@ -288,6 +288,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBackKeyClosesTheSideMenuThenTheStoreAndOnTheBareWheelAsksToQuit()
+        {
+            BootIntoGameplay();
+            MainMenuController menu = _view.MainMenuController;
+            Click(menu.transform, "openButton");
+            Assert.True(menu.IsSideMenuOpen);
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => !menu.IsSideMenuOpen, 60));
+
+            Click(_view.CashBarView.transform, "buyButton");
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            Assert.True(woodBar.IsOpen);
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => !woodBar.IsOpen, 60));
+
+            Transform exit = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("ExitApplication");
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => exit.gameObject.activeSelf, 60));
+            Click(exit, "yesButton");
+            Assert.True(Engine.QuitRequested);
+        }
+
+        [Fact]
         public void FastSpinGoesAboveTheLoginsMinimumAndAutoSpinStaysOffWithItsFeatureOff()
         {
             BootIntoGameplay();

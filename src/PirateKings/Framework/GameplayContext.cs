@@ -424,6 +424,7 @@ namespace PirateKings.Framework
         {
             commandBinder.Bind<CompleteIslandSignal>().To<CompleteIslandCommand>();
             commandBinder.Bind<ShareGameSignal>().To<ShareGameCommand>();
+            injectionBinder.Bind<CloseApplicationSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<CloseApplicationSignal>().To<CloseApplicationCommand>();
             commandBinder.Bind<ShowTournamentPopupSignal>().To<ShowTournamentPopupCommand>();
             commandBinder.Bind<ShowPromoPopupSignal>().To<ShowPromoPopupCommand>();

@@ -8,6 +8,8 @@ namespace PirateKings.Assets.Scripts
     /// </summary>
     public interface IActionPopupManager
     {
+        bool Visible { get; }
+
         IPromise Show(BaseActionPopupData actionPopupData);
     }
 }

@@ -1,7 +1,7 @@
 using PirateKings.Assets.Scripts.Framework.Views.Popups;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.Mediators;
-using UnityEngine;
+using PirateKings.Framework.Signals.System;
 
 namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
 {
@@ -12,6 +12,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
     {
         [Inject] public ExitApplicationPopupView View { get; set; }
         [Inject] public AndroidInputManager AndroidInputManager { get; set; }
+        [Inject] public CloseApplicationSignal CloseApplicationSignal { get; set; }
 
         public override void OnEnabled()
         {
@@ -37,7 +38,7 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.Popups
 
         private void OnYesButtonClicked()
         {
-            Application.Quit();
+            CloseApplicationSignal.Dispatch();
         }
 
         private void OnNoButtonClicked()
