@@ -311,6 +311,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSideMenusShareButtonStartsTheShareChooser()
+        {
+            BootIntoGameplay();
+            Click(_view.MainMenuController.transform, "openButton");
+            var log = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Click(_view.MainMenuController.transform, "shareButton");
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.Contains("putExtra(, Come and play Pirate Kings with me!)", log.ToString());
+            Assert.Contains("Call com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser)", log.ToString());
+        }
+
+        [Fact]
         public void FastSpinGoesAboveTheLoginsMinimumAndAutoSpinStaysOffWithItsFeatureOff()
         {
             BootIntoGameplay();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Android Java bridge (not the engine): logs each call and returns default values.
+// Stand-in for the Unity engine's Android Java bridge (not the engine): logs each call; an object asked for is a new stand-in object named by where it came from, any other value is the default.
 using System;
 
 namespace UnityEngine
@@ -13,10 +13,20 @@ namespace UnityEngine
             Debug.Log("AndroidJavaObject: new " + className + "(" + string.Join(", ", args) + ")");
         }
 
+        private AndroidJavaObject(string className, bool returned)
+        {
+            _className = className;
+        }
+
         private T Logged<T>(string what, string member, object[] args)
         {
             Debug.Log("AndroidJava: " + what + " " + _className + "." + member + "(" + string.Join(", ", args) + ")");
-            return default(T);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(_className + "." + member, true) : default(T);
+        }
+
+        public override string ToString()
+        {
+            return _className;
         }
 
         public void Call(string methodName, params object[] args)
