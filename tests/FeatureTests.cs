@@ -185,6 +185,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGiftsScreenShowsItsSendAndCollectTabsAndTheSendTabOpensTheSendContent()
+        {
+            Boot();
+            Click(Placed<GiftingIndicatorView>(), "button");
+            Transform woodBar = Object.FindObjectOfType<GameplayContextView>().TopWoodBarView.transform;
+            Assert.True(Engine.RunUntil(() => woodBar.Find("leftButton").gameObject.activeInHierarchy, 600));
+            Assert.Equal("Send", Text(woodBar, "leftButtonText"));
+            Assert.Equal("Collect", Text(woodBar, "rightButtonText"));
+            Assert.True(woodBar.Find("rightButton").GetComponent<Toggle>().isOn);
+
+            WoodBarTab("leftButton");
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<SendGiftsView>() != null, 600));
+        }
+
+        [Fact]
         public void AGiftBoxIsSentToTheChosenFriendOnly()
         {
             Boot();

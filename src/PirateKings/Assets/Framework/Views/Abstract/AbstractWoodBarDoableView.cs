@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 
@@ -7,10 +9,31 @@ namespace PirateKings.Assets.Framework.Views.Abstract
     /// Content of the top wood bar that has two buttons, left and right, each showing its own
     /// part of the content; each content names the buttons.
     /// </summary>
-    public abstract class AbstractWoodBarDoableView : View
+    public abstract class AbstractWoodBarDoableView : View, ITopWoodBarContent
     {
+        [SerializeField] private Sprite _topWoodBarIcon;
         [SerializeField] private GameObject _leftContent;
         [SerializeField] private GameObject _rightContent;
+
+        public Sprite TopWoodBarIcon
+        {
+            get { return _topWoodBarIcon; }
+        }
+
+        /// <summary>
+        /// The left button starts pressed.
+        /// </summary>
+        public List<TopWoodBarButtonData> Buttons
+        {
+            get
+            {
+                return new List<TopWoodBarButtonData>
+                {
+                    new TopWoodBarButtonData { Text = LeftButtonText, IsPressed = true },
+                    new TopWoodBarButtonData { Text = RightButtonText }
+                };
+            }
+        }
 
         public virtual string LeftButtonText
         {

@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
 using PirateKings.Assets.Scripts.Extensions;
+using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar.Gifts;
 using strange.extensions.mediation.impl;
 using UnityEngine;
@@ -8,16 +10,35 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Gifting
 {
     /// <summary>
     /// The gifts screen: the send content or the collect content, shown and hidden through the
-    /// animator.
+    /// animator. Its wood bar buttons are its two parts in GiftsViewContentType order, Collect
+    /// pressed.
     /// </summary>
-    public class GiftsView : View
+    public class GiftsView : View, ITopWoodBarContent
     {
         private const string SHOW_CONTENT_TRIGGER = "ShowContent";
         private const string HIDE_CONTENT_TRIGGER = "HideContent";
 
+        [SerializeField] private Sprite _topWoodBarIcon;
         [SerializeField] private Animator _animator;
         [SerializeField] private GameObject _sendContent;
         [SerializeField] private GameObject _collectContent;
+
+        public Sprite TopWoodBarIcon
+        {
+            get { return _topWoodBarIcon; }
+        }
+
+        public List<TopWoodBarButtonData> Buttons
+        {
+            get
+            {
+                return new List<TopWoodBarButtonData>
+                {
+                    new TopWoodBarButtonData { Text = GiftsViewContentType.Send.ToString() },
+                    new TopWoodBarButtonData { Text = GiftsViewContentType.Collect.ToString(), IsPressed = true }
+                };
+            }
+        }
 
         public void SetContent(GiftsViewContentType contentType)
         {
