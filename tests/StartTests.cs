@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using MideRel;
 using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Utils;
@@ -21,6 +24,24 @@ namespace Game.Tests
             Assert.True(LoginResponseContainer.HasVariables);
             Assert.Equal(Server.FindPlayer(response.Key).Cash, JellyServiceLocator.CkmClient.LatestPlayerImage.Cash);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheStartSendsTheAttributionToAnalyticsOnce()
+        {
+            var log = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                BootIntoMainScene();
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.Single(Regex.Matches(log.ToString(), "Firebase: event Player_Attribution"));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using MideRel.Appsflyer;
 using MideRel.Configuration.Concrete;
 using MideRel.Configuration.Data;
 using MideRel.Configuration.Interfaces;
@@ -6,13 +7,14 @@ using PirateKings.Assets.Scripts.Framework.Signals.Preloader;
 using PirateKings.Assets.Scripts.Framework.Views;
 using PirateKings.Assets.Scripts.Managers;
 using PirateKings.Framework.Helpers;
+using PirateKings.Framework.Signals.Attribution;
 using UnityEngine;
 
 namespace PirateKings.Framework
 {
     /// <summary>
-    /// The preloader scene's context. It starts itself, joins the preloader view to its mediator
-    /// and sets the login going.
+    /// The preloader scene's context. It starts itself, joins the preloader view to its mediator,
+    /// binds the attribution sent once the start-up tracking is set up, and sets the login going.
     /// </summary>
     public class PreloginContext : BaseMvcsContext
     {
@@ -28,6 +30,7 @@ namespace PirateKings.Framework
             injectionBinder.Bind<ShowGdprCompliancePopupSignal>().ToSingleton();
             injectionBinder.Bind<GdprCompliancePopupClosedSignal>().ToSingleton();
             mediationBinder.Bind<PreloaderView>().To<PreloaderMediator>();
+            commandBinder.Bind<SendAttributionDataSignal>().To<SendAttributionDataCommand>().Once();
         }
 
         /// <summary>
@@ -40,6 +43,7 @@ namespace PirateKings.Framework
             injectionBinder.RegisterCrossContextSingleton(settings);
             injectionBinder.RegisterCrossContextSingleton<IConfigurationManager>(new ConfigurationManager(settings));
             injectionBinder.RegisterCrossContextSingleton<IPirateKingsConfigurationManager, PirateKingsConfigurationManager>();
+            injectionBinder.RegisterCrossContextSingleton<IAppsflyerManager, AppsflyerManager>();
 
             var gameConfig = GetInstance<IPirateKingsConfigurationManager>();
             CloudAnalytics.CloudAnalytics cloudAnalytics = gameConfig.IsDevelopment ? new CloudAnalytics.CloudAnalyticsDebug() : new CloudAnalytics.CloudAnalytics();
@@ -50,7 +54,7 @@ namespace PirateKings.Framework
         public override void Launch()
         {
             base.Launch();
-            GetInstance<PreloginManager>().StartPrelogin(GetInstance<ShowGdprCompliancePopupSignal>(), GetInstance<GdprCompliancePopupClosedSignal>());
+            GetInstance<PreloginManager>().StartPrelogin(GetInstance<ShowGdprCompliancePopupSignal>(), GetInstance<GdprCompliancePopupClosedSignal>(), GetInstance<SendAttributionDataSignal>());
         }
     }
 }

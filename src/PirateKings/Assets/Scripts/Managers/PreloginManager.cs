@@ -6,6 +6,7 @@ using PirateKings.Assets.Scripts.Utils;
 using PirateKings.CloudAnalytics;
 using PirateKings.CloudAnalytics.EventTypes;
 using PirateKings.Framework.Helpers;
+using PirateKings.Framework.Signals.Attribution;
 using PirateKings.Framework.Services;
 using PirateKings.Game.AutoSpin;
 using PirateKings.Game.Events;
@@ -19,8 +20,8 @@ using UnityEngine.SceneManagement;
 namespace PirateKings.Assets.Scripts.Managers
 {
     /// <summary>
-    /// Takes the player from the preloader into the game: consent, Facebook start-up, tracking,
-    /// the login request, then the main scene. Each step is logged under its start-up funnel name.
+    /// Takes the player from the preloader into the game: consent, Facebook start-up, tracking and
+    /// attribution, the login request, then the main scene. Each step is logged under its start-up funnel name.
     /// </summary>
     public class PreloginManager
     {
@@ -41,7 +42,7 @@ namespace PirateKings.Assets.Scripts.Managers
         /// <summary>
         /// Starts on the next frame, once the preloader scene's views are registered.
         /// </summary>
-        public void StartPrelogin(ShowGdprCompliancePopupSignal showGdprCompliancePopupSignal, GdprCompliancePopupClosedSignal gdprCompliancePopupClosedSignal)
+        public void StartPrelogin(ShowGdprCompliancePopupSignal showGdprCompliancePopupSignal, GdprCompliancePopupClosedSignal gdprCompliancePopupClosedSignal, SendAttributionDataSignal sendAttributionDataSignal)
         {
             LogStep(CloudAnalyticsEventNames.APPLICATION_START, new ApplicationStartEvent());
             CoroutineService.WaitForFramesAmount(1)
@@ -51,6 +52,7 @@ namespace PirateKings.Assets.Scripts.Managers
                 {
                     LogStep(CloudAnalyticsEventNames.INITIALIZE_TRACKING_MANAGER, new InitializeTrackingManagerEvent());
                     UserTrackingManager.Initialize();
+                    sendAttributionDataSignal.Dispatch();
                     LogStep(CloudAnalyticsEventNames.FURTHER_CHECKS_BEFORE_SERVER_CONNECTION, new FurtherChecksBeforeServerConnectionEvent());
                     return Login();
                 })
