@@ -17,7 +17,8 @@ namespace Example
     {
         /// <summary>
         /// The main screen's own objects: the main menu's view with the free-chest button in its side
-        /// menu, the nav free-chest button, the top wood bar's leaderboard and store contents, the
+        /// menu, the nav free-chest and promotion buttons (the GUI manager's promotion button is the
+        /// one under the gameplay context), the top wood bar's leaderboard and store contents, the
         /// legacy wheel's spin button and the attack view (cannon, target buttons, menu).
         /// </summary>
         static partial void AddGameplayViews(GameObject gameplay)
@@ -37,6 +38,11 @@ namespace Example
             chestButton.SetActive(true);
 
             GameplayScene.Inactive(root, "NavFreeChestVideoButton").AddComponent<NavFreeChestVideoButtonView>().gameObject.SetActive(true);
+
+            Object.Destroy(GUIManager.Instance.GetComponentInChildren<PromotionalNavButtonView>(true).gameObject);
+            PromotionalNavButtonView promotion = GameplayScene.Inactive(root, "PromotionalNavButton").AddComponent<PromotionalNavButtonView>();
+            Scenes.SetField(GUIManager.Instance, "_promotionalNavButton", promotion);
+            promotion.gameObject.SetActive(true);
 
             AddWoodBarContents(contextView.TopWoodBarView);
 
