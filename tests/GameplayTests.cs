@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using PirateKings.Assets.Scripts.Framework.Signals.Attack;
 using PirateKings.Assets.Scripts.GUI.Popups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
@@ -329,6 +330,27 @@ namespace Game.Tests
 
             Assert.Contains("putExtra(, Come and play Pirate Kings with me!)", log.ToString());
             Assert.Contains("Call com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser)", log.ToString());
+        }
+
+        [Fact]
+        public void APromotionHeldAtLoginShowsOnTheNavButtonWhosePopupOpensTheStore()
+        {
+            BootIntoGameplay();
+            ThePlayer.Promotion = new JObject { ["PromotionId"] = "promo-1", ["PremiumItemType"] = "Cash", ["PremiumItemId"] = "cash_1" };
+            StartTheGame();
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 600));
+            _gameplay = (BaseMvcsContext)UnityEngine.Object.FindObjectOfType<GameplayContextView>().context;
+
+            Transform navButton = UnityEngine.Object.FindObjectOfType<PirateKings.Assets.Scripts.Framework.Views.NavButtons.PromotionalNavButtonView>().transform;
+            Assert.True(Engine.RunUntil(() => navButton.Find("button").gameObject.activeSelf, 60));
+            Click(navButton, "button");
+            Transform popup = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("Promo");
+            Assert.True(Engine.RunUntil(() => popup.gameObject.activeSelf, 60));
+            Click(popup, "actionButton");
+
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            Assert.True(Engine.RunUntil(() => woodBar.IsOpen && woodBar.LastContentType == TopWoodBarContentType.PremiumStore, 60));
+            Assert.False(popup.gameObject.activeSelf);
         }
 
         [Fact]

@@ -40,6 +40,11 @@ namespace GameServerStandIn
         /// </summary>
         public JObject PendingMiniGames { get; } = new JObject();
 
+        /// <summary>
+        /// The promotion the player holds (the login's PromotionalData); none by default.
+        /// </summary>
+        public JObject Promotion { get; set; }
+
         #region Missions
 
         /// <summary>
