@@ -1,8 +1,13 @@
+using System.Collections.Generic;
 using System.Reflection;
+using Nortaria.TWeener;
+using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators;
+using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.Game.Powerups;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
 using PirateKings.Framework.DataTypes;
@@ -25,8 +30,8 @@ namespace Example
 
         /// <summary>
         /// The quest items, the indicator bar with its indicator prefabs, the powerups store popup's
-        /// item template, the double hit and the claim bar, and the gifts and friends screens as the
-        /// top wood bar's Gifting and FriendsConnect contents.
+        /// item template and the powerups' bottles, the double hit and the claim bar, and the gifts
+        /// and friends screens as the top wood bar's Gifting and FriendsConnect contents.
         /// </summary>
         static partial void AddFeatureViews(GameObject gameplay)
         {
@@ -39,10 +44,11 @@ namespace Example
 
             AddIndicatorsBar(gameplay.transform);
             AddPowerupStoreItem();
+            AddPowerupBottles(gameplay.GetComponent<GameplayContextView>().PowerupFxManager);
             DoubleHitPowerupView doubleHit = Child(gameplay.transform, "DoubleHitPowerup", false).AddComponent<DoubleHitPowerupView>();
             doubleHit.transform.Find("watchVideoButton").gameObject.AddComponent<Button>().onClick.AddListener(doubleHit.WatchVideoButtonClicked);
             doubleHit.gameObject.SetActive(true);
-            Child(gameplay.transform, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>().gameObject.SetActive(true);
+            AddClaimProgressBar(gameplay.transform);
 
             TopWoodBarView woodBar = gameplay.GetComponent<GameplayContextView>().TopWoodBarView;
             SetWoodBarContent(woodBar, TopWoodBarContentType.Gifting, BuildGifts(woodBar.transform));
@@ -83,6 +89,32 @@ namespace Example
             PowerupStoreItemView item = store.Find("itemPrefab").GetComponent<PowerupStoreItemView>();
             item.transform.SetParent(Child(store, "Templates", false).transform, false);
             item.transform.Find("buyButton").gameObject.AddComponent<Button>().onClick.AddListener(item.BuyButtonClickedHandler);
+        }
+
+        /// <summary>
+        /// The bottle models that the powerup effects fly to the wheel, one for each powerup on sale.
+        /// </summary>
+        private static void AddPowerupBottles(PowerupFxManager fx)
+        {
+            Transform models = Child(fx.transform, "BottleModels").transform;
+            var bottles = new List<PowerupTypeToModel>();
+            foreach (PowerupType type in new[] { PowerupType.CashMultiplier, PowerupType.MinersSpeed, PowerupType.SpinCap, PowerupType.SpinRegeneration })
+            {
+                GameObject bottle = Child(models, type + "Bottle");
+                Child(bottle.transform, "mesh").AddComponent<MeshRenderer>();
+                bottle.AddComponent<Animator>();
+                bottle.AddComponent<Vector3Tween>();
+                bottles.Add(new PowerupTypeToModel { Type = type, Model = bottle });
+            }
+            Scenes.SetField(fx, "_powerupTypeToModel", bottles.ToArray());
+        }
+
+        private static void AddClaimProgressBar(Transform parent)
+        {
+            ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
+            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
+            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
+            bar.gameObject.SetActive(true);
         }
 
         /// <summary>

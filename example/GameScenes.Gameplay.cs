@@ -20,9 +20,10 @@ namespace Example
     {
         /// <summary>
         /// The main screen's own objects: the main menu's view and avatars page with the free-chest
-        /// and other buttons in its side menu, the nav free-chest button, the top wood bar's
-        /// leaderboard and store contents, the legacy wheel's spin button and the attack view
-        /// (cannon, its double-hit indicator hidden, target buttons, menu).
+        /// and other buttons in its side menu, the nav free-chest and promotion buttons (the GUI
+        /// manager's promotion button is the one under the gameplay context), the top wood bar's
+        /// leaderboard and store contents, the wheel's spin button and the attack view (cannon, its
+        /// double-hit indicator hidden, target buttons, menu).
         /// </summary>
         static partial void AddGameplayViews(GameObject gameplay)
         {
@@ -44,6 +45,11 @@ namespace Example
             AddSideMenuButtons(menu.transform.Find("sideMenu"));
 
             GameplayScene.Inactive(root, "NavFreeChestVideoButton").AddComponent<NavFreeChestVideoButtonView>().gameObject.SetActive(true);
+
+            Object.Destroy(GUIManager.Instance.GetComponentInChildren<PromotionalNavButtonView>(true).gameObject);
+            PromotionalNavButtonView promotion = GameplayScene.Inactive(root, "PromotionalNavButton").AddComponent<PromotionalNavButtonView>();
+            Scenes.SetField(GUIManager.Instance, "_promotionalNavButton", promotion);
+            promotion.gameObject.SetActive(true);
 
             AddWoodBarContents(contextView.TopWoodBarView);
 

@@ -9,6 +9,7 @@ using PirateKings.Assets.Scripts.Framework.Signals.FriendsConnect;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Missions;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
+using PirateKings.Assets.Scripts.Framework.Views.PremiumStore;
 using PirateKings.Assets.Scripts.GUI.VirtualItemList;
 using PirateKings.Framework;
 using PirateKings.Framework.Contexts.Views;
@@ -20,6 +21,7 @@ using PirateKings.Framework.Views.FriendsConnect;
 using PirateKings.Framework.Views.Gifting;
 using PirateKings.Framework.Views.Indicators;
 using PirateKings.Game.Events;
+using PirateKings.GUI.Popups;
 using PirateKings.Managers.Gifting;
 using strange.extensions.context.impl;
 using TMPro;
@@ -184,6 +186,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGiftsScreenShowsItsSendAndCollectTabsAndTheSendTabOpensTheSendContent()
+        {
+            Boot();
+            Click(Placed<GiftingIndicatorView>(), "button");
+            Transform woodBar = Object.FindObjectOfType<GameplayContextView>().TopWoodBarView.transform;
+            Assert.True(Engine.RunUntil(() => woodBar.Find("leftButton").gameObject.activeInHierarchy, 600));
+            Assert.Equal("Send", Text(woodBar, "leftButtonText"));
+            Assert.Equal("Collect", Text(woodBar, "rightButtonText"));
+            Assert.True(woodBar.Find("rightButton").GetComponent<Toggle>().isOn);
+
+            WoodBarTab("leftButton");
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<SendGiftsView>() != null, 600));
+        }
+
+        [Fact]
         public void AGiftBoxIsSentToTheChosenFriendOnly()
         {
             Boot();
@@ -275,6 +292,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePowerupAndPremiumStoresShowTheStoresPrices()
+        {
+            Boot();
+            OpenStore();
+            Assert.Equal("$0.01", Text(StoreItem(PowerupType.CashMultiplier), "price"));
+
+            Click(Object.FindObjectOfType<GameplayContextView>().CashBarView, "buyButton");
+            PremiumStoreItemView[] items = null;
+            Assert.True(Engine.RunUntil(() => (items = Clones<PremiumStoreItemView>()).Length > 0, 600));
+            Assert.All(items, item => Assert.Equal("$0.01", Text(item, "priceText")));
+        }
+
+        [Fact]
         public void APowerupPurchaseComesBackUnpaidAndActivatesNothing()
         {
             Boot();
@@ -292,7 +322,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APowerupRunningAtLoginShowsOnTheIndicatorAndStoreAndEndsOnItsTimer()
+        public void APowerupRunningAtLoginShowsOnTheIndicatorStoreAndSpinBarAndEndsOnItsTimer()
         {
             Boot();
             ThePlayer.PowerupEndsAt["SpinCap"] = DateTime.UtcNow.AddSeconds(4);
@@ -301,12 +331,26 @@ namespace Game.Tests
             PowerupsIndicatorView indicator = Placed<PowerupsIndicatorView>();
             OpenStore();
             PowerupStoreItemView spinCap = StoreItem(PowerupType.SpinCap);
-            Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer"), 600));
+            Text spinBar = SpinBar.Instance.transform.Find("spinsText").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => Text(indicator, "activeCountText") == "1" && Shown(spinCap, "timer") && spinBar.text.EndsWith("/100"), 600));
             Assert.False(Shown(spinCap, "buyButton"));
 
-            Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0", 8));
+            Assert.True(WaitRealTime(() => Text(indicator, "activeCountText") == "0" && spinBar.text.EndsWith("/50"), 8));
             Assert.True(Shown(spinCap, "buyButton"));
             Assert.False(_gameplay.GetInstance<IPowerupManager>().IsPowerupActive(PowerupType.SpinCap));
+        }
+
+        [Fact]
+        public void FasterMinersRunningAtLoginPowerUpTheClaimBar()
+        {
+            Boot();
+            ThePlayer.IsMinersSpeedActive = true;
+            Restart();
+
+            ClaimProgressBarView bar = Object.FindObjectOfType<ClaimProgressBarView>();
+            Assert.True(Engine.RunUntil(() => Shown(bar, "poweredUpProgressBarContainer"), 600));
+            Assert.False(Shown(bar, "regularProgressBarContainer"));
+            Assert.Equal("x2", Text(bar, "multiplierTmText"));
         }
 
         [Fact]

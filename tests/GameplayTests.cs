@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using PirateKings.Assets.Scripts.GUI.Popups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
@@ -263,6 +264,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShotWithDoubleHitActivePaysDoubleAndEndsTheDoubleHit()
+        {
+            BootIntoGameplay();
+            OfferAttackAndWaitForTheTargetButtons();
+            ThePlayer.IsDoubleHitActive = true;
+            long cashBefore = ThePlayer.Cash;
+
+            FireAt("shipsButton");
+
+            Assert.Equal(cashBefore + 60000, ThePlayer.Cash);
+            Assert.Contains("$60,000", ShownAttackPopup().transform.Find("messageText").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(ThePlayer.IsDoubleHitActive);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AShotAtAnUnshieldedTargetDamagesTheItem()
         {
             BootIntoGameplay();
@@ -275,6 +292,71 @@ namespace Game.Tests
             Assert.Equal(ItemContainer.ItemState.Damaged, IslandManager.Instance.AttackIsland[IslandItemType.Animals].CurrentState);
             Assert.Contains("You damaged", ShownAttackPopup().transform.Find("messageText").GetComponent<TextMeshProUGUI>().text);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheBackKeyClosesTheSideMenuThenTheStoreAndOnTheBareWheelAsksToQuit()
+        {
+            BootIntoGameplay();
+            MainMenuController menu = _view.MainMenuController;
+            Click(menu.transform, "openButton");
+            Assert.True(menu.IsSideMenuOpen);
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => !menu.IsSideMenuOpen, 60));
+
+            Click(_view.CashBarView.transform, "buyButton");
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            Assert.True(woodBar.IsOpen);
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => !woodBar.IsOpen, 60));
+
+            Transform exit = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("ExitApplication");
+            Engine.PressKey(KeyCode.Escape);
+            Assert.True(Engine.RunUntil(() => exit.gameObject.activeSelf, 60));
+            Click(exit, "yesButton");
+            Assert.True(Engine.QuitRequested);
+        }
+
+        [Fact]
+        public void TheSideMenusShareButtonStartsTheShareChooser()
+        {
+            BootIntoGameplay();
+            Click(_view.MainMenuController.transform, "openButton");
+            var log = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Click(_view.MainMenuController.transform, "shareButton");
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.Contains("putExtra(, Come and play Pirate Kings with me!)", log.ToString());
+            Assert.Contains("Call com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser)", log.ToString());
+        }
+
+        [Fact]
+        public void APromotionHeldAtLoginShowsOnTheNavButtonWhosePopupOpensTheStore()
+        {
+            BootIntoGameplay();
+            ThePlayer.Promotion = new JObject { ["PromotionId"] = "promo-1", ["PremiumItemType"] = "Cash", ["PremiumItemId"] = "cash_1" };
+            StartTheGame();
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 600));
+            _gameplay = (BaseMvcsContext)UnityEngine.Object.FindObjectOfType<GameplayContextView>().context;
+
+            Transform navButton = UnityEngine.Object.FindObjectOfType<PirateKings.Assets.Scripts.Framework.Views.NavButtons.PromotionalNavButtonView>().transform;
+            Assert.True(Engine.RunUntil(() => navButton.Find("button").gameObject.activeSelf, 60));
+            Click(navButton, "button");
+            Transform popup = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("Promo");
+            Assert.True(Engine.RunUntil(() => popup.gameObject.activeSelf, 60));
+            Click(popup, "actionButton");
+
+            var woodBar = _gameplay.GetInstance<ITopWoodBar>();
+            Assert.True(Engine.RunUntil(() => woodBar.IsOpen && woodBar.LastContentType == TopWoodBarContentType.PremiumStore, 60));
+            Assert.False(popup.gameObject.activeSelf);
         }
 
         [Fact]
