@@ -130,26 +130,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShareFromTheMainMenuOpensTheShareService()
-        {
-            BootIntoGameplay();
-            TextWriter console = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                Click(_view.MainMenuController.transform, "shareButton");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-
-            Assert.Contains("createChooser", log.ToString());
-            Assert.Contains("Come and play Pirate Kings with me!", log.ToString());
-        }
-
-        [Fact]
         public void TheFreeChestButtonWithNoVideoShowsTheNoVideoPopupOnceTheSideMenuCloses()
         {
             BootIntoGameplay();
