@@ -553,7 +553,7 @@ namespace UnityEngine.StandIn
             {
                 return map.TryGetValue(o, out Object mapped) ? mapped : o;
             }
-            if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+            if (value is Array array && (typeof(Object).IsAssignableFrom(array.GetType().GetElementType()) || IsSerializableClass(array.GetType().GetElementType())))
             {
                 Array copy = (Array)array.Clone();
                 for (int i = 0; i < copy.Length; i++)
@@ -571,7 +571,26 @@ namespace UnityEngine.StandIn
                 }
                 return copy;
             }
+            if (value != null && IsSerializableClass(value.GetType()))
+            {
+                object copy = value.GetType().GetConstructor(Members & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(value.GetType(), true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+                foreach (FieldInfo f in Serialized(value.GetType()))
+                {
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                }
+                return copy;
+            }
             return value;
+        }
+
+        /// <summary>
+        /// A [Serializable] class of the game's own (not an engine object): a copy gets its own instance, as the engine
+        /// copies such a field by value.
+        /// </summary>
+        private static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Object).Assembly;
         }
 
         internal static void Reset()
