@@ -23,8 +23,8 @@ namespace Example
 {
     /// <summary>
     /// The missions' scenes: the mission card, the bomb strike maps and bosses, the build-island
-    /// target, and the indicator on the main screen. The art is blank: animators have no
-    /// controller, so each animation ends at once.
+    /// target, and the indicator on the main screen. The animators the code waits for play their
+    /// states and send their clips' ends.
     /// </summary>
     public static partial class GameScenes
     {
@@ -42,6 +42,10 @@ namespace Example
                 MissionCardView card = cash.parent.GetComponent<MissionCardView>();
                 card.transform.Find("backButton").GetComponent<Button>().onClick.AddListener(card.OnBackButtonClicked);
                 Child(card.transform, "infoButton").AddComponent<Button>().onClick.AddListener(card.OnInfoButtonClicked);
+                Animator cardAnimator = card.gameObject.AddComponent<Animator>();
+                Scenes.SetField(card, "_animator", cardAnimator);
+                Scenes.AddAnimatorState(cardAnimator, "Show", "Show", 0.5f, (0.5f, "OnShowCardAnimationEnd"));
+                Scenes.AddAnimatorState(cardAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHideCardAnimationEnd"));
                 root.transform.Find("missionCardFxManager/prizesPanel").gameObject.SetActive(false);
             }));
             Scenes.Register((int)PirateKingsSceneManager.Scene.BombStrikeIslandsMap, "BombStrikeIslandsMap", () => BuildBsTarget<MissionBsIslandsTarget>("BombStrikeIslandsMap"));
@@ -76,8 +80,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The context view on an inactive root, the scene's content added, the art blanked, then
-        /// the root activated.
+        /// The context view on an inactive root, the scene's content added, then the root activated.
         /// </summary>
         private static GameObject BuildMissionScene<TContextView>(string name, Action<GameObject> content) where TContextView : Component
         {
@@ -85,11 +88,6 @@ namespace Example
             root.SetActive(false);
             root.AddComponent<TContextView>();
             content?.Invoke(root);
-            foreach (Animator animator in root.GetComponentsInChildren<Animator>(true))
-            {
-                animator.runtimeAnimatorController = null;
-            }
-
             root.SetActive(true);
             return root;
         }
@@ -137,14 +135,24 @@ namespace Example
                 Scenes.SetField(boss, "_bossBombHitLocationPivots", PrivateArray(typeof(BsTargetBossMediator), "BossPartGameobjectPair", id => new object[] { "Pivot", new GameObject("HitPivot" + id), "LocationId", id }));
                 var triggers = ScriptableObject.CreateInstance<MissionBossItemTriggerNames>();
                 SetPrivate(triggers, "_placementTriggers", PrivateArray(typeof(MissionBossItemTriggerNames), "PlacementTrigger", id => new object[] { "PlacementId", id, "TriggerBaseName", "Part" + id }));
-                Scenes.SetField(boss.transform.Find("view").GetComponent<BsTargetBossView>(), "_bossItemBaseTriggerNames", triggers);
+                BsTargetBossView view = boss.transform.Find("view").GetComponent<BsTargetBossView>();
+                Scenes.SetField(view, "_bossItemBaseTriggerNames", triggers);
+                Animator animator = view.gameObject.AddComponent<Animator>();
+                Scenes.SetField(view, "_bossShipAnimator", animator);
+                Scenes.AddAnimatorState(animator, "FinalDestruction", "FinalDestruction", 1f, (1f, "OnFinalDestructionAnimationComplete"));
+                foreach (int id in MissionLocations)
+                {
+                    Scenes.AddAnimatorState(animator, "Part" + id + "Hit", "Part" + id + "Hit", 0.3f, (0.3f, "OnAnimationComplete"));
+                    Scenes.AddAnimatorState(animator, "Part" + id + "Break", "Part" + id + "Break", 0.5f, (0.5f, "OnAnimationComplete"));
+                }
                 AddTargetButtons(target.transform);
             });
         }
 
         /// <summary>
         /// The end-target and end-mission popups' buttons, the health bar prefab's button, and the
-        /// out-of-bombs message hidden until the bombs run out.
+        /// out-of-bombs message hidden until the bombs run out. The popups' animator shows and hides
+        /// each popup; the health bar's hide and the bomb's strike send their ends.
         /// </summary>
         private static void AddTargetButtons(Transform target)
         {
@@ -152,13 +160,25 @@ namespace Example
             MissionTargetPopupManager popups = target.Find("popupManager").GetComponent<MissionTargetPopupManager>();
             Child(popups.transform, "endTargetButton").AddComponent<Button>().onClick.AddListener(popups.HideEndTargetPopup);
             Child(popups.transform, "endMissionButton").AddComponent<Button>().onClick.AddListener(popups.HideEndMissionPopup);
+            Animator popupsAnimator = popups.transform.Find("popupsAnimator").GetComponent<Animator>();
+            foreach ((string trigger, string state) in new[] { ("TargetAction", "Action"), ("TargetEnd", "TargetEnd"), ("MissionEnd", "MissionEnd") })
+            {
+                Scenes.AddAnimatorState(popupsAnimator, "Show" + trigger, state + "Show", 0.5f);
+                Scenes.AddAnimatorState(popupsAnimator, "Hide" + trigger, state + "Hide", 0.5f);
+            }
+
             BsTargetHealthBarView healthBar = target.Find("uiManager/healthBarPrefab").GetComponent<BsTargetHealthBarView>();
             healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
+            Animator healthBarAnimator = healthBar.gameObject.AddComponent<Animator>();
+            Scenes.SetField(healthBar, "_animator", healthBarAnimator);
+            Scenes.AddAnimatorState(healthBarAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHealthBarHidden"));
+            Animator bomb = target.Find("fxManager/bombStrikePrefab").gameObject.AddComponent<Animator>();
+            Scenes.AddAnimatorState(bomb, "playBombStrike", "BombStrike", 0.5f, (0.5f, "BombStrikeAnimaitonEnded"), (0.5f, "DestroyBomb"));
         }
 
         /// <summary>
         /// An item prefab kept under an inactive holder: one bomb location with its smoke column,
-        /// smoke starting at half health.
+        /// smoke starting at half health; its animator's sink sends its end.
         /// </summary>
         private static BsTargetItemView ItemPrefab(GameObject root, BsTargetItemType type)
         {
@@ -176,6 +196,9 @@ namespace Example
             Child(item.transform, "button").AddComponent<Button>().onClick.AddListener(view.OnItemClicked);
             Scenes.SetField(view, "_itemType", type);
             Scenes.SetField(view, "_smokeColumnHealthActivationPoints", new[] { 0.5f });
+            Animator animator = item.AddComponent<Animator>();
+            Scenes.SetField(view, "_animator", animator);
+            Scenes.AddAnimatorState(animator, "Sink", "Sink", 1f, (1f, "OnItemSinkAnimationEnded"));
             var bomb = new GameObject("BombLocation");
             bomb.transform.SetParent(item.transform);
             var smoke = new GameObject("SmokeColumn");

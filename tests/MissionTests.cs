@@ -40,7 +40,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Clicks the indicator and closes the intro popup if it shows; the card is then open.
+        /// Clicks the indicator and closes the intro popup if it shows; the card is open once its
+        /// show has played and the main scene's world is no longer drawn.
         /// </summary>
         private static MissionCardView OpenMissionCard(bool expectIntro)
         {
@@ -52,8 +53,8 @@ namespace Game.Tests
                 intro.transform.Find("button").GetComponent<Button>().onClick.Invoke();
             }
 
-            Assert.True(Engine.RunUntil(() => SceneLoaded("MissionCard") && Object.FindObjectOfType<MissionCardView>() != null, 300));
-            Engine.RunFrames(60);
+            GameObject world = GameObject.Find("Gameplay").transform.Find("gameWorldCamera").gameObject;
+            Assert.True(Engine.RunUntil(() => SceneLoaded("MissionCard") && Object.FindObjectOfType<MissionCardView>() != null && !world.activeSelf, 300));
             return Object.FindObjectOfType<MissionCardView>();
         }
 
@@ -121,10 +122,41 @@ namespace Game.Tests
             return GameObject.Find(scene).transform;
         }
 
-        private static void HitItemAt(Transform scene, int location)
+        private static BsTargetItemView Item(Transform scene, int location)
         {
-            Click(scene.Find("Location" + location + "/itemPivot").GetComponentInChildren<BsTargetItemView>(), "button");
-            Engine.RunFrames(30);
+            return scene.Find("Location" + location + "/itemPivot").GetComponentInChildren<BsTargetItemView>();
+        }
+
+        /// <summary>
+        /// Taps the button, then runs frames until the hit has played out: the server took the bomb,
+        /// and the health bars show the target's items left, each bar tappable again.
+        /// </summary>
+        private void Hit(Transform scene, int target, Component tapped)
+        {
+            int bombs = ThePlayer.Bombs;
+            Click(tapped, "button");
+            Assert.True(Engine.RunUntil(() =>
+            {
+                BsTargetHealthBarView[] bars = Bars(scene);
+                float[] left = ThePlayer.Mission.Targets[target].Items.Where(item => item.CurrentHp > 0).Select(item => (float)item.CurrentHp / item.MaxHp).OrderBy(f => f).ToArray();
+                return ThePlayer.Bombs < bombs && bars.Length == left.Length && bars.All(bar => bar.transform.Find("button").GetComponent<Button>().interactable)
+                    && bars.Select(Fill).OrderBy(f => f).Zip(left, (fill, hp) => System.Math.Abs(fill - hp) < 0.01f).All(same => same);
+            }, 300));
+        }
+
+        private static BsTargetHealthBarView[] Bars(Transform scene)
+        {
+            return scene.Find("Target/uiManager/healthBarsRoot").GetComponentsInChildren<BsTargetHealthBarView>();
+        }
+
+        private static float Fill(BsTargetHealthBarView bar)
+        {
+            return bar.transform.Find("fillImage").GetComponent<Image>().fillAmount;
+        }
+
+        private static bool PopupShows(Transform scene, string state)
+        {
+            return scene.Find("Target/popupManager/popupsAnimator").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
         }
 
         [Fact]
@@ -136,18 +168,18 @@ namespace Game.Tests
             Transform scene = GoToTarget(1, "BombStrikeClassic");
             int bombs = ThePlayer.Bombs;
 
-            HitItemAt(scene, 1);
-            HitItemAt(scene, 1);
-            HitItemAt(scene, 2);
-            HitItemAt(scene, 2);
+            Hit(scene, 1, Item(scene, 1));
+            Hit(scene, 1, Item(scene, 1));
+            Hit(scene, 1, Item(scene, 2));
+            Hit(scene, 1, Item(scene, 2));
 
             Assert.Equal(bombs - 4, ThePlayer.Bombs);
             Assert.All(ThePlayer.Mission.Targets[1].Items, item => Assert.Equal(0, item.CurrentHp));
             Assert.Equal((bombs - 4).ToString(), scene.Find("Target/uiManager/bombsAmountText").GetComponent<TextMeshProUGUI>().text);
-            Assert.True(scene.Find("Location1/itemPivot").GetComponentInChildren<BsTargetItemView>().transform.Find("destroyedItem").gameObject.activeSelf);
+            Assert.Empty(Bars(scene));
             Assert.Equal(2, ThePlayer.Mission.CurrentTargetIndex);
 
-            Engine.RunFrames(60);
+            Assert.True(Engine.RunUntil(() => PopupShows(scene, "TargetEndShow"), 300));
             Click(scene, "Target/popupManager/endTargetButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeClassic"), 300));
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MissionCardFxManager>().transform.Find("prizesPanel").gameObject.activeSelf, 300));
@@ -164,7 +196,7 @@ namespace Game.Tests
             GameObject message = scene.Find("Target/uiManager/outOfBombsMessage").gameObject;
             Assert.False(message.activeSelf);
 
-            HitItemAt(scene, 1);
+            Click(Item(scene, 1), "button");
 
             Assert.True(message.activeSelf);
             Assert.All(ThePlayer.Mission.Targets[1].Items, item => Assert.Equal(100, item.CurrentHp));
@@ -194,11 +226,6 @@ namespace Game.Tests
             Assert.True(Object.FindObjectOfType<MissionCardView>() != null);
         }
 
-        private static BsTargetHealthBarView HealthBar(Transform scene, int index)
-        {
-            return scene.Find("Target/uiManager/healthBarsRoot").GetChild(index).GetComponent<BsTargetHealthBarView>();
-        }
-
         [Fact]
         public void TheBossTargetTakesHitsOnItsPartsAndEndsBackOnTheCard()
         {
@@ -209,13 +236,12 @@ namespace Game.Tests
 
             for (int hit = 0; hit < 4; hit++)
             {
-                Click(HealthBar(scene, 0), "button");
-                Engine.RunFrames(30);
+                Hit(scene, 2, Bars(scene)[0]);
             }
 
             Assert.All(ThePlayer.Mission.Targets[2].Items, part => Assert.Equal(0, part.CurrentHp));
             Assert.True(ThePlayer.Mission.IsCompleted);
-            Engine.RunFrames(60);
+            Assert.True(Engine.RunUntil(() => PopupShows(scene, "MissionEndShow"), 300));
             Click(scene, "Target/popupManager/endMissionButton");
             Assert.True(Engine.RunUntil(() => !SceneLoaded("BombStrikeBossShip"), 300));
             Assert.True(Object.FindObjectOfType<MissionCardView>() != null);
@@ -277,12 +303,11 @@ namespace Game.Tests
             OpenMissionCard(expectIntro: true);
             Transform scene = GoToTarget(1, "BombStrikeClassic");
 
-            HitItemAt(scene, 1);
-            HitItemAt(scene, 2);
+            Hit(scene, 1, Item(scene, 1));
+            Hit(scene, 1, Item(scene, 2));
 
             Assert.Equal(new[] { 50, 50 }, ThePlayer.Mission.Targets[1].Items.Select(item => item.CurrentHp));
-            Assert.Equal(0.5f, HealthBar(scene, 0).transform.Find("fillImage").GetComponent<Image>().fillAmount, 2);
-            Assert.Equal(0.5f, HealthBar(scene, 1).transform.Find("fillImage").GetComponent<Image>().fillAmount, 2);
+            Assert.Equal(2, Bars(scene).Count(bar => System.Math.Abs(Fill(bar) - 0.5f) < 0.01f));
         }
     }
 }
