@@ -109,9 +109,13 @@ namespace Example
             Scenes.SetField(fx, "_powerupTypeToModel", bottles.ToArray());
         }
 
+        /// <summary>
+        /// The claim bar with its buttons; its animator's hiding of the purchase button lasts its clip.
+        /// </summary>
         private static void AddClaimProgressBar(Transform parent)
         {
             ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
+            Scenes.AddAnimatorState(bar.GetComponent<Animator>(), "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
             bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
             bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
             bar.gameObject.SetActive(true);

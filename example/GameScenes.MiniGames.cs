@@ -29,7 +29,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The main screen's bomb counter: the bomb and the wood panel are its two buttons.
+        /// The main screen's bomb counter: the bomb and the wood panel are its two buttons. The claim
+        /// of the prizes a bomb strike brought back lasts its clip.
         /// </summary>
         private static void AddBombsCounter(GameObject gameplay)
         {
@@ -42,6 +43,8 @@ namespace Example
             woodPanel.transform.SetParent(counter.transform);
             woodPanel.AddComponent<Button>().onClick.AddListener(view.OnWoodPanelClicked);
             counter.SetActive(true);
+            Transform claim = gameplay.GetComponent<GameplayContextView>().BombStrikeClaimAnimation.transform;
+            Scenes.AddAnimatorState(claim.Find("animator").GetComponent<Animator>(), "ClaimPrizes", "ClaimPrizes", 1f);
         }
 
         /// <summary>
