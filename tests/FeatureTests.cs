@@ -322,6 +322,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APaidPowerupPurchaseIsVerifiedByTheServerAndStartsThePowerup()
+        {
+            Boot();
+            var ended = new List<bool>();
+            _gameplay.GetInstance<IPowerupsEventBus>().PurchaseEnded += (type, isPaid) => ended.Add(isPaid);
+            UnityEngine.Purchasing.StandInStore.SetNextPurchasePaid("com.game.powerup_CashMultiplier");
+            OpenStore();
+
+            Click(StoreItem(PowerupType.CashMultiplier), "buyButton");
+
+            Assert.True(Engine.RunUntil(() => ended.Count == 1, 300));
+            Assert.True(ended[0]);
+            Assert.True(ThePlayer.PowerupEndsAt.ContainsKey("CashMultiplier"));
+            Assert.True(Engine.RunUntil(() => Text(Placed<PowerupsIndicatorView>(), "activeCountText") == "1", 300));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void APowerupRunningAtLoginShowsOnTheIndicatorStoreAndSpinBarAndEndsOnItsTimer()
         {
             Boot();

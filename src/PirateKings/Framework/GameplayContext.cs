@@ -461,6 +461,9 @@ namespace PirateKings.Framework
             commandBinder.Bind<PirateKings.Assets.Scripts.Framework.Signals.ScreenActions.TriggerWheelScreenActionsSignal>()
                 .To<PirateKings.Assets.Scripts.Framework.Commands.ScreenActions.TriggerWheelScreenActionsCommand>();
 
+            var purchaseVerifier = Assets.Scripts.Framework.Services.Billing.PurchaseVerifier.PirateKingsPurchaseVerifierFactory.CreatePirateKingsVerifier();
+            injectionBinder.Inject(purchaseVerifier);
+            injectionBinder.GetInstance<MideRel.Billing.Interfaces.IBillingManager>().Verifier = purchaseVerifier;
             injectionBinder.GetInstance<InitBillingSignal>().Dispatch();
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MideRel.Billing.BillingEventArgs;
 using MideRel.Billing.Engines.Interfaces;
 using MideRel.Billing.Misc;
+using MideRel.Billing.Verification.Interfaces;
 
 namespace MideRel.Billing.Interfaces
 {
@@ -14,6 +15,8 @@ namespace MideRel.Billing.Interfaces
     {
         event Action<ProductListUpdatedEventArgs> ProductListUpdatedEvent;
         event Action<PurchaseProgressEventArgs> ProductProgressUpdatedEvent;
+
+        IVerifier Verifier { get; set; }
 
         bool IsBillingInitialized { get; }
 
