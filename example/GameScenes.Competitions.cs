@@ -74,7 +74,7 @@ namespace Example
             for (int i = 0; i < RACE_MILESTONES; i++)
             {
                 indicators[i] = AddChild<RaceMilestoneIndicatorView>(milestones.gameObject, "Milestone" + i);
-                indicators[i].transform.Find("indicatorButton").GetComponent<Button>().onClick.AddListener(indicators[i].OnIndicatorClicked);
+                indicators[i].transform.Find("indicatorButton").GetComponent<Button>().onClick.AddPersistentListener(indicators[i].OnIndicatorClicked);
             }
             Scenes.SetField(milestones, "_indicators", indicators);
             root.SetActive(true);

@@ -46,7 +46,7 @@ namespace Example
             AddPowerupStoreItem();
             AddPowerupBottles(gameplay.GetComponent<GameplayContextView>().PowerupFxManager);
             DoubleHitPowerupView doubleHit = Child(gameplay.transform, "DoubleHitPowerup", false).AddComponent<DoubleHitPowerupView>();
-            doubleHit.transform.Find("watchVideoButton").gameObject.AddComponent<Button>().onClick.AddListener(doubleHit.WatchVideoButtonClicked);
+            doubleHit.transform.Find("watchVideoButton").gameObject.AddComponent<Button>().onClick.AddPersistentListener(doubleHit.WatchVideoButtonClicked);
             doubleHit.gameObject.SetActive(true);
             AddClaimProgressBar(gameplay.transform);
 
@@ -88,11 +88,11 @@ namespace Example
             Transform store = Object.FindObjectOfType<PopupManagerView>().transform.Find(nameof(PopupNamesType.PowerupsStore));
             PowerupStoreItemView item = store.Find("itemPrefab").GetComponent<PowerupStoreItemView>();
             item.transform.SetParent(Child(store, "Templates", false).transform, false);
-            item.transform.Find("buyButton").gameObject.AddComponent<Button>().onClick.AddListener(item.BuyButtonClickedHandler);
+            item.transform.Find("buyButton").gameObject.AddComponent<Button>().onClick.AddPersistentListener(item.BuyButtonClickedHandler);
         }
 
         /// <summary>
-        /// The bottle models that the powerup effects fly to the wheel, one for each powerup on sale.
+        /// The bottle models (prefabs) that the powerup effects fly to the wheel, one for each powerup on sale.
         /// </summary>
         private static void AddPowerupBottles(PowerupFxManager fx)
         {
@@ -101,6 +101,7 @@ namespace Example
             foreach (PowerupType type in new[] { PowerupType.CashMultiplier, PowerupType.MinersSpeed, PowerupType.SpinCap, PowerupType.SpinRegeneration })
             {
                 GameObject bottle = Child(models, type + "Bottle");
+                Scenes.AsPrefab(bottle);
                 Child(bottle.transform, "mesh").AddComponent<MeshRenderer>();
                 bottle.AddComponent<Animator>();
                 bottle.AddComponent<Vector3Tween>();
@@ -116,8 +117,8 @@ namespace Example
         {
             ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
             Scenes.AddAnimatorState(bar.GetComponent<Animator>(), "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
-            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
-            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
+            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnClaimButtonPressed);
+            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnPurchasePowerupButtonClick);
             bar.gameObject.SetActive(true);
         }
 
@@ -146,16 +147,16 @@ namespace Example
                 animators[i] = box.gameObject.AddComponent<Animator>();
                 loadingIcons[i] = Child(box, "loadingIcon");
                 int index = i;
-                Child(box, "button").AddComponent<Button>().onClick.AddListener(() => sendView.GoToSelectFriendsView(index));
+                Child(box, "button").AddComponent<Button>().onClick.AddPersistentListener(() => sendView.GoToSelectFriendsView(index));
             }
             Scenes.SetField(sendView, "_giftBoxImages", images);
             Scenes.SetField(sendView, "_giftBoxTitles", titles);
             Scenes.SetField(sendView, "_giftBoxDescriptions", descriptions);
             Scenes.SetField(sendView, "_giftBoxAnimators", animators);
             Scenes.SetField(sendView, "_loadingIcons", loadingIcons);
-            send.transform.Find("sendButton").GetComponent<Button>().onClick.AddListener(sendView.OnSendGiftsButtonClick);
-            send.transform.Find("selectAllButton").GetComponent<Button>().onClick.AddListener(sendView.OnSelectAllButtonClick);
-            send.transform.Find("selectNoneButton").GetComponent<Button>().onClick.AddListener(sendView.OnSelectNoneButtonClick);
+            send.transform.Find("sendButton").GetComponent<Button>().onClick.AddPersistentListener(sendView.OnSendGiftsButtonClick);
+            send.transform.Find("selectAllButton").GetComponent<Button>().onClick.AddPersistentListener(sendView.OnSelectAllButtonClick);
+            send.transform.Find("selectNoneButton").GetComponent<Button>().onClick.AddPersistentListener(sendView.OnSelectNoneButtonClick);
 
             GameObject claim = Child(gifts.transform, "ClaimGifts");
             ClaimGiftsView claimView = claim.AddComponent<ClaimGiftsView>();
@@ -179,7 +180,7 @@ namespace Example
             GameObject maties = Child(friends.transform, "MyMaties");
             Scenes.SetField(view, "_leftContent", maties.AddComponent<MyMatiesView>().gameObject);
             AddMatiesView addMaties = Child(maties.transform, "AddMaties").AddComponent<AddMatiesView>();
-            addMaties.gameObject.AddComponent<Button>().onClick.AddListener(addMaties.AddMatiesButtonClicked);
+            addMaties.gameObject.AddComponent<Button>().onClick.AddPersistentListener(addMaties.AddMatiesButtonClicked);
             Child(maties.transform, "SendFourthShieldTab").AddComponent<SendFourthShieldTabView>();
             Scenes.SetField(view, "_rightContent", Child(friends.transform, "MatiesRequests", false).AddComponent<MatiesRequestsView>().gameObject);
             return friends;

@@ -40,7 +40,7 @@ namespace Example
 
             GameObject chestButton = GameplayScene.Inactive(menu.transform.Find("sideMenu"), "MenuFreeChestVideoButton");
             MenuFreeChestVideoButtonView chestView = chestButton.AddComponent<MenuFreeChestVideoButtonView>();
-            chestButton.AddComponent<Button>().onClick.AddListener(chestView.ButtonClickedHandler);
+            chestButton.AddComponent<Button>().onClick.AddPersistentListener(chestView.ButtonClickedHandler);
             chestButton.SetActive(true);
             AddSideMenuButtons(menu.transform.Find("sideMenu"));
 
@@ -74,9 +74,9 @@ namespace Example
             Scenes.SetField(wheel, "_wheelView", contextView.WheelView);
             EventTrigger hold = wheel.transform.Find("spinButton").gameObject.AddComponent<EventTrigger>();
             var down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
-            down.callback.AddListener(data => wheel.OnSpinButtonDown());
+            down.callback.AddPersistentListener(data => wheel.OnSpinButtonDown());
             var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
-            up.callback.AddListener(data => wheel.OnSpinButtonUp());
+            up.callback.AddPersistentListener(data => wheel.OnSpinButtonUp());
             hold.triggers.Add(down);
             hold.triggers.Add(up);
             wheel.gameObject.SetActive(true);
@@ -135,7 +135,7 @@ namespace Example
             }
 
             LeaderboardView leaderboard = contents[(int)TopWoodBarContentType.Leaderboard].AddComponent<LeaderboardView>();
-            Child(leaderboard.transform, "closeButton").AddComponent<Button>().onClick.AddListener(leaderboard.OnCloseLeaderboardClicked);
+            Child(leaderboard.transform, "closeButton").AddComponent<Button>().onClick.AddPersistentListener(leaderboard.OnCloseLeaderboardClicked);
             LeaderboardItemList list = leaderboard.transform.Find("itemList").GetComponent<LeaderboardItemList>();
             Scenes.SetField(list, "_itemTemplate", LeaderboardRow(list.transform, "Row"));
             Scenes.SetField(list, "_mainPlayerItem", LeaderboardRow(list.transform, "PlayerRow"));

@@ -38,10 +38,10 @@ namespace Example
             counter.SetActive(false);
             counter.transform.SetParent(gameplay.transform);
             BombsCounterView view = counter.AddComponent<BombsCounterView>();
-            counter.transform.Find("counterButton").GetComponent<Button>().onClick.AddListener(view.OnBombClicked);
+            counter.transform.Find("counterButton").GetComponent<Button>().onClick.AddPersistentListener(view.OnBombClicked);
             var woodPanel = new GameObject("woodPanelButton");
             woodPanel.transform.SetParent(counter.transform);
-            woodPanel.AddComponent<Button>().onClick.AddListener(view.OnWoodPanelClicked);
+            woodPanel.AddComponent<Button>().onClick.AddPersistentListener(view.OnWoodPanelClicked);
             counter.SetActive(true);
             Transform claim = gameplay.GetComponent<GameplayContextView>().BombStrikeClaimAnimation.transform;
             Scenes.AddAnimatorState(claim.Find("animator").GetComponent<Animator>(), "ClaimPrizes", "ClaimPrizes", 1f);
@@ -68,7 +68,7 @@ namespace Example
                 chests[i] = AddPrefab<BombStrikePrizeChestView>(prefabs, prizeTypes[i] + "Chest");
                 chests[i].PrizeType = prizeTypes[i];
                 Scenes.SetField(chests[i], "_collider", chests[i].gameObject.AddComponent<BoxCollider>());
-                chests[i].gameObject.AddComponent<Button>().onClick.AddListener(chests[i].OnChestClicked);
+                chests[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(chests[i].OnChestClicked);
                 Animator chestAnimator = chests[i].gameObject.AddComponent<Animator>();
                 Scenes.SetField(chests[i], "_animator", chestAnimator);
                 Scenes.AddAnimatorState(chestAnimator, "Land", "ChestOnLand", 1f, (1f, "OnChestRevealAnimationCompleted"));
@@ -86,7 +86,7 @@ namespace Example
                 Scenes.SetField(items[i], "_smokeColumnHealthActivationPoints", new[] { 0.5f });
                 Scenes.SetField(items[i], "_smokeFxAndBombLocation", SmokePairs(items[i]));
                 items[i].gameObject.AddComponent<BoxCollider>();
-                items[i].gameObject.AddComponent<Button>().onClick.AddListener(items[i].OnItemClicked);
+                items[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(items[i].OnItemClicked);
                 Scenes.AddAnimatorState(items[i].gameObject.AddComponent<Animator>(), "Sink", "Sink", 1f, (1f, "OnItemSinkAnimationEnded"));
             }
             var itemPrefabs = ScriptableObject.CreateInstance<BombStrikeDamageableItemPrefabs>();
@@ -109,11 +109,16 @@ namespace Example
                 }
             }
 
+            foreach (string prizeAmount in new[] { "prizeAmountCash", "prizeAmountDailyCoin", "prizeAmountSpins" })
+            {
+                contextView.UiComponentsService.transform.Find(prizeAmount).SetParent(prefabs.transform, false);
+            }
+
             BombStrikeMapBuilderService mapBuilder = contextView.MapBuilderService;
             Scenes.SetField(mapBuilder, "_locations", locations);
             Scenes.SetField(mapBuilder, "_damageableItemPrefabs", itemPrefabs);
             HealthBarView healthBar = AddPrefab<HealthBarView>(prefabs, "HealthBar");
-            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
+            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddPersistentListener(healthBar.OnButtonPressed);
             Animator healthBarAnimator = healthBar.gameObject.AddComponent<Animator>();
             Scenes.SetField(healthBar, "_animator", healthBarAnimator);
             Scenes.AddAnimatorState(healthBarAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHealthBarHidden"));
@@ -153,7 +158,7 @@ namespace Example
             Transform popup = ui.Find("popupView");
             var ready = new GameObject("readyButton");
             ready.transform.SetParent(popup);
-            ready.AddComponent<Button>().onClick.AddListener(popup.GetComponent<PinataPopupView>().OnReadyButtonClicked);
+            ready.AddComponent<Button>().onClick.AddPersistentListener(popup.GetComponent<PinataPopupView>().OnReadyButtonClicked);
             Animator popupAnimator = popup.gameObject.AddComponent<Animator>();
             Scenes.AddAnimatorState(popupAnimator, "Show", "Show", 0.5f);
             Scenes.AddAnimatorState(popupAnimator, "Click", "CountDown", 3f, (0f, "OnCountDownStarted"), (3f, "OnCountDownFinished"));
@@ -172,7 +177,7 @@ namespace Example
             Scenes.AddAnimatorState(pinataAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnPinataHidden"));
             pinata.gameObject.AddComponent<BoxCollider>();
             var tap = new EventTrigger.Entry();
-            tap.callback.AddListener(pinata.OnClick);
+            tap.callback.AddPersistentListener(pinata.OnClick);
             pinata.gameObject.AddComponent<EventTrigger>().triggers.Add(tap);
             var events = new GameObject("EventSystem");
             events.transform.SetParent(root.transform);

@@ -40,8 +40,8 @@ namespace Example
                 text.transform.SetParent(cash);
                 Scenes.SetField(cash.GetComponent<CashDisplayer>(), "_cashText", text.AddComponent<TextMeshProUGUI>());
                 MissionCardView card = cash.parent.GetComponent<MissionCardView>();
-                card.transform.Find("backButton").GetComponent<Button>().onClick.AddListener(card.OnBackButtonClicked);
-                Child(card.transform, "infoButton").AddComponent<Button>().onClick.AddListener(card.OnInfoButtonClicked);
+                card.transform.Find("backButton").GetComponent<Button>().onClick.AddPersistentListener(card.OnBackButtonClicked);
+                Child(card.transform, "infoButton").AddComponent<Button>().onClick.AddPersistentListener(card.OnInfoButtonClicked);
                 Animator cardAnimator = card.gameObject.AddComponent<Animator>();
                 Scenes.SetField(card, "_animator", cardAnimator);
                 Scenes.AddAnimatorState(cardAnimator, "Show", "Show", 0.5f, (0.5f, "OnShowCardAnimationEnd"));
@@ -158,8 +158,8 @@ namespace Example
         {
             target.Find("uiManager/outOfBombsMessage").gameObject.SetActive(false);
             MissionTargetPopupManager popups = target.Find("popupManager").GetComponent<MissionTargetPopupManager>();
-            Child(popups.transform, "endTargetButton").AddComponent<Button>().onClick.AddListener(popups.HideEndTargetPopup);
-            Child(popups.transform, "endMissionButton").AddComponent<Button>().onClick.AddListener(popups.HideEndMissionPopup);
+            Child(popups.transform, "endTargetButton").AddComponent<Button>().onClick.AddPersistentListener(popups.HideEndTargetPopup);
+            Child(popups.transform, "endMissionButton").AddComponent<Button>().onClick.AddPersistentListener(popups.HideEndMissionPopup);
             Animator popupsAnimator = popups.transform.Find("popupsAnimator").GetComponent<Animator>();
             foreach ((string trigger, string state) in new[] { ("TargetAction", "Action"), ("TargetEnd", "TargetEnd"), ("MissionEnd", "MissionEnd") })
             {
@@ -168,7 +168,7 @@ namespace Example
             }
 
             BsTargetHealthBarView healthBar = target.Find("uiManager/healthBarPrefab").GetComponent<BsTargetHealthBarView>();
-            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddListener(healthBar.OnButtonPressed);
+            healthBar.transform.Find("button").GetComponent<Button>().onClick.AddPersistentListener(healthBar.OnButtonPressed);
             Animator healthBarAnimator = healthBar.gameObject.AddComponent<Animator>();
             Scenes.SetField(healthBar, "_animator", healthBarAnimator);
             Scenes.AddAnimatorState(healthBarAnimator, "Hide", "Hide", 0.5f, (0.5f, "OnHealthBarHidden"));
@@ -193,7 +193,7 @@ namespace Example
             var item = new GameObject(type.ToString());
             item.transform.SetParent(holder);
             BsTargetItemView view = item.AddComponent<BsTargetItemView>();
-            Child(item.transform, "button").AddComponent<Button>().onClick.AddListener(view.OnItemClicked);
+            Child(item.transform, "button").AddComponent<Button>().onClick.AddPersistentListener(view.OnItemClicked);
             Scenes.SetField(view, "_itemType", type);
             Scenes.SetField(view, "_smokeColumnHealthActivationPoints", new[] { 0.5f });
             Animator animator = item.AddComponent<Animator>();

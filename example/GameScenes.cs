@@ -160,7 +160,7 @@ namespace Example
                 egg.transform.SetParent(board.transform);
                 PickUntilFailItemView eggView = egg.AddComponent<PickUntilFailItemView>();
                 Scenes.SetField(eggView, "_index", i);
-                egg.transform.Find("itemButton").GetComponent<Button>().onClick.AddListener(eggView.Clicked);
+                egg.transform.Find("itemButton").GetComponent<Button>().onClick.AddPersistentListener(eggView.Clicked);
             }
             board.AddComponent<EasterMiniGameView>();
         }
@@ -192,7 +192,7 @@ namespace Example
             }
             Scenes.SetField(view, "_chests", chests);
             Scenes.SetField(view, "_chestsContents", contents);
-            game.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(view.OnClaimButtonClick);
+            game.transform.Find("claimButton").GetComponent<Button>().onClick.AddPersistentListener(view.OnClaimButtonClick);
             MGAPChestsAnimationsController animations = game.transform.Find("animationsController").GetComponent<MGAPChestsAnimationsController>();
             Animator chestsAnimator = animations.gameObject.AddComponent<Animator>();
             Scenes.SetField(animations, "_chestsAnimator", chestsAnimator);
@@ -202,11 +202,14 @@ namespace Example
 
         /// <summary>
         /// The popup context, its manager and, under the manager, one inactive popup for each name.
+        /// The attack's action popup is a prefab.
         /// </summary>
         private static void BuildPopups()
         {
             var root = new GameObject("Popups");
+            root.SetActive(false);
             root.AddComponent<PopupContextView>();
+            Scenes.AsPrefab(root.transform.Find("actionPopupManager/attackDoneActionPopup").gameObject);
             var manager = new GameObject("PopupManager");
             manager.transform.SetParent(root.transform);
             manager.AddComponent<PopupManagerView>();
@@ -217,6 +220,7 @@ namespace Example
                 view.transform.SetParent(manager.transform);
                 view.AddComponent(popup.Value);
             }
+            root.SetActive(true);
         }
 
         private static void BuildPreloader()

@@ -223,6 +223,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OneTapOnARequestsApproveSendsOneApproval()
+        {
+            Boot();
+            ThePlayer.FriendRequests.Add(Server.AddPlayer());
+            _gameplay.GetInstance<OpenFriendsConnectSignal>().Dispatch("test");
+            WoodBarTab("rightButton");
+            VirtualListItemRowView<MatiesRequestViewData> row = null;
+            Assert.True(Engine.RunUntil(() => (row = Clones<VirtualListItemRowView<MatiesRequestViewData>>().FirstOrDefault()) != null, 600));
+            Engine.RunFrames(60);
+            int requests = Server.RequestCount;
+
+            Click(row, "leftButton");
+
+            Assert.True(Engine.RunUntil(() => ThePlayer.Friends.Count == 1, 600));
+            Engine.RunFrames(60);
+            Assert.Equal(requests + 2, Server.RequestCount); // the approval, then the requests' refresh
+        }
+
+        [Fact]
         public void AnApprovedRequestMakesBothFriendsAndTheFriendIsListed()
         {
             Boot();

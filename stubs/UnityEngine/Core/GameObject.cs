@@ -62,6 +62,14 @@ namespace UnityEngine
             get { return _activeSelf && !_asset && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy); }
         }
 
+        /// <summary>
+        /// Active as a prefab asset's objects count among themselves: the asset is the root of its own hierarchy.
+        /// </summary>
+        private bool ActiveInPrefab
+        {
+            get { return _activeSelf && (_asset || _transform._parent == null || _transform._parent._gameObject.ActiveInPrefab); }
+        }
+
         public Scene scene
         {
             get { return new Scene(_transform.root._gameObject._scene); }
@@ -180,7 +188,7 @@ namespace UnityEngine
 
         internal void Collect<T>(List<T> list, bool children, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!includeInactive && !ActiveInPrefab)
             {
                 return;
             }

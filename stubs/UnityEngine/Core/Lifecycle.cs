@@ -228,6 +228,7 @@ namespace UnityEngine.StandIn
                     if (depth < 3 && (!ft.IsAbstract || ft.Assembly == typeof(Object).Assembly))
                     {
                         GameObject child = new GameObject(f.Name.TrimStart('_'));
+                        child._asset = IsTemplate(f.Name);
                         child._transform.SetParent(c._gameObject._transform, false);
                         value = ft == typeof(GameObject) ? child : AddComponent(child, ft, depth + 1);
                     }
@@ -241,6 +242,15 @@ namespace UnityEngine.StandIn
                     f.SetValue(c, value);
                 }
             }
+        }
+
+        /// <summary>
+        /// A field that the scene file fills with a prefab (a template that code instantiates) gets a placeholder that,
+        /// like the asset, never awakes or shows, while its copies do.
+        /// </summary>
+        private static bool IsTemplate(string field)
+        {
+            return field.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || field.IndexOf("template", StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         private static object Blank(Type ft)

@@ -35,6 +35,24 @@ namespace UnityEngine.StandIn
             }
             animator.runtimeAnimatorController._states[hash] = new AnimatorClip { Length = seconds, Events = events.OrderBy(e => e.time).ToArray() };
         }
+
+        /// <summary>
+        /// The object is a prefab that the scene file refers to (a template that code instantiates), not a scene object:
+        /// it never awakes or shows, while its copies do. Mark it before its components are added.
+        /// </summary>
+        public static void AsPrefab(GameObject gameObject)
+        {
+            gameObject._asset = true;
+        }
+
+        /// <summary>
+        /// A listener as the scene file wires it (a persistent listener): unlike one that the game's code adds at run
+        /// time, an instantiated copy gets it.
+        /// </summary>
+        public static void AddPersistentListener<TAction>(this Events.UnityEventBase<TAction> unityEvent, TAction call) where TAction : Delegate
+        {
+            unityEvent.AddPersistent(call);
+        }
     }
 
     internal static class SceneRegistry

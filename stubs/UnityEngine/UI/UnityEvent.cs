@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's UnityEngine.Events (not the engine): events whose Invoke runs the added listeners in order;
-// an instantiated copy calls the copy's components where a listener was a method of the original's.
+// an instantiated copy gets the persistent listeners (those a scene builder wired), calling the copy's components where a
+// listener was a method of the original's; listeners the game's code added at run time stay with the original.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -15,16 +16,23 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase<TAction> : IListenerHolder where TAction : Delegate
     {
         private readonly List<TAction> _listeners = new List<TAction>();
+        private readonly List<TAction> _persistent = new List<TAction>();
 
         object IListenerHolder.Copy(Func<object, object> remap)
         {
             UnityEventBase<TAction> copy = (UnityEventBase<TAction>)Activator.CreateInstance(GetType());
-            foreach (TAction listener in _listeners)
+            foreach (TAction listener in _listeners.FindAll(_persistent.Contains))
             {
                 object target = listener.Target == null ? null : remap(listener.Target);
-                copy._listeners.Add(target != null && target != listener.Target ? (TAction)Delegate.CreateDelegate(typeof(TAction), target, listener.Method) : listener);
+                copy.AddPersistent(target != null && target != listener.Target ? (TAction)Delegate.CreateDelegate(typeof(TAction), target, listener.Method) : listener);
             }
             return copy;
+        }
+
+        internal void AddPersistent(TAction call)
+        {
+            _listeners.Add(call);
+            _persistent.Add(call);
         }
 
         public void AddListener(TAction call) { _listeners.Add(call); }
