@@ -122,8 +122,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The gifts screen: the send content with its three gift boxes, and the claim content
-        /// (shown first, so active in the scene) with its inactive row template.
+        /// The gifts screen: the send content with its three gift boxes and their info buttons, and the
+        /// claim content (shown first, so active in the scene) with its inactive row template.
         /// </summary>
         private static GameObject BuildGifts(Transform parent)
         {
@@ -147,6 +147,7 @@ namespace Example
                 loadingIcons[i] = Child(box, "loadingIcon");
                 int index = i;
                 Child(box, "button").AddComponent<Button>().onClick.AddListener(() => sendView.GoToSelectFriendsView(index));
+                Child(box, "infoButton").AddComponent<Button>().onClick.AddListener(() => sendView.OnGiftBoxInfoClick(index));
             }
             Scenes.SetField(sendView, "_giftBoxImages", images);
             Scenes.SetField(sendView, "_giftBoxTitles", titles);

@@ -49,6 +49,11 @@ public static class PirateKingStrings
         public const string GetCashFormat = "Get {0} cash";
     }
 
+    public static class AutoSpin
+    {
+        public const string UnlockFormat = "Reach island {0} to unlock auto spin!";
+    }
+
     public static class SimpleTextPopup
     {
         public const string PurchaseFailure = "The purchase could not be completed.";

@@ -18,9 +18,10 @@ using UnityEngine.UI;
 /// <summary>
 /// The main wheel's scene singleton: the spin button, hidden while the player is away from the
 /// wheel (an attack), and the spin events. A tap spins at the current bet, or stops a running auto
-/// spin; holding the button through the auto spin's ignition times starts it. The result shows
-/// once the wheel lands; an attack slot starts the attack, else the wheel screen's actions run and
-/// a running auto spin spins again.
+/// spin; holding the button through the auto spin's ignition times starts it (below its island,
+/// the locked popup shows instead; with the login's tutorial flag, the tutorial shows first, once,
+/// and its close starts it). The result shows once the wheel lands; an attack slot starts the
+/// attack, else the wheel screen's actions run and a running auto spin spins again.
 /// </summary>
 public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
 {
@@ -29,7 +30,7 @@ public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
 
     private SpinWheelResponse _spinResponse;
     private Coroutine _hold;
-    private bool _autoSpinStartedByHold;
+    private bool _clickTakenByHold;
 
     public event Action<bool> OnSpinStarted;
     public event Action<WheelSegmentEconomy> OnFinishSpin;
@@ -64,7 +65,7 @@ public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
 
     public void OnSpinButtonDown()
     {
-        if (AutoSpinController.AutoSpinFeatureFlagEnabled && AutoSpinController.IsMinIslandLevelAchieved && !AutoSpinController.IsAutoSpinRunning)
+        if (AutoSpinController.AutoSpinFeatureFlagEnabled && !AutoSpinController.IsAutoSpinRunning)
         {
             _hold = StartCoroutine(StartAutoSpinAfterIgnition());
         }
@@ -100,9 +101,9 @@ public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
 
     private void OnSpinButtonClicked()
     {
-        if (_autoSpinStartedByHold)
+        if (_clickTakenByHold)
         {
-            _autoSpinStartedByHold = false;
+            _clickTakenByHold = false;
         }
         else if (AutoSpinController.IsAutoSpinRunning)
         {
@@ -118,7 +119,23 @@ public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
     {
         yield return new WaitForSeconds(AutoSpinController.PreIgnitionTimeSecs + AutoSpinController.IgnitionTimeSecs + AutoSpinController.FullIgnitionTimeSecs);
         _hold = null;
-        _autoSpinStartedByHold = true;
+        _clickTakenByHold = true;
+        if (!AutoSpinController.IsMinIslandLevelAchieved)
+        {
+            AutoSpinController.ShowAutoSpinTutorialPopup(true);
+        }
+        else if (AutoSpinController.IsShowTutorialPopupFlag && !AutoSpinController.HasShownTutorialPopup)
+        {
+            AutoSpinController.ShowAutoSpinTutorialPopup(false, StartAutoSpin);
+        }
+        else
+        {
+            StartAutoSpin();
+        }
+    }
+
+    private static void StartAutoSpin()
+    {
         AutoSpinController.IsAutoSpinActiveUserCtrl = true;
         AutoSpinController.StartAutoSpin();
     }

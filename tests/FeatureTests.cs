@@ -212,7 +212,11 @@ namespace Game.Tests
             VirtualListItemRowView<GiftFriend>[] rows = null;
             Assert.True(Engine.RunUntil(() => (rows = Clones<VirtualListItemRowView<GiftFriend>>()).Length == 2, 600));
 
+            Animator box = send.transform.Find("GiftBox1").GetComponent<Animator>();
+            Click(send, "GiftBox1/infoButton");
+            Assert.True(box.GetBool("IsInfoOpen"));
             Click(send, "GiftBox1/button");
+            Assert.False(box.GetBool("IsInfoOpen"));
             Click(rows.Single(row => row.Data.SecretKey == friends[0].SecretKey), "leftButton");
             Click(send, "sendButton");
 

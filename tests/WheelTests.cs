@@ -149,6 +149,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHoldBelowTheAutoSpinIslandOpensTheLockedPopupAndOnItTheTutorialShowsOnceBeforeAutoSpin()
+        {
+            Server.AutoSpinTutorialPopup = true;
+            BootIntoMainScene();
+            ThePlayer.IslandLevel = 1;
+            StartTheGame();
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 600));
+            int spins = ThePlayer.Spins;
+
+            HoldTheSpinButton();
+            Transform popup = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("AutoSpinTutorial");
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.True(popup.Find("lockedContainer").gameObject.activeSelf);
+            Assert.Equal("Reach island 2 to unlock auto spin!", popup.Find("unlockMessageText").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("1500", popup.Find("ignitionTimeText").GetComponent<TextMeshProUGUI>().text);
+            Engine.RunFrames(60);
+            Assert.Equal(spins, ThePlayer.Spins);
+
+            ThePlayer.IslandLevel = 3;
+            StartTheGame();
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 600));
+            IAutoSpinController autoSpin = MideRel.JellyServiceLocator.AutoSpinController;
+            HoldTheSpinButton();
+            popup = UnityEngine.Object.FindObjectOfType<PopupManagerView>().transform.Find("AutoSpinTutorial");
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.False(popup.Find("lockedContainer").gameObject.activeSelf);
+            Assert.False(autoSpin.IsAutoSpinRunning);
+            Click(popup, "closeButton");
+            Assert.True(autoSpin.IsAutoSpinRunning);
+            Assert.False(popup.gameObject.activeSelf);
+
+            Click(SpinButton.transform.parent, "spinButton");
+            HoldTheSpinButton();
+            Assert.True(autoSpin.IsAutoSpinRunning);
+            Assert.False(popup.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void AutoSpinStopsAndOpensTheOutOfSpinsPopupWhenTheSpinsRunOut()
         {
             BootIntoMainScene();

@@ -1,5 +1,9 @@
 using System;
+using MideRel;
 using PirateKings.Assets.Scripts.Utils;
+using PirateKings.Framework.DataTypes;
+using PirateKings.Framework.Services;
+using UnityEngine;
 
 namespace PirateKings.Game.AutoSpin
 {
@@ -101,8 +105,9 @@ namespace PirateKings.Game.AutoSpin
         public void ShowAutoSpinTutorialPopup(bool isLocked, Action onClose = null)
         {
             HasShownTutorialPopup = true;
-            Debugger.Log("AutoSpinController: tutorial popup, locked: " + isLocked);
-            onClose?.Invoke();
+            string unlockMessage = string.Format(PirateKingStrings.AutoSpin.UnlockFormat, AutospinMinIsland);
+            int ignitionTime = Mathf.RoundToInt((PreIgnitionTimeSecs + IgnitionTimeSecs + FullIgnitionTimeSecs) * 1000f);
+            JellyServiceLocator.GameplayContext.GetInstance<IPopupManager>().ShowPopup(PopupNamesType.AutoSpinTutorial, new AutoSpinTutorialPopupData(isLocked, unlockMessage, ignitionTime, onClose));
         }
     }
 }
