@@ -123,8 +123,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The gifts screen: the send content with its three gift boxes, and the claim content
-        /// (shown first, so active in the scene) with its inactive row template.
+        /// The gifts screen: the send content with its three gift boxes and their info buttons, and the
+        /// claim content (shown first, so active in the scene) with its inactive row template.
         /// </summary>
         private static GameObject BuildGifts(Transform parent)
         {
@@ -148,6 +148,7 @@ namespace Example
                 loadingIcons[i] = Child(box, "loadingIcon");
                 int index = i;
                 Child(box, "button").AddComponent<Button>().onClick.AddPersistentListener(() => sendView.GoToSelectFriendsView(index));
+                Child(box, "infoButton").AddComponent<Button>().onClick.AddPersistentListener(() => sendView.OnGiftBoxInfoClick(index));
             }
             Scenes.SetField(sendView, "_giftBoxImages", images);
             Scenes.SetField(sendView, "_giftBoxTitles", titles);
