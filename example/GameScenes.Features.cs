@@ -7,6 +7,7 @@ using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Powerups;
 using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
+using PirateKings.Assets.Scripts.Game.AnimationBehaviours.Powerups;
 using PirateKings.Assets.Scripts.Game.Powerups;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
@@ -92,7 +93,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The bottle models that the powerup effects fly to the wheel, one for each powerup on sale.
+        /// The bottle models that the powerup effects fly to the wheel, one for each powerup on sale;
+        /// the GoToWheel trigger plays a bottle's Prep, then its GoToWheel, each telling its end.
         /// </summary>
         private static void AddPowerupBottles(PowerupFxManager fx)
         {
@@ -102,7 +104,16 @@ namespace Example
             {
                 GameObject bottle = Child(models, type + "Bottle");
                 Child(bottle.transform, "mesh").AddComponent<MeshRenderer>();
-                bottle.AddComponent<Animator>();
+                Animator animator = bottle.AddComponent<Animator>();
+                Scenes.AddAnimatorState(animator, "GoToWheel", "Prep", 0.5f);
+                Scenes.AddAnimatorState(animator, null, "GoToWheel", 1.5f);
+                Scenes.AddAnimatorTransition(animator, "Prep", "GoToWheel");
+                foreach (PowerupBottleAnimationState state in new[] { PowerupBottleAnimationState.Prep, PowerupBottleAnimationState.GoToWheel })
+                {
+                    var behaviour = ScriptableObject.CreateInstance<PowerupBottleAnimationBehaviour>();
+                    Scenes.SetField(behaviour, "_state", state);
+                    Scenes.AddStateBehaviour(animator, state.ToString(), behaviour);
+                }
                 bottle.AddComponent<Vector3Tween>();
                 bottles.Add(new PowerupTypeToModel { Type = type, Model = bottle });
             }

@@ -153,6 +153,10 @@ public class Wheel : JellySingletonHolder<IWheel, Wheel>, IWheel
         OnFinishSpin.SafeInvoke(economy);
         GetInstance<WheelSpinEndSignal>().Dispatch(economy);
         ShowSpinResult(_spinResponse);
+        if (economy.EconomyType == WheelEconomyType.Golden)
+        {
+            JellyServiceLocator.AnimationsEventBus.ReportGoldenWedgeAnimationEnded();
+        }
 
         if (economy.EconomyType == WheelEconomyType.Attack)
         {

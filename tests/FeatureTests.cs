@@ -5,6 +5,7 @@ using System.Threading;
 using GameServerStandIn;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
 using PirateKings.Assets.Scripts.Framework.Mediators;
+using PirateKings.Assets.Scripts.Framework.Services;
 using PirateKings.Assets.Scripts.Framework.Signals.FriendsConnect;
 using PirateKings.Assets.Scripts.Framework.Views.Gifting;
 using PirateKings.Assets.Scripts.Framework.Views.Missions;
@@ -322,7 +323,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APaidPowerupPurchaseIsVerifiedByTheServerAndStartsThePowerup()
+        public void APaidPowerupPurchaseIsVerifiedByTheServerStartsThePowerupAndBreaksItsBottleOnTheWheel()
         {
             Boot();
             var ended = new List<bool>();
@@ -334,8 +335,17 @@ namespace Game.Tests
 
             Assert.True(Engine.RunUntil(() => ended.Count == 1, 300));
             Assert.True(ended[0]);
+            Transform fx = Object.FindObjectOfType<PowerupFxManager>().transform;
+            GameObject bottle = GameObject.Find("CashMultiplierBottle(Clone)");
+            Camera camera = fx.Find("FXCamera").GetComponent<Camera>();
+            Vector3 centre = camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Vector3.Distance(camera.transform.position, bottle.transform.position)));
+            Animator centrePiece = fx.Find("wheelCenterPieceAnimator").GetComponent<Animator>();
             Assert.True(ThePlayer.PowerupEndsAt.ContainsKey("CashMultiplier"));
             Assert.True(Engine.RunUntil(() => Text(Placed<PowerupsIndicatorView>(), "activeCountText") == "1", 300));
+            Assert.True(Engine.RunUntil(() => bottle.transform.position == centre, 300));
+            Assert.True(centrePiece.GetBool("IsVisible"));
+            Assert.True(Engine.RunUntil(() => bottle == null, 300));
+            Assert.True(centrePiece.transform.Find("yellowBottleBreakParticles(Clone)").GetComponent<ParticleSystem>().isPlaying);
             Assert.Empty(Engine.Exceptions);
         }
 

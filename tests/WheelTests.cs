@@ -85,8 +85,11 @@ namespace Game.Tests
         public void TheChallengeCounterAndTheSpinEndAnalyticsFollowTheSpins()
         {
             Server.CompetitionType = "Challenge";
+            // The second player's spin draws reach the golden slot before an attack slot.
+            Server.AddPlayer();
             BootIntoMainScene();
             Button counter = GameObject.Find("ChallengeCounter").transform.Find("button").GetComponent<Button>();
+            TextMeshProUGUI score = counter.transform.parent.Find("scoreText").GetComponent<TextMeshProUGUI>();
             Click(UnityEngine.Object.FindObjectOfType<GameplayContextView>().BetControlsView, "increaseButton");
             Engine.RunFrames(10);
             var log = new StringWriter();
@@ -104,6 +107,13 @@ namespace Game.Tests
             }
 
             Assert.Contains("Spin_End {multiplier=2, spins_cost=2", log.ToString());
+            Assert.Equal("0", score.text);
+
+            while (TapSpin().EconomyType != WheelEconomyType.Golden)
+            {
+            }
+            Assert.True(Engine.RunUntil(() => score.text == "10", 60));
+            Assert.Equal(10, ThePlayer.CompetitionPoints);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): the states a scene builder gives the
-// controller last their time and send their clip events; any other named state lasts one frame; stored parameters.
+// controller last their time, send their clip events, tell their own behaviours and lead on to their next state; any other named state
+// lasts one frame; stored parameters.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -49,6 +51,8 @@ namespace UnityEngine
     {
         internal float Length;
         internal (float time, string method)[] Events;
+        internal readonly List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
+        internal int Next;
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -109,7 +113,7 @@ namespace UnityEngine
             _enteredFrame = Time.frameCount;
             _elapsed = 0f;
             int play = ++_plays;
-            foreach (StateMachineBehaviour b in _behaviours.ToArray())
+            foreach (StateMachineBehaviour b in BehavioursOf(clip))
             {
                 b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
             }
@@ -144,6 +148,10 @@ namespace UnityEngine
                 if (_elapsed >= clip.Length)
                 {
                     Exit();
+                    if (clip.Next != 0 && _plays == play)
+                    {
+                        Play(clip.Next);
+                    }
                     return true;
                 }
                 return false;
@@ -155,14 +163,20 @@ namespace UnityEngine
             if (_enteredFrame >= 0)
             {
                 AnimatorStateInfo info = new AnimatorStateInfo(_state, 1f, GetCurrentAnimatorStateInfo(0).length);
+                StateMachineBehaviour[] behaviours = BehavioursOf(_clip);
                 _state = 0;
                 _enteredFrame = -1;
                 _clip = null;
-                foreach (StateMachineBehaviour b in _behaviours.ToArray())
+                foreach (StateMachineBehaviour b in behaviours)
                 {
                     b.OnStateExit(this, info, 0);
                 }
             }
+        }
+
+        private StateMachineBehaviour[] BehavioursOf(AnimatorClip clip)
+        {
+            return clip == null ? _behaviours.ToArray() : _behaviours.Concat(clip.Behaviours).ToArray();
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -16,9 +16,9 @@ namespace UnityEngine.StandIn
         /// <summary>
         /// Sets a serialized field as the scene file would hold it (a scene builder's own data).
         /// </summary>
-        public static void SetField(Component component, string field, object value)
+        public static void SetField(Object target, string field, object value)
         {
-            Lifecycle.SerializedField(component.GetType(), field).SetValue(component, value);
+            Lifecycle.SerializedField(target.GetType(), field).SetValue(target, value);
         }
 
         /// <summary>
@@ -34,6 +34,22 @@ namespace UnityEngine.StandIn
                 animator.runtimeAnimatorController._triggers[Animator.StringToHash(trigger)] = hash;
             }
             animator.runtimeAnimatorController._states[hash] = new AnimatorClip { Length = seconds, Events = events.OrderBy(e => e.time).ToArray() };
+        }
+
+        /// <summary>
+        /// A behaviour on one of the controller's states: it is told when the animator enters and leaves that state.
+        /// </summary>
+        public static void AddStateBehaviour(Animator animator, string state, StateMachineBehaviour behaviour)
+        {
+            animator.runtimeAnimatorController._states[Animator.StringToHash(state)].Behaviours.Add(behaviour);
+        }
+
+        /// <summary>
+        /// The transition at a state's end: once its time is up the animator goes on to the next state.
+        /// </summary>
+        public static void AddAnimatorTransition(Animator animator, string state, string next)
+        {
+            animator.runtimeAnimatorController._states[Animator.StringToHash(state)].Next = Animator.StringToHash(next);
         }
     }
 

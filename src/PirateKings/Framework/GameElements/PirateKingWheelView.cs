@@ -76,6 +76,11 @@ namespace PirateKings.Framework.GameElements
         /// </summary>
         public IPromise UpdateWheel(WheelBetMultiplier multiplier, bool withEffect, bool betWasIncreased, bool isFeatureFlagOn)
         {
+            if (withEffect)
+            {
+                JellyServiceLocator.AnimationsEventBus.ReportWheelSwitchAnimationStarted();
+            }
+
             CurrentMultiplier = multiplier;
             _isFeatureFlagOn = isFeatureFlagOn;
             WheelSegmentEconomy[] economies = multiplier.WheelSegmentEconomies;
@@ -88,6 +93,7 @@ namespace PirateKings.Framework.GameElements
             if (withEffect)
             {
                 _animator.TrySetTrigger(betWasIncreased ? BET_INCREASED_TRIGGER_NAME : BET_DECREASED_TRIGGER_NAME);
+                JellyServiceLocator.AnimationsEventBus.ReportWheelSwitchAnimationEnded();
             }
 
             return Promise.Resolved();

@@ -15,6 +15,11 @@ namespace PirateKings.Game.Events
         event Action BuildIslandItemAnimationCompleted;
         event Action CannonballShot;
 
+        void ReportPowerupAnimationStateCompleted(PowerupBottleAnimationState state);
+        void ReportWheelSwitchAnimationStarted();
+        void ReportWheelSwitchAnimationEnded();
+        void ReportGoldenWedgeAnimationEnded();
+        void ReportBuildIslandItemAnimationCompleted();
         void ReportCannonballShot();
     }
 }

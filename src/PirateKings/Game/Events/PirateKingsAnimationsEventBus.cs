@@ -12,6 +12,31 @@ namespace PirateKings.Game.Events
         public event Action BuildIslandItemAnimationCompleted;
         public event Action CannonballShot;
 
+        public void ReportPowerupAnimationStateCompleted(PowerupBottleAnimationState state)
+        {
+            PowerupAnimationStateCompleted?.Invoke(state);
+        }
+
+        public void ReportWheelSwitchAnimationStarted()
+        {
+            WheelSwitchAnimationStarted?.Invoke();
+        }
+
+        public void ReportWheelSwitchAnimationEnded()
+        {
+            WheelSwitchAnimationEnded?.Invoke();
+        }
+
+        public void ReportGoldenWedgeAnimationEnded()
+        {
+            GoldenWedgeAnimationEnded?.Invoke();
+        }
+
+        public void ReportBuildIslandItemAnimationCompleted()
+        {
+            BuildIslandItemAnimationCompleted?.Invoke();
+        }
+
         public void ReportCannonballShot()
         {
             CannonballShot?.Invoke();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PirateKings.Framework.DataTypes.BuildIsland;
+using PirateKings.Game.Events;
 using RSG;
 using UnityEngine;
 
@@ -18,6 +19,9 @@ namespace PirateKings.Framework.Views.BuildIsland
 
         [Inject]
         public IIslandDataRead IslandData { get; set; }
+
+        [Inject]
+        public IPirateKingsAnimationsEventBus AnimationsEventBus { get; set; }
 
         public void SetGroundTexture(Texture2D texture2D)
         {
@@ -41,11 +45,12 @@ namespace PirateKings.Framework.Views.BuildIsland
         }
 
         /// <summary>
-        /// Draws the item as the island data now holds it.
+        /// Draws the item as the island data now holds it, and tells that its build has played.
         /// </summary>
         public IPromise UpgradeItem(IslandItemType islandItemType)
         {
             SetItem(IslandData.GetIslandItem(islandItemType), IslandData.GetIslandItemPosition(islandItemType));
+            AnimationsEventBus.ReportBuildIslandItemAnimationCompleted();
             return Promise.Resolved();
         }
     }
