@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Nortaria.TWeener;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
@@ -10,6 +11,7 @@ using PirateKings.Assets.Scripts.Framework.Views.TopWoodBar;
 using PirateKings.Assets.Scripts.Game.Powerups;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
+using PirateKings.Framework.Behaviours;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Views;
@@ -110,14 +112,40 @@ namespace Example
         }
 
         /// <summary>
-        /// The claim bar with its buttons; its animator's hiding of the purchase button lasts its clip.
+        /// The claim bar with its parts under its layout root (the tweeners beside it) and its buttons; its animator starts
+        /// hidden and follows is_visible, and its hiding of the purchase button lasts its clip.
         /// </summary>
         private static void AddClaimProgressBar(Transform parent)
         {
             ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
-            Scenes.AddAnimatorState(bar.GetComponent<Animator>(), "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
-            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
-            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
+            Transform layoutRoot = bar.transform.Find("layoutRoot");
+            foreach (Transform part in bar.transform.Cast<Transform>().ToArray())
+            {
+                if (part != layoutRoot && part.GetComponent<ValueToTween>() == null)
+                {
+                    part.SetParent(layoutRoot, false);
+                }
+            }
+            foreach (string prefix in new[] { "regular", "poweredUp" })
+            {
+                Transform container = layoutRoot.Find(prefix + "ProgressBarContainer");
+                layoutRoot.Find(prefix + "CurrentGoldAmount").SetParent(container, false);
+                layoutRoot.Find(prefix + "FillProgressImage").SetParent(container, false);
+            }
+            layoutRoot.Find("purchasePowerupButton").SetParent(layoutRoot.Find("purchasePowerupButtonContainer"), false);
+
+            Animator animator = bar.GetComponent<Animator>();
+            Scenes.AddAnimatorState(animator, "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
+            Scenes.AddAnimatorBehaviour<BuyFasterMinersButtonHideEnd>(animator, "HidePurchasePowerupButton");
+            Scenes.AddAnimatorState(animator, null, "Hidden", float.PositiveInfinity);
+            Scenes.AddAnimatorState(animator, null, "Shown", float.PositiveInfinity);
+            Scenes.AddAnimatorBehaviour<ClaimBarHiddenBehaviour>(animator, "Hidden");
+            Scenes.SetAnimatorDefaultState(animator, "Hidden");
+            Scenes.AddAnimatorTransition(animator, null, "is_visible", true, "Shown");
+            Scenes.AddAnimatorTransition(animator, null, "is_visible", false, "Hidden");
+
+            layoutRoot.Find("claimButton").GetComponent<Button>().onClick.AddListener(bar.OnClaimButtonPressed);
+            layoutRoot.Find("purchasePowerupButtonContainer/purchasePowerupButton").GetComponent<Button>().onClick.AddListener(bar.OnPurchasePowerupButtonClick);
             bar.gameObject.SetActive(true);
         }
 

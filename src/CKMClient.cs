@@ -405,6 +405,11 @@ public class CKMClient
         Send("ClaimEndTutorialReward", BasicRequest(), -1, callback);
     }
 
+    public void ClaimCompletedIslandsCash(Action<BaseServerResponse> callback)
+    {
+        Send("ClaimCompletedIslandsCash", BasicRequest(), -1, callback);
+    }
+
     public void GetPlayerIsland(string playerSecretKey, Action<GetPlayerIslandResponse> callback)
     {
         Send("GetPlayerIsland", new GetPlayerIslandRequest(SecretKey, SessionToken, BusinessToken, playerSecretKey), -1, callback);

@@ -2,8 +2,9 @@ using PirateKings.Assets.Scripts.Web_Service.ServerObjects.Responses;
 using Web_Service.ServerObjects.DataObjects;
 
 /// <summary>
-/// The player's balances after a call, with the cash king and the progress the call made on
-/// tournaments and quests.
+/// The player's balances after a call, with the cash king, the progress the call made on
+/// tournaments and quests, and the completed islands' mine (its cash an hour, capacity and the
+/// cash mined so far).
 /// </summary>
 public class PlayerState
 {
@@ -13,4 +14,7 @@ public class PlayerState
     public SimplePlayer CashKing;
     public TournamentUpdateData[] TournamentsData;
     public PirateQuestProgressInfo[] QuestsStatus;
+    public long CashRate;
+    public long CashCapacity;
+    public long MinedCash;
 }

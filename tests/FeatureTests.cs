@@ -366,9 +366,34 @@ namespace Game.Tests
             Restart();
 
             ClaimProgressBarView bar = Object.FindObjectOfType<ClaimProgressBarView>();
-            Assert.True(Engine.RunUntil(() => Shown(bar, "poweredUpProgressBarContainer"), 600));
-            Assert.False(Shown(bar, "regularProgressBarContainer"));
-            Assert.Equal("x2", Text(bar, "multiplierTmText"));
+            Assert.True(Engine.RunUntil(() => Shown(bar, "layoutRoot/poweredUpProgressBarContainer"), 600));
+            Assert.False(Shown(bar, "layoutRoot/regularProgressBarContainer"));
+            Assert.Equal("x2", Text(bar, "layoutRoot/multiplierTmText"));
+            Assert.Equal("$60,000/h", Text(bar, "layoutRoot/goldRateText"));
+        }
+
+        [Fact]
+        public void TheClaimBarShowsTheMineAndItsClaimPaysTheMinedCashIn()
+        {
+            Boot();
+            ThePlayer.LastMineClaimAt = DateTime.UtcNow.AddHours(-Player.MineCapacityInHours);
+            Restart();
+
+            ClaimProgressBarView bar = Object.FindObjectOfType<ClaimProgressBarView>();
+            Assert.True(Engine.RunUntil(() => Shown(bar, "layoutRoot"), 600));
+            Assert.Equal("$90,000", Text(bar, "layoutRoot/regularProgressBarContainer/regularCurrentGoldAmount"));
+            Assert.Equal("$30,000/h", Text(bar, "layoutRoot/goldRateText"));
+            Assert.Equal("$90,000", Text(bar, "layoutRoot/goldCapacityText"));
+            long cash = ThePlayer.Cash;
+
+            Click(bar, "layoutRoot/claimButton");
+
+            Transform cashBar = Object.FindObjectOfType<GameplayContextView>().CashBarView.transform;
+            Assert.True(Engine.RunUntil(() => Text(cashBar, "topBarCash/cashText") == (cash + 90000).ToString("N0"), 600));
+            Assert.Equal(cash + 90000, ThePlayer.Cash);
+            Assert.False(Shown(bar, "layoutRoot/claimButton"));
+            Assert.True(Engine.RunUntil(() => bar.FillProgress < 0.01f, 600));
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]

@@ -169,6 +169,11 @@ namespace MideRel
             get { return Resolve<LeaderboardDataManager>(_bootstrapperContext); }
         }
 
+        public static PowerupDataManager PowerupDataManager
+        {
+            get { return Resolve<PowerupDataManager>(_bootstrapperContext); }
+        }
+
         public static PirateKings.Framework.Helpers.IPirateKingsConfigurationManager GameConfig
         {
             get { return Resolve<PirateKings.Framework.Helpers.IPirateKingsConfigurationManager>(_bootstrapperContext); }

@@ -166,6 +166,40 @@ namespace GameServerStandIn
         public DateTime DoubleHitAvailableAt { get; set; }
 
         #endregion
+
+        #region Completed islands' mine
+
+        public const int MinersSpeedMultiplier = 2;
+        public const int MineCapacityInHours = 3;
+
+        public DateTime LastMineClaimAt { get; set; } = DateTime.UtcNow;
+
+        /// <summary>
+        /// The cash an hour the islands below the current one dig: island n digs n times 10,000.
+        /// </summary>
+        public long MineCashRate
+        {
+            get { return 10000L * IslandLevel * (IslandLevel - 1) / 2; }
+        }
+
+        public long MineCashCapacity
+        {
+            get { return MineCashRate * MineCapacityInHours; }
+        }
+
+        /// <summary>
+        /// The cash dug since the last claim, faster while the faster miners run, up to the capacity.
+        /// </summary>
+        public long MinedCash
+        {
+            get
+            {
+                int multiplier = IsMinersSpeedActive ? MinersSpeedMultiplier : 1;
+                return Math.Min(MineCashCapacity, (long)(MineCashRate * multiplier * (DateTime.UtcNow - LastMineClaimAt).TotalHours));
+            }
+        }
+
+        #endregion
     }
 
     public class Quest

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): the states a scene builder gives the
-// controller last their time and send their clip events; any other named state lasts one frame; stored parameters.
+// controller last their time and send their clip events; any other named state lasts one frame; stored parameters; the controller's
+// default state, bool-conditioned transitions and state behaviours.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -43,6 +45,9 @@ namespace UnityEngine
     {
         internal readonly Dictionary<int, int> _triggers = new Dictionary<int, int>();
         internal readonly Dictionary<int, AnimatorClip> _states = new Dictionary<int, AnimatorClip>();
+        internal readonly List<(int from, int parameter, bool value, int to)> _transitions = new List<(int, int, bool, int)>();
+        internal readonly List<(int state, StateMachineBehaviour behaviour)> _behaviours = new List<(int, StateMachineBehaviour)>();
+        internal int _defaultState;
     }
 
     internal sealed class AnimatorClip
@@ -109,7 +114,7 @@ namespace UnityEngine
             _enteredFrame = Time.frameCount;
             _elapsed = 0f;
             int play = ++_plays;
-            foreach (StateMachineBehaviour b in _behaviours.ToArray())
+            foreach (StateMachineBehaviour b in Behaviours(stateNameHash))
             {
                 b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
             }
@@ -158,10 +163,24 @@ namespace UnityEngine
                 _state = 0;
                 _enteredFrame = -1;
                 _clip = null;
-                foreach (StateMachineBehaviour b in _behaviours.ToArray())
+                foreach (StateMachineBehaviour b in Behaviours(info.shortNameHash))
                 {
                     b.OnStateExit(this, info, 0);
                 }
+            }
+        }
+
+        private StateMachineBehaviour[] Behaviours(int? state)
+        {
+            IEnumerable<(int state, StateMachineBehaviour behaviour)> onStates = runtimeAnimatorController?._behaviours ?? Enumerable.Empty<(int, StateMachineBehaviour)>();
+            return _behaviours.Concat(onStates.Where(p => state == null || p.state == state).Select(p => p.behaviour)).ToArray();
+        }
+
+        private void OnEnable()
+        {
+            if (runtimeAnimatorController != null && runtimeAnimatorController._defaultState != 0)
+            {
+                Play(runtimeAnimatorController._defaultState);
             }
         }
 
@@ -176,7 +195,7 @@ namespace UnityEngine
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
-            foreach (StateMachineBehaviour b in _behaviours)
+            foreach (StateMachineBehaviour b in Behaviours(null))
             {
                 if (b is T found)
                 {
@@ -202,7 +221,16 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            _parameters[StringToHash(name)] = value;
+            int hash = StringToHash(name);
+            _parameters[hash] = value;
+            foreach ((int from, int parameter, bool when, int to) in runtimeAnimatorController?._transitions ?? Enumerable.Empty<(int, int, bool, int)>())
+            {
+                if (parameter == hash && when == value && (from == 0 || from == _state) && to != _state)
+                {
+                    Play(to);
+                    return;
+                }
+            }
         }
 
         public void SetInteger(string name, int value)

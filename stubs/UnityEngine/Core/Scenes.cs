@@ -35,6 +35,31 @@ namespace UnityEngine.StandIn
             }
             animator.runtimeAnimatorController._states[hash] = new AnimatorClip { Length = seconds, Events = events.OrderBy(e => e.time).ToArray() };
         }
+
+        /// <summary>
+        /// The controller's default state, entered when the animator is enabled.
+        /// </summary>
+        public static void SetAnimatorDefaultState(Animator animator, string state)
+        {
+            animator.runtimeAnimatorController._defaultState = Animator.StringToHash(state);
+        }
+
+        /// <summary>
+        /// A transition of the controller: from the state <paramref name="from"/> (null: any state) to <paramref name="to"/>
+        /// as the bool parameter is set to <paramref name="value"/>.
+        /// </summary>
+        public static void AddAnimatorTransition(Animator animator, string from, string parameter, bool value, string to)
+        {
+            animator.runtimeAnimatorController._transitions.Add((from == null ? 0 : Animator.StringToHash(from), Animator.StringToHash(parameter), value, Animator.StringToHash(to)));
+        }
+
+        /// <summary>
+        /// A behaviour on a state of the controller: told as the animator enters and leaves that state only.
+        /// </summary>
+        public static void AddAnimatorBehaviour<T>(Animator animator, string state) where T : StateMachineBehaviour
+        {
+            animator.runtimeAnimatorController._behaviours.Add((Animator.StringToHash(state), ScriptableObject.CreateInstance<T>()));
+        }
     }
 
     internal static class SceneRegistry

@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.Web_Service;
 using Assets.Scripts.Web_Service.ServerObjects.Requests;
 using MideRel.FacebookConnector.Utils;
 using PirateKings.Assets.Scripts.Framework.Signals.Preloader;
@@ -139,6 +140,7 @@ namespace PirateKings.Assets.Scripts.Managers
             PlayerPrefs.SetString(SECRET_KEY_KEY, response.Key);
             PlayerPrefs.Save();
             LoginResponseContainer.LoginResponse = response;
+            CompletedIslandsDataManager.SetData(response.PlayerState);
             Debugger.Log("LoginResponseContainer filled for player " + response.PublicID, Debugger.LogLevelType.Log, LogEntryCategory.Preloader);
             if (response.Variables != null)
             {
