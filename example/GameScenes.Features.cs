@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Nortaria.TWeener;
 using PirateKings.Assets.Scripts.Framework.DataTypes.Powerups;
@@ -11,6 +12,7 @@ using PirateKings.Assets.Scripts.Game.AnimationBehaviours.Powerups;
 using PirateKings.Assets.Scripts.Game.Powerups;
 using PirateKings.Assets.Scripts.GUI.TopWoodBar;
 using PirateKings.Framework;
+using PirateKings.Framework.Behaviours;
 using PirateKings.Framework.DataTypes;
 using PirateKings.Framework.DataTypes.PirateQuests;
 using PirateKings.Framework.Views;
@@ -122,14 +124,40 @@ namespace Example
         }
 
         /// <summary>
-        /// The claim bar with its buttons; its animator's hiding of the purchase button lasts its clip.
+        /// The claim bar with its parts under its layout root (the tweeners beside it) and its buttons; its animator starts
+        /// hidden and follows is_visible, and its hiding of the purchase button lasts its clip.
         /// </summary>
         private static void AddClaimProgressBar(Transform parent)
         {
             ClaimProgressBarView bar = Child(parent, "ClaimProgressBar", false).AddComponent<ClaimProgressBarView>();
-            Scenes.AddAnimatorState(bar.GetComponent<Animator>(), "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
-            bar.transform.Find("claimButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnClaimButtonPressed);
-            bar.transform.Find("purchasePowerupButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnPurchasePowerupButtonClick);
+            Transform layoutRoot = bar.transform.Find("layoutRoot");
+            foreach (Transform part in bar.transform.Cast<Transform>().ToArray())
+            {
+                if (part != layoutRoot && part.GetComponent<ValueToTween>() == null)
+                {
+                    part.SetParent(layoutRoot, false);
+                }
+            }
+            foreach (string prefix in new[] { "regular", "poweredUp" })
+            {
+                Transform container = layoutRoot.Find(prefix + "ProgressBarContainer");
+                layoutRoot.Find(prefix + "CurrentGoldAmount").SetParent(container, false);
+                layoutRoot.Find(prefix + "FillProgressImage").SetParent(container, false);
+            }
+            layoutRoot.Find("purchasePowerupButton").SetParent(layoutRoot.Find("purchasePowerupButtonContainer"), false);
+
+            Animator animator = bar.GetComponent<Animator>();
+            Scenes.AddAnimatorState(animator, "hide_purchase_powerup_button", "HidePurchasePowerupButton", 0.5f);
+            Scenes.AddStateBehaviour(animator, "HidePurchasePowerupButton", ScriptableObject.CreateInstance<BuyFasterMinersButtonHideEnd>());
+            Scenes.AddAnimatorState(animator, null, "Hidden", float.PositiveInfinity);
+            Scenes.AddAnimatorState(animator, null, "Shown", float.PositiveInfinity);
+            Scenes.AddStateBehaviour(animator, "Hidden", ScriptableObject.CreateInstance<ClaimBarHiddenBehaviour>());
+            Scenes.SetAnimatorDefaultState(animator, "Hidden");
+            Scenes.AddAnimatorTransition(animator, null, "is_visible", true, "Shown");
+            Scenes.AddAnimatorTransition(animator, null, "is_visible", false, "Hidden");
+
+            layoutRoot.Find("claimButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnClaimButtonPressed);
+            layoutRoot.Find("purchasePowerupButtonContainer/purchasePowerupButton").GetComponent<Button>().onClick.AddPersistentListener(bar.OnPurchasePowerupButtonClick);
             bar.gameObject.SetActive(true);
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Animator, legacy Animation and StateMachineBehaviour (not the engine): the states a scene builder gives the
-// controller last their time, send their clip events, tell their own behaviours and lead on to their next state; any other named state
-// lasts one frame; stored parameters.
+// controller last their time, send their clip events and lead on to their next state; any other named state lasts one frame; stored
+// parameters; the controller's default state, bool-conditioned transitions and state behaviours.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,13 +45,15 @@ namespace UnityEngine
     {
         internal readonly Dictionary<int, int> _triggers = new Dictionary<int, int>();
         internal readonly Dictionary<int, AnimatorClip> _states = new Dictionary<int, AnimatorClip>();
+        internal readonly List<(int from, int parameter, bool value, int to)> _transitions = new List<(int, int, bool, int)>();
+        internal readonly List<(int state, StateMachineBehaviour behaviour)> _behaviours = new List<(int, StateMachineBehaviour)>();
+        internal int _defaultState;
     }
 
     internal sealed class AnimatorClip
     {
         internal float Length;
         internal (float time, string method)[] Events;
-        internal readonly List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
         internal int Next;
     }
 
@@ -113,7 +115,7 @@ namespace UnityEngine
             _enteredFrame = Time.frameCount;
             _elapsed = 0f;
             int play = ++_plays;
-            foreach (StateMachineBehaviour b in BehavioursOf(clip))
+            foreach (StateMachineBehaviour b in Behaviours(stateNameHash))
             {
                 b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
             }
@@ -163,20 +165,28 @@ namespace UnityEngine
             if (_enteredFrame >= 0)
             {
                 AnimatorStateInfo info = new AnimatorStateInfo(_state, 1f, GetCurrentAnimatorStateInfo(0).length);
-                StateMachineBehaviour[] behaviours = BehavioursOf(_clip);
                 _state = 0;
                 _enteredFrame = -1;
                 _clip = null;
-                foreach (StateMachineBehaviour b in behaviours)
+                foreach (StateMachineBehaviour b in Behaviours(info.shortNameHash))
                 {
                     b.OnStateExit(this, info, 0);
                 }
             }
         }
 
-        private StateMachineBehaviour[] BehavioursOf(AnimatorClip clip)
+        private StateMachineBehaviour[] Behaviours(int? state)
         {
-            return clip == null ? _behaviours.ToArray() : _behaviours.Concat(clip.Behaviours).ToArray();
+            IEnumerable<(int state, StateMachineBehaviour behaviour)> onStates = runtimeAnimatorController?._behaviours ?? Enumerable.Empty<(int, StateMachineBehaviour)>();
+            return _behaviours.Concat(onStates.Where(p => state == null || p.state == state).Select(p => p.behaviour)).ToArray();
+        }
+
+        private void OnEnable()
+        {
+            if (runtimeAnimatorController != null && runtimeAnimatorController._defaultState != 0)
+            {
+                Play(runtimeAnimatorController._defaultState);
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -190,7 +200,7 @@ namespace UnityEngine
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
-            foreach (StateMachineBehaviour b in _behaviours)
+            foreach (StateMachineBehaviour b in Behaviours(null))
             {
                 if (b is T found)
                 {
@@ -216,7 +226,16 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            _parameters[StringToHash(name)] = value;
+            int hash = StringToHash(name);
+            _parameters[hash] = value;
+            foreach ((int from, int parameter, bool when, int to) in runtimeAnimatorController?._transitions ?? Enumerable.Empty<(int, int, bool, int)>())
+            {
+                if (parameter == hash && when == value && (from == 0 || from == _state) && to != _state)
+                {
+                    Play(to);
+                    return;
+                }
+            }
         }
 
         public void SetInteger(string name, int value)

@@ -55,11 +55,11 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
-        /// A behaviour on one of the controller's states: it is told when the animator enters and leaves that state.
+        /// A behaviour on one of the controller's states: it is told when the animator enters and leaves that state only.
         /// </summary>
         public static void AddStateBehaviour(Animator animator, string state, StateMachineBehaviour behaviour)
         {
-            animator.runtimeAnimatorController._states[Animator.StringToHash(state)].Behaviours.Add(behaviour);
+            animator.runtimeAnimatorController._behaviours.Add((Animator.StringToHash(state), behaviour));
         }
 
         /// <summary>
@@ -68,6 +68,23 @@ namespace UnityEngine.StandIn
         public static void AddAnimatorTransition(Animator animator, string state, string next)
         {
             animator.runtimeAnimatorController._states[Animator.StringToHash(state)].Next = Animator.StringToHash(next);
+        }
+
+        /// <summary>
+        /// The controller's default state, entered when the animator is enabled.
+        /// </summary>
+        public static void SetAnimatorDefaultState(Animator animator, string state)
+        {
+            animator.runtimeAnimatorController._defaultState = Animator.StringToHash(state);
+        }
+
+        /// <summary>
+        /// A transition of the controller: from the state <paramref name="from"/> (null: any state) to <paramref name="to"/>
+        /// as the bool parameter is set to <paramref name="value"/>.
+        /// </summary>
+        public static void AddAnimatorTransition(Animator animator, string from, string parameter, bool value, string to)
+        {
+            animator.runtimeAnimatorController._transitions.Add((from == null ? 0 : Animator.StringToHash(from), Animator.StringToHash(parameter), value, Animator.StringToHash(to)));
         }
     }
 
