@@ -65,13 +65,17 @@ namespace Example
         }
 
         /// <summary>
-        /// The spin button on the bet wheel's view: a tap spins, pressing and holding it starts auto spin.
+        /// The spin button on the bet wheel's view: a tap spins, pressing and holding it starts auto spin. The view's
+        /// animator plays the switch to another bet's wheel.
         /// </summary>
         private static void AddWheel(GameplayContextView contextView)
         {
             Wheel wheel = GameplayScene.Inactive(contextView.transform, "Wheel").AddComponent<Wheel>();
             Object.DestroyImmediate(wheel.transform.Find("wheelView").gameObject);
             Scenes.SetField(wheel, "_wheelView", contextView.WheelView);
+            Animator switchAnimator = contextView.WheelView.transform.Find("animator").GetComponent<Animator>();
+            Scenes.AddAnimatorState(switchAnimator, "bet_increased", "bet_increased", 0.5f);
+            Scenes.AddAnimatorState(switchAnimator, "bet_decreased", "bet_decreased", 0.5f);
             EventTrigger hold = wheel.transform.Find("spinButton").gameObject.AddComponent<EventTrigger>();
             var down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
             down.callback.AddPersistentListener(data => wheel.OnSpinButtonDown());

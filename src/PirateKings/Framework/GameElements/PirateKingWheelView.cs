@@ -72,7 +72,8 @@ namespace PirateKings.Framework.GameElements
         }
 
         /// <summary>
-        /// Segment i shows economy i of the tier; the promise resolves once the segments are set.
+        /// Segment i shows economy i of the tier; the promise resolves once the segments are set and, with the effect,
+        /// once the switch has played.
         /// </summary>
         public IPromise UpdateWheel(WheelBetMultiplier multiplier, bool withEffect, bool betWasIncreased, bool isFeatureFlagOn)
         {
@@ -92,11 +93,25 @@ namespace PirateKings.Framework.GameElements
             SetMultiplierBadge(multiplier.Multiplier, withEffect, isFeatureFlagOn);
             if (withEffect)
             {
-                _animator.TrySetTrigger(betWasIncreased ? BET_INCREASED_TRIGGER_NAME : BET_DECREASED_TRIGGER_NAME);
-                JellyServiceLocator.AnimationsEventBus.ReportWheelSwitchAnimationEnded();
+                var promise = new Promise();
+                StartCoroutine(PlaySwitch(betWasIncreased ? BET_INCREASED_TRIGGER_NAME : BET_DECREASED_TRIGGER_NAME, promise));
+                return promise;
             }
 
             return Promise.Resolved();
+        }
+
+        private IEnumerator PlaySwitch(string trigger, Promise promise)
+        {
+            _animator.TrySetTrigger(trigger);
+            do
+            {
+                yield return null;
+            }
+            while (_animator.GetCurrentAnimatorStateInfo(0).IsName(trigger) && _animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);
+
+            JellyServiceLocator.AnimationsEventBus.ReportWheelSwitchAnimationEnded();
+            promise.Resolve();
         }
 
         /// <summary>
