@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using PirateKings.Assets.Scripts.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -117,6 +118,6 @@ public class SpinBar : JellySingletonHolder<SpinBar, SpinBar>
         {
             yield return null;
         }
-        while (_animator.GetCurrentAnimatorStateInfo(0).IsName(state) && _animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);
+        while (_animator.IsPlaying(state));
     }
 }

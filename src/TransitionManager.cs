@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using PirateKings.Assets.Scripts.Extensions;
 using RSG;
 using UnityEngine;
 
@@ -58,9 +59,8 @@ public class TransitionManager : JellySingletonHolder<TransitionManager, Transit
         do
         {
             yield return null;
-            info = _cameraAnimator.GetCurrentAnimatorStateInfo(0);
         }
-        while (info.IsName(stateName) && info.normalizedTime < 1f);
+        while (_cameraAnimator.IsPlaying(stateName));
 
         CurrentState = target;
         IsTransitioning = false;

@@ -108,7 +108,7 @@ namespace PirateKings.Framework.GameElements
             {
                 yield return null;
             }
-            while (_animator.GetCurrentAnimatorStateInfo(0).IsName(trigger) && _animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);
+            while (_animator.IsPlaying(trigger));
 
             JellyServiceLocator.AnimationsEventBus.ReportWheelSwitchAnimationEnded();
             promise.Resolve();

@@ -4,7 +4,7 @@ namespace PirateKings.Assets.Scripts.Extensions
 {
     /// <summary>
     /// Animator parameter setters that do nothing and return false when the Animator is missing,
-    /// inactive or has no controller.
+    /// inactive or has no controller, and whether a state is still playing.
     /// </summary>
     public static class AnimatorExtensions
     {
@@ -50,6 +50,15 @@ namespace PirateKings.Assets.Scripts.Extensions
 
             animator.SetFloat(name, value);
             return true;
+        }
+
+        /// <summary>
+        /// Whether the animator is still in the state and has not yet played it to its end.
+        /// </summary>
+        public static bool IsPlaying(this Animator animator, string stateName)
+        {
+            AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
+            return info.IsName(stateName) && info.normalizedTime < 1f;
         }
 
         private static bool CanSet(Animator animator)

@@ -55,14 +55,11 @@ namespace PirateKings.Assets.Scripts.GUI.Popups
 
         private IEnumerator WaitForStateEnd(string stateName, Promise promise)
         {
-            AnimatorStateInfo info;
-
             do
             {
                 yield return null;
-                info = _animator.GetCurrentAnimatorStateInfo(0);
             }
-            while (info.IsName(stateName) && info.normalizedTime < 1f);
+            while (_animator.IsPlaying(stateName));
 
             promise.Resolve();
         }
