@@ -17,7 +17,7 @@ public class ButtonFixer : MonoBehaviour
         {
             if (button.gameObject.activeInHierarchy)
             {
-                return;
+                continue;
             }
 
             // Store the current width in the button's scale
