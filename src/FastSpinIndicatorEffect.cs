@@ -11,6 +11,12 @@ public class FastSpinIndicatorEffect : SimpleRendererFader
         Initialize();
     }
 
+    protected void OnDestroy()
+    {
+        JellyServiceLocator.AutoSpinController.OnStart -= OnAutoSpinStateChange;
+        JellyServiceLocator.AutoSpinController.OnStop -= OnAutoSpinStateChange;
+    }
+
     #region Public methods
     public void Initialize()
     {
