@@ -22,7 +22,7 @@ namespace MideRel.Extensions
             {
                 dictionary.Remove(keyValue.Key);
                 // Remove before Add, otherwise Add throws on the key that is still present.
-                dictionary.Add(keyValue.Key, (long)(float)keyValue.Value);
+                dictionary.Add(keyValue.Key, (double)(float)keyValue.Value);
             }
         }
 
