@@ -9,7 +9,7 @@ namespace MideRel.Extensions
     {
         public static bool IsAlive(this MonoBehaviour monoBehaviour)
         {
-            return monoBehaviour.gameObject != null;
+            return monoBehaviour != null && monoBehaviour.gameObject != null;
         }
         
         /// <summary>
