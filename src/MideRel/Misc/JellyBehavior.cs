@@ -45,9 +45,8 @@ namespace MideRel.Misc
 
 			for (int i = 0; i < objects.Length; i++)
 			{
-				// GetComponent returns the first matching component on that GameObject, so a
-				// GameObject with several MonoBehaviours yields the same item once per behaviour.
-				TInterface item = ((MonoBehaviour)objects[i]).GetComponent(typeof(TInterface)) as TInterface;
+				// Each behaviour is checked on its own, so every implementing behaviour is listed once.
+				TInterface item = objects[i] as TInterface;
 
 				if (item != null)
 					interfaces.Add(item);
