@@ -105,12 +105,11 @@ namespace MideRel.ServerComms.GameServerComms
 			// through here with no call made.
 			if (!listenersList.IsNullOrEmpty())
 			{
-				foreach (CallerInfo eachCI in listenersList)
+				foreach (CallerInfo eachCI in new List<CallerInfo>(listenersList))
 				{
 					// Called through reflection, so an exception thrown by a handler arrives
 					// wrapped in TargetInvocationException and stops the remaining handlers. A
-					// handler that unregisters itself here changes the list mid-loop, which makes
-					// the enumerator throw.
+					// handler may unregister itself here, since the loop walks a copy of the list.
 					eachCI.MethodInfo.Invoke(eachCI.Target, new object[] { response });
 				}
 			}
@@ -146,13 +145,12 @@ namespace MideRel.ServerComms.GameServerComms
 			public bool IsEqualTo (CallerInfo callerInfo)
 			{
 				bool result = false;
-				// Static methods have a null target, so they never match anything; each
-				// registration adds a new entry and Unregister cannot find them.
-				if (Target != null && MethodInfo != null)
+				// Static methods have a null target, which matches another null target.
+				if (MethodInfo != null)
 				{
 					// Uses the target's own Equals, so two distinct objects that compare equal
 					// count as the same listener.
-					bool isTargetsEqual = Target.Equals(callerInfo.Target);
+					bool isTargetsEqual = Equals(Target, callerInfo.Target);
 					bool isMethodInfoEquals = MethodInfo.Equals(callerInfo.MethodInfo);
 					result = isTargetsEqual && isMethodInfoEquals;
 				}
