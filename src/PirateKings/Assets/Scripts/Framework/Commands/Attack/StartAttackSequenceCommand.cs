@@ -106,7 +106,7 @@ namespace PirateKings.Assets.Scripts.Framework.Commands.Attack
             {
                 UnityEngine.Debug.LogError("Island is null");
                 GUIManager.Instance.ShowSimpleTextPopup(SimpleTextPopup.MessageTextType.ServerError);
-                return Promise.Resolved();
+                return Promise.Rejected(new Exception("Island is null"));
             }
 
             IslandManager.Instance.AttackIsland.Type = Island.IslandType.AttackIsland;
