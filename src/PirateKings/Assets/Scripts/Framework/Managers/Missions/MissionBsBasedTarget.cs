@@ -437,6 +437,8 @@ namespace PirateKings.Assets.Scripts.Framework.Managers.Missions
                 Debugger.Log(message, Debugger.LogLevelType.Error, LogEntryCategory.Missions);
             }
 
+            hitItem.UpdateCurrentHp(hitResult.CurrentHp);
+
             var locationId = _itemGoingToBeHit.LocationId;
 
             var hitLocation = _locationIdToControllerDictionary[locationId];
