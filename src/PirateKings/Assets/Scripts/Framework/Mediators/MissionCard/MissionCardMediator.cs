@@ -53,6 +53,10 @@ namespace PirateKings.Assets.Scripts.Framework.Mediators.MissionCard
 		}
 		private void SubscribeToTimer()
 		{
+			if (ActiveMissionData.MissionTimer == null)
+			{
+				return;
+			}
 			// Removing before adding keeps exactly one handler even if subscription runs more than
 			// once.
 			ActiveMissionData.MissionTimer.Tick -= OnTimerTick;
