@@ -48,6 +48,8 @@ namespace PirateKings.Assets.Scripts.Framework.Services
         /// are called with; a missing type throws KeyNotFoundException.
         /// </summary>
         private readonly IDictionary<PirateQuestType, IList<PirateQuest>> _questBanksByType; 
+
+        private int _pendingLoads;
         
         // ========================= CONST ========================= //
 
@@ -125,6 +127,7 @@ namespace PirateKings.Assets.Scripts.Framework.Services
             _quests.Clear();
 
             BeginInitialize.SafeInvoke();
+            _pendingLoads++;
             CoroutineService.StartCoroutine(LoadFakeQuests(OnInitialized));
 
             CanSkipQuest = true;
@@ -368,20 +371,29 @@ namespace PirateKings.Assets.Scripts.Framework.Services
         {
             yield return new WaitForSeconds(FAKE_INITIALIZATION_DELAY);
 
-            PirateQuest killerQuest;
-            TryGetNextQuestFromList(out killerQuest, _killerFakeQuests);
+            _pendingLoads--;
+            if (_pendingLoads > 0)
+            {
+                yield break;
+            }
 
-            _quests.Add(PirateQuestType.Killer, killerQuest);
+            PirateQuest killerQuest;
+            if (TryGetNextQuestFromList(out killerQuest, _killerFakeQuests))
+            {
+                _quests.Add(PirateQuestType.Killer, killerQuest);
+            }
 
             PirateQuest robberQuest;
-            TryGetNextQuestFromList(out robberQuest, _robberFakeQuests);
-
-            _quests.Add(PirateQuestType.Robber, robberQuest);
+            if (TryGetNextQuestFromList(out robberQuest, _robberFakeQuests))
+            {
+                _quests.Add(PirateQuestType.Robber, robberQuest);
+            }
 
             PirateQuest otherQuest;
-            TryGetNextQuestFromList(out otherQuest, _otherFakeQuests);
-
-            _quests.Add(PirateQuestType.Other, otherQuest);
+            if (TryGetNextQuestFromList(out otherQuest, _otherFakeQuests))
+            {
+                _quests.Add(PirateQuestType.Other, otherQuest);
+            }
 
             callback.SafeInvoke();
         }
