@@ -190,9 +190,11 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Minigame.Race
             
             SetupRaceInternal(playerViewDatas);
 
-            // Only the local lane's flag is hidden, and _previousFirstPlayersIndices is left as it
-            // was.
+            // Only the local lane's flag is hidden, and its index is dropped from
+            // _previousFirstPlayersIndices so the flag can animate back in.
             HideLocalPlayerFirstPlaceFlag();
+
+            _previousFirstPlayersIndices.Remove(LOCAL_PLAYER_WAVE_INDEX);
         }
         
         public void SetupRace(RacePlayerViewData[] playerViewDatas)
