@@ -103,6 +103,7 @@ namespace PirateKings.Assets.Scripts.Framework.Views.Powerups
                 _watchVideoButton.gameObject.SetActive(true);
                 _watchVideoButton.SetActive(true);
                 _watchVideoDisabledButton.SetActive(false);
+                CheckIfVideoAvailable();
 
                 JellyServiceLocator.CoroutineService.EachSecond -= OnEachSecond;
             }
