@@ -186,6 +186,8 @@ namespace PirateKings.Collections.Commands
 
         private void OnFail(Exception exception)
         {
+            InputManager.UnlockInput(_openPacksInputLock);
+            PopupManager.HideLoader();
             _doneShowingPacksPromise.SafeReject(exception);
             UnloadAndUnlock();
         }
