@@ -78,6 +78,8 @@ namespace PirateKings.Framework.Commands.Missions
         /// </summary>
         private Promise _sceneInitSuccessPromise = new Promise();
 
+        private bool _loadSceneFailed;
+
         #endregion
 
         public LoadBuildIslandTargetSceneCommand(ICrossContextInjectionBinder injectionBinder,
@@ -134,8 +136,8 @@ namespace PirateKings.Framework.Commands.Missions
                 return OnDownloadAssetBundleSuccess(package, targetData);
             }
             
-            // This path stops the loader and unlocks input but resolves, so the outer chain still
-            // reaches OnSuccess without loading a scene.
+            // This path stops the loader and unlocks input, then rejects so the outer chain reports
+            // the failure.
             return OnDownloadAssetBundleFailure();
         }
 
@@ -161,7 +163,8 @@ namespace PirateKings.Framework.Commands.Missions
             TraceLog("Build Island download asset bundles failure");
             
             return MiniGameFxManager.StopMissionLoaderAnimation()
-                .Then(() => { MissionCardManager.UnlockInput(); });
+                .Then(() => { MissionCardManager.UnlockInput(); })
+                .Then(() => Promise.Rejected(new Exception("Build Island asset bundle package is null")));
         }
 
         private void EnableTeaserCamera()
@@ -227,6 +230,11 @@ namespace PirateKings.Framework.Commands.Missions
         /// </summary>
         private void OnCaughtException(Exception exception)
         {
+            if (_loadSceneFailed)
+            {
+                return;
+            }
+
             Debugger.Log(exception.Message, Debugger.LogLevelType.Error, LogEntryCategory.Missions);
             PopupManager.ShowTextMessage(FAILURE_MESSAGE, false, FAILURE_MESSAGE_TIMEOUT);
             PopupManager.HideLoader();
@@ -241,6 +249,7 @@ namespace PirateKings.Framework.Commands.Missions
         /// </summary>
         private void OnLoadSceneException(Exception exception)
         {
+            _loadSceneFailed = true;
             Debugger.Log(exception.Message, Debugger.LogLevelType.Error, LogEntryCategory.Missions);
             PopupManager.ShowTextMessage(LOAD_SCENE_MESSAGE, false, FAILURE_MESSAGE_TIMEOUT);
             PopupManager.HideLoader();
@@ -255,6 +264,11 @@ namespace PirateKings.Framework.Commands.Missions
         /// </summary>
         private void OnSuccess()
         {
+            if (_loadSceneFailed)
+            {
+                return;
+            }
+
             MiniGameFxManager.StopMissionLoaderAnimation();
             DisableTeaserCamera();
             MissionCardManager.EnableCamera(false);
