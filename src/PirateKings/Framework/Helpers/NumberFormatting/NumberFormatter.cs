@@ -32,7 +32,7 @@ namespace PirateKings.Framework.Helpers.NumberFormatting
             }
 
             // Trim digits - notice, that doesn't remove remains and doesn't continue to use them when present a number
-            if (trimDigitsAfter < GetNumberOfDigits(number))
+            if (trimDigitsAfter >= 0 && trimDigitsAfter < GetNumberOfDigits(number))
             {
                 // Trimming runs after suffix scaling, so it counts digits of the scaled value; the
                 // remainder is kept and still printed as decimals.
