@@ -53,6 +53,9 @@ namespace PirateKings.Framework.Mediators
 	        // This clears every listener on the shared signal, not only ConsumeChallengePoints.
 	        ConsumeChallengePointsSignal.RemoveAllListeners();
 			UnsubscribeFromGameEvents();
+			CompetitionManager.Claimed -= AttachToClaimed;
+			CompetitionManager.TimerUpdate -= OnChallengeTimerUpdate;
+			CompetitionManager.Finished -= AttachToFinishedChallenge;
 			base.OnRemove();
         }
 
