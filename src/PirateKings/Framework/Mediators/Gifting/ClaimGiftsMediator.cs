@@ -63,6 +63,11 @@ namespace PirateKings.Framework.Mediators.Gifting
         private bool _isClosed;
 
         /// <summary>
+        /// Identifies the latest gift list request. Responses from older requests are ignored.
+        /// </summary>
+        private int _giftsRequestId;
+
+        /// <summary>
         /// There is one queue per animated resource. Claims that arrive while an animation runs are
         /// played in order after it ends, so they never interrupt it.
         /// </summary>
@@ -98,6 +103,7 @@ namespace PirateKings.Framework.Mediators.Gifting
             // Emptying the queues stops amounts left from a previous visit from playing when the
             // screen reopens.
             ClearAnimationQueues();
+            _giftsRequestId++;
             View.ClearGiftData();
             UnsubscribeFromGiftingEvents();
             UnsubscribeFromTopBarEvents();
@@ -358,8 +364,12 @@ namespace PirateKings.Framework.Mediators.Gifting
             // arrives.
             UpdateStatusBarInfo();
             View.SwitchToLoadingGiftsMode();
+            int requestId = ++_giftsRequestId;
             GiftingManager.GetUserGifts(gifts =>
                                         {
+                                            if (_isClosed || requestId != _giftsRequestId)
+                                                return;
+
                                             // A null list, an empty list, or one where every gift
                                             // is invalid shows the no-gifts state instead of an
                                             // empty list.
