@@ -377,6 +377,7 @@ namespace PirateKings.Framework.Mediators.MiniGames.BombStrike
             _timerObject.Ended -= OnTimerEnded;
 
             _timerObject.Dispose();
+            _timerObject = null;
         }
 
         #endregion
