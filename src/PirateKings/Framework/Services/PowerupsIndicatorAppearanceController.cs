@@ -72,6 +72,11 @@ namespace PirateKings.Framework.Services
                 return;
             }
 
+            if (_indicatorInstance != null)
+            {
+                return;
+            }
+
             PlaceIndicatorOnScreen();
         }
 
