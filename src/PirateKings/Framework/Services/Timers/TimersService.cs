@@ -319,6 +319,7 @@ namespace PirateKings.Framework.Services.Timers
 
 			protected override void OnTimerEnded()
 			{
+				_doneCallback.SafeInvoke(_timerName);
 				this.Ended.SafeInvoke(_timerName);
 			}
 
@@ -404,6 +405,10 @@ namespace PirateKings.Framework.Services.Timers
 			{
 				BaseTimerObject baseTimerObject = _timers[i];
 				baseTimerObject.Progress();
+				if (i >= _timers.Count || _timers[i] != baseTimerObject)
+				{
+					i--;
+				}
 			}
 		}
 	}
