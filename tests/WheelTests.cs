@@ -8,6 +8,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
+using MideRel;
 using Xunit;
 
 namespace Game.Tests
@@ -22,6 +23,14 @@ namespace Game.Tests
         private static string CashText
         {
             get { return GUIManager.Instance.transform.Find("cashText").GetComponent<Text>().text; }
+        }
+
+        private static int BombsBalance()
+        {
+            int bombs = -1;
+            JellyServiceLocator.BombStrikeService.GetBombsBalance().Done(balance => bombs = balance.CurrentBombsAmount);
+            Assert.True(Engine.RunUntil(() => bombs >= 0, 60));
+            return bombs;
         }
 
         private static GameObject SpinButton
@@ -50,14 +59,17 @@ namespace Game.Tests
             BootIntoMainScene();
             GameplayContextView view = UnityEngine.Object.FindObjectOfType<GameplayContextView>();
             long cashBefore = ThePlayer.Cash;
+            Assert.Equal(ThePlayer.Bombs, BombsBalance());
 
             WheelSegmentEconomy first = TapSpin();
             Click(view.BetControlsView, "increaseButton");
             Engine.RunFrames(10);
             WheelSegmentEconomy second = TapSpin();
 
-            Assert.Equal(WheelEconomyType.Cash, first.EconomyType);
+            Assert.Equal(WheelEconomyType.CashBomb, first.EconomyType);
             Assert.Equal(WheelEconomyType.Cash, second.EconomyType);
+            Assert.Equal(11, ThePlayer.Bombs);
+            Assert.Equal(ThePlayer.Bombs, BombsBalance());
             Assert.Equal(47, ThePlayer.Spins);
             Assert.Equal(cashBefore + first.Parameter1 + second.Parameter1, ThePlayer.Cash);
             Assert.Equal(2 * 30000, second.Parameter1);

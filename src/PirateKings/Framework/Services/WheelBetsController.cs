@@ -99,9 +99,9 @@ namespace PirateKings.Framework.Services
 
             _isWheelBetFeatureFlagOn = GetIsWheelBetFeatureOn(loginResponse);
 
-            // While bomb strike is active, cash-bomb slots are turned into plain cash slots before
-            // the tiers are built.
-            if (actualIsBombStrikeOn)
+            // While bomb strike is not active, cash-bomb slots are turned into plain cash slots
+            // before the tiers are built.
+            if (!actualIsBombStrikeOn)
             {
                 ApplyBetWheelsDataWithoutCashBomb(loginResponse);
             }
@@ -221,6 +221,12 @@ namespace PirateKings.Framework.Services
 
         private bool GetIsWheelBetFeatureLocked(int minIslandLevel)
         {
+            if (CkmClient.LatestPlayerIslandImage == null)
+            {
+                // With no island image yet, the bet controls stay locked.
+                return true;
+            }
+
             int currentIslandLevel = CkmClient.LatestPlayerIslandImage.Level;
 
             // With a minimum of 3, island level 2 is locked and level 3 is unlocked.
