@@ -16,6 +16,7 @@ namespace PirateKings.Framework.Views.Minigame.Bombstrike {
         TextMeshProUGUI _prizeAmountText;
 
         long _currentPrizeAmount;
+        long _targetPrizeAmount;
 
 
         protected void Awake() {
@@ -33,10 +34,11 @@ namespace PirateKings.Framework.Views.Minigame.Bombstrike {
         public void UpdatePrizeValue(long prizeAmount, bool animate) {
             // The amount is added to the current total rather than replacing it, so callers pass
             // the increment.
-            var toPrizeValue = _currentPrizeAmount + prizeAmount;
+            var toPrizeValue = _targetPrizeAmount + prizeAmount;
+            _targetPrizeAmount = toPrizeValue;
             if (animate) {
                 // While animating, the text and _currentPrizeAmount change only through
-                // OnValueTweenChanged, so a call mid-tween adds to the partly counted value.
+                // OnValueTweenChanged, so a call mid-tween adds to the total being counted towards.
                 _runningTextTween.Play(_currentPrizeAmount, toPrizeValue, _runningCounterTime, Easing.EaseType.EASE_OUT_BACK);
                 return;
             }
