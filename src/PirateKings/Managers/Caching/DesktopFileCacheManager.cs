@@ -369,10 +369,12 @@ namespace PirateKings.Managers.Caching
                     {
                         resultTexture = t;
                         wasTextureLoaded = l;
-                        // The texture is written to disk even when the load reported failure,
-                        // provided it is not null, so a fallback texture may be cached under this
-                        // name.
-                        StoreTextureInLocalCache(resultTexture, localFilePath);
+                        // The texture is written to disk only when the load reported success,
+                        // so a fallback texture is not cached under this name.
+                        if (l)
+                        {
+                            StoreTextureInLocalCache(resultTexture, localFilePath);
+                        }
 
                         LogTrace(String.Format("DesktopFileCacheManager:: Texture {0} loaded from remote source", textureRemoteUrl));
                     },
