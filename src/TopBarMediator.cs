@@ -200,6 +200,7 @@ public class TopBarMediator : Mediator
         ShowHideTopBarSignal.RemoveAllListeners();
         ShowHideLeaderBoardSignal.RemoveAllListeners();
         UnsubscribeToBackbutton();
+        UnsubscribeToOtherPlayerIslandManager();
         TopBarView.LeaderBoardSwitchViewButtonClicked -= TopBarViewLeaderBoardSwitchViewButtonClicked;
         TopBarView.GrantFriendsPermissionButtonClick -= OnGrantFriendsPermissionsButtonClick;
     }
