@@ -118,10 +118,7 @@ namespace UnityEngine.StandIn
             {
                 handler.OnPointerUp(data);
             }
-            foreach (EventSystems.IPointerClickHandler handler in target.GetComponents<EventSystems.IPointerClickHandler>())
-            {
-                handler.OnPointerClick(data);
-            }
+            Click(target, data);
         }
 
         /// <summary>
@@ -137,11 +134,14 @@ namespace UnityEngine.StandIn
                 return;
             }
             target.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
-            target.GetComponent<EventSystems.EventTrigger>()?.OnPointerClick(new EventSystems.PointerEventData(EventSystems.EventSystem.current));
-            UI.Button button = target.GetComponent<UI.Button>();
-            if (button != null && button.isActiveAndEnabled && button.interactable)
+            Click(target, new EventSystems.PointerEventData(EventSystems.EventSystem.current) { pointerPress = target });
+        }
+
+        private static void Click(GameObject target, EventSystems.PointerEventData data)
+        {
+            foreach (EventSystems.IPointerClickHandler handler in target.GetComponents<EventSystems.IPointerClickHandler>())
             {
-                button.onClick.Invoke();
+                handler.OnPointerClick(data);
             }
         }
 

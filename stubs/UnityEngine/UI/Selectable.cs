@@ -36,7 +36,13 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
-        public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && interactable)
+            {
+                onClick.Invoke();
+            }
+        }
     }
 
     public class Toggle : Selectable
