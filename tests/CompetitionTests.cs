@@ -57,6 +57,20 @@ namespace Game.Tests
             return wheel;
         }
 
+        /// <summary>
+        /// Boots into a two-second competition of the type in which the player holds 40 points, and waits until it has
+        /// ended here and on the server's clock.
+        /// </summary>
+        private void BootUntilACompetitionWithPointsHasEnded(string type)
+        {
+            Server.CompetitionType = type;
+            Server.CompetitionDurationInSeconds = 2;
+            BootIntoMainScene();
+            ThePlayer.CompetitionPoints = 40;
+            Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedNotClaimed, 100000));
+            System.Threading.Thread.Sleep(2500);
+        }
+
         private static Transform Quest(PirateQuestType type)
         {
             return Object.FindObjectsOfType<QuestItemView>().Single(view => view.QuestType == type).transform;
@@ -339,13 +353,8 @@ namespace Game.Tests
         [Fact]
         public void AChallengeEndedInTheSessionShowsThePrizeTheServerHoldsWhoseClaimPaysIt()
         {
-            Server.CompetitionType = "Challenge";
-            Server.CompetitionDurationInSeconds = 2;
-            BootIntoMainScene();
-            ThePlayer.CompetitionPoints = 40;
+            BootUntilACompetitionWithPointsHasEnded("Challenge");
             long cashBefore = ThePlayer.Cash;
-            Assert.True(Engine.RunUntil(() => ActiveCompetition?.State == CompetitionStateType.FinishedNotClaimed, 100000));
-            System.Threading.Thread.Sleep(2500);
 
             Click(GameObject.Find("ChallengeCounter").transform, "button");
             GameObject popup = Popup(PopupNamesType.GenericChallengeResults);
@@ -368,13 +377,8 @@ namespace Game.Tests
         [Fact]
         public void AFinishedTournamentsEndClaimsThePrizeTheServerHolds()
         {
-            Server.CompetitionType = "Tournament";
-            Server.CompetitionDurationInSeconds = 2;
-            BootIntoMainScene();
-            ThePlayer.CompetitionPoints = 40;
+            BootUntilACompetitionWithPointsHasEnded("Tournament");
             long cashBefore = ThePlayer.Cash;
-            Assert.True(Engine.RunUntil(() => ActiveCompetition != null && ActiveCompetition.State == CompetitionStateType.FinishedNotClaimed, 100000));
-            System.Threading.Thread.Sleep(2500);
 
             PirateKings.WheelSegmentEconomy cashSlot = TapSpin();
 
