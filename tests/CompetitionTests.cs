@@ -306,6 +306,14 @@ namespace Game.Tests
             Assert.Equal(15, ActiveCompetition.CurrentPlayerScore);
             Assert.False(ActiveCompetition.HasUnconsumedPoints);
             Assert.Equal(15, ThePlayer.CompetitionPoints);
+
+            // Points the server reports for another competition leave the active tournament as it is.
+            Server.CompetitionType = "Challenge";
+            PlayPickUntilFailWonAndClaim(2000);
+            CKMClient client = Gameplay.GetInstance<CKMClient>();
+            Assert.True(Engine.RunUntil(() => client.LatestPlayerImage.TournamentsData?.FirstOrDefault()?.TournamentId == "challenge-1", 300));
+            Assert.Equal(15, ActiveCompetition.CurrentPlayerScore);
+            Assert.Equal("leaderboard-tournament-1", ActiveCompetition.LeaderboardId);
         }
 
         [Fact]

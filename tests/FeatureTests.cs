@@ -126,6 +126,13 @@ namespace Game.Tests
             Assert.Equal(string.Empty, Text(Quest(PirateQuestType.Other), "progressText"));
             Assert.False(Shown(killer, "claimButton"));
 
+            // A skip the server refuses without a player state gives the buttons back.
+            string session = ThePlayer.SessionToken;
+            ThePlayer.SessionToken = "expired";
+            Click(robber, "skipButton");
+            Assert.True(Engine.RunUntil(() => robber.transform.Find("skipButton").GetComponent<Button>().interactable, 600));
+            ThePlayer.SessionToken = session;
+
             ThePlayer.Quests[0].QuestProgress = 3;
             string skipped = ThePlayer.Quests[1].QuestId;
             Click(robber, "skipButton");

@@ -12,9 +12,13 @@ namespace MideRel.Misc
 		/// <param name="action"> Method to invoke - must take 0 parameters. </param>
 		public void Invoke(System.Action action, float time)
 		{
-			// Unity's Invoke looks the method up by name on this component, so the action must be
-			// a parameterless method of this object, not a lambda or another object's method.
-			Invoke(action.Method.Name, time);
+			StartCoroutine(InvokeAfter(action, time));
+		}
+
+		private System.Collections.IEnumerator InvokeAfter(System.Action action, float time)
+		{
+			yield return new WaitForSeconds(time);
+			action();
 		}
 
 		/// <summary>

@@ -215,12 +215,20 @@ namespace PirateKings.Framework.Helpers
         }
 
         /// <summary>
-        /// For "1.2.3" this gives 123; a version with any non-digit besides dots makes
-        /// Convert.ToInt32 throw FormatException.
+        /// For "1.2.3" this gives 10203: each part takes two digits, so "1.10.0" stays below "2.0.0";
+        /// a version with any non-digit besides dots makes Convert.ToInt32 throw FormatException.
         /// </summary>
         public int BuildGameVersionNumeric
         {
-            get { return Convert.ToInt32(BuildGameVersionFormatted); }
+            get
+            {
+                int numeric = 0;
+                foreach (string part in BuildGameVersion.Split('.'))
+                {
+                    numeric = numeric * 100 + Convert.ToInt32(part);
+                }
+                return numeric;
+            }
         }
 
         public string BuildGameVersion

@@ -161,8 +161,7 @@ namespace PirateKings.Framework.Services
 
 			var tournamentUpdates = response.PlayerState.TournamentsData;
 
-			// Every entry is applied to the same active competition. Each one overwrites the
-			// timer, leaderboard id and score set by the one before it. Values are copied to
+			// Only the entry of the active tournament is applied to it. Values are copied to
 			// locals before the asynchronous callback.
 			foreach (var tournamentData in tournamentUpdates)
 			{
@@ -180,7 +179,7 @@ namespace PirateKings.Framework.Services
 					})
 					.Done((Competition competition) =>
 					{
-						if (competition == null || competition.IsTournament == false)
+						if (competition == null || competition.IsTournament == false || competition.Id != tournamentId)
 						{
 							return;
 						}

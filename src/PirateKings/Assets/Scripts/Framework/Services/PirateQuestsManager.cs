@@ -415,13 +415,6 @@ namespace PirateKings.Assets.Scripts.Framework.Services
 
         private void OnBaseServerResponse(BaseServerResponse response)
         {
-            // A response without quest status is ignored completely. This includes claim and skip
-            // responses, whose End events are then not raised.
-            if (response.PlayerState == null || response.PlayerState.QuestsStatus == null)
-            {
-                return;
-            }
-
             // Claim and skip are applied before the progress loop. The replacement quest's id is
             // then in _questsById, so its progress entry can be found.
             var claimResponse = response as ClaimPirateQuestResponse;
@@ -433,6 +426,12 @@ namespace PirateKings.Assets.Scripts.Framework.Services
             if (skipResponse != null)
             {
                 OnSkipQuestResponse(skipResponse);
+            }
+
+            // A response without quest status makes no progress; claim and skip have still ended.
+            if (response.PlayerState == null || response.PlayerState.QuestsStatus == null)
+            {
+                return;
             }
 
             PirateQuestProgressInfo[] questsStatus = response.PlayerState.QuestsStatus;
